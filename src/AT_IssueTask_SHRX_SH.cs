@@ -1,0 +1,56 @@
+using DG.Tweening;
+using UnityEngine;
+
+public class AT_IssueTask_SHRX_SH : AT_IssueTask
+{
+    protected override void ClickTriggerEle()
+    {
+        if (isChatAni)
+        {
+            return;
+        }
+        isChatAni = true;
+
+        if (!isTaskTrigger)
+        {
+            if (LevelSceneMananger.Instance.CollectBox.ClickATTask(this, GetTaskCountInfo(false)))
+            {
+
+                TriggerTask();
+                triggerEle.TriggerGame();
+
+                chatModel = LevelSceneMananger.Instance.GetIssueTaskChat(triggerEle.isTopElement);
+
+                chatModel.ShowChat(
+                    triggerEle.ChatPos.position,
+                    triggerChatStr,
+                    GetChatStr(), () =>
+                    {
+                        // Panel 1 opens after the first chat ends. Later clicks open it straight
+                        // away.
+                        LevelSceneMananger.Instance.Click_OpenGamePanel(1);
+                        isChatAni = false;
+                    }, true, chatOffset);
+
+                InitATItem();
+
+            }
+            else
+            {
+                FailToCLick();
+            }
+
+        }
+
+        else
+        {
+            LevelSceneMananger.Instance.Click_OpenGamePanel(1);
+            chatModel.ReShowChat(triggerEle.ChatPos.position, () =>
+            {
+                isChatAni = false;
+            });
+        }
+
+    }
+
+}

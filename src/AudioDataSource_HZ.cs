@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class AudioDataSource_HZ : AudioDataSource
+{
+    public AudioClip iceCream;
+    public AudioClip DJJ;
+}

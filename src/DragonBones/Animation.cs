@@ -1,0 +1,6 @@
+namespace DragonBones {
+    /**
+         * @inheritDoc
+         */
+    public delegate void ListenerDelegate<T>(string type, T eventObject);
+}

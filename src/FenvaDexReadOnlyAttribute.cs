@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// attribute
+/// </summary>
+public class FenvaDexReadOnlyAttribute : PropertyAttribute
+{
+
+}

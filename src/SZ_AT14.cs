@@ -1,0 +1,7 @@
+using DG.Tweening;
+using UnityEngine;
+
+
+public class SZ_AT14 : AT_IssueTask
+{
+}
