@@ -1,0 +1,218 @@
+// Stand-in for UnityEngine's static services: Time, Debug, Application, Screen, Random,
+// PlayerPrefs (one JSON file under persistentDataPath), JsonUtility (Unity's field rules on
+// Newtonsoft.Json), ScriptableObject, Resources and the inspector attributes src/ uses.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float realtimeSinceStartup => unscaledTime;
+        public static float timeScale { get; set; } = 1;
+        public static int frameCount { get; private set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
+        internal static float levelStart;
+        public static float timeSinceLevelLoad => time - levelStart;
+        internal static void Advance(float seconds)
+        {
+            unscaledDeltaTime = seconds; deltaTime = seconds * timeScale;
+            unscaledTime += seconds; time += deltaTime; frameCount++;
+        }
+        internal static void Reset()
+        {
+            deltaTime = unscaledDeltaTime = time = unscaledTime = levelStart = 0; frameCount = 0; timeScale = 1;
+        }
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Debug
+    {
+        internal static readonly List<string> logs = new List<string>();
+        internal static readonly List<string> errors = new List<string>();
+        internal static bool quiet;
+        internal static event Action<string> logged;
+        static void Write(LogType type, object message)
+        {
+            string line = (type == LogType.Log ? "" : type + ": ") + message;
+            logs.Add(line);
+            if (type == LogType.Error || type == LogType.Exception || type == LogType.Assert) errors.Add(line);
+            logged?.Invoke(line);
+            if (!quiet) Console.WriteLine(line);
+        }
+        public static void Log(object message) => Write(LogType.Log, message);
+        public static void Log(object message, Object context) => Write(LogType.Log, message);
+        public static void LogWarning(object message) => Write(LogType.Warning, message);
+        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
+        public static void LogError(object message) => Write(LogType.Error, message);
+        public static void LogError(object message, Object context) => Write(LogType.Error, message);
+        public static void LogException(Exception e) => Write(LogType.Exception, e);
+        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
+        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
+    }
+
+    public class UnityException : Exception { public UnityException(string message) : base(message) { } }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
+
+    public static class Application
+    {
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_SAVE_DIR");
+                if (string.IsNullOrEmpty(dir)) dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-save");
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+        public static string dataPath => Path.Combine(persistentDataPath, "Assets");
+        public static string version => "1.0.0";
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
+        public static bool isPlaying => true;
+        /// <summary>The stand-in machine is always online.</summary>
+        public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
+        public static int targetFrameRate { get; set; } = 30;
+        /// <summary>Opens nothing outside; the address is logged.</summary>
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
+        public static void Quit() => Engine.Quit();
+    }
+
+    public static class Screen
+    {
+        public static int width => 1080;
+        public static int height => 1920;
+        public static float dpi => 440;
+    }
+
+    public static class Random
+    {
+        internal static System.Random rng = new System.Random();
+        /// <summary>Max exclusive, as Unity's int overload.</summary>
+        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
+        /// <summary>Max inclusive, as Unity's float overload.</summary>
+        public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
+        public static float value => (float)rng.NextDouble();
+        public static void InitState(int seed) { rng = new System.Random(seed); }
+    }
+
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, object> data;
+        static string FilePath => Path.Combine(Application.persistentDataPath, "playerprefs.json");
+        static Dictionary<string, object> Data
+        {
+            get
+            {
+                if (data == null)
+                {
+                    data = File.Exists(FilePath)
+                        ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath)) ?? new Dictionary<string, object>()
+                        : new Dictionary<string, object>();
+                }
+                return data;
+            }
+        }
+        internal static void Unload() => data = null;
+        public static void SetInt(string key, int value) { Data[key] = value; Save(); }
+        public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && v is long l ? (int)l : v is int i ? i : defaultValue;
+        public static void SetFloat(string key, float value) { Data[key] = value; Save(); }
+        public static float GetFloat(string key, float defaultValue = 0) => Data.TryGetValue(key, out var v) && (v is double || v is float || v is long) ? Convert.ToSingle(v) : defaultValue;
+        public static void SetString(string key, string value) { Data[key] = value; Save(); }
+        public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
+        public static bool HasKey(string key) => Data.ContainsKey(key);
+        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
+        public static void DeleteAll() { Data.Clear(); Save(); }
+        public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data));
+    }
+
+    /// <summary>Unity's rules: public or [SerializeField] fields, no properties, no dictionaries.</summary>
+    public static class JsonUtility
+    {
+        class UnityRules : DefaultContractResolver
+        {
+            protected override List<MemberInfo> GetSerializableMembers(Type t)
+            {
+                var list = new List<MemberInfo>();
+                for (var b = t; b != null && b != typeof(object); b = b.BaseType)
+                    foreach (var f in b.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                        if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsNotSerialized && !f.IsInitOnly
+                            && !(f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)))
+                            list.Insert(0, f);
+                return list;
+            }
+            protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization ms)
+            {
+                var p = base.CreateProperty(member, ms);
+                p.Readable = p.Writable = true;
+                return p;
+            }
+            protected override JsonObjectContract CreateObjectContract(Type t)
+            {
+                var c = base.CreateObjectContract(t);
+                if (t.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null)
+                    c.DefaultCreator = () => Activator.CreateInstance(t, true);
+                return c;
+            }
+        }
+        static readonly JsonSerializerSettings settings = new JsonSerializerSettings
+        {
+            ContractResolver = new UnityRules(),
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
+            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+        };
+        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj, bool prettyPrint) =>
+            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+        public static object FromJson(string json, Type type) =>
+            string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject(json, type, settings);
+        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
+    }
+
+    public static class Resources
+    {
+        /// <summary>No assets ship: a load by name gives a blank placeholder of that name.</summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            var o = (T)Activator.CreateInstance(typeof(T), true);
+            o.name = Path.GetFileName(path);
+            return o;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    public class PropertyAttribute : Attribute { }
+    public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
+    public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1, m_Type2;
+        public RequireComponent(Type a) { m_Type0 = a; }
+        public RequireComponent(Type a, Type b) { m_Type0 = a; m_Type1 = b; }
+        public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
+    }
+}

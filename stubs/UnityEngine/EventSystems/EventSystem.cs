@@ -1,0 +1,77 @@
+// Stand-in for UnityEngine.EventSystems: the pointer event data and handler interfaces; StandIn.Click
+// and drags deliver events through ExecuteEvents as a device would.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+        public GameObject selectedObject { get; set; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left, Right, Middle }
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public Vector2 position { get; set; }
+        public Vector2 delta { get; set; }
+        public Vector2 pressPosition { get; set; }
+        public GameObject pointerPress { get; set; }
+        public GameObject pointerDrag { get; set; }
+        public GameObject pointerEnter { get; set; }
+        public int pointerId { get; set; }
+        public int clickCount { get; set; } = 1;
+        public bool dragging { get; set; }
+        public InputButton button { get; set; }
+        public Camera pressEventCamera => Camera.main;
+        public Camera enterEventCamera => Camera.main;
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+        protected virtual void Awake() { }
+        protected virtual void OnEnable() { }
+        protected virtual void Start() { }
+        protected virtual void OnDisable() { }
+        protected virtual void OnDestroy() { }
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        public static EventSystem current { get; set; }
+        public GameObject currentSelectedGameObject { get; private set; }
+        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+        public bool IsPointerOverGameObject() => false;
+        public bool IsPointerOverGameObject(int pointerId) => false;
+    }
+
+    public static class ExecuteEvents
+    {
+        /// <summary>Sends an event to the handlers on go, or on its nearest parent that has one, as Unity's ExecuteHierarchy does.</summary>
+        internal static GameObject Send<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
+        {
+            for (Transform t = go.transform; t != null; t = t.parent)
+            {
+                var handlers = t.gameObject.GetComponents<T>().Where(h => !(h is Behaviour b) || b.isActiveAndEnabled).ToList();
+                if (handlers.Count == 0) continue;
+                foreach (var h in handlers) Engine.Guard(() => call(h));
+                return t.gameObject;
+            }
+            return null;
+        }
+    }
+}

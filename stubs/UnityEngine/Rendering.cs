@@ -1,0 +1,194 @@
+// Stand-in for Unity's rendering parts (sprites, renderers, canvas, camera, particles, legacy
+// animation): they hold their values and draw nothing. A sprite, font or material is a blank
+// placeholder that carries only its name.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Texture : Object { public int width => 0; public int height => 0; }
+    public class Texture2D : Texture { }
+    public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
+    public class Material : Object
+    {
+        public Material() { }
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { shader = source?.shader; color = source?.color ?? Color.white; }
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+    public class Font : Object { }
+    public class Mesh : Object
+    {
+        public void CombineMeshes(CombineInstance[] combine) { }
+    }
+    public struct CombineInstance { public Mesh mesh; public Matrix4x4 transform; }
+    public struct Matrix4x4 { }
+
+    public class Sprite : Object
+    {
+        public Rect rect => new Rect(0, 0, 100, 100);
+        public Texture2D texture => null;
+        public Vector2 pivot => new Vector2(50, 50);
+        public float pixelsPerUnit => 100;
+        public Bounds bounds => new Bounds(Vector3.zero, Vector3.one);
+    }
+
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents => size * 0.5f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
+    }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public Material material { get; set; } = new Material();
+        public Material sharedMaterial { get => material; set => material = value; }
+    }
+
+    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
+
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Vector2 size { get; set; } = Vector2.one;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+        public SpriteDrawMode drawMode { get; set; }
+        public SpriteMaskInteraction maskInteraction { get; set; }
+    }
+
+    public class SpriteMask : Renderer
+    {
+        public Sprite sprite { get; set; }
+    }
+
+    public class CanvasGroup : Behaviour
+    {
+        public float alpha { get; set; } = 1;
+        public bool interactable { get; set; } = true;
+        public bool blocksRaycasts { get; set; } = true;
+    }
+
+    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+
+    public class Canvas : Behaviour
+    {
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public bool overrideSorting { get; set; }
+        public Camera worldCamera { get; set; }
+        public float planeDistance { get; set; } = 100;
+        public RenderMode renderMode { get; set; }
+    }
+
+    public class Camera : Behaviour
+    {
+        static Camera _main;
+        /// <summary>The scene's camera tagged MainCamera, else one made on first use; fixed 1080×1920 screen.</summary>
+        public static Camera main
+        {
+            get
+            {
+                if (Alive(_main) && _main.gameObject.activeInHierarchy) return _main;
+                foreach (Camera c in Engine.FindObjects(typeof(Camera))) if (c.CompareTag("MainCamera")) return _main = c;
+                var go = new GameObject("Main Camera") { tag = "MainCamera" };
+                go.transform.position = new Vector3(0, 0, -10);
+                return _main = go.AddComponent<Camera>();
+            }
+        }
+        public bool orthographic { get; set; } = true;
+        public float orthographicSize { get; set; } = 9.6f;
+        public float fieldOfView { get; set; } = 60;
+        public Color backgroundColor { get; set; }
+        float UnitsPerPixel => orthographicSize * 2 / Screen.height;
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * UnitsPerPixel, c.y + (p.y - Screen.height / 2f) * UnitsPerPixel, c.z + p.z);
+        }
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 c = transform.position;
+            return new Vector3(Screen.width / 2f + (p.x - c.x) / UnitsPerPixel, Screen.height / 2f + (p.y - c.y) / UnitsPerPixel, p.z - c.z);
+        }
+        public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward);
+    }
+
+    public struct Ray
+    {
+        public Vector3 origin, direction;
+        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        [NonSerialized] bool playing;
+        public bool isPlaying => playing;
+        public void Play() => playing = true;
+        public void Play(bool withChildren) => playing = true;
+        public void Stop() => playing = false;
+        public void Stop(bool withChildren) => playing = false;
+        public void Clear() { }
+    }
+
+    public class AnimationClip : Object { public float length => 1; }
+
+    /// <summary>Legacy animation: keeps the clip name and play state; a clip lasts one second.</summary>
+    public class Animation : Behaviour
+    {
+        [NonSerialized] string playing;
+        [NonSerialized] float end;
+        public AnimationClip clip { get; set; }
+        public bool isPlaying => playing != null && Time.time < end;
+        public bool Play() => Play(clip?.name ?? "default");
+        public bool Play(string animation) { playing = animation; end = Time.time + 1; return true; }
+        public void Stop() => playing = null;
+        public void Stop(string animation) { if (playing == animation) playing = null; }
+        public bool IsPlaying(string animation) => isPlaying && playing == animation;
+    }
+
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
+
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys = new Keyframe[0];
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
+        public float Evaluate(float t)
+        {
+            if (keys.Length == 0) return 0;
+            if (t <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (t <= keys[i].time)
+                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, (t - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+            return keys[keys.Length - 1].value;
+        }
+    }
+}
+
+namespace UnityEngine.U2D
+{
+    /// <summary>An atlas entry loaded by name is a blank placeholder sprite of that name.</summary>
+    public class SpriteAtlas : Object
+    {
+        public Sprite GetSprite(string name) => new Sprite { name = name };
+    }
+}
