@@ -93,6 +93,20 @@ namespace UnityEngine
             return begin != null;
         }
 
+        /// <summary>Touches a world object through the scene's TouchInputController: its click event at the object's screen
+        /// position (the centre of its 2D collider when it has one). False when the object is not active or there is no
+        /// enabled TouchInputController.</summary>
+        public static bool Tap(GameObject go)
+        {
+            if (!Object.Alive(go) || !go.activeInHierarchy) return false;
+            var input = Object.FindObjectsOfType<TouchInputController>().FirstOrDefault(t => t.enabled);
+            if (input == null) return false;
+            var collider = go.GetComponent<Collider2D>();
+            Vector3 world = collider != null ? go.transform.TransformPoint(collider.offset) : go.transform.position;
+            input.SendTap(Camera.main.WorldToScreenPoint(world));
+            return true;
+        }
+
         /// <summary>The active hierarchy as indented text: name, text, sprite, and [click] where it takes clicks.</summary>
         public static string Screen()
         {
