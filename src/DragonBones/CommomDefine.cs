@@ -2,14 +2,6 @@ using DragonBones;
 using UnityEngine;
 
 #region 新手遮罩指引
-/// <summary>
-/// 指引类型的枚举
-/// </summary>
-public enum NewGuideType
-{
-    UiGuide,
-    TouchGuide,
-}
 
 
 /// <summary>

@@ -1,8 +1,8 @@
 // Stand-in for Unity Addressables and ResourceManagement. Loads complete on the next frame: a
 // ScriptableObject key reads Data/<key>.json (its "m_Script" names the type), a GameObject key runs
 // the prefab builder of that key, audio, sprites, atlases, fonts and materials are blank
-// placeholders, and an unknown key fails. The content server is a local folder (GAME_CONTENT_DIR,
-// default ./content): catalog checks, download sizes and downloads copy from it into a cache under
+// placeholders, and an unknown key fails. The content server is a local folder (GAME_CONTENT_DIR; by
+// default an empty folder under persistentDataPath): catalog checks, download sizes and downloads copy from it into a cache under
 // Application.persistentDataPath.
 using System;
 using System.Collections;
@@ -94,7 +94,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
     }
 }
 
-namespace UnityEngine.ResourceManagement.ResourceProviders { }
+namespace UnityEngine.ResourceManagement.ResourceProviders { internal static class NamespaceMarker { } }
 
 namespace UnityEngine.AddressableAssets
 {
@@ -135,7 +135,10 @@ namespace UnityEngine.AddressableAssets
             get
             {
                 string d = Environment.GetEnvironmentVariable("GAME_CONTENT_DIR");
-                return Path.GetFullPath(string.IsNullOrEmpty(d) ? "content" : d);
+                if (!string.IsNullOrEmpty(d)) return Path.GetFullPath(d);
+                d = Path.Combine(Application.persistentDataPath, "content");
+                Directory.CreateDirectory(d);
+                return d;
             }
         }
         internal static string CacheDir => Path.Combine(Application.persistentDataPath, "cache");

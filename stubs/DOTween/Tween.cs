@@ -56,6 +56,9 @@ namespace DG.Tweening
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
             => new ValueTweener<Vector3>(() => getter(), v => setter(v), endValue, duration, Vector3.LerpUnclamped, (a, b) => (b - a).magnitude);
 
+        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
+            => new ValueTweener<Color>(() => getter(), v => setter(v), endValue, duration, Color.LerpUnclamped, null);
+
         internal static Vector2 Lerp2(Vector2 a, Vector2 b, float e) => a + (b - a) * e;
     }
 

@@ -7,6 +7,7 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; internal set; } = 1;
+        public bool LoadAudioData() => true;
     }
 
     public class AudioSource : Behaviour

@@ -78,6 +78,7 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
+        public Vector3 position { get => transform.position; set => transform.position = value; }
         public void MovePosition(Vector3 position) => transform.position = position;
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += force;
     }

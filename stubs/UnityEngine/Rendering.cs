@@ -49,6 +49,7 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
+        public int sortingLayerID { get; set; }
         public Material material { get; set; } = new Material();
         public Material sharedMaterial { get => material; set => material = value; }
     }
@@ -189,6 +190,15 @@ namespace UnityEngine.U2D
     /// <summary>An atlas entry loaded by name is a blank placeholder sprite of that name.</summary>
     public class SpriteAtlas : Object
     {
+        internal string[] names = new string[0];
+        public int spriteCount => names.Length;
         public Sprite GetSprite(string name) => new Sprite { name = name };
+        /// <summary>As Unity: clones of the packed sprites, named with a "(Clone)" suffix.</summary>
+        public int GetSprites(Sprite[] sprites)
+        {
+            int n = Math.Min(sprites.Length, names.Length);
+            for (int i = 0; i < n; i++) sprites[i] = new Sprite { name = names[i] + "(Clone)" };
+            return n;
+        }
     }
 }

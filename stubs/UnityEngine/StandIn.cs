@@ -16,6 +16,10 @@ namespace UnityEngine
         /// <summary>Prefab builders by Addressables key; a GameObject load runs them.</summary>
         public static IDictionary<string, Func<GameObject>> Prefabs => Engine.prefabs;
 
+        /// <summary>A sprite atlas asset (no art) packing blank sprites of these names.</summary>
+        public static U2D.SpriteAtlas Atlas(string name, IEnumerable<string> spriteNames) =>
+            new U2D.SpriteAtlas { name = name, names = spriteNames.ToArray() };
+
         /// <summary>Runs one frame of the given length.</summary>
         public static void Tick(float seconds) => Engine.Tick(seconds);
         /// <summary>Runs frames of 1/30 s for the given time.</summary>

@@ -270,7 +270,7 @@ namespace UnityEngine.UI
     {
         public Vector3 position;
         public Color32 color;
-        public Vector4 uv0;
+        public Vector4 uv0, uv1;
         public static UIVertex simpleVert => new UIVertex { color = new Color32(255, 255, 255, 255) };
     }
 
@@ -284,6 +284,7 @@ namespace UnityEngine.UI
         public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(this.stream); }
         public void AddUIVertexTriangleStream(List<UIVertex> verts) => stream.AddRange(verts);
         public void Clear() => stream.Clear();
+        public void FillMesh(Mesh mesh) { }
         public void Dispose() { }
     }
 

@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Plays the engine's part: registers the scene and prefab builders, loads the launch scene, then
+/// reads commands (show, click NAME, tap NAME, wait SECONDS, quit) from standard input.
+/// </summary>
+public static class Program
+{
+    public static int Main()
+    {
+        Builders.Register();
+        SceneManager.LoadScene(LevelNameDic.LevleNameDictionary[-2]);
+        StandIn.Run(2);
+        string line;
+        while (!StandIn.HasQuit && (line = Console.ReadLine()) != null)
+        {
+            string[] parts = line.Trim().Split(' ', 2);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "":
+                    break;
+                case "show":
+                    Console.Write(StandIn.Screen());
+                    break;
+                case "click":
+                case "tap":
+                    GameObject go = StandIn.Find(arg);
+                    bool done = go != null && (parts[0] == "click" ? StandIn.Click(go) : StandIn.Tap(go));
+                    if (!done) Console.WriteLine(go == null ? $"no active object '{arg}'" : $"'{arg}' takes no {parts[0]}");
+                    StandIn.Run(0.1f);
+                    break;
+                case "wait":
+                    StandIn.Run(float.TryParse(arg, out float s) ? s : 1);
+                    break;
+                case "quit":
+                    StandIn.Quit();
+                    break;
+                default:
+                    Console.WriteLine("commands: show, click NAME, tap NAME, wait SECONDS, quit");
+                    break;
+            }
+        }
+        if (!StandIn.HasQuit)
+        {
+            StandIn.Run(3);
+            StandIn.Quit();
+        }
+        return 0;
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// First object of the loading screen: once the game info is read it starts the resource check
+/// (onResourcemonitoring with the content address), and it holds the few texts shown before
+/// localization is loaded.
+/// </summary>
+public class GameInfoCheck : MonoBehaviour
+{
+    private static readonly Dictionary<int, string> launchTexts = new Dictionary<int, string>
+    {
+        { 37, "资源检查完成，进入游戏" },
+        { 38, "正在检查资源…" },
+    };
+
+    [Header("内容地址")]
+    public string remoteUrl = "";
+
+    public event Action<string> onResourcemonitoring;
+    public event Action<string, float> OnShowSlider;
+
+    private void Start()
+    {
+        OnShowSlider?.Invoke(GetLanguage(38), 0f);
+        onResourcemonitoring?.Invoke(remoteUrl);
+    }
+
+    public string GetLanguage(int id)
+    {
+        return launchTexts.TryGetValue(id, out string text) ? text : id.ToString();
+    }
+}
