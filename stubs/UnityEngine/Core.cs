@@ -161,9 +161,11 @@ namespace UnityEngine
             }
             protected override JsonObjectContract CreateObjectContract(Type t)
             {
+                // Unity runs a parameterless constructor where there is one and no constructor otherwise.
                 var c = base.CreateObjectContract(t);
-                if (t.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null)
-                    c.DefaultCreator = () => Activator.CreateInstance(t, true);
+                bool hasDefault = t.GetConstructor(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null) != null;
+                c.DefaultCreator = hasDefault ? () => Activator.CreateInstance(t, true) : () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+                c.DefaultCreatorNonPublic = false;
                 return c;
             }
         }
