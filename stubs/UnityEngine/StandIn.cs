@@ -63,9 +63,15 @@ namespace UnityEngine
         {
             if (!Object.Alive(go) || !go.activeInHierarchy) return false;
             for (var t = go.transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts)) return false;
+                if (t.gameObject.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts) || Hidden(t)) return false;
             return true;
         }
+
+        /// <summary>A disabled Canvas draws nothing and takes no input below it.</summary>
+        static bool Hidden(Transform t) => t.gameObject.GetComponents<Canvas>().Any(c => !c.enabled);
+
+        /// <summary>The prefab asset of that key, as a scene's reference to it would give (its builder runs once).</summary>
+        public static GameObject Prefab(string key) => Engine.LoadPrefab(key) ?? throw new ArgumentException("no prefab builder for " + key);
 
         static PointerEventData Pointer(GameObject go) => new PointerEventData(EventSystem.current)
         {
@@ -111,12 +117,12 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The active hierarchy as indented text: name, text, sprite, and [click] where it takes clicks.</summary>
+        /// <summary>The active hierarchy as indented text (what a disabled Canvas hides left out): name, text, sprite, and [click] where it takes clicks.</summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
             foreach (var go in Engine.objects.ToList())
-                if (!go.isAsset && Object.Alive(go) && go.transform.parent == null && go.activeInHierarchy) Describe(go.transform, 0, sb);
+                if (!go.isAsset && Object.Alive(go) && go.transform.parent == null && go.activeInHierarchy && !Hidden(go.transform)) Describe(go.transform, 0, sb);
             return sb.ToString();
         }
 
@@ -132,7 +138,7 @@ namespace UnityEngine
                 || go.GetComponents<IPointerClickHandler>().Any(h => !(h is Selectable) && (!(h is Behaviour b) || b.enabled));
             if (clicks) sb.Append(" [click]");
             sb.AppendLine();
-            foreach (Transform c in t.children.ToList()) if (c.gameObject.activeSelf) Describe(c, depth + 1, sb);
+            foreach (Transform c in t.children.ToList()) if (c.gameObject.activeSelf && !Hidden(c)) Describe(c, depth + 1, sb);
         }
     }
 }

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts as a fresh run of the game: an empty engine, the game's statics as at start,
+/// its own save folder and content-server folder, and the host's builders registered.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    protected string ContentDir => Path.Combine(SaveDir, "server");
+
+    protected GameTest()
+    {
+        Directory.CreateDirectory(ContentDir);
+        Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
+        Environment.SetEnvironmentVariable("GAME_CONTENT_DIR", ContentDir);
+        Restart();
+    }
+
+    /// <summary>A new start of the program on the same save folder.</summary>
+    protected void Restart()
+    {
+        StandIn.Reset();
+        StandIn.Quiet = true;
+        ResetStatics();
+        Builders.Register();
+    }
+
+    /// <summary>Starts the game as the host does and runs until the hall (or the given time).</summary>
+    protected void Launch(float seconds = 2)
+    {
+        SceneManager.LoadScene(LevelNameDic.LevleNameDictionary[-2]);
+        StandIn.Run(seconds);
+    }
+
+    protected static GameObject Find(string nameOrPath) =>
+        StandIn.Find(nameOrPath) ?? throw new Xunit.Sdk.XunitException($"no active '{nameOrPath}' on screen:\n{StandIn.Screen()}");
+
+    protected static void Click(string nameOrPath, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Click(Find(nameOrPath)), nameOrPath + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    protected static void NoErrors() => Assert.True(StandIn.Errors.Count == 0, string.Join("\n", StandIn.Errors));
+
+    /// <summary>Static fields of the game's classes back to their start values, as in a new process.</summary>
+    static void ResetStatics()
+    {
+        var types = typeof(HCUtils).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+        var closed = new HashSet<Type>();
+        foreach (var t in types)
+            for (var b = t.BaseType; b != null; b = b.BaseType)
+                if (b.IsGenericType && b.Assembly == typeof(HCUtils).Assembly) closed.Add(b);
+        foreach (var t in types.Concat(closed))
+        {
+            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+        }
+    }
+
+    public void Dispose()
+    {
+        StandIn.Reset();
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+    }
+}
