@@ -64,10 +64,10 @@ public class LevelChooseWindow : HallWindowBase
         var values = MonoSingleton<CFGMananger>.Instance.GetDynamicText(new[] { 30047, 30048, 30049 });
         _footInfo.font = values.font;
         //拼接新字符串
-        _footInfo.text = string.Format("{0}{1}{2}", values.text[0], _temp._unlockThreshold, values.text[1]);
+        _footInfo.text = string.Format("{0}{1}{2}", values.texts[0], _temp._unlockThreshold, values.texts[1]);
         if (Random.value <= 0.5f)
         {
-            _footInfo.text = string.Format(values.text[2]);
+            _footInfo.text = string.Format(values.texts[2]);
         }
     }
 

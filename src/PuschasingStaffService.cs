@@ -151,7 +151,7 @@ public class PuschasingStaffService : HallWindowBase
         var _textts = MonoSingleton<CFGMananger>.Instance.GetDynamicText(new int[] { 30020, 30021 });
         _purchasingInfo.font = _textts.font;
         // Yield equals base count times filled slots, for example base 5 with 3 staff gives 15.
-        _purchasingEffectiveness = $"{_textts.text[0]}{GetBaseCount() * (GetShowStaffCount())}{_textts.text[1]}";
+        _purchasingEffectiveness = $"{_textts.texts[0]}{GetBaseCount() * (GetShowStaffCount())}{_textts.texts[1]}";
 
         _purchasingInfo.text = _purchasingCityName + _purchasingTime + _purchasingEffectiveness;
     }
@@ -164,7 +164,7 @@ public class PuschasingStaffService : HallWindowBase
 
         var _textts = MonoSingleton<CFGMananger>.Instance.GetDynamicText(new int[] {30022, 30023});
         _purchasingInfo.font = _textts.font;
-        _purchasingCityName = _textts.text[0] +
+        _purchasingCityName = _textts.texts[0] +
                               (_currentCity._mapProvinceName.Equals(CFGMananger.Instance.GetDynamicText(30073).text)
                                   ? _currentCity._mapName
                                   : _currentCity._mapProvinceName) +
@@ -173,7 +173,7 @@ public class PuschasingStaffService : HallWindowBase
         // dropped.
         TimeSpan ts = TimeSpan.FromSeconds(_cityInfo._purchasingTime);
         string formattedTime = ts.ToString(@"hh\:mm\:ss");
-        _purchasingTime = _textts.text[1] + formattedTime + "\n";
+        _purchasingTime = _textts.texts[1] + formattedTime + "\n";
 
         FLashInfo();
     }
