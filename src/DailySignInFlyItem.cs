@@ -44,7 +44,7 @@ public class DailySignInFlyItem : MonoBehaviour
 
     }
 
-    public void PowerFly(int count, TweenCallback callBack)
+    public void PowerFly(int count, TweenCallback callBack = null)
     {
         HCUtils.Show(txt_BlueCount.gameObject);
         txt_BlueCount.text = count.ToString();

@@ -50,7 +50,7 @@ public class DayAwardItem : MonoBehaviour
         }
 
 
-        if (awardState == AwardState.Null)
+        if (awardState == AwardState.None)
         {
             Debug.LogError("未初始化请检查！");
         }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using Object = UnityEngine.Object;
 using System.Linq;
 
-public class ExpandCommon
+public static class ExpandCommon
 {
     private static List<int> _findList;
     #region List 洗牌
@@ -404,7 +404,7 @@ public class ExpandCommon
     /// </summary>
     /// <param name="_probabilityList"></param>
     /// <returns></returns>
-    public static int RadomForProbability(List<float> _probabilityList)
+    public static int RadomForProbability(this List<float> _probabilityList)
     {
         // The list is static and shared across calls, so each call clears and rebuilds it.
         _findList = _findList ?? new List<int>();
@@ -432,7 +432,7 @@ public class ExpandCommon
     /// 获取文件大小(严格按照进制转换)
     /// </summary>
     /// <param name="size">文件大小</param>
-    public static string GetFileSize(long size)
+    public static string GetFileSize(this long size)
     {
         // The base is 1024 with two decimals in the current culture, so 1536 gives "1.50K"; below
         // 1024 whole bytes are shown.

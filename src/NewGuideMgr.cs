@@ -96,7 +96,7 @@ public class NewGuideMgr : MonoBehaviour
     /// 外部开始引导
     /// </summary>
     /// <param name="navId"></param>
-    public void StartGuide(int navId,Action _callBack)
+    public void StartGuide(int navId,Action _callBack = null)
     {
         HCUtils.DLog(navId);
         callBack = _callBack;

@@ -59,9 +59,9 @@ public class NewGuideNavNode : MonoBehaviour
     //加载NodeToDic
     private void AddNavNodInToDic()
     {
-        // Only names at or above _1000 self-register on Awake; lower names must be added through
+        // Only names at or above 1000 self-register on Awake; lower names must be added through
         // AddNavNodeInDic.
-        if (guideName != GuideNavNodeName.NONE && guideNavNodeDic.ContainsKey(guideName) == false && guideName >= GuideNavNodeName._1000) // >= 1000
+        if (guideName != GuideNavNodeName.None && guideNavNodeDic.ContainsKey(guideName) == false && guideName >= GuideNavNodeName.DH_MINER) // >= 1000
         {
             guideNavNodeDic.Add(guideName, this);
         }

@@ -153,11 +153,11 @@ public class OrderGoodFingerService : MonoBehaviour
         switch (_addType)
         {
             //保留
-            case GoodFingerAddType.Save:
+            case GoodFingerAddType.Accumulate:
                 break;
             //不保留
             case GoodFingerAddType.Total:
-                // In Total mode the count restarts at zero on every level-up. In Save mode the
+                // In Total mode the count restarts at zero on every level-up. In Accumulate mode the
                 // count carries over.
                 _OrderDataAsset.CurGetGoodFingerCount = 0;
                 break;

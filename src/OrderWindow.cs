@@ -242,7 +242,7 @@ public class OrderWindow : HallWindowBase
             // Saved orders are rebuilt with level 0. Orders made by BuilDOneOrder take the current
             // order level instead.
             itemdata = new OrderWindowItemData(_orderDataAsset.OrdersIDs[i], 0, _orderDataAsset.OrdersHeadIDs[i]);
-            OrderItemState state = itemdata.IsCompleted ? OrderItemState.Complete : OrderItemState.Normal;
+            OrderItemState state = itemdata.IsCompleted ? OrderItemState.Complete : OrderItemState.UnComplete;
             _orderDataAsset.OrdersStates.Add(state);
             _tempDataList.Add(itemdata);
         }
@@ -741,7 +741,7 @@ public class OrderWindow : HallWindowBase
             _orderDataAsset.OrdersIDs.Insert(0, _addorders[i].GetItemID());
             curser = _addorders[i] as OrderWindowItemData;
             _orderDataAsset.OrdersHeadIDs.Insert(0, curser._headId);
-            _orderDataAsset.OrdersStates.Insert(0, curser.IsCompleted ? OrderItemState.Complete : OrderItemState.Normal);
+            _orderDataAsset.OrdersStates.Insert(0, curser.IsCompleted ? OrderItemState.Complete : OrderItemState.UnComplete);
         }
         _scrollViewResue.ControlScrollToTop(() =>
         {
@@ -872,7 +872,7 @@ public class OrderWindow : HallWindowBase
 
             tempdata = _tempDataList[i] as OrderWindowItemData;
             _orderDataAsset.OrdersHeadIDs.Add(tempdata._headId);
-            _orderDataAsset.OrdersStates.Add(tempdata.IsCompleted ? OrderItemState.Complete : OrderItemState.Normal);
+            _orderDataAsset.OrdersStates.Add(tempdata.IsCompleted ? OrderItemState.Complete : OrderItemState.UnComplete);
             _newAddItemIDs.Add(0);
             for (int j = 0; j < _newAddItemIDs.Count - 1; j++)
             {
@@ -1047,7 +1047,7 @@ public class OrderWindow : HallWindowBase
 
             orderWindowItemData = _tempDataList[i] as OrderWindowItemData;
             _orderDataAsset.OrdersHeadIDs.Add(orderWindowItemData._headId);
-            _orderDataAsset.OrdersStates.Add(orderWindowItemData.IsCompleted ? OrderItemState.Complete : OrderItemState.Normal);
+            _orderDataAsset.OrdersStates.Add(orderWindowItemData.IsCompleted ? OrderItemState.Complete : OrderItemState.UnComplete);
             _newAddItemIDs.Add(0);
             for (int j = 0; j < _newAddItemIDs.Count - 1; j++)
             {

@@ -393,7 +393,7 @@ public class PassCollectBox : MonoBehaviour
         }
         else
         {
-            LevelCommonEffectMgr.Instance.GetPreFinishGameIsSure_YJTc().OpenWindow();
+            LevelCommonEffectMgr.Instance.GetPreFinishGameIsSure_YJTc().OpenWindow(0);
         }
         
         
@@ -435,7 +435,7 @@ public class PassCollectBox : MonoBehaviour
     {
         if (nowChooseModel == _collectModel)
         {
-            if (_collectModel.itemType == CollectType.none)
+            if (_collectModel.itemType == CollectType.None)
             {
                 nowChooseModel.Down();
                 nowChooseModel = null;
@@ -463,7 +463,7 @@ public class PassCollectBox : MonoBehaviour
             }
 
             nowChooseModel.Up();
-            if (_collectModel.itemType != CollectType.none)
+            if (_collectModel.itemType != CollectType.None)
             {
                 if (_collectModel.itemType == CollectType.collectElement)
                 {
