@@ -39,6 +39,7 @@ public class ADMgr : MonoSingleton<ADMgr>
     protected override void Awake()
     {
         base.Awake();
+        DontDestroyOnLoad(gameObject);
         isShowAd = PlayerPrefs.GetInt(AdStateKey, 0) == 1;
     }
 

@@ -2,15 +2,26 @@
 // for reports on the next frame that it was watched to the end, or, when a test sets CloseEarly,
 // that the player closed it early (no reward). StandIn.Reset puts the switch back.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace AdSdk
 {
     public static class AdNetwork
     {
+        class PendingAd
+        {
+            public int frame;
+            public bool watched;
+            public Action<bool> onEnd;
+        }
+
+        static readonly List<PendingAd> pending = new List<PendingAd>();
+
         static AdNetwork()
         {
-            Engine.OnReset += () => { CloseEarly = false; ShownCount = 0; };
+            Engine.OnUpdate += Update;
+            Engine.OnReset += () => { CloseEarly = false; ShownCount = 0; pending.Clear(); };
         }
 
         /// <summary>Test switch: true makes every ad report closed early (not watched). Default false.</summary>
@@ -23,8 +34,18 @@ namespace AdSdk
         public static void ShowRewardedAd(string placement, Action<bool> onEnd)
         {
             ShownCount++;
-            bool watched = !CloseEarly;
-            Engine.Delay(0, () => onEnd?.Invoke(watched));
+            pending.Add(new PendingAd { frame = Time.frameCount, watched = !CloseEarly, onEnd = onEnd });
+        }
+
+        static void Update()
+        {
+            foreach (var ad in pending.ToArray())
+            {
+                if (ad.frame >= Time.frameCount) continue;
+                pending.Remove(ad);
+                try { ad.onEnd?.Invoke(ad.watched); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
         }
     }
 }
