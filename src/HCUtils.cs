@@ -50,6 +50,18 @@ public static class HCUtils
         return absoluteID - cityID * (isSouvenir ? SouvenirCountPerCity : SpecialtyCountPerCity);
     }
 
+    /// <summary>Converts every id of the list in place.</summary>
+    public static void ConvertToAbsoluteID(List<int> relativeIDs, int cityID, bool isSouvenir = false)
+    {
+        for (int i = 0; i < relativeIDs.Count; i++) relativeIDs[i] = ConvertToAbsoluteID(relativeIDs[i], cityID, isSouvenir);
+    }
+
+    /// <summary>Converts every id of the list in place.</summary>
+    public static void ConvertToRelativeID(List<int> absoluteIDs, int cityID, bool isSouvenir = true)
+    {
+        for (int i = 0; i < absoluteIDs.Count; i++) absoluteIDs[i] = ConvertToRelativeID(absoluteIDs[i], cityID, isSouvenir);
+    }
+
     /// <summary>The city of an absolute souvenir id.</summary>
     public static int BaseRelativeIDGetCityID(int absoluteSouID)
     {

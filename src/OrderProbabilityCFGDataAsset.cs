@@ -10,7 +10,7 @@ public class OrderProbabilityCFGDataAsset : BaseCFG
     public class ProbabilityItem
     {
         public float _OrderProbability;
-        public float _OrderMultiple;
+        public int _OrderMultiple;
     }
 
     [System.Serializable]

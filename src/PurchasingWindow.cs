@@ -80,7 +80,7 @@ public class PurchasingWindow : HallWindowBase
         for (int i = 0; i < _purchasingData.CityPurchasingDatas.Count; i++)
         {
             // Relies on the enum order: every state at or after Open counts as open.
-            if ((int)_purchasingData.CityPurchasingDatas[i].CityState>=(int)PythingIsCompleteState.Open)
+            if ((int)_purchasingData.CityPurchasingDatas[i].CityState>=(int)PurchasingCityState.UnLock)
             {
                 return true;
             }

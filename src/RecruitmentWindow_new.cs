@@ -320,7 +320,7 @@ public class RecruitmentWindow_new : HallWindowBase
     {
         for (int i = 0; i < _purchasingDataAsset.CityPurchasingDatas.Count; i++)
         {
-            if (_purchasingDataAsset.CityPurchasingDatas[i].CityState > CityState.CityPurchasing)
+            if (_purchasingDataAsset.CityPurchasingDatas[i].CityState > PurchasingCityState.Lock)
             {
                 return true;
             }

@@ -386,7 +386,7 @@ public class WareHourseWindow : HallWindowBase
         }
 
         //统计埋点
-        MonoSingleton<StatisticsMgr>.Instance.SetEvent(AnalyticsName.cangku_qcsm);
+        MonoSingleton<StatisticsMgr>.Instance.SetEvent(YMPoint.cangku_qcsm);
 
         //播放金币背景动画
         _HourseDeleteWindow.InitAddGoldEffect();
@@ -479,7 +479,7 @@ public class WareHourseWindow : HallWindowBase
         // The level and capacity rise only when gold is enough.
         if (HallRoomService.Instance.DetermineGoldsIsEnough(_curClickNeedMoney))
         {
-            MonoSingleton<StatisticsMgr>.Instance.SetEvent(AnalyticsName.cangku_sjcs);
+            MonoSingleton<StatisticsMgr>.Instance.SetEvent(YMPoint.cangku_sjcs);
             // Capacity is set to the new level's value, not added to the old one.
             _wareHourseData.WarehourseLevel += 1;
 
@@ -487,7 +487,7 @@ public class WareHourseWindow : HallWindowBase
 
             _wareHourseData.WarehourseCount = _addCount;
 
-            MonoSingleton<StatisticsMgr>.Instance.SetEvent(AnalyticsName.cangku_sj_n, _wareHourseData.WarehourseLevel.ToString());
+            MonoSingleton<StatisticsMgr>.Instance.SetEvent(YMPoint.cangku_sj_n, _wareHourseData.WarehourseLevel.ToString());
 
             HallRoomBuilder.instance.GetTipsPopUpsWindow().ShowTipsPopUpsWindow(20009);
         }

@@ -6,7 +6,8 @@ namespace DG.Tweening
 {
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) t.ease = ease; return t; }
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween { if (t != null) { t.ease = ease; t.easeCurve = null; } return t; }
+        public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { if (t != null) t.easeCurve = curve; return t; }
         /// <summary>-1 loops forever (played once inside a sequence).</summary>
         public static T SetLoops<T>(this T t, int loops) where T : Tween { if (t != null && !t.started) t.loops = loops; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween

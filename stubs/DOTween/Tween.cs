@@ -70,6 +70,7 @@ namespace DG.Tweening
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease ease;
+        internal AnimationCurve easeCurve;
         internal bool speedBased;
         internal TweenCallback onStart, onPlay, onUpdate, onStepComplete, onComplete, onKill;
 
@@ -216,7 +217,7 @@ namespace DG.Tweening
         internal override void Render(float lt, float p, bool forward)
         {
             if (TargetDead()) return;
-            Apply(Eases.Evaluate(ease, p));
+            Apply(easeCurve != null ? easeCurve.Evaluate(p) : Eases.Evaluate(ease, p));
         }
     }
 

@@ -577,6 +577,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear();
             pendingDestroy.Clear(); pendingAwake.Clear(); built = null; building = buildingAsset = 0;
             inTick = quitting = false; pendingScene = null; activeScene = "";
