@@ -1,17 +1,21 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 /// <summary>
 /// The scene and prefab builders: what the game's scene and prefab files would hold, placed with
-/// the game's own classes. Fields a builder does not set are filled by the stand-in engine.
+/// the game's own classes. Serialized fields a builder leaves unset are filled by the stand-in
+/// engine (a blank child named after the field, or the scene's instance of a game class).
 /// </summary>
-public static class Builders
+public static partial class Builders
 {
     public static void Register()
     {
         StandIn.Scenes[LevelNameDic.LevleNameDictionary[-2]] = Launch;
+        RegisterHall();
     }
 
     /// <summary>Sets a serialized field, public or private, as a scene file would.</summary>
@@ -32,9 +36,30 @@ public static class Builders
         return go;
     }
 
+    /// <summary>A UI object (RectTransform) with the given components.</summary>
+    static GameObject Ui(string name, Transform parent, params Type[] components) =>
+        Add(name, parent, new[] { typeof(RectTransform) }.Concat(components).ToArray());
+
+    static T Ui<T>(string name, Transform parent) where T : Component => Ui(name, parent, typeof(T)).GetComponent<T>();
+
+    static Text Txt(string name, Transform parent, string text = "")
+    {
+        Text t = Ui<Text>(name, parent);
+        t.text = text;
+        return t;
+    }
+
+    /// <summary>A button with an image and its label as first child.</summary>
+    static Button Btn(string name, Transform parent, string label = "")
+    {
+        GameObject go = Ui(name, parent, typeof(Image), typeof(Button));
+        Txt("txt", go.transform, label);
+        return go.GetComponent<Button>();
+    }
+
     static void Camera()
     {
-        GameObject cam = Add("Main Camera", null, typeof(Camera), typeof(TouchInputController), typeof(MobileTouchCamera));
+        GameObject cam = Add("Main Camera", null, typeof(Camera), typeof(TouchInputController), typeof(MobileTouchCamera), typeof(TouchElementContentController));
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 0, -10);
         Add("EventSystem", null, typeof(EventSystem));

@@ -4,13 +4,19 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the loaded localization and config assets: texts of the current language and the
-/// config sections by type.
+/// config sections by type. Loaded once at launch and kept across scenes.
 /// </summary>
 public class CFGMananger : MonoSingleton<CFGMananger>
 {
     private WLocalLizationAsset _localization;
     private WCFGDataAsset _cfg;
     private readonly Dictionary<Type, BaseCFG> _cfgs = new Dictionary<Type, BaseCFG>();
+
+    protected override void Awake()
+    {
+        base.Awake();
+        DontDestroyOnLoad(gameObject);
+    }
 
     public void SetWLocalizationDataAsset(WLocalLizationAsset asset)
     {

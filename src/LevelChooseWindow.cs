@@ -170,8 +170,8 @@ public class LevelChooseWindow : HallWindowBase
             _hallData.CurEnterCityID = nowShowLevelID;
             MonoSingleton<DataManager>.Instance.localSaveStruct.PlayerDataAsset.TodayEnterLevelCount += 1;
             MonoSingleton<SceneTranslation>.Instance.LoadScene(LevelNameDic.LevleNameDictionary[nowShowLevelID]);
+            MonoSingleton<HallRoomService>.Instance.ChangePhysicalStrength(-1);
         }
-        MonoSingleton<HallRoomService>.Instance.ChangePhysicalStrength(-1);
         
     }
 }

@@ -522,9 +522,8 @@ public class LevleModuelService : MonoBehaviour
             }
             InitCityModule();
             ShowFlashAllOrders();
+            MonoSingleton<HallRoomService>.Instance.ChangeGold(-_cost, null, true);
         }
-        // Gold is deducted after the check whether or not it passed.
-        MonoSingleton<HallRoomService>.Instance.ChangeGold(-_cost, null, true);
     }
 
     void ShowFlashAllOrders()
