@@ -168,6 +168,7 @@ namespace UnityEngine.AddressableAssets
                     .Select(a => a.GetType(script)).FirstOrDefault(x => x != null) ?? throw new InvalidKeyException(key, t);
                 var so = (ScriptableObject)JsonUtility.FromJson(json, concrete);
                 so.name = key;
+                Debug.Log($"[Addressables] loaded {key}");
                 return so;
             }
             if (t == typeof(GameObject)) return Engine.LoadPrefab(key) ?? throw new InvalidKeyException(key, t);

@@ -196,6 +196,7 @@ namespace UnityEngine
             }
             foreach (var go in objects.Where(o => !o.isAsset && o.transform.parent == null && !o.dontDestroy).ToList()) DestroyNow(go);
             activeScene = name;
+            Debug.Log($"[SceneManager] loading scene {name}");
             Time.levelStart = Time.time;
             BeginBuild();
             try { Guard(builder); }
