@@ -404,7 +404,6 @@ namespace UnityEngine
         // ---------- destroy ----------
         internal static void QueueDestroy(Object o)
         {
-            if (!inTick) { DestroyNow(o); return; }
             if (!pendingDestroy.Contains(o)) pendingDestroy.Add(o);
         }
         internal static void DestroyNow(Object o)

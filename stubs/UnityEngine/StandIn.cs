@@ -86,7 +86,7 @@ namespace UnityEngine
             var down = ExecuteEvents.Send<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             var up = ExecuteEvents.Send<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             var click = ExecuteEvents.Send<IPointerClickHandler>(go, h => h.OnPointerClick(data));
-            return down != null || up != null || click != null;
+            return !(down is null && up is null && click is null);
         }
 
         /// <summary>Drags a UI object by delta (screen pixels): begin, one drag step, end.</summary>
@@ -100,7 +100,7 @@ namespace UnityEngine
             data.position += delta;
             ExecuteEvents.Send<IDragHandler>(go, h => h.OnDrag(data));
             ExecuteEvents.Send<IEndDragHandler>(go, h => h.OnEndDrag(data));
-            return begin != null;
+            return !(begin is null);
         }
 
         /// <summary>Touches a world object through the scene's TouchInputController: its click event at the object's screen

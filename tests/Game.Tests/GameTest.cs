@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -53,21 +54,29 @@ public abstract class GameTest : IDisposable
 
     protected static void NoErrors() => Assert.True(StandIn.Errors.Count == 0, string.Join("\n", StandIn.Errors));
 
+    static Dictionary<FieldInfo, object> startValues;
+
     /// <summary>Static fields of the game's classes back to their start values, as in a new process.</summary>
     static void ResetStatics()
     {
-        var types = typeof(HCUtils).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
-        var closed = new HashSet<Type>();
-        foreach (var t in types)
-            for (var b = t.BaseType; b != null; b = b.BaseType)
-                if (b.IsGenericType && b.Assembly == typeof(HCUtils).Assembly) closed.Add(b);
-        foreach (var t in types.Concat(closed))
+        if (startValues == null)
         {
-            foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
+            var types = typeof(HCUtils).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+            foreach (var t in types.ToList())
+                for (var b = t.BaseType; b != null; b = b.BaseType)
+                    if (b.IsGenericType && b.Assembly == typeof(HCUtils).Assembly && !types.Contains(b)) types.Add(b);
+            startValues = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+        }
+        foreach (var (f, v) in startValues)
+        {
+            if (!f.IsInitOnly) f.SetValue(null, Copy(v));
+            else if (f.GetValue(null) is IList list && !list.IsFixedSize) { list.Clear(); foreach (var x in (IList)v) list.Add(x); }
+            else if (f.GetValue(null) is IDictionary dic) { dic.Clear(); foreach (DictionaryEntry x in (IDictionary)v) dic.Add(x.Key, x.Value); }
         }
     }
+
+    static object Copy(object v) => v is Array a ? a.Clone() : (v is IList || v is IDictionary) ? Activator.CreateInstance(v.GetType(), v) : v;
 
     public void Dispose()
     {
