@@ -46,7 +46,7 @@ namespace UnityEngine
         /// <summary>The host quitting (OnApplicationQuit).</summary>
         public static void Quit() => Engine.Quit();
 
-        /// <summary>The first active object of that name, or of that path (its first part at any depth).</summary>
+        /// <summary>The first object on screen (active, under no disabled Canvas) of that name, or of that path (its first part at any depth).</summary>
         public static GameObject Find(string nameOrPath)
         {
             string[] parts = nameOrPath.Split(new[] { '/' }, 2);
@@ -54,17 +54,23 @@ namespace UnityEngine
             {
                 if (go.isAsset || !Object.Alive(go) || !go.activeInHierarchy || go.name != parts[0]) continue;
                 var t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                if (t != null && t.gameObject.activeInHierarchy && !OffScreen(t)) return t.gameObject;
             }
             return null;
+        }
+
+        static bool OffScreen(Transform t)
+        {
+            for (; t != null; t = t.parent) if (Hidden(t)) return true;
+            return false;
         }
 
         static bool Reachable(GameObject go)
         {
             if (!Object.Alive(go) || !go.activeInHierarchy) return false;
             for (var t = go.transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts) || Hidden(t)) return false;
-            return true;
+                if (t.gameObject.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts)) return false;
+            return !OffScreen(go.transform);
         }
 
         /// <summary>A disabled Canvas draws nothing and takes no input below it.</summary>
