@@ -23,7 +23,14 @@ public static partial class Builders
             w._cancleBtnGameObject = Btn("btn_Cancel", main);
             w._confirmButtonGameObject = Btn("btn_Confirm", main);
         });
-        StandIn.Prefabs["TipsPopUpsWindow"] = () => Window<TipsPopUpsWindow>("TipsPopUpsWindow", null);
+        StandIn.Prefabs["TipsPopUpsWindow"] = () => Window<TipsPopUpsWindow>("TipsPopUpsWindow", (w, main) =>
+        {
+            w._infoContent = Txt("_infoContent", main);
+            TipsPopUpsWindowAni ani = w.gameObject.AddComponent<TipsPopUpsWindowAni>();
+            ani._mainTransform = main;
+            ani._cavasGroup = main.gameObject.AddComponent<CanvasGroup>();
+            w._windowAni = ani;
+        });
         StandIn.Prefabs["LevelChooseWindow"] = () => Window<LevelChooseWindow>("LevelChooseWindow", null);
         StandIn.Prefabs["GetRewardWindow"] = () => Window<GetRewardWindow>("GetRewardWindow", null);
     }
@@ -47,7 +54,7 @@ public static partial class Builders
         return root;
     }
 
-    /// <summary>A hall window: a canvas (off until opened), its window class, the plain window animation, main and a back button.</summary>
+    /// <summary>A hall window: a canvas (off until opened), its window class, main, a back button, and the plain window animation unless the build gives another.</summary>
     static GameObject Window<T>(string name, Action<T, Transform> build, Transform parent = null) where T : HallWindowBase
     {
         GameObject root = Ui(name, parent, typeof(Canvas), typeof(GraphicRaycaster));
@@ -58,8 +65,8 @@ public static partial class Builders
         window._AllCanvas = new List<Canvas> { root.GetComponent<Canvas>() };
         window._AllCRaycasters = new List<GraphicRaycaster> { root.GetComponent<GraphicRaycaster>() };
         window._btnBack = Btn("btn_Back", window._mainObj.transform);
-        window._windowAni = root.AddComponent<HallWindowAni>();
         build?.Invoke(window, window._mainObj.transform);
+        if (window._windowAni == null) window._windowAni = root.AddComponent<HallWindowAni>();
         return root;
     }
 

@@ -516,9 +516,9 @@ public class OrderWindow : HallWindowBase
             _pronility[0] = 0;
         }
 
-        // A weight at level 0 has no previous level. Otherwise the previous-level weight is folded
-        // in once that level reaches its quota.
-        if (curlevel > 0 && GetNextLevleOrderCountIsFull(curlevel - 1, _pronility[2], _nowIDs))
+        // Level 0 has no previous level, so its weight is folded in at once. Otherwise the
+        // previous-level weight is folded in once that level reaches its quota.
+        if (curlevel == 0 || GetNextLevleOrderCountIsFull(curlevel - 1, _pronility[2], _nowIDs))
         {
             _pronility[1] += _pronility[2];
             _pronility[2] = 0;

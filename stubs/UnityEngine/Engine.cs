@@ -225,6 +225,7 @@ namespace UnityEngine
             if (v is Object uo ? Object.Alive(uo) : v != null) return;
             if (typeof(Object).IsAssignableFrom(t))
             {
+                if (f.IsDefined(typeof(HideInInspector), false)) return; // nothing wires a hidden reference
                 if (t.IsAbstract || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) return;
                 if (t.Assembly != typeof(Engine).Assembly)
                 {

@@ -59,7 +59,7 @@ public class HallTests : GameTest
 
         Assert.False(hall.DetermineGoldsIsEnough(151));
         StandIn.Run(0.5f);
-        Assert.Equal("金币不足！", TextOf("TipsPopUpsWindow(Clone)/_infoContent"));
+        Assert.Equal("金币不足！", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
         hall.ChangeGold(-151);
         Assert.Equal(150, Save.PlayerDataAsset.GoldCount);
 
@@ -113,7 +113,7 @@ public class HallTests : GameTest
         Assert.Null(StandIn.Find("TipsWindow(Clone)/main"));
 
         HallRoomBuilder.instance.GetTipsPopUpsWindow().ShowTipsPopUpsWindow(20005);
-        Assert.Equal("请先解锁上一个城市", TextOf("TipsPopUpsWindow(Clone)/_infoContent"));
+        Assert.Equal("请先解锁上一个城市", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
         NoErrors();
     }
 
