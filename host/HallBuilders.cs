@@ -31,8 +31,14 @@ public static partial class Builders
             ani._cavasGroup = main.gameObject.AddComponent<CanvasGroup>();
             w._windowAni = ani;
         });
-        StandIn.Prefabs["LevelChooseWindow"] = () => Window<LevelChooseWindow>("LevelChooseWindow", null);
-        StandIn.Prefabs["GetRewardWindow"] = () => Window<GetRewardWindow>("GetRewardWindow", null);
+        StandIn.Prefabs["LevelChooseWindow"] = () => Window<LevelChooseWindow>("LevelChooseWindow", LevelChoose);
+        StandIn.Prefabs["GetRewardWindow"] = () => Window<GetRewardWindow>("GetRewardWindow", (w, main) =>
+        {
+            w._getRewardButton = Btn("_getRewardButton", main);
+            w._goldVlaueText = Txt("_goldVlaueText", main);
+            w._spValueText = Txt("_spValueText", main);
+            w._recuritmentText = Txt("_recuritmentText", main);
+        });
     }
 
     /// <summary>The tips manager that every scene with toasts holds, with its prefabs.</summary>
@@ -68,6 +74,56 @@ public static partial class Builders
         build?.Invoke(window, window._mainObj.transform);
         if (window._windowAni == null) window._windowAni = root.AddComponent<HallWindowAni>();
         return root;
+    }
+
+    /// <summary>The stage preview: title, 8 specialty and 15 souvenir tiles with their info cards, the enter button, the warehouse prompt.</summary>
+    static void LevelChoose(LevelChooseWindow w, Transform main)
+    {
+        w._titleName = Txt("_titleName", main);
+        w._footInfo = Txt("_footInfo", main);
+        w._wareHourseThreshold = 10;
+        w.specialItem = Enumerable.Range(0, 8).Select(i => Tile<LevelChoose_SpecialCollectItem>("special" + i, main, "target")).ToList();
+        w.souvenirItem = Enumerable.Range(0, 15).Select(i => Tile<LevelChoose_SouvenirItem>("souvenir" + i, main, "kuangdi/target")).ToList();
+        Btn("btn_Enter", main).onClick.AddListener(w.BtnClick_EnterGame);
+
+        CollectInfoTC_Hall info = Ui<CollectInfoTC_Hall>("CollectInfoTC_Hall", main);
+        info.main = Ui("main", info.transform);
+        info.main.SetActive(false);
+        info.txt_Title = Txt("txt_Title", info.main.transform);
+        info.txt_SpeDes = Txt("txt_SpeDes", info.main.transform);
+        info.obj_Close = Btn("obj_Close", info.main.transform).gameObject;
+        info.obj_Close.GetComponent<Button>().onClick.AddListener(info.Z_BtnClick_CLoseWindow);
+        w.infoWindow = info;
+
+        SouInfoTC_Hall sou = Ui<SouInfoTC_Hall>("SouInfoTC_Hall", main);
+        sou.main = Ui("main", sou.transform);
+        sou.txt_SouName = Txt("txt_SouName", sou.main.transform);
+        sou.txt_Des = Txt("txt_Des", sou.main.transform);
+        sou.txt_State = Txt("txt_State", sou.main.transform);
+        sou.txt_GoldCount = Txt("txt_GoldCount", sou.main.transform);
+        sou.obj_Close = Btn("obj_Close", sou.main.transform).gameObject;
+        sou.obj_Close.GetComponent<Button>().onClick.AddListener(sou.Z_BtnClick_CLoseWindow);
+        w.souWindow = sou;
+
+        GameObject noSpace = Window<LevelChoose_WarehourseNoSpace>("WarehourseNoSpace", (n, m) =>
+        {
+            n._selectToggle = Ui<Toggle>("_selectToggle", m);
+            n._buttonComfirm = Btn("_buttonComfirm", m);
+            n._buttonGotoLevel = Btn("_buttonGotoLevel", m);
+        }, main);
+        w._levelChooseWarehourseNoSpace = noSpace.GetComponent<LevelChoose_WarehourseNoSpace>();
+    }
+
+    /// <summary>A preview tile: its picture at the given path, the got mark, its button and title.</summary>
+    static T Tile<T>(string name, Transform parent, string target) where T : LevelChoose_BaseItem
+    {
+        GameObject tile = Ui(name, parent);
+        Transform frame = target.Contains('/') ? Ui(target.Split('/')[0], tile.transform).transform : tile.transform;
+        Ui<Image>(target.Split('/').Last(), frame);
+        Ui("AlreadyGot", tile.transform).SetActive(false);
+        Btn("btn", tile.transform);
+        Txt("txt_title", tile.transform);
+        return tile.AddComponent<T>();
     }
 
     /// <summary>A city card of the choose area: lock, unlock and not-open panels, exploration box and download bar.</summary>
