@@ -77,7 +77,7 @@ public static class HCUtils
 
     public static Color SetAlphaColor(Color c, float alpha) { c.a = alpha; return c; }
     public static void SetAlpha(Image image, float alpha) { image.color = SetAlphaColor(image.color, alpha); }
-    public static void Alpha(SpriteRenderer sr, float alpha) { sr.color = SetAlphaColor(sr.color, alpha); }
+    public static void Alpha(this SpriteRenderer sr, float alpha) { sr.color = SetAlphaColor(sr.color, alpha); }
 
     /// <summary>Logs a value; a list is logged element by element.</summary>
     public static void DLog(this object obj)

@@ -218,3 +218,39 @@ namespace UnityEngine
         public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
     }
 }
+
+namespace UnityEngine
+{
+    public static class GUIUtility
+    {
+        /// <summary>The clipboard; the stand-in keeps the text in memory.</summary>
+        public static string systemCopyBuffer { get; set; } = "";
+    }
+
+    public static class RectTransformUtility
+    {
+        /// <summary>The screen point on the rectangle's plane, in world space (the rectangle faces the camera).</summary>
+        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        {
+            Vector3 p = (cam != null ? cam : Camera.main).ScreenToWorldPoint(screenPoint);
+            worldPoint = new Vector3(p.x, p.y, rect.position.z);
+            return true;
+        }
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>Java bridge of Android builds; there is no Android VM here, so making one fails as it does off-device.</summary>
+    public class AndroidJavaObject
+    {
+        public AndroidJavaObject(string className, params object[] args) { throw new UnityException("AndroidJavaObject: no Android VM on this platform"); }
+        public T GetStatic<T>(string fieldName) => default;
+        public void CallStatic(string methodName, params object[] args) { }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
