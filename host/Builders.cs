@@ -16,6 +16,7 @@ public static partial class Builders
     {
         StandIn.Scenes[LevelNameDic.LevleNameDictionary[-2]] = Launch;
         RegisterHall();
+        RegisterLevels();
     }
 
     /// <summary>Sets a serialized field, public or private, as a scene file would.</summary>

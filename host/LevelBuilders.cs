@@ -1,0 +1,788 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The city scenes (LevelNameDic ids 0 and up) and the prefabs they load: "LevelCommonRes" (the level
+/// UI, pop-ups, hint effect and pools), the pooled chat bubbles and effects, and the level pop-ups.
+/// A city scene holds the level's manager, its achievement manager with its tasks (found by the level
+/// code in the class names), each task's NPC, items and reward, the level's mini-game panels, its
+/// specialties and audio.
+/// </summary>
+public static partial class Builders
+{
+    static readonly Assembly GameAssembly = typeof(LevelSceneMananger).Assembly;
+
+    /// <summary>Souvenirs (and so achievement tasks) per city.</summary>
+    const int Souvenirs = 15;
+    /// <summary>Slots of the collect box.</summary>
+    const int CollectSlots = 7;
+    /// <summary>Specialty groups (LevelInfoCFG specialID 0..7) and the places of each.</summary>
+    const int SpecialtyGroups = 8, SpecialtyPlaces = 3;
+    /// <summary>Items (and entries of a task's other lists) per task, unless its code indexes more.</summary>
+    const int TaskListLength = 3;
+
+    /// <summary>Tasks whose class name does not carry the level code, by level.</summary>
+    static readonly Dictionary<string, string[]> TasksWithoutCode = new Dictionary<string, string[]>
+    {
+        ["LS"] = new[] { "AT_Issue_GaWuHe", "AT_Issue_SheXiang", "AT_Issue_TianZhu", "AT_Issue_ZhaNangPuLu", "AT_Issue_ZhuoMaDao" },
+        ["XZ"] = new[] { "AT_Base_XiZangBiYanHu" },
+    };
+
+    /// <summary>Achievement ids that the game's code reads for a task (its own souvenir slot), where the class name has no number.</summary>
+    static readonly Dictionary<string, int> KnownAchievementIds = new Dictionary<string, int>
+    {
+        ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10,
+        ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
+        ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
+        ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
+        ["AT_BaseTask_LSHY_TT"] = 2,
+        ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14,
+        ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14,
+        ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
+        ["AT_TaskBase_SCBGL_HZ"] = 6,
+        ["AT_IssueTask_HPJB_YCL"] = 13,
+        ["AT_Issue_PHTMX_MELSATOR"] = 1,
+    };
+
+    /// <summary>
+    /// Slots a level's achievement manager uses whatever is in them (DALSAVEX hides and shows the cloud tasks 10
+    /// and 11); filled first from the tasks without a known id.
+    /// </summary>
+    static readonly Dictionary<string, int[]> SlotsTheManagerNeeds = new Dictionary<string, int[]>
+    {
+        ["DALSAVEX"] = new[] { 10, 11 },
+    };
+
+    /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
+    static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
+    {
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+    };
+
+    /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
+    static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
+    {
+        ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
+        ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
+        ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
+        ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
+        ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
+        ["TC_Game1_DJJ_HZ.nums"] = 50,
+        ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
+        ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
+        ["TC_Game3_SHYD_SH.btnSpr"] = 5,
+        ["TC_Game3_LWY_TWG.grid"] = 42,
+        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
+        ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
+        ["SZ_TC_03._fontSprite"] = 16,
+        ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
+        ["AT_issueTask_HAY_YCL.ATelements"] = 4,
+        ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
+        ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
+        ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
+    };
+
+    /// <summary>What a class finds by child index or path (transform.GetChild / Find) beyond its fields, set as its scene would.</summary>
+    static readonly Dictionary<string, Action<Component>> Needs = new Dictionary<string, Action<Component>>
+    {
+        ["TC_Game_14PLP_YuanHuanDi_SY"] = c => { Path(c, "quan/img", typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
+        ["TC_Game_14PLP_IsRightPoint_SY"] = c => { Path(c, "Right"); Path(c, "Mistake"); },
+        ["TC_Game_1HHLFZ_Xiang_SY"] = c => { Path(c, "btn_Click", typeof(Image), typeof(Button)); Path(c, "xian", typeof(Image)); Path(c, "xian/huo", typeof(Image)); },
+        ["TC_Game3_XiaoMengGuBao_NMG"] = c => { foreach (Button b in ((TC_Game3_XiaoMengGuBao_NMG)c).firePits) Kids(b.transform, 2); },
+        ["AT_IssueTask_ALSTR_NMG"] = c =>
+        {
+            foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)
+            {
+                Kids(item.MainObj.transform, 3);
+                Have(item.MainObj.transform.GetChild(2), typeof(Spine.Unity.SkeletonAnimation));
+                Have(item, typeof(Animation));
+            }
+        },
+        // the maze data asset of the pop-up is not in src/Data: an open maze of its size (12 rows of 17 cells, no walls)
+        ["TC_Game2_YYHS_SD"] = c =>
+        {
+            Level_SD_Data data = ScriptableObject.CreateInstance<Level_SD_Data>();
+            data.level_YYHS_SD = new Level_YYHS_SD
+            {
+                yyhsCFG = Enumerable.Range(0, 12).Select(_ => new YYHSCFG_SD { state = Enumerable.Repeat(0, 17).ToList() }).ToList()
+            };
+            ((TC_Game2_YYHS_SD)c).level_SD_Data = data;
+        },
+        ["AT_IssueTask_HD_NMG"] = c =>
+        {
+            foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)
+            {
+                Kids(item.MainObj.transform, 4);
+                Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
+            }
+        },
+        ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
+        ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
+        ["SZ_TC_03"] = c => ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)),
+        ["SZ_TC_03_ClickModule"] = c => { Have(c, typeof(Image), typeof(Button)); Kids(c.transform, 3); for (int i = 0; i < 3; i++) Kids(c.transform.GetChild(i), 1, typeof(Image)); },
+        ["AT_IssueTask_YKZ_FHGZ"] = c =>
+        {
+            var task = (AT_IssueTask_YKZ_FHGZ)c;
+            task.paopao = Content("paopao", c.transform, new Vector3(1.5f, -3, 0)).transform;
+            task.maomao = Element<ChatElement>("maomao", c.transform, new Vector3(1.5f, -6, 0)).transform;
+        },
+        ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
+        ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
+    };
+
+    /// <summary>The object at that path below the component (made where missing), with the given components.</summary>
+    static Transform Path(Component c, string path, params Type[] components)
+    {
+        Transform t = c.transform;
+        foreach (string part in path.Split('/'))
+            t = t.Find(part) ?? (IsUi(components) ? Ui(part, t) : Child(part, t, Vector3.zero)).transform;
+        Have(t, components);
+        return t;
+    }
+
+    static bool IsUi(Type[] components) => components.Any(t => t.Namespace == "UnityEngine.UI");
+
+    static void Have(Component c, params Type[] components)
+    {
+        foreach (Type t in components) if (c.GetComponent(t) == null) c.gameObject.AddComponent(t);
+    }
+
+    /// <summary>At least count children below t, with the given components.</summary>
+    static void Kids(Transform t, int count, params Type[] components)
+    {
+        while (t.childCount < count)
+        {
+            if (IsUi(components)) Ui("child" + t.childCount, t);
+            else Child("child" + t.childCount, t, Vector3.zero);
+        }
+        for (int i = 0; i < count; i++) Have(t.GetChild(i), components);
+    }
+
+    static void RegisterLevels()
+    {
+        for (int id = 0; id < Cities; id++)
+        {
+            string code = LevelNameDic.LevleNameDictionary[id];
+            StandIn.Scenes[code] = () => Level(code);
+        }
+        StandIn.Prefabs["LevelCommonRes"] = LevelCommonRes;
+
+        // pooled chat bubbles and effects
+        StandIn.Prefabs["NormalChatModel"] = () =>
+        {
+            NormalChatModel m = ChatBubble<NormalChatModel>("NormalChatModel");
+            m.img_di = m.transform.Find("main/img_di").GetComponent<Image>();
+            m.img_jiantou = m.transform.Find("main/img_jiantou").GetComponent<Image>();
+            m.sprite_Di = Sprites("chat_di", 3);
+            m.sprite_Jiantou = Sprites("chat_jiantou", 3);
+            return m.gameObject;
+        };
+        StandIn.Prefabs["ATTriggerChatModel"] = () => ChatBubble<ATTriggerChatModel>("ATTriggerChatModel").gameObject;
+        StandIn.Prefabs["ATCountShowChatModel"] = () => ChatBubble<ATCountShowChatModel>("ATCountShowChatModel").gameObject;
+        StandIn.Prefabs["ATTaskRewardModel"] = () =>
+        {
+            ATTaskRewardModel m = ChatBubble<ATTaskRewardModel>("ATTaskRewardModel");
+            Transform di = m.transform.Find("main/img_di");
+            m.transform.Find("main/img_jiantou").SetParent(di, false);
+            Transform contain = Ui("Contain", di).transform;
+            Txt("txt_name", contain);
+            Ui("ATParent", Ui("di", contain, typeof(Image)).transform);
+            return m.gameObject;
+        };
+        StandIn.Prefabs["ATFoundEffect"] = () =>
+        {
+            ATFoundEffect e = Add("ATFoundEffect", null, typeof(ATFoundEffect)).GetComponent<ATFoundEffect>();
+            e.uvTran = Add("uv", e.transform, typeof(SpriteRenderer)).transform;
+            e.uvSR = e.uvTran.GetComponent<SpriteRenderer>();
+            e.uvs = Sprites("found_uv", 5);
+            return e.gameObject;
+        };
+        StandIn.Prefabs["ATShowNameModel"] = () =>
+        {
+            ATShowNameModel m = Ui<ATShowNameModel>("ATShowNameModel", null);
+            m.text = Txt("text", m.transform);
+            return m.gameObject;
+        };
+        StandIn.Prefabs["GhostEffectModel"] = () =>
+        {
+            GhostEffectModel m = Ui<GhostEffectModel>("GhostEffectModel", null);
+            m.img_Content = Ui<Image>("img_Content", m.transform);
+            return m.gameObject;
+        };
+
+        // the level pop-ups that LevelCommonEffectMgr makes on first use
+        StandIn.Prefabs["SouvenirGotTC"] = () => Popup<SouvenirGotTC>("SouvenirGotTC", null);
+        StandIn.Prefabs["CountTimeStartTC"] = () => Popup<CountTimeStartTC>("CountTimeStartTC", tc =>
+        {
+            Transform main = Ui("mainObj", tc.transform).transform;
+            tc.trans_Count = Enumerable.Range(0, 4).Select(i => Ui<Image>("count" + i, main)).ToArray();
+        });
+        StandIn.Prefabs["ChallangeSucTC"] = () => Popup<ChallangeSucTC>("ChallangeSucTC", tc =>
+            Ui("zis", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup)));
+        StandIn.Prefabs["ChallangeFailTC"] = () => Popup<ChallangeFailTC>("ChallangeFailTC", tc =>
+            Ui("shibai", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup)));
+        StandIn.Prefabs["SignInWareHouseTC"] = () => Popup<SignInWareHouseTC>("SignInWareHouseTC", null);
+        StandIn.Prefabs["SettlementResultTC"] = () => Popup<SettlementResultTC>("SettlementResultTC", tc =>
+        {
+            Transform show = Ui("obj_Show", tc.transform).transform;
+            tc.obj_Show = show.gameObject;
+            tc.itemList = Enumerable.Range(0, CollectSlots).Select(i => Ui<SettlementResultItem>("item" + i, show)).ToList();
+        });
+        StandIn.Prefabs["PreFinishGameISSureTC"] = () => Popup<PreFinishGameISSureTC>("PreFinishGameISSureTC", null);
+        StandIn.Prefabs["PreFinishGame_SouIsNotGet_IssueTC"] = () => Popup<PreFinishGame_SouIsNotGet_IssueTC>("PreFinishGame_SouIsNotGet_IssueTC", null);
+        StandIn.Prefabs["FailIsAddTimeTC"] = () => Popup<FailIsAddTimeTC>("FailIsAddTimeTC", null);
+        StandIn.Prefabs["SucTellTC"] = () => Popup<SucTellTC>("SucTellTC", null);
+        StandIn.Prefabs["GameAgainTC"] = () => Popup<GameAgainTC>("GameAgainTC", null);
+        StandIn.Prefabs["HandBookTC_Level"] = () => Popup<HandBookTC_Level>("HandBookTC_Level", null);
+        StandIn.Prefabs["CollectInfoTC_Level"] = () => Popup<CollectInfoTC_Level>("CollectInfoTC_Level", null);
+        StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);
+        StandIn.Prefabs["RecommCountIsAddTC"] = () => Popup<RecommCountIsAddTC>("RecommCountIsAddTC", null);
+    }
+
+    static Sprite[] Sprites(string name, int count) => Enumerable.Range(0, count).Select(i => Resources.Load<Sprite>(name + "_" + i)).ToArray();
+
+    /// <summary>A pooled bubble: main (CanvasGroup) with img_di holding txt_content, and img_jiantou.</summary>
+    static T ChatBubble<T>(string name) where T : Component
+    {
+        T model = Ui<T>(name, null);
+        GameObject main = Ui("main", model.transform, typeof(CanvasGroup));
+        GameObject di = Ui("img_di", main.transform, typeof(Image));
+        Txt("txt_content", di.transform);
+        Ui("img_jiantou", main.transform, typeof(Image));
+        return model;
+    }
+
+    /// <summary>A level pop-up: a full-screen UI object with its class; the rest a scene file would hold is left to the fill step.</summary>
+    static GameObject Popup<T>(string name, Action<T> build) where T : Component
+    {
+        T tc = Ui<T>(name, null);
+        build?.Invoke(tc);
+        return tc.gameObject;
+    }
+
+    // ------------------------------------------------------------------ LevelCommonRes
+
+    /// <summary>
+    /// The level's common prefab. Child 0 (UI canvas): the back button with its confirm panel, the collect box
+    /// and the recommend box. Child 1 (pop-up canvas): LevelCommonEffectMgr, parent of the pop-ups. Then the
+    /// hint effect and the pools.
+    /// </summary>
+    static GameObject LevelCommonRes()
+    {
+        GameObject root = Add("LevelCommonRes", null);
+        GameObject ui = Ui("Canvas_LevelUI", root.transform, typeof(Canvas), typeof(GraphicRaycaster));
+        GameObject tcCanvas = Ui("Canvas_LevelTC", root.transform, typeof(Canvas), typeof(GraphicRaycaster));
+        ((RectTransform)ui.transform).sizeDelta = ((RectTransform)tcCanvas.transform).sizeDelta = new Vector2(1080, 1920);
+
+        // back: a confirm panel whose yes button goes back to the hall
+        Button back = Btn("btn_Back", ui.transform);
+        SingIn_SureBackTC sureBack = Ui<SingIn_SureBackTC>("SureBackTC", ui.transform);
+        sureBack.zhezhao = Ui("zhezhao", sureBack.transform, typeof(Image));
+        sureBack.main = Ui("main", sureBack.transform, typeof(Image));
+        sureBack.zhezhao.SetActive(false);
+        sureBack.main.SetActive(false);
+        Btn("btn_Sure", sureBack.main.transform).onClick.AddListener(sureBack.Z_BtnClick_BackHome);
+        Btn("btn_Close", sureBack.main.transform).onClick.AddListener(sureBack.Z_BtnClick_CloseWindow);
+        back.onClick.AddListener(sureBack.OpenWindow);
+
+        // recommend box and collect box
+        RecommendBox recommend = Ui<RecommendBox>("RecommendBox", ui.transform);
+        recommend.btn_Find = Btn("btn_Find", recommend.transform);
+        recommend.txt_Count = Txt("txt_Count", recommend.transform);
+        recommend.img_Special = Ui<Image>("img_Special", recommend.transform);
+
+        PassCollectBox box = Ui<PassCollectBox>("PassCollectBox", ui.transform);
+        Set(box, "Rect_this", (RectTransform)box.transform);
+        Set(box, "rect_RecommendBox", (RectTransform)recommend.transform);
+        Button arrow = Btn("btn_BackPack", box.transform);
+        arrow.onClick.AddListener(box.Z_Btnclick_CnageMovingState);
+        box.Trans_Button = arrow.transform;
+        box.Img_JianTou = Ui<Image>("img_JianTou", arrow.transform);
+        box.img_TuJian = Ui<Image>("img_TuJian", box.transform);
+        box.Sprite_JianTou = Sprites("jiantou", 2);
+        Btn("btn_PreFinish", box.transform).onClick.AddListener(box.Z_BtnCLick_IsPreFinishGame);
+        Transform slots = Ui("items", box.transform).transform;
+        var items = new List<PassCollectItem>();
+        var targets = new List<Transform>();
+        for (int i = 0; i < CollectSlots; i++)
+        {
+            items.Add(CollectSlot(i, slots));
+            targets.Add(Ui("target" + i, slots).transform);
+        }
+        Set(box, "items", items);
+        Set(box, "targetPos", targets.ToArray());
+
+        // pop-ups
+        LevelCommonEffectMgr effects = tcCanvas.AddComponent<LevelCommonEffectMgr>();
+        effects.souvenirGotTC_YJPref = StandIn.Prefab("SouvenirGotTC");
+        effects.countTimeStartTC_YJPref = StandIn.Prefab("CountTimeStartTC");
+        effects.challangeSucTC_YJPref = StandIn.Prefab("ChallangeSucTC");
+        effects.challangeFailTC_YJPref = StandIn.Prefab("ChallangeFailTC");
+        effects.signInWareHouseTC_YJPref = StandIn.Prefab("SignInWareHouseTC");
+        effects.settlementResultTC_YJPref = StandIn.Prefab("SettlementResultTC");
+        effects.preFinishGameISSure_YJPref = StandIn.Prefab("PreFinishGameISSureTC");
+        effects.preFinishGame_SouIsNotGet_IssueTC_YJPref = StandIn.Prefab("PreFinishGame_SouIsNotGet_IssueTC");
+        effects.failIsAddTimeTC_Pref = StandIn.Prefab("FailIsAddTimeTC");
+        effects.sucTellTC_Pref = StandIn.Prefab("SucTellTC");
+        effects.gameAgainTC_Pref = StandIn.Prefab("GameAgainTC");
+        effects.handBookTC_Level_Pref = StandIn.Prefab("HandBookTC_Level");
+        effects.collectInfoTC_Level_Pref = StandIn.Prefab("CollectInfoTC_Level");
+        effects.souInfoTC_Level_Pref = StandIn.Prefab("SouInfoTC_Level");
+        effects.recommCountIsAddTC_Pref = StandIn.Prefab("RecommCountIsAddTC");
+
+        // hint effect: a shade with a mask hole
+        HelpFind help = Add("HelpFind", root.transform, typeof(HelpFind)).GetComponent<HelpFind>();
+        GameObject helpMain = Add("main", help.transform);
+        Add("mask", helpMain.transform, typeof(SpriteMask));
+        Add("shade", helpMain.transform, typeof(SpriteRenderer));
+        help.sprite_Mode = Sprites("helpfind_mode", 2);
+
+        // pools
+        PoolManager pools = Add("PoolManager", root.transform, typeof(PoolManager)).GetComponent<PoolManager>();
+        pools.chatModel = Pool("NormalChatModel");
+        pools.aTTriggerChatModel = Pool("ATTriggerChatModel");
+        pools.aTCountShowChatModel = Pool("ATCountShowChatModel");
+        pools.aTRewardModel = Pool("ATTaskRewardModel");
+        pools.atFindEffect = Pool("ATFoundEffect");
+        pools.atShowNameEffect = Pool("ATShowNameModel");
+        pools.ghostModel = Pool("GhostEffectModel");
+        return root;
+    }
+
+    static PoolCaCheObj Pool(string prefab) => new PoolCaCheObj { prefab = StandIn.Prefab(prefab).GetComponent<PoolCaCheElement>() };
+
+    /// <summary>A collect box slot: main with its button, the specialty part and the task (achievement) part.</summary>
+    static PassCollectItem CollectSlot(int index, Transform parent)
+    {
+        PassCollectItem item = Ui<PassCollectItem>("item" + index, parent);
+        Transform main = Ui("main", item.transform).transform;
+        Btn("btn", main);
+        item.obj_CollectModel = Ui("obj_CollectModel", main);
+        item.img_Normal = Ui<Image>("img_Normal", item.obj_CollectModel.transform);
+        item.txt_NormalCount = Txt("txt_NormalCount", item.obj_CollectModel.transform);
+        item.img_TitleDi = Ui<Image>("img_TitleDi", item.obj_CollectModel.transform);
+        item.txt_Title = Txt("txt_Title", item.img_TitleDi.transform);
+        item.obj_JMModel = Ui("obj_JMModel", main);
+        Transform jm = item.obj_JMModel.transform;
+        item.img_achieveDi_Normal = Ui<RectTransform>("img_achieveDi_Normal", jm);
+        item.img_achieveDi_Get = Ui("img_achieveDi_Get", jm, typeof(Image));
+        item.img_shadow = Ui<Image>("img_shadow", jm);
+        item.img_shadowFillAmount = Ui<Image>("img_shadowFillAmount", jm);
+        item.img_AT = Ui<Image>("img_AT", jm);
+        item.img_IssueHead = Ui<Image>("img_IssueHead", jm);
+        item.rect_Times = Ui<RectTransform>("rect_Times", jm);
+        item.txt_Time = Txt("txt_Time", item.rect_Times);
+        item.obj_Colors = Enumerable.Range(0, 3).Select(i => Ui<Image>("color" + i, item.rect_Times)).ToArray();
+        item.txt_Count = Txt("txt_Count", jm);
+        item.obj_waitGet = Ui("obj_waitGet", jm, typeof(Image));
+        item.effect = Ui<GhostEffect_UGUI>("effect", main);
+        item.effect.trans_Parent = item.effect.transform;
+        item.effect.img_Trans = item.img_Normal.transform;
+        item.ease = AnimationCurve.Linear(0, 0, 1, 1);
+        return item;
+    }
+
+    // ------------------------------------------------------------------ a city
+
+    static Type GameType(string name) => GameAssembly.GetType(name, false, false);
+
+    static Type LevelType(Type baseType, string code, params string[] names) =>
+        names.Select(n => GameType(n + code)).FirstOrDefault(t => t != null && baseType.IsAssignableFrom(t) && !t.IsAbstract) ?? baseType;
+
+    /// <summary>The level's achievement task classes: deriving from AT_TaskBase, the level code ending the name (or starting it, SZ_AT…).</summary>
+    static List<Type> LevelTasks(string code)
+    {
+        TasksWithoutCode.TryGetValue(code, out string[] extra);
+        return GameAssembly.GetTypes()
+            .Where(t => typeof(AT_TaskBase).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericType)
+            .Where(t => t.Name.EndsWith("_" + code, StringComparison.OrdinalIgnoreCase) || t.Name.StartsWith(code + "_AT", StringComparison.Ordinal)
+                || (extra != null && extra.Contains(t.Name)))
+            .OrderBy(t => t.Name, StringComparer.Ordinal).ToList();
+    }
+
+    /// <summary>A city: camera, tips, the two world chat canvases, the level's managers, its mini-game panels, specialties and tasks.</summary>
+    static void Level(string code)
+    {
+        Camera();
+        Tips();
+        foreach (string canvasName in new[] { "Canvas_Game_World_200", "Canvas_Game_World_400" })
+        {
+            GameObject c = Ui(canvasName, null, typeof(Canvas));
+            c.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            c.transform.localScale = Vector3.one * 0.01f;
+        }
+
+        // the level's manager, with its chat managers beside it
+        Type levelType = LevelType(typeof(LevelSceneMananger), code, "LevelSceneMananger_", "LevelSceneMgr_");
+        Add("LevelSceneMananger", null, levelType, typeof(ChatMananger), typeof(ChatElementMananger));
+
+        AudioDataSource audio = Add("AudioDataSource", null, LevelType(typeof(AudioDataSource), code, "AudioDataSource_")).GetComponent<AudioDataSource>();
+        foreach (FieldInfo f in audio.GetType().GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+            f.SetValue(audio, Resources.Load<AudioClip>(f.Name));
+
+        // mini-game panels of the level, by game id
+        GameObject gameCanvas = Ui("Canvas_Game", null, typeof(Canvas), typeof(GraphicRaycaster));
+        ((RectTransform)gameCanvas.transform).sizeDelta = new Vector2(1080, 1920);
+        SceneGamePanelMananger panels = Ui<SceneGamePanelMananger>("SceneGamePanelMananger", gameCanvas.transform);
+        panels.gameZheZhao = Ui("gameZheZhao", panels.transform, typeof(Image));
+        panels.games = GamePanels(code, panels.transform);
+
+        // specialties: a group per specialty id, a few places each
+        CollectManangerNew collect = Add("CollectManangerNew", null, typeof(CollectManangerNew)).GetComponent<CollectManangerNew>();
+        collect.collectSprite = Enumerable.Range(0, SpecialtyGroups).Select(i => Resources.Load<Sprite>(code + "_specialty_" + i)).ToArray();
+        collect.groups = new CollectItemGroup[SpecialtyGroups];
+        for (int g = 0; g < SpecialtyGroups; g++)
+        {
+            CollectItemGroup group = Add("group" + g, collect.transform, typeof(CollectItemGroup)).GetComponent<CollectItemGroup>();
+            group.itemGroups = new List<CollectElement>();
+            for (int i = 0; i < SpecialtyPlaces; i++)
+                group.itemGroups.Add(Element<CollectElement>($"specialty{g}_{i}", group.transform, new Vector3(-30 + 8 * g + 2.5f * i, -14, 0)));
+            collect.groups[g] = group;
+        }
+
+        // achievements: the manager and a task per souvenir slot
+        Type atType = LevelType(typeof(ATBaseMananger), code, "ATBaseMananger_", "ATBaseManager_", "ATMananger_", "ATBaseMgr_");
+        ATBaseMananger at = Add("ATBaseMananger", null, atType).GetComponent<ATBaseMananger>();
+        at.sprite_Achieve = Enumerable.Range(0, Souvenirs).Select(i => Resources.Load<Sprite>(code + "_sou_" + i)).ToArray();
+        at.sprite_HeadIcon = Enumerable.Range(0, Souvenirs).Select(i => Resources.Load<Sprite>(code + "_head_" + i)).ToArray();
+        at.isAcieveFinish = Enumerable.Repeat(false, Souvenirs).ToList();
+        at.baseItems = Enumerable.Repeat<AT_TaskBase>(null, Souvenirs).ToList();
+
+        Type[] slots = SlotTypes(code, LevelTasks(code));
+        GameObject world = Add("Level_" + code, null);
+        for (int id = 0; id < Souvenirs; id++)
+        {
+            if (slots[id] == null) continue;
+            at.baseItems[id] = Task(slots[id], id, code, world.transform, new Vector3(-28 + 4 * id, 0, 0));
+        }
+        // what the level's own achievement manager names (NX: the two alternative triggers)
+        SetFields(at, typeof(ATBaseMananger), 2, world.transform, new Placer(new Vector3(-32, 0, 0)));
+    }
+
+    static Type[] SlotTypes(string code, List<Type> tasks)
+    {
+        var slots = new Type[Souvenirs];
+        var rest = new List<Type>();
+        foreach (Type t in tasks)
+        {
+            Match m = Regex.Match(t.Name, @"^(?:AT_Task_?|SZ_AT_?)(\d+)");
+            int id = m.Success ? int.Parse(m.Groups[1].Value) : KnownAchievementIds.TryGetValue(t.Name, out int known) ? known : -1;
+            if (id >= 0 && id < Souvenirs && slots[id] == null) slots[id] = t;
+            else rest.Add(t);
+        }
+        if (SlotsTheManagerNeeds.TryGetValue(code, out int[] needed))
+            foreach (int id in needed)
+                if (slots[id] == null && rest.Count > 0) { slots[id] = rest[0]; rest.RemoveAt(0); }
+        for (int id = 0; id < Souvenirs && rest.Count > 0; id++)
+            if (slots[id] == null) { slots[id] = rest[0]; rest.RemoveAt(0); }
+        if (rest.Count > 0) Debug.LogWarning($"[Builders] {code}: no souvenir slot left for {string.Join(", ", rest.Select(t => t.Name))}");
+        return slots;
+    }
+
+    /// <summary>
+    /// The level's mini-game pop-ups (BaseGamePanel classes of the level), at their game id (the number in the
+    /// name, TC_Game3_… → 3); a second panel of the same number (TC_Game4_2_…) goes after the numbered ones.
+    /// </summary>
+    static List<BaseGamePanel> GamePanels(string code, Transform parent)
+    {
+        var types = GameAssembly.GetTypes()
+            .Where(t => typeof(BaseGamePanel).IsAssignableFrom(t) && t != typeof(BaseGamePanel) && !t.IsAbstract)
+            .Where(t => t.Name.EndsWith("_" + code, StringComparison.OrdinalIgnoreCase) || t.Name.StartsWith(code + "_TC_", StringComparison.Ordinal))
+            .OrderBy(t => t.Name, StringComparer.Ordinal).ToList();
+        var games = new List<BaseGamePanel>();
+        var later = new List<Type>();
+        foreach (Type t in types)
+        {
+            Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_)(\d+)");
+            int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
+            if (id < 0) { later.Add(t); continue; }
+            while (games.Count <= id) games.Add(null);
+            if (games[id] == null) games[id] = GamePanel(t, parent);
+            else later.Add(t);
+        }
+        games.AddRange(later.Select(t => GamePanel(t, parent)));
+        return games;
+    }
+
+    /// <summary>A mini-game pop-up: its class on a UI object with main, zhezhao and the close button; its lists get a few entries.</summary>
+    static BaseGamePanel GamePanel(Type type, Transform parent)
+    {
+        BaseGamePanel panel = (BaseGamePanel)Ui(type.Name, parent, type).GetComponent(type);
+        panel.zhezhao = Ui("zhezhao", panel.transform, typeof(Image));
+        panel.main = Ui("main", panel.transform, typeof(Image));
+        Button close = Btn("btn_Close", panel.main.transform);
+        close.onClick.AddListener(panel.CloseWindow);
+        panel.obj_Close = close.gameObject;
+        SetFields(panel, typeof(BaseGamePanel), GamePanelListLength, panel.main.transform, new Placer(Vector3.zero), engineParts: true);
+        return panel;
+    }
+
+    /// <summary>Entries of a mini-game pop-up's lists (four lamps, four buttons…).</summary>
+    const int GamePanelListLength = 4;
+
+    // ------------------------------------------------------------------ tasks and their objects
+
+    /// <summary>
+    /// A task: its object in the level with, below it, its NPC (triggerEle, of the level's trigger class where
+    /// there is one), its items (ATelements, of the task's or the level's item class), its reward (finishElement)
+    /// and whatever else its serialized fields name (elements, clickable contents, lists), at distinct places.
+    /// </summary>
+    static AT_TaskBase Task(Type type, int id, string code, Transform world, Vector3 position)
+    {
+        GameObject go = Add(type.Name, world, type);
+        go.transform.localPosition = position;
+        AT_TaskBase task = (AT_TaskBase)go.GetComponent(type);
+        task.achievementID = id;
+        task.taskName = type.Name;
+        string middle = MiddleName(type.Name, code);
+        int length = TaskListLengths.TryGetValue(type.Name, out int n) ? n : TaskListLength;
+
+        npcClass = ElementClass(typeof(AT_TriggerElement), "AT_TriggerElement_", middle, code);
+        itemClass = ElementClass(typeof(AT_TaskItem), "AT_TaskItem_", middle, code);
+        try { BuildTask(task, length, go.transform); }
+        finally { npcClass = typeof(AT_TriggerElement); itemClass = typeof(AT_TaskItem); }
+        return task;
+    }
+
+    /// <summary>The level's (or the task's) NPC and item classes, for the task being built.</summary>
+    static Type npcClass = typeof(AT_TriggerElement), itemClass = typeof(AT_TaskItem);
+
+    static void BuildTask(AT_TaskBase task, int length, Transform go)
+    {
+        Type type = task.GetType();
+        var place = new Placer(Vector3.zero);
+        if (task is AT_IssueTask issue && issue.triggerEle == null)
+            issue.triggerEle = (AT_TriggerElement)Element(npcClass, "npc", go, Vector3.zero);
+        if (task.finishElement == null)
+            task.finishElement = Element<AT_CollectElement>("reward", go, new Vector3(0, -3, 0));
+        if (task.ATelements == null || task.ATelements.Count == 0)
+            task.ATelements = Enumerable.Range(0, ListLength(type, "ATelements", length)).Select(i => (AT_TaskItem)Element(itemClass, "item" + i, go, place.Next())).ToList();
+        if (task is AT_IssueTask withNpc && withNpc.triggerEle != null) Set(task, "ele_Trigger", withNpc.triggerEle.ElementContent);
+        else if (task.ATelements.Count > 0) Set(task, "ele_Trigger", task.ATelements[0].ElementContent);
+        SetFields(task, typeof(MonoBehaviour), length, go, place);
+    }
+
+    /// <summary>What an NPC says when tapped with no task to give (the scenes' own lines are not in src/Data).</summary>
+    const string NpcLine = "……";
+
+    /// <summary>Hands out places going up a column, 3 units apart, from a start.</summary>
+    class Placer
+    {
+        readonly Vector3 start;
+        int next = 1;
+        public Placer(Vector3 start) { this.start = start; }
+        public Vector3 Next() => start + new Vector3(0, 3 * next++, 0);
+    }
+
+    /// <summary>"AT_IssueTask_HH_DALSAVEX" → "HH".</summary>
+    static string MiddleName(string typeName, string code)
+    {
+        Match m = Regex.Match(typeName, @"^[A-Za-z]+_(?:[A-Za-z]+_)?(?:\d+_?)?([A-Za-z0-9]+)_" + code + "$", RegexOptions.IgnoreCase);
+        return m.Success ? m.Groups[1].Value : "";
+    }
+
+    /// <summary>The element class for a task: Prefix+Middle_Code, else Prefix+Code, else the base class.</summary>
+    static Type ElementClass(Type baseType, string prefix, string middle, string code)
+    {
+        foreach (string name in new[] { prefix + middle + "_" + code, prefix + code })
+        {
+            Type t = GameType(name);
+            if (t != null && baseType.IsAssignableFrom(t) && !t.IsAbstract) return t;
+        }
+        return baseType;
+    }
+
+    /// <summary>
+    /// What a scene file gives a component beyond the fill step: elements (with their main/content/chatPos
+    /// children) for element fields, clickable contents for ElementContent fields, named blank sprites and clips,
+    /// and a few entries in each list or array.
+    /// </summary>
+    static void SetFields(Component owner, Type declaredBelow, int length, Transform parent, Placer place, bool engineParts = false)
+    {
+        foreach (FieldInfo f in SerializedFieldsOf(owner.GetType(), declaredBelow))
+        {
+            object value = f.GetValue(owner);
+            Type t = f.FieldType;
+            if (value is UnityEngine.Object uo ? uo != null : value != null)
+            {
+                if (!(value is IList existing) || existing.Count > 0) continue;
+            }
+            if (typeof(IElmement).IsAssignableFrom(t) && !t.IsAbstract)
+                f.SetValue(owner, Element(t, f.Name, parent, place.Next()));
+            else if (t == typeof(ElementContent))
+                f.SetValue(owner, Content(f.Name, parent, place.Next()));
+            else if (t == typeof(Sprite) || t == typeof(AudioClip))
+                f.SetValue(owner, Blank(t, f.Name));
+            else if (OwnPart(t))
+                f.SetValue(owner, Part(t, f.Name, parent, place.Next()));
+            else if (engineParts && (t == typeof(GameObject) || (typeof(Component).IsAssignableFrom(t) && t.Assembly != GameAssembly && !t.IsAbstract)))
+                f.SetValue(owner, Entry(t, f.Name, 0, parent, place));
+            else if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                Type e = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                int n = ListLength(owner.GetType(), f.Name, length);
+                var entries = new List<object>();
+                for (int i = 0; i < n; i++)
+                {
+                    object entry = Entry(e, f.Name + i, i, parent, place);
+                    if (entry == null) { entries = null; break; }
+                    entries.Add(entry);
+                }
+                if (entries == null) continue;
+                IList list;
+                if (t.IsArray) { var a = Array.CreateInstance(e, entries.Count); for (int i = 0; i < entries.Count; i++) a.SetValue(entries[i], i); list = a; }
+                else { list = (IList)Activator.CreateInstance(t); foreach (object o in entries) list.Add(o); }
+                f.SetValue(owner, list);
+            }
+        }
+        if (Needs.TryGetValue(owner.GetType().Name, out Action<Component> need)) need(owner);
+    }
+
+    /// <summary>Length of a list field: the table's entry for Class.field (or a base class's), else the given length.</summary>
+    static int ListLength(Type owner, string field, int length)
+    {
+        for (Type t = owner; t != null && t.Assembly == GameAssembly; t = t.BaseType)
+            if (ListLengths.TryGetValue(t.Name + "." + field, out int n)) return n;
+        return length;
+    }
+
+    /// <summary>
+    /// A game component a scene gives each owner its own of (a sprite player, a bird, a sub-part of a pop-up), as
+    /// opposed to the scene's managers, tasks and pop-ups, which the fill step finds.
+    /// </summary>
+    static bool OwnPart(Type t) =>
+        typeof(MonoBehaviour).IsAssignableFrom(t) && t.Assembly == GameAssembly && !t.IsAbstract
+        && !typeof(IElmement).IsAssignableFrom(t) && !typeof(AT_TaskBase).IsAssignableFrom(t) && !typeof(BaseGamePanel).IsAssignableFrom(t)
+        && !typeof(ElementContent).IsAssignableFrom(t) && !IsSingleton(t)
+        && !new[] { "Mananger", "Manager", "Mgr", "DataSource" }.Any(w => t.Name.Contains(w));
+
+    static bool IsSingleton(Type t)
+    {
+        for (Type b = t; b != null; b = b.BaseType)
+            if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(MonoSingleton<>)) return true;
+        return false;
+    }
+
+    static int partDepth;
+
+    /// <summary>An own part: a child carrying the component, its own lists and parts set the same way (two levels deep).</summary>
+    static Component Part(Type t, string name, Transform parent, Vector3 position)
+    {
+        Component c = Child(name, parent, position).AddComponent(t);
+        if (partDepth < 2)
+        {
+            partDepth++;
+            try { SetFields(c, typeof(MonoBehaviour), TaskListLength, c.transform, new Placer(Vector3.zero)); }
+            finally { partDepth--; }
+        }
+        return c;
+    }
+
+    static UnityEngine.Object Blank(Type t, string name) =>
+        t == typeof(Sprite) ? Resources.Load<Sprite>(name) : (UnityEngine.Object)Resources.Load<AudioClip>(name);
+
+    /// <summary>One entry of a list: an element, a content, a part, a blank child (GameObject, Transform, engine component), a
+    /// sprite, or a value (a text of its name, a number or an x position of its index).</summary>
+    static object Entry(Type e, string name, int index, Transform parent, Placer place)
+    {
+        if (typeof(IElmement).IsAssignableFrom(e)) return e.IsAbstract ? null : Element(e, name, parent, place.Next());
+        if (e == typeof(ElementContent)) return Content(name, parent, place.Next());
+        if (e == typeof(Sprite) || e == typeof(AudioClip)) return Blank(e, name);
+        if (e == typeof(string)) return name;
+        if (e == typeof(int)) return index;
+        if (e == typeof(float)) return (float)index;
+        if (e == typeof(Vector3)) return new Vector3(index, 0, 0);
+        if (e == typeof(Vector2)) return new Vector2(index, 0);
+        if (e.IsValueType) return Activator.CreateInstance(e);
+        if (e == typeof(GameObject)) return Child(name, parent, place.Next());
+        if (e == typeof(Transform)) return Child(name, parent, place.Next()).transform;
+        if (e == typeof(RectTransform)) return Ui(name, parent).transform;
+        if (e == typeof(Button)) return Btn(name, parent);
+        if (OwnPart(e)) return Part(e, name, parent, place.Next());
+        if (typeof(Component).IsAssignableFrom(e) && !e.IsAbstract && e.Assembly != GameAssembly)
+            return Child(name, parent, place.Next()).AddComponent(e);
+        return null;
+    }
+
+    static GameObject Child(string name, Transform parent, Vector3 position)
+    {
+        GameObject go = parent is RectTransform ? Ui(name, parent) : Add(name, parent);
+        go.transform.localPosition = position;
+        return go;
+    }
+
+    /// <summary>Serialized fields, as Unity would see them, of a game class, declared below the given class.</summary>
+    static IEnumerable<FieldInfo> SerializedFieldsOf(Type type, Type declaredBelow)
+    {
+        for (Type t = type; t != null && t != declaredBelow && t != typeof(MonoBehaviour) && t.Assembly == GameAssembly; t = t.BaseType)
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsNotSerialized)
+                    yield return f;
+    }
+
+    /// <summary>A clickable world object: BoxCollider2D, SpriteRenderer (a blank sprite of its name) and ElementContent.</summary>
+    static ElementContent Content(string name, Transform parent, Vector3 localPosition)
+    {
+        GameObject go = Add(name, parent, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(ElementContent));
+        go.transform.localPosition = localPosition;
+        go.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(name);
+        return go.GetComponent<ElementContent>();
+    }
+
+    static int elementDepth;
+
+    static T Element<T>(string name, Transform parent, Vector3 localPosition) where T : IElmement =>
+        (T)Element(typeof(T), name, parent, localPosition);
+
+    /// <summary>
+    /// A level element (IElmement): its class on the object, "main" with the clickable "content" and "chatPos";
+    /// an NPC (AT_TriggerElement) also gets its task icon above the head, with the T/E/Q/W marks.
+    /// </summary>
+    static IElmement Element(Type type, string name, Transform parent, Vector3 localPosition)
+    {
+        // a task's NPCs and items are of the level's (or the task's) classes where it has them
+        if (type == typeof(AT_TriggerElement)) type = npcClass;
+        else if (type == typeof(AT_TaskItem)) type = itemClass;
+        GameObject go = Add(name, parent, type);
+        go.transform.localPosition = localPosition;
+        GameObject main = Add("main", go.transform);
+        Content("content", main.transform, Vector3.zero).GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(name);
+        Add("chatPos", main.transform).transform.localPosition = new Vector3(0, 0.8f, 0);
+        var element = (IElmement)go.GetComponent(type);
+        Type framework = new[] { typeof(AT_TriggerElement), typeof(AT_TaskItem), typeof(AT_CollectElement), typeof(CollectElement), typeof(ChatElement), typeof(IElmement) }
+            .First(b => b.IsAssignableFrom(type));
+        if (type != framework && elementDepth == 0)
+        {
+            elementDepth++;
+            try { SetFields(element, framework, TaskListLength, go.transform, new Placer(new Vector3(1.5f, 0, 0))); }
+            finally { elementDepth--; }
+        }
+        else if (Needs.TryGetValue(type.Name, out Action<Component> need)) need(element);
+        if (element is AT_TriggerElement npc)
+        {
+            npc.chatStr = NpcLine;
+            npc.TaskIconPos = Add("TaskIconPos", main.transform).transform;
+            npc.TaskIconPos.localPosition = new Vector3(0, 1.3f, 0);
+            ElementContent icon = Content("icon", npc.TaskIconPos, Vector3.zero);
+            icon.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+            GameObject Mark(string mark)
+            {
+                GameObject m = Add(mark, icon.transform, typeof(SpriteRenderer));
+                m.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(mark);
+                return m;
+            }
+            npc.TMark = Mark("TMark");
+            npc.EMark = Mark("EMark");
+            npc.QMark = Mark("QMark");
+            npc.WMark = Mark("WMark");
+        }
+        return element;
+    }
+}
