@@ -186,9 +186,11 @@ namespace UnityEngine
             return prefabAssets[key] = go;
         }
 
-        internal static void LoadScene(string name)
+        /// <summary>As in Unity, the load happens at the end of the frame (the next one when called between frames).</summary>
+        internal static void LoadScene(string name) => pendingScene = name;
+
+        static void LoadSceneNow(string name)
         {
-            if (inTick) { pendingScene = name; return; }
             if (!scenes.TryGetValue(name, out var builder))
             {
                 Debug.LogError($"Scene '{name}' couldn't be loaded because it has not been added to the build settings");
@@ -561,7 +563,7 @@ namespace UnityEngine
                 }
             }
             finally { inTick = false; }
-            if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadScene(s); }
+            if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadSceneNow(s); }
         }
 
         internal static void SendToAll(string message, params object[] args)
