@@ -212,6 +212,9 @@ public static partial class Builders
         ChooseLevelSvrollViewHelper helper = choose.gameObject.AddComponent<ChooseLevelSvrollViewHelper>();
         DUIScrollRect scroll = Ui<DUIScrollRect>("CityScroll", choose.transform);
         scroll.content = Ui<RectTransform>("content", scroll.transform);
+        scroll.cam = UnityEngine.Camera.main;
+        scroll.mobileTouchCamera = scroll.cam.GetComponent<MobileTouchCamera>();
+        scroll.touchInputController = scroll.cam.GetComponent<TouchInputController>();
         helper._ScrollRect = scroll;
         helper._Choose = choose;
         helper._canvasRactrna = (RectTransform)canvas.transform;
