@@ -159,6 +159,7 @@ public static partial class Builders
         LevleAssetDownLoader loader = Ui<LevleAssetDownLoader>("_DownLoader", root.transform);
         loader._downLoadSliderObj = Ui("_downLoadSliderObj", loader.transform);
         loader._downLoadSlider = Ui<Image>("_downLoadSlider", loader._downLoadSliderObj.transform);
+        loader._downLoadSliderObj.SetActive(false);
         loader._module = card;
         card._DownLoader = loader;
         card._downloadBg = Ui<Image>("_downloadBg", loader.transform);
