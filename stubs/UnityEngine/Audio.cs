@@ -16,23 +16,14 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public float pitch { get; set; } = 1;
-        public bool playOnAwake { get; set; } = true;
         public bool isPlaying => started >= 0 && clip != null && (loop || Time.unscaledTime < started + clip.length);
         public float time => started < 0 ? 0 : Time.unscaledTime - started;
         public void Play() => started = Time.unscaledTime;
         public void Stop() => started = -1;
         public void Pause() => started = -1;
-        public void UnPause() => Play();
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
         public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
         [NonSerialized] internal AudioClip lastOneShot;
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1;
-        public static bool pause { get; set; }
     }
 }

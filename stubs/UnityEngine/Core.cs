@@ -17,7 +17,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -57,14 +56,11 @@ namespace UnityEngine
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception e) => Write(LogType.Exception, e);
-        public static void LogFormat(string format, params object[] args) => Write(LogType.Log, string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
     }
 
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -80,11 +76,8 @@ namespace UnityEngine
         }
         public static string dataPath => Path.Combine(persistentDataPath, "Assets");
         public static string version => "1.0.0";
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isPlaying => true;
         /// <summary>The stand-in machine is always online.</summary>
         public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = 30;
         /// <summary>Opens nothing outside; the address is logged.</summary>
         public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
         public static void Quit() => Engine.Quit();
@@ -94,7 +87,6 @@ namespace UnityEngine
     {
         public static int width => 1080;
         public static int height => 1920;
-        public static float dpi => 440;
     }
 
     public static class Random
@@ -128,12 +120,9 @@ namespace UnityEngine
         internal static void Unload() => data = null;
         public static void SetInt(string key, int value) { Data[key] = value; Save(); }
         public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && v is long l ? (int)l : v is int i ? i : defaultValue;
-        public static void SetFloat(string key, float value) { Data[key] = value; Save(); }
-        public static float GetFloat(string key, float defaultValue = 0) => Data.TryGetValue(key, out var v) && (v is double || v is float || v is long) ? Convert.ToSingle(v) : defaultValue;
         public static void SetString(string key, string value) { Data[key] = value; Save(); }
         public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Data.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.Remove(key); Save(); }
         public static void DeleteAll() { Data.Clear(); Save(); }
         public static void Save() => File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data));
     }
@@ -181,7 +170,6 @@ namespace UnityEngine
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type) =>
             string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject(json, type, settings);
-        public static void FromJsonOverwrite(string json, object target) => JsonConvert.PopulateObject(json, target, settings);
     }
 
     public class ScriptableObject : Object

@@ -64,13 +64,6 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        readonly System.Func<bool> predicate;
-        public WaitWhile(System.Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction, IEnumerator
     {
         public bool isDone { get; internal set; } = true;

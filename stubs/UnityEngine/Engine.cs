@@ -397,12 +397,6 @@ namespace UnityEngine
             }
             return objects.FirstOrDefault(o => !o.isAsset && Object.Alive(o) && o.activeInHierarchy && o.name == name);
         }
-        internal static void SendMessage(GameObject go, string method, object value)
-        {
-            foreach (var c in go.components.OfType<MonoBehaviour>().ToList())
-                if (FindMessage(c.GetType(), method, 1) != null) Call(c, method, value);
-                else Call(c, method);
-        }
 
         // ---------- destroy ----------
         internal static void QueueDestroy(Object o)

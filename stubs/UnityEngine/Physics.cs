@@ -55,9 +55,6 @@ namespace UnityEngine
         public static Collider2D[] OverlapPointAll(Vector2 point) => Hits(point).ToArray();
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) =>
             new RaycastHit2D { collider = Hits(origin).FirstOrDefault(), point = origin };
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction) =>
-            Hits(origin).Select(c => new RaycastHit2D { collider = c, point = origin }).ToArray();
-        public static RaycastHit2D GetRayIntersection(Ray ray) => Raycast(ray.origin, ray.direction);
     }
 
     public class Collider : Component
@@ -71,16 +68,13 @@ namespace UnityEngine
         public Vector3 center { get; set; }
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public void MovePosition(Vector3 position) => transform.position = position;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += force;
+        public void AddForce(Vector3 force) => velocity += force;
     }
 
     public static class Physics

@@ -6,21 +6,17 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Texture : Object { public int width => 0; public int height => 0; }
+    public class Texture : Object { }
     public class Texture2D : Texture { }
     public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
     public class Material : Object
     {
-        public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
-        public Material(Material source) { shader = source?.shader; color = source?.color ?? Color.white; }
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
     }
     public class Font : Object { }
     public class Mesh : Object
     {
-        public void CombineMeshes(CombineInstance[] combine) { }
     }
     public struct CombineInstance { public Mesh mesh; public Matrix4x4 transform; }
     public struct Matrix4x4 { }
@@ -28,20 +24,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Rect rect => new Rect(0, 0, 100, 100);
-        public Texture2D texture => null;
         public Vector2 pivot => new Vector2(50, 50);
         public float pixelsPerUnit => 100;
-        public Bounds bounds => new Bounds(Vector3.zero, Vector3.one);
-    }
-
-    public struct Bounds
-    {
-        public Vector3 center, size;
-        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-        public Vector3 min => center - extents;
-        public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
     }
 
     public class Renderer : Component
@@ -51,21 +35,14 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
         public Material material { get; set; } = new Material();
-        public Material sharedMaterial { get => material; set => material = value; }
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
-    public enum SpriteMaskInteraction { None, VisibleInsideMask, VisibleOutsideMask }
 
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
         public Vector2 size { get; set; } = Vector2.one;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public SpriteDrawMode drawMode { get; set; }
-        public SpriteMaskInteraction maskInteraction { get; set; }
     }
 
     public class SpriteMask : Renderer
@@ -107,10 +84,7 @@ namespace UnityEngine
                 return _main = go.AddComponent<Camera>();
             }
         }
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 9.6f;
-        public float fieldOfView { get; set; } = 60;
-        public Color backgroundColor { get; set; }
         float UnitsPerPixel => orthographicSize * 2 / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
@@ -122,13 +96,6 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(Screen.width / 2f + (p.x - c.x) / UnitsPerPixel, Screen.height / 2f + (p.y - c.y) / UnitsPerPixel, p.z - c.z);
         }
-        public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward);
-    }
-
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public class ParticleSystem : Component
@@ -157,8 +124,6 @@ namespace UnityEngine
         public void Stop(string animation) { if (playing == animation) playing = null; }
         public bool IsPlaying(string animation) => isPlaying && playing == animation;
     }
-
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
 
     [Serializable]
     public struct Keyframe

@@ -100,7 +100,6 @@ namespace UnityEngine
         {
             if (!Reachable(go)) return false;
             var data = Pointer(go);
-            data.dragging = true;
             var begin = ExecuteEvents.Send<IBeginDragHandler>(go, h => h.OnBeginDrag(data));
             data.delta = delta;
             data.position += delta;

@@ -112,8 +112,6 @@ namespace UnityEngine
             _parent.children.Insert(Math.Max(0, Math.Min(index, _parent.children.Count)), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t._parent) if (t == p) return true; return false; }
 
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 

@@ -19,7 +19,6 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get; set; }
     }
 
     public class PointerEventData : BaseEventData
@@ -28,16 +27,11 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public GameObject pointerEnter { get; set; }
-        public int pointerId { get; set; }
         public int clickCount { get; set; } = 1;
-        public bool dragging { get; set; }
         public InputButton button { get; set; }
-        public Camera pressEventCamera => Camera.main;
-        public Camera enterEventCamera => Camera.main;
     }
 
     public class UIBehaviour : MonoBehaviour
@@ -54,10 +48,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
         protected override void OnEnable() { current = this; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-        public bool IsPointerOverGameObject() => false;
-        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 
     public static class ExecuteEvents

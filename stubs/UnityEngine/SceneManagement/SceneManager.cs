@@ -16,11 +16,5 @@ namespace UnityEngine.SceneManagement
             new Scene { name = Engine.activeScene, buildIndex = new System.Collections.Generic.List<string>(Engine.scenes.Keys).IndexOf(Engine.activeScene) };
         public static void LoadScene(string sceneName) => Engine.LoadScene(sceneName);
         public static void LoadScene(string sceneName, LoadSceneMode mode) => Engine.LoadScene(sceneName);
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            var op = new AsyncOperation { isDone = false };
-            Engine.Delay(0, () => { Engine.LoadScene(sceneName); op.Complete(); });
-            return op;
-        }
     }
 }

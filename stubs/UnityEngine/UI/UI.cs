@@ -14,20 +14,12 @@ namespace UnityEngine.UI
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public bool raycastTarget { get; set; } = true;
         public virtual Material material { get; set; }
-        public Material defaultMaterial => null;
         public RectTransform rectTransform => transform as RectTransform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
         public virtual void SetNativeSize() { }
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) => true;
     }
 
-    public class MaskableGraphic : Graphic
-    {
-        public bool maskable { get; set; } = true;
-    }
+    public class MaskableGraphic : Graphic { }
 
     public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
 
@@ -42,19 +34,12 @@ namespace UnityEngine.UI
         public FillMethod fillMethod { get; set; }
         public float fillAmount { get => _fill; set => _fill = Mathf.Clamp01(value); }
         float _fill = 1;
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool preserveAspect { get; set; }
-        public float alphaHitTestMinimumThreshold { get; set; }
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => true;
     }
-
-    public class RawImage : MaskableGraphic { public Texture texture { get; set; } }
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum HorizontalWrapMode { Wrap, Overflow }
     public enum VerticalWrapMode { Truncate, Overflow }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
     public class TextGenerator
     {
@@ -67,7 +52,6 @@ namespace UnityEngine.UI
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
         public bool supportRichText { get; set; } = true;
         public bool resizeTextForBestFit { get; set; }
@@ -93,7 +77,6 @@ namespace UnityEngine.UI
         {
             for (var t = transform; t != null; t = t.parent) foreach (var g in t.gameObject.GetComponents<CanvasGroup>()) yield return g;
         }
-        public virtual void Select() => EventSystem.current?.SetSelectedGameObject(gameObject);
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -114,15 +97,12 @@ namespace UnityEngine.UI
         public ToggleEvent onValueChanged = new ToggleEvent();
         public ToggleGroup group { get => _group; set { _group?.toggles.Remove(this); _group = value; value?.toggles.Add(this); } }
         [SerializeField] ToggleGroup _group;
-        public Graphic graphic { get; set; }
         public bool isOn { get => m_IsOn; set => Set(value, true); }
-        public void SetIsOnWithoutNotify(bool value) => Set(value, false);
         void Set(bool value, bool notify)
         {
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (value && _group != null) foreach (var t in _group.toggles.ToList()) if (t != this && t.m_IsOn) t.Set(false, notify);
-            if (graphic != null) graphic.gameObject.SetActive(value);
             if (notify) onValueChanged.Invoke(value);
         }
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -137,8 +117,6 @@ namespace UnityEngine.UI
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
-        public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
-        public void SetAllTogglesOff() { foreach (var t in toggles.ToList()) t.isOn = false; }
     }
 
     public class Slider : Selectable
@@ -149,11 +127,7 @@ namespace UnityEngine.UI
         public float minValue { get; set; }
         public float maxValue { get; set; } = 1;
         public bool wholeNumbers { get; set; }
-        public RectTransform fillRect { get; set; }
-        public RectTransform handleRect { get; set; }
         public float value { get => m_Value; set => Set(value, true); }
-        public float normalizedValue { get => maxValue == minValue ? 0 : (m_Value - minValue) / (maxValue - minValue); set => this.value = Mathf.Lerp(minValue, maxValue, value); }
-        public void SetValueWithoutNotify(float v) => Set(v, false);
         void Set(float v, bool notify)
         {
             v = Mathf.Clamp(v, minValue, maxValue);
@@ -166,13 +140,9 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public Text textComponent { get; set; }
-        public int characterLimit { get; set; }
         public string text { get => m_Text; set { if (m_Text == value) return; m_Text = value ?? ""; onValueChanged.Invoke(m_Text); } }
     }
 
@@ -183,7 +153,6 @@ namespace UnityEngine.UI
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public bool inertia { get; set; } = true;
         public Vector2 velocity { get; set; }
         public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
         RectTransform View => viewport != null ? viewport : transform as RectTransform;
@@ -207,7 +176,6 @@ namespace UnityEngine.UI
         public float horizontalNormalizedPosition { get => Normalized(0); set => SetNormalized(0, value); }
         public float verticalNormalizedPosition { get => Normalized(1); set => SetNormalized(1, value); }
         public Vector2 normalizedPosition { get => new Vector2(Normalized(0), Normalized(1)); set { SetNormalized(0, value.x); SetNormalized(1, value.y); } }
-        public void StopMovement() => velocity = Vector2.zero;
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData)
         {
@@ -220,51 +188,10 @@ namespace UnityEngine.UI
     }
 
     public class GraphicRaycaster : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { }
-    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class RectMask2D : UIBehaviour { }
-    public class LayoutElement : UIBehaviour
-    {
-        public float preferredWidth { get; set; } = -1;
-        public float preferredHeight { get; set; } = -1;
-        public bool ignoreLayout { get; set; }
-    }
-    public class ContentSizeFitter : UIBehaviour
-    {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
-        public FitMode horizontalFit { get; set; }
-        public FitMode verticalFit { get; set; }
-    }
-    public abstract class LayoutGroup : UIBehaviour
-    {
-        public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
-    }
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
-        public bool childControlWidth { get; set; }
-        public bool childControlHeight { get; set; }
-    }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup
-    {
-        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
-        public Vector2 spacing { get; set; }
-    }
-    [Serializable]
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-    }
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-    }
+    public class Mask : UIBehaviour { }
+    public abstract class LayoutGroup : UIBehaviour { }
+    public class HorizontalLayoutGroup : LayoutGroup { }
+    public class GridLayoutGroup : LayoutGroup { }
 
     public struct UIVertex
     {
