@@ -40,16 +40,16 @@ public class ATTriggerChatModel : PoolCaCheElement
         rect_Di = mainTran.Find("img_di/txt_content").GetComponent<RectTransform>();
     }
 
-    public void ShowChat(Vector3 _showPos, string _headStr ,string infoStr, TweenCallback callback ,  bool isSet = true , ChatOffset offset =  ChatOffset.mid)
+    public void ShowChat(Vector3 _showPos, string _headStr ,string infoStr, TweenCallback callback ,  bool isTriggerEle = true , ChatOffset chatOffset =  ChatOffset.mid, bool isFlash = false, bool isChatFollowTarget = false)
     {
         if (chatSeq != null)
         {
             chatSeq.Kill();
         }
         group.alpha = 0;
-        chatOffset = offset;
+        this.chatOffset = chatOffset;
         txt_Content.font = MonoSingleton<CFGMananger>.Instance.GetCurrentLanguageFont();
-        if (isSet)
+        if (isTriggerEle)
         {
             txt_Content.text = StrCutLine(_headStr , infoStr);
         } else

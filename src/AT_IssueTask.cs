@@ -172,11 +172,6 @@ public class AT_IssueTask : AT_TaskBase
         triggerEle.TaskEnd(true, taskFailChatStr);
     }
 
-    public void CompleteTask()
-    {
-        CompleteTask(Vector3.zero);
-    }
-
     /// <summary>
     /// The reward waits in a panel beside the character; taking it collects the task.
     /// </summary>

@@ -177,6 +177,11 @@ public class AT_TaskBase : ATTask
             ATelements[i].isShowTipsEffect = false;
         }
     }
+    public void CompleteTask()
+    {
+        CompleteTask(Vector3.zero);
+    }
+
     public override void CompleteTask(Vector3 completePos)
     {
         Debug.Log("任务完成:" + achievementID);

@@ -46,7 +46,7 @@ public class CFGMananger : MonoSingleton<CFGMananger>
         return _cfg.levelInfos.Find(x => x.levelName == levelName);
     }
 
-    public (string text, Font font) GetDynamicText(int id)
+    public (string str, Font font) GetDynamicText(int id)
     {
         return _localization.GetDynamicText(id);
     }

@@ -29,7 +29,7 @@ public class ChallangeFailTC : MonoBehaviour
         HCUtils.Hide(obj_ClickClose);
     }
     //打开失败フロー
-    public void OpenWindow(TweenCallback _callback,string info ="",int souID = -1)
+    public void OpenWindow(TweenCallback _callback,string failTipChatText ="",int souID = -1)
     {
         if(souID!= -1)
         {
@@ -37,7 +37,7 @@ public class ChallangeFailTC : MonoBehaviour
         }
         isCanClose = false;
         HCUtils.Show(mainObj);
-        txt_reason.text =info;
+        txt_reason.text =failTipChatText;
         callback = _callback;
         index = 0;
         group.alpha = 0;
@@ -55,7 +55,7 @@ public class ChallangeFailTC : MonoBehaviour
         });
     }
 
-    public void OpenWindow(TweenCallback _callback,  int infoIndex, int souID = -1)
+    public void OpenWindow(TweenCallback _callback,  int failTipChatText, int souID = -1)
     {
         if (souID != -1)
         {
@@ -63,7 +63,7 @@ public class ChallangeFailTC : MonoBehaviour
         }
         isCanClose = false;
         HCUtils.Show(mainObj);
-        (txt_reason.text, txt_reason.font) = MonoSingleton<CFGMananger>.Instance.GetDynamicText(infoIndex);
+        (txt_reason.text, txt_reason.font) = MonoSingleton<CFGMananger>.Instance.GetDynamicText(failTipChatText);
         callback = _callback;
         index = 0;
         group.alpha = 0;

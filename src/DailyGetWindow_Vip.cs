@@ -126,7 +126,7 @@ public class DailyGetWindow_Vip : HallWindowBase
         var val = CFGMananger.Instance.GetDynamicText(30038);
         txt_AccumSignDays.font = val.font;
         txt_AccumSignDays.text = string.Format("{0}{1}", 
-        DataManager.Instance.localSaveStruct.PlayerDataAsset.SignInDays, val.text);
+        DataManager.Instance.localSaveStruct.PlayerDataAsset.SignInDays, val.str);
     }
 
     /// <summary>
@@ -158,7 +158,7 @@ public class DailyGetWindow_Vip : HallWindowBase
             else if (continueIsGetReward[i] == false && isCanGetReward[i] == false)
                 state = AwardState.UnFinish;
             awardItem[i].SetFont(val.font);
-            awardItem[i].InitState(state, i, signInDaysList[i] + val.text,
+            awardItem[i].InitState(state, i, signInDaysList[i] + val.str,
                 sprite_Icon[turnData.rewardType[i]], BaseIDGetType(turnData.rewardType[i]), HCUtils.ConventUnits_W(turnData.rewardCount[i]), GetAwardItemCallBack);
         }
     }
@@ -316,7 +316,7 @@ public class DailyGetWindow_Vip : HallWindowBase
             Singleton<AudioSourceManager>.Instance.StopLoopMusic();
             var val = CFGMananger.Instance.GetDynamicText(30046);
             btn_SinIn.SetFont(val.font);
-            btn_SinIn.SetBtnState(Signed, val.text);
+            btn_SinIn.SetBtnState(Signed, val.str);
             btn_SinIn.ShowFinishBtn();
             StartCoroutine(Fly());
         }
@@ -328,7 +328,7 @@ public class DailyGetWindow_Vip : HallWindowBase
     {
         var val = CFGMananger.Instance.GetDynamicText(30037);
         btn_SinIn.SetFont(val.font);
-        btn_SinIn.SetBtnState(SignIning ,val.text);//"签到中"
+        btn_SinIn.SetBtnState(SignIning ,val.str);//"签到中"
         HCUtils.Hide(_btnBack.gameObject);
         //统计
         MonoSingleton<StatisticsMgr>.Instance.SetEvent("qiandao_zhudong");

@@ -77,7 +77,7 @@ public class ElementContent : MonoBehaviour
     /// <summary>
     /// The code-registered action runs before the inspector event for the same click type.
     /// </summary>
-    public void Click(bool isDoubleClick)//点击调用
+    public void Click(bool isDoubleClick = false)//点击调用
     {
         if (!isOpenClick)
         {

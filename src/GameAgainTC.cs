@@ -39,14 +39,14 @@ public class GameAgainTC : MonoBehaviour
         main.transform.DOScale(1, 0.2f);
     }
 
-    public void OpenWindow(Action _continueAc, Action _closeAc,int infoIndex, int _souID = -1)
+    public void OpenWindow(Action _continueAc, Action _closeAc,int failTipChatText, int _souID = -1)
     {
         souID = _souID;
         if (souID != -1)
         {
             MonoSingleton<LevelSceneMananger>.Instance.CollectBox.BaseIDSetTimeState(souID, true);
         }
-        (txt_StringInfo.text, txt_StringInfo.font) = MonoSingleton<CFGMananger>.Instance.GetDynamicText(infoIndex);
+        (txt_StringInfo.text, txt_StringInfo.font) = MonoSingleton<CFGMananger>.Instance.GetDynamicText(failTipChatText);
         closeAC = _closeAc;
         continueAc = _continueAc;
         HCUtils.Show(zhezhao);

@@ -26,6 +26,8 @@ public static class HCUtils
     public static void Hide(this Component co) { co.gameObject.SetActive(false); }
 
     /// <summary>An empty tween of the given length: onStart when it starts, onEnd when it ends.</summary>
+    public static Tween TimeTween(float duration, TweenCallback onEnd) => TimeTween(duration, null, onEnd);
+
     public static Tween TimeTween(float duration, TweenCallback onStart, TweenCallback onEnd)
     {
         Sequence seq = DOTween.Sequence();
@@ -35,7 +37,7 @@ public static class HCUtils
         return seq;
     }
 
-    public static string AddRichColor(string str, string hex)
+    public static string AddRichColor(string str, string hex = "8C1111")
     {
         return "<color=#" + hex + ">" + str + "</color>";
     }

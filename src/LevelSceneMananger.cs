@@ -347,15 +347,15 @@ public class LevelSceneMananger : MonoSingleton<LevelSceneMananger>
         }
     }
 
-    public void ShowNormalChat_AutoRecycle(string _chatStr, Vector3 _chatPos, bool isTop, TweenCallback chatEnd, Transform target = null, int strLimit = 8,int colorType=0, ChatOffset offset = ChatOffset.mid) 
+    public void ShowNormalChat_AutoRecycle(string _chatStr, Vector3 _chatPos, bool isTop, TweenCallback chatEnd, Transform target = null, int strLimit = 8,int colorIndex=0, ChatOffset offset = ChatOffset.mid) 
     {
         if (isTop)
         {
-            ChatMgr.ShowNormalChat_AutoRecycle_Top(_chatStr, _chatPos, ChatModelTopTran, chatEnd,strLimit,colorType,offset); 
+            ChatMgr.ShowNormalChat_AutoRecycle_Top(_chatStr, _chatPos, ChatModelTopTran, chatEnd,strLimit,colorIndex,offset); 
         }
         else
         {
-            ChatMgr.ShowNormalChat_AutoRecycle_Mid(_chatStr, _chatPos, ChatModelMidTran, chatEnd ,target,strLimit,colorType, offset);
+            ChatMgr.ShowNormalChat_AutoRecycle_Mid(_chatStr, _chatPos, ChatModelMidTran, chatEnd ,target,strLimit,colorIndex, offset);
         } 
         
     }
@@ -404,7 +404,7 @@ public class LevelSceneMananger : MonoSingleton<LevelSceneMananger>
 
     }
 
-    public ATTriggerChatModel GetIssueTaskChat(bool isTop)
+    public ATTriggerChatModel GetIssueTaskChat(bool isTop = false)
     {
         if (isTop)
         {
@@ -511,9 +511,9 @@ public class LevelSceneMananger : MonoSingleton<LevelSceneMananger>
         }
     } 
 
-    public List<bool> GetATAchieveIsCompleteInfo()
+    public bool[] GetATAchieveIsCompleteInfo()
     {
-        return AtMgr.isAcieveFinish;
+        return AtMgr.isAcieveFinish.ToArray();
     }
 
 

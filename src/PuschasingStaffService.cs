@@ -133,7 +133,7 @@ public class PuschasingStaffService : HallWindowBase
         var _citys = _mapCfgData._mapCfgs[_id];
         _titleName.font = CFGMananger.Instance.GetCurrentLanguageFont();
         // When the province name matches dynamic text 30073, the city's own name is shown instead.
-        _titleName.text = _citys._mapProvinceName.Equals(CFGMananger.Instance.GetDynamicText(30073).text)
+        _titleName.text = _citys._mapProvinceName.Equals(CFGMananger.Instance.GetDynamicText(30073).str)
             ? _citys._mapName
             : _citys._mapProvinceName;
     }
@@ -165,7 +165,7 @@ public class PuschasingStaffService : HallWindowBase
         var _textts = MonoSingleton<CFGMananger>.Instance.GetDynamicText(new int[] {30022, 30023});
         _purchasingInfo.font = _textts.font;
         _purchasingCityName = _textts.texts[0] +
-                              (_currentCity._mapProvinceName.Equals(CFGMananger.Instance.GetDynamicText(30073).text)
+                              (_currentCity._mapProvinceName.Equals(CFGMananger.Instance.GetDynamicText(30073).str)
                                   ? _currentCity._mapName
                                   : _currentCity._mapProvinceName) +
                               "\n";
