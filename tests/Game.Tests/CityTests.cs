@@ -8,7 +8,6 @@ using Xunit;
 /// <summary>The choose area: city cards, unlocking, the reward box, downloads, the stage preview and entering a city.</summary>
 public class CityTests : GameTest
 {
-    static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
     static LevleModuelService Card(int city) => MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city];
     static string TextOf(GameObject go) => go.GetComponent<Text>().text;
 

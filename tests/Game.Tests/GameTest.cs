@@ -43,6 +43,23 @@ public abstract class GameTest : IDisposable
         StandIn.Run(seconds);
     }
 
+    protected static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
+
+    /// <summary>Starts, unlocks the city (and changes the save as given), starts again and enters the city from its card and preview.</summary>
+    protected void EnterCity(int city, Action<LocalSaveStruct> change = null)
+    {
+        Launch();
+        if (!Save.HallDataAsset.AlreadyUnlockCitysIDs.Contains(city)) Save.HallDataAsset.AlreadyUnlockCitysIDs.Add(city);
+        change?.Invoke(Save);
+        StandIn.Quit();
+        Restart();
+        Launch();
+        Assert.True(StandIn.Click(MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city]._clickButton.gameObject));
+        StandIn.Run(1);
+        Click("LevelChooseWindow(Clone)/main/btn_Enter", 2);
+        Assert.Equal(LevelNameDic.LevleNameDictionary[city], SceneManager.GetActiveScene().name);
+    }
+
     protected static GameObject Find(string nameOrPath) =>
         StandIn.Find(nameOrPath) ?? throw new Xunit.Sdk.XunitException($"no active '{nameOrPath}' on screen:\n{StandIn.Screen()}");
 

@@ -7,7 +7,6 @@ using Xunit;
 /// <summary>The hall: saved values shown, areas, currency, the daily reset, tips and the economy buttons.</summary>
 public class HallTests : GameTest
 {
-    static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
     static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 
     /// <summary>Starts once, changes the save, and starts again on it.</summary>
