@@ -351,5 +351,22 @@ public static partial class Builders
         show.zhezhao.SetActive(false);
         show.main.SetActive(false);
         Set(w, "getWindow", show);
+
+        // the rules pop-up, opened by the rules button; its close button and its mask close it
+        DailyRuleInfoTC rule = Ui<DailyRuleInfoTC>("RuleInfo", main);
+        rule.zhezhao = Btn("zhezhao", rule.transform).gameObject;
+        rule.main = Ui("main", rule.transform, typeof(CanvasGroup));
+        rule.canvansGroup = rule.main.GetComponent<CanvasGroup>();
+        rule.obj_Close = Btn("obj_Close", rule.main.transform).gameObject;
+        rule.zhezhao.GetComponent<Button>().onClick.AddListener(rule.Z_CLoseWinowWhite);
+        rule.obj_Close.GetComponent<Button>().onClick.AddListener(rule.Z_CLose);
+        rule.zhezhao.SetActive(false);
+        rule.main.SetActive(false);
+        Btn("btn_Rule", main).onClick.AddListener(rule.OpenWindow);
+
+        // the title's blinking lights
+        DailyPaoMaDeng lights = Ui<DailyPaoMaDeng>("lights", main);
+        lights.obj1 = Ui("light1", lights.transform);
+        lights.obj2 = Ui("light2", lights.transform);
     }
 }

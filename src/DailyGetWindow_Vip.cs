@@ -339,7 +339,10 @@ public class DailyGetWindow_Vip : HallWindowBase
         DataManager.Instance.localSaveStruct.PlayerDataAsset.LastSignInResult = result;
         DataManager.Instance.localSaveStruct.PlayerDataAsset.GoldCount += totalGet;
         if (DataManager.Instance.localSaveStruct.vipDataAsset.BecameVIP == true)
+        {
             DataManager.Instance.localSaveStruct.PlayerDataAsset.PhysicalStrengthCount += result[result.Count-1];
+            DataManager.Instance.localSaveStruct.vipDataAsset.IsGetUnclaimedTili = true;
+        }
         DataManager.Instance.localSaveStruct.PlayerDataAsset.ContinueSignInDays += 1;
         DataManager.Instance.localSaveStruct.PlayerDataAsset.SignInToTalDays += 1;
         DataManager.Instance.localSaveStruct.PlayerDataAsset.SignInDays += 1; //新增
