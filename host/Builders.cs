@@ -66,13 +66,37 @@ public static partial class Builders
         Add("EventSystem", null, typeof(EventSystem));
     }
 
-    /// <summary>The launch scene: game config and info, the resource check and the updater that enters the hall.</summary>
+    /// <summary>The privacy consent of the launch scene, hidden until opened: the terms in a scroll view, the
+    /// hint that flashes while they are unread, the confirm and decline buttons.</summary>
+    static PrivacyTC Privacy()
+    {
+        PrivacyTC privacy = Ui<PrivacyTC>("PrivacyTC", Ui("PrivacyCanvas", null, typeof(Canvas)).transform);
+        privacy.zhezhao = Ui("zhezhao", privacy.transform, typeof(Image));
+        privacy.main = Ui("main", privacy.transform);
+        privacy.scrollRect = Ui<ScrollRect>("scroll", privacy.main.transform);
+        ((RectTransform)privacy.scrollRect.transform).sizeDelta = new Vector2(800, 1000);
+        privacy.scrollRect.horizontal = false;
+        privacy.scrollRect.content = Ui<RectTransform>("content", privacy.scrollRect.transform);
+        privacy.scrollRect.content.sizeDelta = new Vector2(800, 4000);
+        Txt("txt_Terms", privacy.scrollRect.content, "隐私政策");
+        privacy.group = Ui<CanvasGroup>("hint", privacy.main.transform);
+        privacy.rect = (RectTransform)privacy.group.transform;
+        Txt("txt", privacy.rect, "请阅读至底部");
+        Btn("btn_Sure", privacy.main.transform).onClick.AddListener(privacy.Z_BtnCLick_Sure);
+        Btn("btn_Back", privacy.main.transform).onClick.AddListener(privacy.Z_BtnClick_Back);
+        privacy.zhezhao.SetActive(false);
+        privacy.main.SetActive(false);
+        return privacy;
+    }
+
+    /// <summary>The launch scene: game config and info, the privacy consent, the resource check and the updater that enters the hall.</summary>
     static void Launch()
     {
         Camera();
         GameObject config = Add("GameConfig", null, typeof(AudioSource), typeof(AudioSource), typeof(AudioSource), typeof(GameInfo), typeof(GameConfig));
         Add("StatisticsMgr", config.transform, typeof(StatisticsMgr));
-        Add("GameInfoCheck", null, typeof(GameInfoCheck));
+        GameInfoCheck info = Add("GameInfoCheck", null, typeof(GameInfoCheck)).GetComponent<GameInfoCheck>();
+        info.privacyTC = Privacy();
         GameObject check = Add("AssetUpdateCheck", null, typeof(NetworkMonitor), typeof(AssetUpdateCheck));
         GameObject updater = Add("AssetUpdater", check.transform, typeof(AssetUpdater));
         Set(updater.GetComponent<AssetUpdater>(), "gameScene", LevelNameDic.LevleNameDictionary[-1]);

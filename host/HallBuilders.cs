@@ -12,6 +12,7 @@ public static partial class Builders
     static void RegisterHall()
     {
         StandIn.Scenes[LevelNameDic.LevleNameDictionary[-1]] = Hall;
+        StandIn.Scenes[LevelNameDic.LevleNameDictionary[(int)TranslationLevelState.ToCheatGameScene]] = CheatScene;
         StandIn.Prefabs["TipsCanvas"] = () => Ui("TipsCanvas", null, typeof(Canvas));
         StandIn.Prefabs["TipsFc"] = TipsFc;
         StandIn.Prefabs["VipIntroduceWindow"] = () => Ui("VipIntroduceWindow", null, typeof(VipIntroduceWindow));
@@ -39,6 +40,17 @@ public static partial class Builders
             w._spValueText = Txt("_spValueText", main);
             w._recuritmentText = Txt("_recuritmentText", main);
         });
+    }
+
+    /// <summary>The test scene that the settings window's cheat button loads: the cheat panel, whose buttons call its
+    /// Z methods of the same names; its input fields and toggles are the fill step's.</summary>
+    static void CheatScene()
+    {
+        Camera();
+        Tips();
+        Cheat cheat = Ui<Cheat>("Cheat", Ui("CheatCanvas", null, typeof(Canvas)).transform);
+        foreach (var m in typeof(Cheat).GetMethods().Where(m => m.DeclaringType == typeof(Cheat) && m.Name.StartsWith("Z")))
+            Btn(m.Name, cheat.transform).onClick.AddListener((UnityEngine.Events.UnityAction)Delegate.CreateDelegate(typeof(UnityEngine.Events.UnityAction), cheat, m));
     }
 
     /// <summary>The tips manager that every scene with toasts holds, with its prefabs.</summary>
@@ -243,6 +255,24 @@ public static partial class Builders
         service._btn_EnterChooseArea = Btn("_btn_EnterChooseArea", service._playerAreaCanvas.transform);
         service._btn_EnterEconomicArea = Btn("_btn_EnterEconomicArea", service._playerAreaCanvas.transform);
         service._HallRoomDargHelper = Ui<HallRoomDargHelper>("_HallRoomDargHelper", hall.transform);
+
+        // the settings window, and the player area's button that opens it
+        SettingWindow setting = Window<SettingWindow>("SettingWindow", (w, main) =>
+        {
+            Parts(w, main, "_volumeSlider", "_soundSlider", "_gameVersion", "_playerID", "_cotyPlayerIDButton", "_didButton", "_didinfoGroup",
+                "_InputField", "_RedemptionCodeButton", "privacyBtn", "_quitGameButton");
+            Parts(w, w._didinfoGroup.transform, "_didInfo");
+            w.group = Ui<ToggleGroup>("group", main);
+            w.toggles = new[] { "简体中文", "English" }.Select((label, i) =>
+            {
+                Toggle t = Ui<Toggle>("toggle" + i, w.group.transform);
+                t.group = w.group;
+                Txt("txt", t.transform, label);
+                return t;
+            }).ToArray();
+            Btn("btn_CheatGame", main).onClick.AddListener(w.Z_EnterCheatGame);
+        }, canvas.transform).GetComponent<SettingWindow>();
+        Btn("btn_Setting", service._playerAreaCanvas.transform).onClick.AddListener(setting.BtnCLick_OpenWindow);
 
         builder._normalWindowRoot = Ui<RectTransform>("WindowRoot", canvas.transform);
         builder._adaptWindowRoot = Ui<RectTransform>("AdaptWindowRoot", canvas.transform);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// First object of the loading screen: once the game info is read it starts the resource check
+/// First object of the loading screen: once the privacy consent is given it starts the resource check
 /// (onResourcemonitoring with the content address), and it holds the few texts shown before
 /// localization is loaded.
 /// </summary>
@@ -21,10 +21,17 @@ public class GameInfoCheck : MonoBehaviour
     public event Action<string> onResourcemonitoring;
     public event Action<string, float> OnShowSlider;
 
+    [Header("隐私协议")]
+    public PrivacyTC privacyTC;
+
+    /// <summary>Nothing starts before the privacy consent: the check runs from its callback.</summary>
     private void Start()
     {
-        OnShowSlider?.Invoke(GetLanguage(38), 0f);
-        onResourcemonitoring?.Invoke(remoteUrl);
+        privacyTC.OpenWindow(() =>
+        {
+            OnShowSlider?.Invoke(GetLanguage(38), 0f);
+            onResourcemonitoring?.Invoke(remoteUrl);
+        });
     }
 
     public string GetLanguage(int id)

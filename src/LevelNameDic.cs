@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Scene names by id: -2 the loading screen, -1 the hall, 0 and up the cities.
+/// Scene names by id: -3 the test scene (the cheat panel), -2 the loading screen, -1 the hall, 0 and up the cities.
 /// </summary>
 public static class LevelNameDic
 {
     public static Dictionary<int, string> LevleNameDictionary = new Dictionary<int, string>
     {
+        { -3, "test" },
         { -2, "Loading" },
         { -1, "Hall" },
         { 0, "DH" },

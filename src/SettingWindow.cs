@@ -103,6 +103,7 @@ public class SettingWindow : HallWindowBase
         }
         base.InitWindow();
         _playerID.text = MonoSingleton<GameConfig>.Instance.GetGameInfo().GetUUID();
+        _deviceId = SystemInfo.deviceUniqueIdentifier;
         _hallData = MonoSingleton<DataManager>.Instance.localSaveStruct.HallDataAsset;
         // Slider values are set before CaptureWindow adds listeners, so loading them does not
         // write back.

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's static services: Time, Debug, Application, Screen, Random,
+// Stand-in for UnityEngine's static services: Time, Debug, Application, Screen, Random, SystemInfo,
 // PlayerPrefs (one JSON file under persistentDataPath), JsonUtility (Unity's field rules on
 // Newtonsoft.Json), ScriptableObject, Resources and the inspector attributes src/ uses.
 using System;
@@ -98,6 +98,13 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static float value => (float)rng.NextDouble();
         public static void InitState(int seed) { rng = new System.Random(seed); }
+    }
+
+    public static class SystemInfo
+    {
+        /// <summary>One id for this machine, the same on every start.</summary>
+        public static string deviceUniqueIdentifier =>
+            BitConverter.ToString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).Replace("-", "").ToLowerInvariant();
     }
 
     public static class PlayerPrefs

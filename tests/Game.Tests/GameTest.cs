@@ -25,6 +25,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SAVE_DIR", SaveDir);
         Environment.SetEnvironmentVariable("GAME_CONTENT_DIR", ContentDir);
         Restart();
+        PlayerPrefs.SetInt("privacy", 1);  // consent given, as after a first start (SettingsTests plays the first start)
     }
 
     /// <summary>A new start of the program on the same save folder.</summary>
