@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Plays the engine's part: registers the scene and prefab builders, loads the launch scene, then
-/// reads commands (show, click NAME, tap NAME, wait SECONDS, quit) from standard input.
+/// reads commands (show, click NAME, tap NAME, drag NAME DX DY, wait SECONDS, quit) from standard input.
 /// </summary>
 public static class Program
 {
@@ -32,6 +32,12 @@ public static class Program
                     if (!done) Console.WriteLine(go == null ? $"no active object '{arg}'" : $"'{arg}' takes no {parts[0]}");
                     StandIn.Run(0.1f);
                     break;
+                case "drag":
+                    string[] drag = arg.Split(' ');
+                    GameObject dragged = drag.Length == 3 ? StandIn.Find(drag[0]) : null;
+                    if (dragged == null || !StandIn.Drag(dragged, new Vector2(float.Parse(drag[1]), float.Parse(drag[2])))) Console.WriteLine($"can't drag '{arg}'");
+                    StandIn.Run(0.1f);
+                    break;
                 case "wait":
                     StandIn.Run(float.TryParse(arg, out float s) ? s : 1);
                     break;
@@ -39,7 +45,7 @@ public static class Program
                     StandIn.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: show, click NAME, tap NAME, wait SECONDS, quit");
+                    Console.WriteLine("commands: show, click NAME, tap NAME, drag NAME DX DY, wait SECONDS, quit");
                     break;
             }
         }

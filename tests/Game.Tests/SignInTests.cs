@@ -10,6 +10,10 @@ public class SignInTests : GameTest
     static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
     static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 
+    /// <summary>The digit a reel shows: the one at its window.</summary>
+    static string ShownDigit(string reel) =>
+        Find(reel).GetComponentsInChildren<RollingItem>().OrderBy(d => Math.Abs(d.rect_this.localPosition.y)).First().txt_Infos.text;
+
     void LaunchWith(Action<LocalSaveStruct> change)
     {
         Launch();
@@ -24,7 +28,8 @@ public class SignInTests : GameTest
     {
         LaunchWith(s => s.PlayerDataAsset.TodayEnterLevelCount = 3);
         Assert.Equal("再进入2次城市可签到", TextOf("signIn_Icon/txt_SignIn"));
-        Click("signIn_Icon/btn");
+        Click("signIn_Icon/btn", 1.5f);
+        Assert.Equal("今天再进入几次城市就可以签到啦", TextOf("TipsFc(Clone)/main/img/txt"));
         Assert.Null(StandIn.Find("DailyGetWindow(Clone)/main"));
 
         LaunchWith(s => s.PlayerDataAsset.TodayEnterLevelCount = 5);
@@ -36,13 +41,18 @@ public class SignInTests : GameTest
         Assert.InRange(rolled, 5, 9);
         Assert.Equal(gold + rolled, Save.PlayerDataAsset.GoldCount);
         Assert.Equal(stamina + rolled, Save.PlayerDataAsset.PhysicalStrengthCount);
-        Assert.Equal(rolled.ToString(), TextOf("reel0/digit2/txt"));
+        Assert.Equal(rolled.ToString(), ShownDigit("reel0"));
         Assert.Equal(rolled.ToString(), TextOf("txt_Reward"));
         Assert.Equal("1天", TextOf("txt_AccumSignDays"));
         Assert.Equal("已领取", TextOf("btn_SinIn/txt_Info"));
         Click("btn_SinIn/btn_SignIn", 8);
         Assert.Equal(gold + rolled, Save.PlayerDataAsset.GoldCount);
         Assert.Equal(1, Save.PlayerDataAsset.SignInDays);
+
+        LaunchWith(s => { });
+        Click("signIn_Icon/btn");
+        Assert.Equal("今日签到已完成", TextOf("btn_SinIn/txt_Info"));
+        Assert.Equal(rolled.ToString(), TextOf("txt_Reward"));
         NoErrors();
     }
 
@@ -77,6 +87,7 @@ public class SignInTests : GameTest
         MonoSingleton<ADMgr>.Instance.PlayAD(null);
         StandIn.Run(0.5f);
         Assert.True(Save.vipDataAsset.BecameVIP);
+        Assert.NotNull(Find("signIn_Icon/redPoint"));
         Assert.NotNull(Find("VipTipsWindow(Clone)/_mainObj"));
         Click("VipTipsWindow(Clone)/_btnConfirm");
         Assert.Null(StandIn.Find("VipTipsWindow(Clone)/_mainObj"));
