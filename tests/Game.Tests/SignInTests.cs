@@ -140,4 +140,20 @@ public class SignInTests : GameTest
         Assert.Null(StandIn.Find("RuleInfo/zhezhao"));
         NoErrors();
     }
+
+    [Fact]
+    public void TheSeventhDayOfAStreakRollsAConfiguredSetOfSeven()
+    {
+        LaunchWith(s => { s.PlayerDataAsset.TodayEnterLevelCount = 5; s.PlayerDataAsset.ContinueSignInDays = 6; s.PlayerDataAsset.SignInDays = 6; });
+        Click("signIn_Icon/btn");
+        int gold = Save.PlayerDataAsset.GoldCount;
+        Click("btn_SinIn/btn_SignIn", 14);
+        var rolled = Save.PlayerDataAsset.LastSignInResult;
+        var sets = MonoSingleton<CFGMananger>.Instance.GetGameCFG<SignInCFGDataAsset>().day7List.Select(d => string.Join(",", d.dayInfo.OrderBy(n => n)));
+        Assert.Contains(string.Join(",", rolled.OrderBy(n => n)), sets);
+        Assert.Equal(gold + rolled.Aggregate(1, (a, b) => a * b), Save.PlayerDataAsset.GoldCount);
+        Assert.Equal(rolled.Select(n => n.ToString()), Enumerable.Range(0, 7).Select(i => ShownDigit("reel" + i)));
+        Assert.Equal(rolled.Aggregate(1, (a, b) => a * b).ToString(), TextOf("txt_Reward"));
+        NoErrors();
+    }
 }
