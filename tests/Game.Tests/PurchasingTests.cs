@@ -1,0 +1,122 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Purchasing trips and the warehouse, from the hall's economy area.</summary>
+public class PurchasingTests : GameTest
+{
+    static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
+    static CityPurchasingData Trip => Save.PurchasingDataAsset.CityPurchasingDatas[Save.PurchasingDataAsset.GetCityIDIndex(0)];
+    static string TextOf(string path) => Find(path).GetComponent<Text>().text;
+    const string Card = "PurchasingCityModule(Clone)/";
+    const string Picker = "PuschasingStaffService/main/";
+
+    void LaunchWith(Action<LocalSaveStruct> change)
+    {
+        Launch();
+        change(Save);
+        StandIn.Quit();
+        Restart();
+        Launch();
+    }
+
+    /// <summary>A save where purchasing is open: city SY played once, DH explored to a third with two
+    /// specialties found, and the given staff heads recruited.</summary>
+    void LaunchPurchasing(int staff, Action<LocalSaveStruct> more = null) => LaunchWith(s =>
+    {
+        s.StatisticsDataAsset.AddPlayerJoinCityCount(1);
+        LevelData dh = s.LevelDataAsset.GetLevelDataForID(0);
+        dh.SouvenirIsGet = Enumerable.Range(0, 15).Select(i => i < 5).ToList();
+        dh.AlreadyCollectedSpecialProductsIDs.AddRange(new[] { 0, 1 });
+        s.RecuitmentDataAssetNew.AlreadyRecruitedPersonIDs.AddRange(Enumerable.Range(0, staff));
+        more?.Invoke(s);
+    });
+
+    void OpenPurchasing()
+    {
+        Click("_btn_EnterEconomicArea");
+        Click("EconomicArea/btn_Purchasing", 1);
+    }
+
+    /// <summary>Sends the staff of the one-click add from DH's card.</summary>
+    void SendTrip()
+    {
+        Click(Card + "btn_Purchasing");
+        Click(Picker + "btn_OneClickAdd");
+        Click(Picker + "btn_Confirm", 1);
+    }
+
+    [Fact]
+    public void ATripTakesTheChosenStaffUpToTheSlotsAndWithoutStaffTheTipSaysSo()
+    {
+        LaunchPurchasing(7);
+        OpenPurchasing();
+        Click(Card + "btn_Purchasing");
+        Assert.Null(StandIn.Find(Picker + "gotoRecruitment"));
+        Click(Picker + "btn_Confirm");
+        Assert.Equal("请先选择派遣的员工", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+
+        Click(Picker + "staffs/StaffItem(Clone)");
+        Assert.Contains("预计收获：2件货物", TextOf("PuschasingStaffService/_purchasingInfo"));
+        Click(Picker + "btn_OneClickAdd");
+        Assert.Equal(5, Enumerable.Range(0, 5).Count(i => StandIn.Find(Picker + $"slots/slot{i}/_staffshowSp") != null));
+        Assert.True(StandIn.Click(Find(Picker + "staffs").transform.GetChild(5).gameObject));
+        StandIn.Run(0.1f);
+        Assert.Equal("派遣位已满", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        Click(Picker + "btn_Confirm", 1);
+
+        Assert.Equal(PurchasingCityState.Speeding, Trip.CityState);
+        Assert.Equal(5, Trip.CityPurchasingPersonCount);
+        Assert.Equal(10, Trip.CityPurchasingGetCount);
+        Assert.Equal(new[] { 5, 6 }, Save.RecuitmentDataAssetNew.AlreadyRecruitedPersonIDs);
+        Assert.Equal("00:09:59", TextOf(Card + "_timeTex"));
+        Assert.Null(StandIn.Find("PuschasingStaffService/main"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void WithNobodyRecruitedThePickerLeadsToRecruitment()
+    {
+        LaunchPurchasing(0);
+        OpenPurchasing();
+        Click(Card + "btn_Purchasing");
+        Click(Picker + "btn_OneClickAdd", 0.1f);
+        Assert.Equal("没有可派遣的员工", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        Click(Picker + "gotoRecruitment/btn_GotoRecruitment", 1);
+        Assert.Null(StandIn.Find("PurchasingWindow(Clone)/main"));
+        Assert.NotNull(StandIn.Find("RecruitmentWindow(Clone)/main/_showObj"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheFirstSpeedUpIsFreeLaterOnesByAdAndBothEndTheCountdown()
+    {
+        LaunchPurchasing(2);
+        OpenPurchasing();
+        SendTrip();
+        Assert.Null(StandIn.Find(Card + "btn_Accelerate/adTv"));
+        Click(Card + "btn_Accelerate");
+        Assert.Equal(PurchasingCityState.Completed, Trip.CityState);
+        Assert.False(Save.PurchasingDataAsset.IsFirstUseAddSpeed);
+        Assert.Equal("已完成，收获4件货物", TextOf(Card + "_timeTex"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ALaterSpeedUpTakesAWatchedAd()
+    {
+        LaunchPurchasing(2, s => s.PurchasingDataAsset.IsFirstUseAddSpeed = false);
+        OpenPurchasing();
+        SendTrip();
+        Find(Card + "btn_Accelerate/adTv");
+        AdSdk.AdNetwork.CloseEarly = true;
+        Click(Card + "btn_Accelerate");
+        Assert.Equal(PurchasingCityState.Speeding, Trip.CityState);
+        AdSdk.AdNetwork.CloseEarly = false;
+        Click(Card + "btn_Accelerate");
+        Assert.Equal(PurchasingCityState.Completed, Trip.CityState);
+        NoErrors();
+    }
+}
