@@ -44,7 +44,7 @@ public class InsufficientBackpackWindow : HallWindowBase
     bool _isOpenWindow { get; set; }
 
     /// <summary>
-    /// The ad icon shows while the free stuff-in is unused. Closing this window also closes the
+    /// The ad icon shows once the free stuff-in is used. Closing this window also closes the
     /// one-click receipt window.
     /// </summary>
     protected override void InitWindow()
@@ -53,7 +53,7 @@ public class InsufficientBackpackWindow : HallWindowBase
         _isViewAD = false;
         _hourseCfgData = CFGMananger.Instance.GetGameCFG<WareHourseCFGDataAsset>();
         _purchasingData = _purchasingData ?? DataManager.Instance.localSaveStruct.PurchasingDataAsset;
-        _adTvImage.SetActive(_purchasingData.IsFirstStuffIn);
+        _adTvImage.SetActive(!_purchasingData.IsFirstStuffIn);
 
         OnWindowClose += () =>
         {

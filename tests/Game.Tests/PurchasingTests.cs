@@ -91,7 +91,7 @@ public class PurchasingTests : GameTest
     }
 
     [Fact]
-    public void TheFirstSpeedUpIsFreeLaterOnesByAdAndBothEndTheCountdown()
+    public void TheFirstSpeedUpIsFreeAndEndsTheCountdown()
     {
         LaunchPurchasing(2);
         OpenPurchasing();
@@ -117,6 +117,118 @@ public class PurchasingTests : GameTest
         AdSdk.AdNetwork.CloseEarly = false;
         Click(Card + "btn_Accelerate");
         Assert.Equal(PurchasingCityState.Completed, Trip.CityState);
+        NoErrors();
+    }
+
+    /// <summary>Sends two staff from DH's card and takes the free speed-up, so the trip is finished.</summary>
+    void FinishTrip()
+    {
+        SendTrip();
+        Click(Card + "btn_Accelerate");
+    }
+
+    [Fact]
+    public void AFinishedTripsGoodsGoIntoTheWarehouseAndWithNoneFinishedTheTipSaysSo()
+    {
+        LaunchPurchasing(2);
+        OpenPurchasing();
+        Click("PurchasingWindow(Clone)/main/_openObj/btn_OneClick", 0.1f);
+        Assert.Equal("还没有完成代购的城市", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+
+        FinishTrip();
+        Click(Card + "btn_Receipt");
+        Assert.Equal("DH", TextOf("OneClickReceiptWindow/main/rows/CityWoodsItem(Clone)/cityName"));
+        Click("OneClickReceiptWindow/main/btn_Confirm", 0.1f);
+        Assert.Equal("收货成功", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        Assert.Equal(4, Save.WareHourseDataAsset.WarehourseUseCount());
+        Assert.Equal(4, Save.WareHourseDataAsset.GetItemCount(0) + Save.WareHourseDataAsset.GetItemCount(1));
+        StandIn.Run(1);
+        Assert.Equal("仓库容量：4/50", TextOf("PurchasingWindow(Clone)/_sliderinfo"));
+        Assert.Equal(PurchasingCityState.UnLock, Trip.CityState);
+        Assert.NotNull(StandIn.Find(Card + "btn_Purchasing"));
+        Assert.Null(StandIn.Find("OneClickReceiptWindow/main"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void GoodsThatDoNotFitAreOfferedTheOverflowWindowFreeOnceThenByAd()
+    {
+        LaunchPurchasing(4, s => s.WareHourseDataAsset.ADDItemsSingle(7, 47));
+        OpenPurchasing();
+        FinishTrip();
+        Click("PurchasingWindow(Clone)/main/_openObj/btn_OneClick");
+        Click("OneClickReceiptWindow/main/btn_Confirm");
+        Assert.Equal(50, Save.WareHourseDataAsset.WarehourseUseCount());
+        Assert.Null(StandIn.Find("InsufficientBackpackWindow/main/btn_StuffIn/adTv"));
+        Click("InsufficientBackpackWindow/main/btn_StuffIn", 1);
+        Assert.Equal(55, Save.WareHourseDataAsset.WarehourseUseCount());
+        Assert.False(Save.PurchasingDataAsset.IsFirstStuffIn);
+        Assert.Equal(PurchasingCityState.UnLock, Trip.CityState);
+        Assert.Null(StandIn.Find("InsufficientBackpackWindow/main"));
+        Assert.Null(StandIn.Find("OneClickReceiptWindow/main"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ALaterOverflowIsStoredAfterAWatchedAd()
+    {
+        LaunchPurchasing(4, s => { s.WareHourseDataAsset.ADDItemsSingle(7, 47); s.PurchasingDataAsset.IsFirstStuffIn = false; });
+        OpenPurchasing();
+        FinishTrip();
+        Click(Card + "btn_Receipt");
+        Click("OneClickReceiptWindow/main/btn_Confirm");
+        Find("InsufficientBackpackWindow/main/btn_StuffIn/adTv");
+        Click("InsufficientBackpackWindow/main/btn_StuffIn", 1);
+        Assert.Equal(55, Save.WareHourseDataAsset.WarehourseUseCount());
+        Assert.Equal(1, AdSdk.AdNetwork.ShownCount);
+        NoErrors();
+    }
+
+    [Fact]
+    public void OneClickCollectsEveryFinishedCity()
+    {
+        LaunchPurchasing(4, s =>
+        {
+            s.HallDataAsset.AlreadyUnlockCitysIDs.Add(1);
+            LevelData sy = s.LevelDataAsset.GetLevelDataForID(1);
+            sy.SouvenirIsGet = Enumerable.Range(0, 15).Select(i => i < 5).ToList();
+            sy.AlreadyCollectedSpecialProductsIDs.Add(9);
+        });
+        OpenPurchasing();
+        Transform page = Find("PurchasingWindow(Clone)/main/_openObj/CityPages/PageScroll/content/page0").transform;
+        Assert.Equal(2, page.childCount);
+        foreach (Transform card in page)
+        {
+            Assert.True(StandIn.Click(card.Find("btn_Purchasing").gameObject));
+            StandIn.Run(0.5f);
+            Assert.True(StandIn.Click(Find(Picker + "staffs").transform.GetChild(0).gameObject));
+            StandIn.Run(0.1f);
+            Click(Picker + "btn_Confirm", 1);
+        }
+        Click(Card + "btn_Accelerate");
+        StandIn.Tick(600);
+        StandIn.Run(0.1f);
+        Click("PurchasingWindow(Clone)/main/_openObj/btn_OneClick");
+        Assert.Equal(2, Find("OneClickReceiptWindow/main/rows").transform.childCount);
+        Click("OneClickReceiptWindow/main/btn_Confirm");
+        Assert.Equal(2, Save.WareHourseDataAsset.GetItemCount(0) + Save.WareHourseDataAsset.GetItemCount(1));
+        Assert.Equal(2, Save.WareHourseDataAsset.GetItemCount(9));
+        Assert.All(Save.PurchasingDataAsset.CityPurchasingDatas, d => Assert.Equal(PurchasingCityState.UnLock, d.CityState));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ATripWhoseTimePassedWhileTheGameWasClosedIsFinished()
+    {
+        LaunchPurchasing(2);
+        OpenPurchasing();
+        SendTrip();
+        StandIn.Quit();
+        Restart();
+        LaunchWith(s => s.PurchasingDataAsset.CityPurchasingDatas[0].CityTimeStamp -= 601);
+        OpenPurchasing();
+        Assert.Equal(PurchasingCityState.Completed, Trip.CityState);
+        Assert.Equal("已完成，收获4件货物", TextOf(Card + "_timeTex"));
         NoErrors();
     }
 }
