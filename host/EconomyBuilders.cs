@@ -279,7 +279,13 @@ public static partial class Builders
         // one page of ten goods slots and its page button; the helper clones both when the stock needs more
         WareHoursePagesHelper helper = Ui<WareHoursePagesHelper>("Pages", main);
         Transform page = Ui("page0", helper.transform, typeof(GridLayoutGroup)).transform;
-        for (int i = 0; i < 10; i++) Ui<WareWoodModule>("slot" + i, page);
+        for (int i = 0; i < 10; i++)
+        {
+            // the count sits on the goods picture, so an emptied slot hides both
+            WareWoodModule slot = Ui<WareWoodModule>("slot" + i, page);
+            Parts(slot, slot.transform, "_woodSp");
+            Parts(slot, slot._woodSp.transform, "_woodCountTex");
+        }
         helper._pages = new List<Transform> { page };
         helper._pageButtons = new List<Button> { MarkedButton("pageButton0", Ui("pageButtons", helper.transform).transform) };
         w._helper = helper;

@@ -231,4 +231,73 @@ public class PurchasingTests : GameTest
         Assert.Equal("已完成，收获4件货物", TextOf(Card + "_timeTex"));
         NoErrors();
     }
+
+    const string Ware = "WareHourseWindow(Clone)/main/";
+
+    void OpenWarehouse()
+    {
+        Click("_btn_EnterEconomicArea");
+        Click("EconomicArea/btn_WareHouse", 1);
+    }
+
+    [Fact]
+    public void TheWarehouseShowsItsGoodsAndTheirInfo()
+    {
+        LaunchWith(s => { s.WareHourseDataAsset.ADDItemsSingle(3, 5); s.WareHourseDataAsset.ADDItemsSingle(12, 2); });
+        OpenWarehouse();
+        Assert.Equal("5", TextOf(Ware + "Pages/page0/slot0/_woodSp/_woodCountTex"));
+        Assert.Equal("2", TextOf(Ware + "Pages/page0/slot1/_woodSp/_woodCountTex"));
+        Assert.Null(StandIn.Find(Ware + "Pages/page0/slot2/_woodSp"));
+        Assert.Equal("仓库容量：7/50", TextOf("WareHourseWindow(Clone)/_countRatio"));
+        Assert.Equal("x5", TextOf("WareHourseWindow(Clone)/_WoodInfo/_woodCountTex"));
+        Click(Ware + "Pages/page0/slot1/_selectButton");
+        Assert.Equal("x2", TextOf("WareHourseWindow(Clone)/_WoodInfo/_woodCountTex"));
+        Assert.Contains("SY特产5", TextOf("WareHourseWindow(Clone)/_WoodInfo/_woodInfoTex"));
+        Assert.Null(StandIn.Find(Ware + "Pages/page0/slot0/_selectImg"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void UpgradingRaisesTheCapacityForItsCostAndIsRefusedWithoutTheGold()
+    {
+        LaunchWith(s => s.PlayerDataAsset.GoldCount = 1500);
+        OpenWarehouse();
+        Click(Ware + "btn_Level");
+        Assert.Equal("是否花费金币升级仓库：1K", TextOf("TipsWindow(Clone)/_mainContent"));
+        Click("TipsWindow(Clone)/main/btn_Confirm", 0.1f);
+        Assert.Equal("仓库升级成功", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        Assert.Equal(1, Save.WareHourseDataAsset.WarehourseLevel);
+        Assert.Equal(100, Save.WareHourseDataAsset.WarehourseCount);
+        Assert.Equal(500, Save.PlayerDataAsset.GoldCount);
+        StandIn.Run(1.6f);  // the tip is gone before the next one
+        Assert.Equal("仓库容量：0/100", TextOf("WareHourseWindow(Clone)/_countRatio"));
+
+        Click(Ware + "btn_Level");
+        Assert.Equal("是否花费金币升级仓库：3K", TextOf("TipsWindow(Clone)/_mainContent"));
+        Click("TipsWindow(Clone)/main/btn_Confirm", 0.1f);
+        Assert.Equal("金币不足！", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        Assert.Equal(1, Save.WareHourseDataAsset.WarehourseLevel);
+        Assert.Equal(500, Save.PlayerDataAsset.GoldCount);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SellingAfterItsConfirmAndAdPaysForTheGoodsNoOrderNeeds()
+    {
+        LaunchWith(s => s.WareHourseDataAsset.ADDItemsSingle(40, 5));
+        OpenWarehouse();
+        Click(Ware + "btn_OneKeySell");
+        Assert.Equal("观看广告，出售订单不需要的全部货物？", TextOf("TipsWindow(Clone)/_mainContent"));
+        Click("TipsWindow(Clone)/main/btn_Cancel", 1);
+        Assert.Equal(0, Save.WareHourseDataAsset.GetItemCount(40));
+        Assert.Equal(225, Save.PlayerDataAsset.GoldCount);
+        Assert.Null(StandIn.Find(Ware + "Pages/page0/slot0/_woodSp"));
+        Assert.StartsWith("出售获得金币：+225", TextOf("TipsWindow(Clone)/_mainContent"));
+        Click("TipsWindow(Clone)/main/btn_Confirm", 1);
+        Assert.Equal("225", TextOf(Ware + "goldValue"));
+
+        Click(Ware + "btn_OneKeySell", 0.1f);
+        Assert.Equal("没有可以出售的货物", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        NoErrors();
+    }
 }
