@@ -235,7 +235,14 @@ public static partial class Builders
     {
         CityWoodsItem row = Ui<CityWoodsItem>("CityWoodsItem", null);
         row._cityName = Txt("cityName", row.transform);
-        row._Items = Many(CityGoods, i => Ui<PrchasingSettlementItem>("good" + i, row.transform));
+        row._Items = Many(CityGoods, i =>
+        {
+            // the count sits on the goods picture, so a kind with nothing bought hides both
+            PrchasingSettlementItem good = Ui<PrchasingSettlementItem>("good" + i, row.transform);
+            Parts(good, good.transform, "_sourcesImg");
+            Parts(good, good._sourcesImg.transform, "_itemcount");
+            return good;
+        });
         return row.gameObject;
     }
 

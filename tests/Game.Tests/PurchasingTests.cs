@@ -137,7 +137,9 @@ public class PurchasingTests : GameTest
 
         FinishTrip();
         Click(Card + "btn_Receipt");
-        Assert.Equal("DH", TextOf("OneClickReceiptWindow/main/rows/CityWoodsItem(Clone)/cityName"));
+        Transform row = Find("OneClickReceiptWindow/main/rows/CityWoodsItem(Clone)").transform;
+        Assert.Equal("DH", row.Find("cityName").GetComponent<Text>().text);
+        Assert.Equal(4, row.GetComponentsInChildren<Text>().Where(t => t.name == "_itemcount").Sum(t => int.Parse(t.text)));
         Click("OneClickReceiptWindow/main/btn_Confirm", 0.1f);
         Assert.Equal("收货成功", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
         Assert.Equal(4, Save.WareHourseDataAsset.WarehourseUseCount());
