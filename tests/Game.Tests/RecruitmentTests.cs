@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Recruitment: interviews, renewals and their countdowns, from the hall's economy area.</summary>
+public class RecruitmentTests : GameTest
+{
+    static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
+    static RecuitmentDataAsset_New Staff => Save.RecuitmentDataAssetNew;
+    static string TextOf(string path) => Find(path).GetComponent<Text>().text;
+
+    void LaunchWith(Action<LocalSaveStruct> change)
+    {
+        Launch();
+        change(Save);
+        StandIn.Quit();
+        Restart();
+        Launch();
+    }
+
+    const string Window = "RecruitmentWindow(Clone)/main/_showObj/";
+    static RecruitCFGDataAsset_New Cfg => MonoSingleton<CFGMananger>.Instance.GetGameCFG<RecruitCFGDataAsset_New>();
+
+    /// <summary>A save where purchasing is open (SY played, DH explored to a third), then changed as given.</summary>
+    void LaunchRecruitment(Action<RecuitmentDataAsset_New> change = null) => LaunchWith(s =>
+    {
+        s.StatisticsDataAsset.AddPlayerJoinCityCount(1);
+        s.LevelDataAsset.GetLevelDataForID(0).SouvenirIsGet = Enumerable.Range(0, 15).Select(i => i < 5).ToList();
+        change?.Invoke(s.RecuitmentDataAssetNew);
+    });
+
+    void OpenRecruitment()
+    {
+        Click("_btn_EnterEconomicArea");
+        Click("EconomicArea/btn_Recruitment", 1);
+    }
+
+    [Fact]
+    public void AnInterviewAtTheConfigsRateAddsAStaffMemberWithItsEffectOrFails()
+    {
+        LaunchRecruitment();
+        Cfg._faceTestSuccessRate = 1;
+        OpenRecruitment();
+        Click(Window + "btn_FaceTest", 0.3f);
+        Assert.Single(Staff.AlreadyRecruitedPersonIDs);
+        Assert.Equal(4, Staff.ToBeInterviewedPersonCount);
+        Assert.Equal("+1", TextOf(Window + "EffectPool/_useTransform/RecruitmentEffect(Clone)/text"));
+        Assert.Equal("待面试： <color=#F2B21F>4/5</color>", TextOf(Window + "_faceTestCount"));
+        Assert.Equal("05:00 后新增1位应聘者", TextOf(Window + "_faceTestTime"));
+        StandIn.Run(1.5f);
+        Assert.Null(StandIn.Find(Window + "EffectPool/_useTransform/RecruitmentEffect(Clone)"));
+        Assert.Equal("1/10", TextOf(Window + "_dataSliderText"));
+        NoErrors();
+
+        Cfg._faceTestSuccessRate = 0;
+        Click("RecruitmentWindow(Clone)/main/btn_Back");
+        OpenRecruitment();
+        Click(Window + "btn_FaceTest");
+        Assert.Single(Staff.AlreadyRecruitedPersonIDs);
+        Assert.Equal(4, Staff.ToBeInterviewedPersonCount);
+        Assert.Equal("Error: 添加面试者失败", Assert.Single(StandIn.Errors));
+    }
+
+    [Fact]
+    public void WithNoCandidatesWaitingTheTipSaysSo()
+    {
+        LaunchRecruitment(r => { r.ToBeInterviewedPersonCount = 0; r.FaceTestTimeStamp = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 300; });
+        OpenRecruitment();
+        Click(Window + "btn_FaceTest", 0.1f);
+        Assert.Equal("没有待面试的应聘者", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
+        Assert.Empty(Staff.AlreadyRecruitedPersonIDs);
+        NoErrors();
+    }
+}
