@@ -668,11 +668,11 @@ public class RecruitmentWindow_new : HallWindowBase
         long _pointTimestamp, _curTimestamp;
         CheckFaceTestTime(out _curTimestamp, out _pointTimestamp, _outoftime);
         // 对比时间戳 如果大于转化分秒
-        if (_pointTimestamp - _outoftime > _curTimestamp)
+        if (_pointTimestamp > _curTimestamp)
         {
             _recuitmentDataAssetNew.FaceTestTimeStampIsCooling = true;
             TimeSpan offsetTime = HallTimeService.Instance.GetTwoTimestampTime(_curTimestamp,
-                _pointTimestamp - _outoftime);
+                _pointTimestamp);
             int _allSeconds = (int) offsetTime.TotalSeconds;
             _faceTimeTween = DOTween.To(() => _allSeconds, (xx) => _allSeconds = xx, 0, _allSeconds)
                 .SetEase(Ease.Linear).OnUpdate(() =>

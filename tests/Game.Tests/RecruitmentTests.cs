@@ -73,4 +73,36 @@ public class RecruitmentTests : GameTest
         Assert.Empty(Staff.AlreadyRecruitedPersonIDs);
         NoErrors();
     }
+
+    static long Now => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+    [Fact]
+    public void WhenTheInterviewCountdownEndsANewCandidateComes()
+    {
+        LaunchRecruitment(r => { r.ToBeInterviewedPersonCount = 3; r.FaceTestTimeStamp = Now + 10; });
+        OpenRecruitment();
+        Assert.Matches("^00:(09|10) 后新增1位应聘者$", TextOf(Window + "_faceTestTime"));
+        StandIn.Tick(10);
+        StandIn.Run(0.5f);
+        Assert.Equal(4, Staff.ToBeInterviewedPersonCount);
+        Assert.Equal("待面试： <color=#F2B21F>4/5</color>", TextOf(Window + "_faceTestCount"));
+        Assert.InRange(Staff.FaceTestTimeStamp - Now, 298, 300);
+        NoErrors();
+    }
+
+    [Fact]
+    public void CandidatesComeForTheTimeTheGameWasClosed()
+    {
+        // the next candidate was due 500 s ago, one comes every 300 s: two have come, the next in 100 s
+        LaunchRecruitment(r => { r.ToBeInterviewedPersonCount = 1; r.FaceTestTimeStamp = Now - 500; });
+        Assert.Equal(3, Staff.ToBeInterviewedPersonCount);
+        Assert.InRange(Staff.FaceTestTimeStamp - Now, 98, 100);
+        OpenRecruitment();
+        Assert.Matches("^01:(39|40) 后新增1位应聘者$", TextOf(Window + "_faceTestTime"));
+
+        LaunchRecruitment(r => { r.ToBeInterviewedPersonCount = 1; r.FaceTestTimeStamp = Now - 5000; });
+        Assert.Equal(5, Staff.ToBeInterviewedPersonCount);
+        Assert.Equal(-1, Staff.FaceTestTimeStamp);
+        NoErrors();
+    }
 }
