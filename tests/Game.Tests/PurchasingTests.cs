@@ -280,6 +280,12 @@ public class PurchasingTests : GameTest
         Assert.Equal("金币不足！", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
         Assert.Equal(1, Save.WareHourseDataAsset.WarehourseLevel);
         Assert.Equal(500, Save.PlayerDataAsset.GoldCount);
+
+        LaunchWith(s => { s.WareHourseDataAsset.WarehourseLevel = 4; s.WareHourseDataAsset.WarehourseCount = 800; });
+        OpenWarehouse();
+        Assert.Equal("已满级", TextOf("WareHourseWindow(Clone)/_nextLevelInfo"));
+        Click(Ware + "btn_Level", 0.1f);
+        Assert.Equal("仓库已升到最高级", TextOf("TipsPopUpsWindow(Clone)/main/_infoContent"));
         NoErrors();
     }
 

@@ -127,6 +127,12 @@ public class RecruitmentTests : GameTest
         Assert.False(Staff.FirstRennewFree);
         Assert.Equal(0, AdSdk.AdNetwork.ShownCount);
         Assert.Matches("^续约冷却： (59:5[0-9]|60:00)$", TextOf(Window + "t_renewTime"));
+
+        StandIn.Quit();  // the cooldown holds over a new start
+        Restart();
+        Launch();
+        OpenRecruitment();
+        Assert.True(Staff.RenewTimeStampIsCooling);
         Click(Window + "btn_Renew");
         Assert.Equal(3, Staff.AlreadyRecruitedPersonIDs.Count);
 
