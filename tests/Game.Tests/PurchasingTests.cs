@@ -243,14 +243,23 @@ public class PurchasingTests : GameTest
     }
 
     [Fact]
-    public void TheWarehouseShowsItsGoodsAndTheirInfo()
+    public void TheWarehouseShowsItsGoodsByPageAndTheirInfo()
     {
-        LaunchWith(s => { s.WareHourseDataAsset.ADDItemsSingle(3, 5); s.WareHourseDataAsset.ADDItemsSingle(12, 2); });
+        LaunchWith(s =>
+        {
+            s.WareHourseDataAsset.ADDItemsSingle(3, 5);
+            s.WareHourseDataAsset.ADDItemsSingle(12, 2);
+            for (int id = 20; id < 30; id++) s.WareHourseDataAsset.ADDItemsSingle(id, 1);
+        });
         OpenWarehouse();
+        Assert.Equal("仓库容量：17/50", TextOf("WareHourseWindow(Clone)/_countRatio"));
+        Click(Ware + "Pages/pageButtons/pageButton0(Clone)");
+        Assert.Null(StandIn.Find(Ware + "Pages/page0"));
+        Assert.Equal("1", TextOf(Ware + "Pages/page0(Clone)/slot1/_woodSp/_woodCountTex"));
+        Assert.Null(StandIn.Find(Ware + "Pages/page0(Clone)/slot2/_woodSp"));
+        Click(Ware + "Pages/pageButtons/pageButton0");
         Assert.Equal("5", TextOf(Ware + "Pages/page0/slot0/_woodSp/_woodCountTex"));
         Assert.Equal("2", TextOf(Ware + "Pages/page0/slot1/_woodSp/_woodCountTex"));
-        Assert.Null(StandIn.Find(Ware + "Pages/page0/slot2/_woodSp"));
-        Assert.Equal("仓库容量：7/50", TextOf("WareHourseWindow(Clone)/_countRatio"));
         Assert.Equal("x5", TextOf("WareHourseWindow(Clone)/_WoodInfo/_woodCountTex"));
         Click(Ware + "Pages/page0/slot1/_selectButton");
         Assert.Equal("x2", TextOf("WareHourseWindow(Clone)/_WoodInfo/_woodCountTex"));
