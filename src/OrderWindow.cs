@@ -614,7 +614,7 @@ public class OrderWindow : HallWindowBase
                         }
                         break;
                 }
-            } while (_removeIDs.Contains(orderid));
+            } while (_removeIDs.Contains(orderid) && (_ordertype == 1 && _orderCfg._allLevelOrder[_level]._mixOrders.Count > 0 ? _orderCfg._allLevelOrder[_level]._mixOrders : _orderCfg._allLevelOrder[_level]._singleOrders).Exists(o => !_removeIDs.Contains(o._orderID) && GetOrderCountForID(o._orderID) < _singleMaxCount));
         }
         else
         {
