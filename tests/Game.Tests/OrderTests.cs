@@ -38,7 +38,7 @@ public class OrderTests : GameTest
     // The default save's board is orders 1,0,0,2,3,4,5,4,3,2; order 1 wants two of specialty 1, order 5 three of specialty 5.
 
     [Fact]
-    public void OpeningTheBoardAddsOrdersOfThePlayersLevelSortedWithTheWarehouseBarAndRedDotAndReopeningKeepsThem()
+    public void OpeningTheBoardAddsOrdersOfThePlayersLevelSortedWithTheWarehouseBarAndRedDotAndReopeningOrRestartingKeepsThem()
     {
         OpenWith(s =>
         {
@@ -62,6 +62,14 @@ public class OrderTests : GameTest
         Assert.Equal(ids, Ids);
         Assert.Equal(heads, Save.OrderDataAsset.OrdersHeadIDs);
         Assert.Equal(12, Board._ordersInProgress.Count);
+
+        StandIn.Quit();
+        Restart();
+        Launch();
+        Click("_btn_EnterEconomicArea");
+        Click("btn_Order", 1);
+        Assert.Equal(ids, Ids);
+        Assert.Equal(ids, Board._ordersInProgress.Select(o => o._itemID));
         NoErrors();
     }
 
