@@ -17,6 +17,7 @@ public static partial class Builders
         StandIn.Scenes[LevelNameDic.LevleNameDictionary[-2]] = Launch;
         RegisterHall();
         RegisterLevels();
+        RegisterGuide();
     }
 
     /// <summary>Sets a serialized field, public or private, as a scene file would.</summary>
@@ -75,6 +76,6 @@ public static partial class Builders
         Add("GameInfoCheck", null, typeof(GameInfoCheck));
         GameObject check = Add("AssetUpdateCheck", null, typeof(NetworkMonitor), typeof(AssetUpdateCheck));
         GameObject updater = Add("AssetUpdater", check.transform, typeof(AssetUpdater));
-        Set(updater.GetComponent<AssetUpdater>(), "gameScene", LevelNameDic.LevleNameDictionary[-1]);
+        Set(updater.GetComponent<AssetUpdater>(), "gameScene", GuideAndFirstScene());
     }
 }

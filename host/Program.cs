@@ -11,6 +11,7 @@ public static class Program
     public static int Main()
     {
         Builders.Register();
+        Builders.NewPlayerGuide = true;
         SceneManager.LoadScene(LevelNameDic.LevleNameDictionary[-2]);
         StandIn.Run(2);
         string line;

@@ -18,9 +18,11 @@ public class CFGMananger : MonoSingleton<CFGMananger>
         DontDestroyOnLoad(gameObject);
     }
 
+    /// <summary>The texts in use from now on, in their saved language (the guide takes its texts from them).</summary>
     public void SetWLocalizationDataAsset(WLocalLizationAsset asset)
     {
         _localization = asset;
+        _localization.InitAndSetLanguage(asset.nowLanguage);
     }
 
     public void SetWCFGDataAsset(WCFGDataAsset asset)

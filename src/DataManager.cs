@@ -16,6 +16,12 @@ public class DataManager : MonoSingleton<DataManager>
         DontDestroyOnLoad(gameObject);
         string json = PlayerPrefs.GetString(SaveKey, "");
         localSaveStruct = string.IsNullOrEmpty(json) ? new LocalSaveStruct() : JsonConversion.JsonToClass<LocalSaveStruct>(json);
+        // A new save holds every city's level data in city order, as level code reads it by index
+        // (DH reads _AllLevelDatas[0]) even when a level comes before the hall.
+        for (int id = 0; string.IsNullOrEmpty(json) && LevelNameDic.LevleNameDictionary.ContainsKey(id); id++)
+        {
+            localSaveStruct.LevelDataAsset.GetLevelDataForID(id);
+        }
     }
 
     public void Save()

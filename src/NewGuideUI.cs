@@ -5,8 +5,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The new-player guide's screen: for each step it points the finger at the step's node and shows
-/// the text. The step is done when the node is clicked, or, for a touch step (or one whose node is
-/// not in the scene), when the guide screen itself is clicked.
+/// the text. The step is done when the node's button is clicked, or, for a touch step, a scene node
+/// (the scene takes no taps while a step shows) or a node not in the scene, when the guide screen
+/// itself is clicked.
 /// </summary>
 public class NewGuideUI : MonoBehaviour, IPointerClickHandler
 {
@@ -122,12 +123,11 @@ public class NewGuideUI : MonoBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// A click on the guide screen does the step when the step asks for a touch or has no node to
-    /// click.
+    /// A click on the guide screen does the step unless the step waits for its node's button.
     /// </summary>
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (isWaitClick && targetButton == null && targetElement == null)
+        if (isWaitClick && targetButton == null)
         {
             StepDone();
         }

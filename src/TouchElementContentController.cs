@@ -30,7 +30,7 @@ public class TouchElementContentController : MonoBehaviour
 
     private void OnInputClick(Vector3 screenPosition, bool isDoubleClick, bool isLongTap)
     {
-        if (newGuideStartLimited && NewGuideMgr.instance != null && NewGuideMgr.instance.guideUi != null && NewGuideMgr.instance.guideUi.gameObject.activeInHierarchy)
+        if (newGuideStartLimited && NewGuideMgr.instance != null && NewGuideMgr.instance.guideUi != null && NewGuideMgr.instance.guideUi.main.activeInHierarchy)
         {
             return;
         }
