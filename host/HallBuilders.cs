@@ -156,6 +156,9 @@ public static partial class Builders
         card._maxValueOpenPurchasing = 300;
         card._getRewardButton = Btn("_getRewardButton", unlocked.transform);
         card._getRewardButtonclose = Btn("_getRewardButtonclose", unlocked.transform);
+        // guide nodes the hall names when its guides reach the card (reward box, invite on the lock)
+        Node(card._getRewardButton.transform, GuideNavNodeName.None, NewGuideType.UiGuide);
+        Node(locked.transform, GuideNavNodeName.None, NewGuideType.UiGuide);
         LevleAssetDownLoader loader = Ui<LevleAssetDownLoader>("_DownLoader", root.transform);
         loader._downLoadSliderObj = Ui("_downLoadSliderObj", loader.transform);
         loader._downLoadSlider = Ui<Image>("_downLoadSlider", loader._downLoadSliderObj.transform);
@@ -232,15 +235,16 @@ public static partial class Builders
         service._economicAreaCanvas = Ui<Canvas>("_economicAreaCanvas", hall.transform);
         ani._economicArea = (RectTransform)service._economicAreaCanvas.transform;
         GameObject economy = Ui("EconomicArea", service._economicAreaCanvas.transform);
-        Btn("btn_Order", economy.transform);
+        Node(Btn("btn_Order", economy.transform).transform, GuideNavNodeName.HALL_ORDER, NewGuideType.UiGuide);
         Btn("btn_Recruitment", economy.transform);
-        Btn("btn_WareHouse", economy.transform);
-        Btn("btn_Purchasing", economy.transform);
+        Node(Btn("btn_WareHouse", economy.transform).transform, GuideNavNodeName.HALL_WAREHOUSE, NewGuideType.UiGuide);
+        Node(Btn("btn_Purchasing", economy.transform).transform, GuideNavNodeName.HALL_DAIGOU, NewGuideType.UiGuide);
         service._EconomicAreaService = economy.AddComponent<EconomicAreaService>();
 
         service._playerAreaCanvas = Ui<Canvas>("_playerAreaCanvas", hall.transform);
         service._PlayerInfoService = Ui<PlayerInfoService>("PlayerInfo", service._playerAreaCanvas.transform);
         service._btn_EnterChooseArea = Btn("_btn_EnterChooseArea", service._playerAreaCanvas.transform);
+        Node(service._btn_EnterChooseArea.transform, GuideNavNodeName.HALL_SWITCH_CHOOSE, NewGuideType.UiGuide);
         service._btn_EnterEconomicArea = Btn("_btn_EnterEconomicArea", service._playerAreaCanvas.transform);
         service._HallRoomDargHelper = Ui<HallRoomDargHelper>("_HallRoomDargHelper", hall.transform);
 
