@@ -25,6 +25,13 @@ public static partial class Builders
     {
         NewPlayerGuide = false;
         StandIn.Scenes[TutorialScene] = Tutorial;
+        // the first level's specialties wait for its guides (NewGuideCollectControl beside its CollectManangerNew)
+        System.Action dh = StandIn.Scenes[LevelNameDic.LevleNameDictionary[0]];
+        StandIn.Scenes[LevelNameDic.LevleNameDictionary[0]] = () =>
+        {
+            dh();
+            Object.FindObjectOfType<CollectManangerNew>().gameObject.AddComponent<NewGuideCollectControl>();
+        };
         Needs["Game0_JiNian1_TC"] = c => { foreach (Transform t in ((Game0_JiNian1_TC)c).programmers) Kids(t, 3, typeof(Image)); };
         Needs["AT_TaskItem_NewGuide"] = c =>
         {

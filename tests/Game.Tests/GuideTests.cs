@@ -73,6 +73,7 @@ public class GuideTests : GameTest
         Click("go_DH_btn", 1);
         Assert.Equal("DH", SceneManager.GetActiveScene().name);
         Assert.Equal("这里是店铺，点击找到的物品就能收集。", GuideText());
+        Assert.Null(StandIn.Find("CollectManangerNew/group0"));
         NoErrors();
     }
 
