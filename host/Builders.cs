@@ -17,6 +17,7 @@ public static partial class Builders
         StandIn.Scenes[LevelNameDic.LevleNameDictionary[-2]] = Launch;
         RegisterHall();
         RegisterLevels();
+        RegisterGuide();
     }
 
     /// <summary>Sets a serialized field, public or private, as a scene file would.</summary>
@@ -99,6 +100,6 @@ public static partial class Builders
         info.privacyTC = Privacy();
         GameObject check = Add("AssetUpdateCheck", null, typeof(NetworkMonitor), typeof(AssetUpdateCheck));
         GameObject updater = Add("AssetUpdater", check.transform, typeof(AssetUpdater));
-        Set(updater.GetComponent<AssetUpdater>(), "gameScene", LevelNameDic.LevleNameDictionary[-1]);
+        Set(updater.GetComponent<AssetUpdater>(), "gameScene", GuideAndFirstScene());
     }
 }
