@@ -227,23 +227,103 @@ public static partial class Builders
         StandIn.Prefabs["ChallangeSucTC"] = () => Popup<ChallangeSucTC>("ChallangeSucTC", tc =>
             Ui("zis", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup)));
         StandIn.Prefabs["ChallangeFailTC"] = () => Popup<ChallangeFailTC>("ChallangeFailTC", tc =>
-            Ui("shibai", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup)));
-        StandIn.Prefabs["SignInWareHouseTC"] = () => Popup<SignInWareHouseTC>("SignInWareHouseTC", null);
+        {
+            Transform main = Ui("mainObj", tc.transform).transform;
+            Ui("shibai", Ui("show", main).transform, typeof(CanvasGroup));
+            tc.txt_reason = Txt("txt_reason", main);
+            tc.obj_ClickClose = On("obj_ClickClose", main, tc.CloseWindw);
+        });
+        StandIn.Prefabs["SignInWareHouseTC"] = () => Popup<SignInWareHouseTC>("SignInWareHouseTC", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform);
+            tc.items = Enumerable.Range(0, CollectSlots).Select(i =>
+            {
+                SignInWareHouseItem item = Ui<SignInWareHouseItem>("item" + i, tc.main.transform);
+                Txt("txt", Ui("_sourceImg", item.transform, typeof(Image)).transform);
+                return item;
+            }).ToList();
+            On("btn_GiveUp", tc.main.transform, tc.CloseWindow);
+            On("btn_AD", tc.main.transform, tc.Z_Btnclick_ClickAD);
+            tc.sucTC = Ui<SignInSucTC>("SignInSucTC", tc.transform);
+            tc.sucTC.zhezhao = Ui("zhezhao", tc.sucTC.transform, typeof(Image));
+            tc.sucTC.main = Ui("main", tc.sucTC.transform);
+            On("btn_BackHome", tc.sucTC.main.transform, tc.sucTC.Z_BtnClick_BackHome);
+        });
         StandIn.Prefabs["SettlementResultTC"] = () => Popup<SettlementResultTC>("SettlementResultTC", tc =>
         {
             Transform show = Ui("obj_Show", tc.transform).transform;
             tc.obj_Show = show.gameObject;
-            tc.itemList = Enumerable.Range(0, CollectSlots).Select(i => Ui<SettlementResultItem>("item" + i, show)).ToList();
+            tc.itemList = Enumerable.Range(0, CollectSlots).Select(i =>
+            {
+                SettlementResultItem item = Ui<SettlementResultItem>("item" + i, show);
+                Ui("bgAchieve", item.transform, typeof(Image));
+                Transform source = Ui("img_Source", item.transform, typeof(Image)).transform;
+                Ui("img_New", source, typeof(Image));
+                Txt("txt_Count", source);
+                Txt("txt_GoldInfo", source);
+                return item;
+            }).ToList();
+            On("btn_Get", show, tc.Z_BtnClick_Get);
         });
-        StandIn.Prefabs["PreFinishGameISSureTC"] = () => Popup<PreFinishGameISSureTC>("PreFinishGameISSureTC", null);
-        StandIn.Prefabs["PreFinishGame_SouIsNotGet_IssueTC"] = () => Popup<PreFinishGame_SouIsNotGet_IssueTC>("PreFinishGame_SouIsNotGet_IssueTC", null);
-        StandIn.Prefabs["FailIsAddTimeTC"] = () => Popup<FailIsAddTimeTC>("FailIsAddTimeTC", null);
+        StandIn.Prefabs["PreFinishGameISSureTC"] = () => Popup<PreFinishGameISSureTC>("PreFinishGameISSureTC", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform);
+            tc.txt_Get = Txt("txt_Get", tc.main.transform);
+            tc.obj_Get = On("obj_Get", tc.main.transform, tc.Z_BtnCLick_ShouHuo);
+            tc.obj_Sure = On("obj_Sure", tc.main.transform, tc.Z_BtnCLick_ShouHuo);
+            tc.obj_Back = On("obj_Back", tc.main.transform, tc.Z_BtnClick_CloseWindow);
+            On("btn_Close", tc.main.transform, tc.Z_BtnClick_CloseWindow);
+        });
+        StandIn.Prefabs["PreFinishGame_SouIsNotGet_IssueTC"] = () => Popup<PreFinishGame_SouIsNotGet_IssueTC>("PreFinishGame_SouIsNotGet_IssueTC", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform, typeof(CanvasGroup));
+            tc.group = tc.main.GetComponent<CanvasGroup>();
+            On("btn_Sure", tc.main.transform, tc.Z_BtnCLick_ShouHuo);
+            On("btn_Close", tc.main.transform, tc.Z_BtnClick_CloseWindow);
+        });
+        StandIn.Prefabs["FailIsAddTimeTC"] = () => Popup<FailIsAddTimeTC>("FailIsAddTimeTC", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform);
+            tc.img_HeadIcon = Ui<Image>("img_HeadIcon", tc.main.transform);
+            tc.obj_Suc = Ui("obj_Suc", tc.main.transform);
+            tc.obj_Fail = Ui("obj_Fail", tc.main.transform);
+            On("btn_SeeAdv", tc.obj_Fail.transform, tc.ClickSeeAdv);
+            On("btn_Close", tc.obj_Fail.transform, tc.Z_BtnClick_CloseWindow);
+        });
         StandIn.Prefabs["SucTellTC"] = () => Popup<SucTellTC>("SucTellTC", null);
         StandIn.Prefabs["GameAgainTC"] = () => Popup<GameAgainTC>("GameAgainTC", null);
-        StandIn.Prefabs["HandBookTC_Level"] = () => Popup<HandBookTC_Level>("HandBookTC_Level", null);
+        StandIn.Prefabs["HandBookTC_Level"] = () => Popup<HandBookTC_Level>("HandBookTC_Level", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform);
+            tc.txt_Title = Txt("txt_Title", tc.main.transform);
+            tc.txt_FootInfo = Txt("txt_FootInfo", tc.main.transform);
+            tc.specialItem = Enumerable.Range(0, SpecialtyGroups).Select(i => Tile<HandBook_CollectItem>("special" + i, tc.main.transform, "target")).ToList();
+            tc.souvenirItem = Enumerable.Range(0, Souvenirs).Select(i => Tile<HandBook_SouItem>("souvenir" + i, tc.main.transform, "kuangdi/target")).ToList();
+            On("btn_Close", tc.main.transform, () => tc.Z_BtnCLick_CloseWindow(false));
+        });
         StandIn.Prefabs["CollectInfoTC_Level"] = () => Popup<CollectInfoTC_Level>("CollectInfoTC_Level", null);
         StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);
-        StandIn.Prefabs["RecommCountIsAddTC"] = () => Popup<RecommCountIsAddTC>("RecommCountIsAddTC", null);
+        StandIn.Prefabs["RecommCountIsAddTC"] = () => Popup<RecommCountIsAddTC>("RecommCountIsAddTC", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform, typeof(CanvasGroup));
+            tc.canvansGroup = tc.main.GetComponent<CanvasGroup>();
+            On("btn_SeeAdv", tc.main.transform, tc.Z_BtnClick_SeeAdv);
+            tc.obj_Close = On("obj_Close", tc.main.transform, tc.CloseWindow);
+        });
+    }
+
+    /// <summary>A button of a pop-up, its click wired to the pop-up's method as the prefab's button would be.</summary>
+    static GameObject On(string name, Transform parent, UnityEngine.Events.UnityAction action)
+    {
+        Button b = Btn(name, parent);
+        b.onClick.AddListener(action);
+        return b.gameObject;
     }
 
     static Sprite[] Sprites(string name, int count) => Enumerable.Range(0, count).Select(i => Resources.Load<Sprite>(name + "_" + i)).ToArray();
@@ -306,6 +386,8 @@ public static partial class Builders
         box.Trans_Button = arrow.transform;
         box.Img_JianTou = Ui<Image>("img_JianTou", arrow.transform);
         box.img_TuJian = Ui<Image>("img_TuJian", box.transform);
+        Button handBook = Btn("btn_HandBook", box.img_TuJian.transform);
+        handBook.onClick.AddListener(handBook.gameObject.AddComponent<OpenHandBook>().Z_BtnCick_OpenHandBook);
         box.Sprite_JianTou = Sprites("jiantou", 2);
         Btn("btn_PreFinish", box.transform).onClick.AddListener(box.Z_BtnCLick_IsPreFinishGame);
         Transform slots = Ui("items", box.transform).transform;
@@ -447,6 +529,12 @@ public static partial class Builders
             collect.groups[g] = group;
         }
 
+        // the level's characters (their lines are the level's chat texts by element id) and decorations
+        GameObject people = Add("People", null);
+        for (int i = 0; i < Characters; i++)
+            Element<ChatElement>("person" + i, people.transform, new Vector3(-30 + 4 * i, -20, 0)).ElementID = i;
+        Decorations(Add("Decorations", null).transform);
+
         // achievements: the manager and a task per souvenir slot
         Type atType = LevelType(typeof(ATBaseMananger), code, "ATBaseMananger_", "ATBaseManager_", "ATMananger_", "ATBaseMgr_");
         ATBaseMananger at = Add("ATBaseMananger", null, atType).GetComponent<ATBaseMananger>();
@@ -464,6 +552,62 @@ public static partial class Builders
         }
         // what the level's own achievement manager names (NX: the two alternative triggers)
         SetFields(at, typeof(ATBaseMananger), 2, world.transform, new Placer(new Vector3(-32, 0, 0)));
+    }
+
+    /// <summary>Characters per level, with chat ids 0 and up; the talking decoration has the next id.</summary>
+    const int Characters = 3;
+
+    /// <summary>Decorations a tap plays: a talking figure with an animation, an armature, a spine figure, a cloud, snow, a window; and a walker.</summary>
+    static void Decorations(Transform parent)
+    {
+        int n = 0;
+        Vector3 Next() => new Vector3(-30 + 4 * n++, -26, 0);
+
+        ChatElement figure = Element<ChatElement>("deco_Figure", parent, Next());
+        figure.ElementID = Characters;
+        ClickPlayAnim playAnim = figure.gameObject.AddComponent<ClickPlayAnim>();
+        playAnim.element = figure;
+        playAnim.anim = Add("armature", figure.transform, typeof(DragonBones.UnityArmatureComponent)).GetComponent<DragonBones.UnityArmatureComponent>();
+        (playAnim.time, playAnim.playName, playAnim.stopName) = (2, "play", "idle");
+        Clicked(figure.ElementContent, playAnim.Z_Click);
+
+        ElementContent dragon = Content("deco_Armature", parent, Next());
+        PlayDragonBones bones = dragon.gameObject.AddComponent<PlayDragonBones>();
+        bones.obj = Add("armature", dragon.transform, typeof(DragonBones.UnityArmatureComponent)).GetComponent<DragonBones.UnityArmatureComponent>();
+        bones.time = 2;
+        Clicked(dragon, bones.PlayContoller);
+
+        ElementContent spine = Content("deco_Spine", parent, Next());
+        PlaySpineAnim spineAnim = spine.gameObject.AddComponent<PlaySpineAnim>();
+        spineAnim.skeletonAnimation = Add("skeleton", spine.transform, typeof(Spine.Unity.SkeletonAnimation)).GetComponent<Spine.Unity.SkeletonAnimation>();
+        (spineAnim.playTime, spineAnim.playName, spineAnim.endName) = (2, "play", "idle");
+        Clicked(spine, spineAnim.Z_ClickSpine);
+
+        ElementContent cloudBox = Content("deco_Cloud", parent, Next());
+        ClickToMove cloud = cloudBox.gameObject.AddComponent<ClickToMove>();
+        cloud.cloud = Add("cloud", cloudBox.transform, typeof(SpriteRenderer)).transform;
+        (cloud.moveTime, cloud.moveDistance) = (1, 2);
+
+        ElementContent snow = Content("deco_Snow", parent, Next());
+        Add("xuehua", snow.transform, typeof(ParticleSystem));
+        snow.gameObject.AddComponent<ClickXue>();
+
+        ElementContent window = Content("deco_Window", parent, Next());
+        Add("frame", window.transform, typeof(SpriteRenderer));
+        Add("window", window.transform, typeof(SpriteRenderer));
+        window.gameObject.AddComponent<ClickOpenWindow>();
+
+        GameObject walker = Add("deco_Walker", parent, typeof(SpriteRenderer));
+        walker.transform.localPosition = Next();
+        PersonMove move = walker.AddComponent<PersonMove>();
+        move.paths = new[] { Vector3.zero, new Vector3(4, 0, 0) }.Select((p, i) => { Transform t = Add("path" + i, parent).transform; t.localPosition = walker.transform.localPosition + p; return t; }).ToArray();
+    }
+
+    /// <summary>The content's click event (set in the scene) calls the decoration.</summary>
+    static void Clicked(ElementContent content, UnityEngine.Events.UnityAction action)
+    {
+        content.clickEvent ??= new UnityEngine.Events.UnityEvent();
+        content.clickEvent.AddListener(action);
     }
 
     static Type[] SlotTypes(string code, List<Type> tasks)
