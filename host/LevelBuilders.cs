@@ -304,7 +304,7 @@ public static partial class Builders
             tc.txt_FootInfo = Txt("txt_FootInfo", tc.main.transform);
             tc.specialItem = Enumerable.Range(0, SpecialtyGroups).Select(i => Tile<HandBook_CollectItem>("special" + i, tc.main.transform, "target")).ToList();
             tc.souvenirItem = Enumerable.Range(0, Souvenirs).Select(i => Tile<HandBook_SouItem>("souvenir" + i, tc.main.transform, "kuangdi/target")).ToList();
-            On("btn_Close", tc.main.transform, () => tc.Z_BtnCLick_CloseWindow(false));
+            On("btn_Close", tc.main.transform, tc.CloseWindow);
         });
         StandIn.Prefabs["CollectInfoTC_Level"] = () => Popup<CollectInfoTC_Level>("CollectInfoTC_Level", null);
         StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);

@@ -1,0 +1,153 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Playing a level: entering, collecting, chat, hints, finishing, the timed slot, the handbook, ads and decorations.</summary>
+public class LevelPlayTests : GameTest
+{
+    static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
+    static string TextOf(string path) => Find(path).GetComponent<Text>().text;
+    static LevelSceneMananger Level => MonoSingleton<LevelSceneMananger>.Instance;
+
+    /// <summary>Starts the game (on a save changed first, if given), opens the city's card and enters its level.</summary>
+    void Enter(int city = 0, Action<LocalSaveStruct> change = null)
+    {
+        Launch();
+        if (change != null)
+        {
+            change(Save);
+            StandIn.Quit();
+            Restart();
+            Launch();
+        }
+        Assert.True(StandIn.Click(MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city]._clickButton.gameObject));
+        StandIn.Run(1);
+        Click("LevelChooseWindow(Clone)/main/btn_Enter", 1);
+        Assert.Equal(LevelNameDic.LevleNameDictionary[city], SceneManager.GetActiveScene().name);
+    }
+
+    /// <summary>The specialties on show, in the order of their groups.</summary>
+    static CollectElement[] Specialties() =>
+        Level.CollectMgr.groups.SelectMany(g => g.itemGroups).Where(e => e.MainObj.activeInHierarchy).ToArray();
+
+    static void Tap(GameObject go, float seconds = 0.1f)
+    {
+        Assert.True(StandIn.Tap(go), go.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    [Fact]
+    public void EnteringPlacesTheSpecialtiesByTheConfigPlaysTheMusicAndBackReturnsToTheHallSaved()
+    {
+        Enter();
+        CollectManangerNew collect = Level.CollectMgr;
+        Assert.InRange(collect.nowRandSpecialCount, 3, 5);
+        for (int g = 0; g < collect.groups.Length; g++)
+        {
+            var shown = collect.groups[g].itemGroups.Where(e => e.MainObj.activeInHierarchy).ToList();
+            Assert.NotEmpty(shown);
+            Assert.All(shown, e => Assert.Equal((g, 1), (e.collectItemSpecialID, e.collectItemCount)));
+        }
+        AudioSource music = MonoSingleton<GameConfig>.Instance.GetComponents<AudioSource>()[0];
+        Assert.True(music.isPlaying);
+        Assert.Equal("clip_bg", music.clip.name);
+
+        Click("Canvas_LevelUI/btn_Back");
+        Click("SureBackTC/main/btn_Sure", 1);
+        Assert.Equal("Hall", SceneManager.GetActiveScene().name);
+        StandIn.Quit();
+        Restart();
+        Launch();
+        Assert.Equal(1, Save.StatisticsDataAsset.AlReadyCityPlayCount[0]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ATappedSpecialtyFliesIntoTheTrayAndAFullTrayTakesNothing()
+    {
+        Enter();
+        CollectElement first = Specialties()[0];
+        Tap(first.ElementContent.gameObject, 1.5f);
+        Assert.False(first.MainObj.activeSelf);
+        Transform slot = Find("PassCollectBox/items/item0").transform;
+        Assert.Equal("DH特产" + (first.collectItemSpecialID + 1), slot.Find("main/obj_CollectModel/img_TitleDi/txt_Title").GetComponent<Text>().text);
+        Assert.Equal("x1", slot.Find("main/obj_CollectModel/txt_NormalCount").GetComponent<Text>().text);
+
+        CollectElement[] rest = Specialties();
+        for (int i = 0; i < 6; i++) Tap(rest[i].ElementContent.gameObject, 0.05f);
+        CollectElement extra = rest[6];
+        Tap(extra.ElementContent.gameObject, 1.2f);
+        Assert.Equal("收集栏已满", TextOf("TipsFc(Clone)/main/img/txt"));
+        Assert.True(extra.MainObj.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TappingACharacterShowsItsLocalizedLineWhichFades()
+    {
+        Enter(1, s => s.HallDataAsset.AlreadyUnlockCitysIDs.Add(1));
+        Tap(Find("People/person0/main/content"), 0.5f);
+        Assert.Equal("SY对话0", TextOf("Canvas_Game_World_200/NormalChatModel(Clone)/main/img_di/txt_content"));
+        StandIn.Run(3);
+        Assert.Null(StandIn.Find("Canvas_Game_World_200/NormalChatModel(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheFindButtonSpendsAHintAndPansToASpecialtyAndWithNoneLeftOffersTheAd()
+    {
+        Enter(0, s => { s.LevelDataAsset.SetIsShowRecommend(true); s.LevelDataAsset.SetRecommendTipsCount(1); });
+        Click("RecommendBox/btn_Find", 0.5f);
+        Assert.Equal("0", TextOf("RecommendBox/txt_Count"));
+        Vector3 target = Specialties()[0].ElementContent.transform.position;
+        Vector3 camera = Camera.main.transform.position;
+        Assert.Equal((target.x, target.y), (camera.x, camera.y));
+        Assert.NotNull(StandIn.Find("HelpFind/main/mask"));
+        Assert.Equal((target.x, target.y), (Find("HelpFind/main/mask").transform.position.x, Find("HelpFind/main/mask").transform.position.y));
+
+        Click("RecommendBox/btn_Find", 0.5f);
+        Assert.NotNull(StandIn.Find("RecommCountIsAddTC(Clone)/main/btn_SeeAdv"));
+        Assert.Equal("0", TextOf("RecommendBox/txt_Count"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheLevelHandbookShowsTheCitysSpecialtiesAndWhichSouvenirsAreFound()
+    {
+        Enter(0, s => s.LevelDataAsset.GetLevelDataForID(0).SouvenirIsGet[3] = true);
+        Click("PassCollectBox/img_TuJian/btn_HandBook");
+        Assert.Equal("DH特产1", TextOf("HandBookTC_Level(Clone)/main/special0/txt_title"));
+        Assert.Equal("DH纪念品4", TextOf("HandBookTC_Level(Clone)/main/souvenir3/txt_title"));
+        Assert.Equal(1f, Find("HandBookTC_Level(Clone)/main/souvenir3/kuangdi/target").GetComponent<Image>().color.a);
+        Assert.Equal(Color.black.r, Find("HandBookTC_Level(Clone)/main/souvenir4/kuangdi/target").GetComponent<Image>().color.r);
+        Assert.Equal(0.5f, Find("HandBookTC_Level(Clone)/main/souvenir4/kuangdi/target").GetComponent<Image>().color.a);
+        Click("HandBookTC_Level(Clone)/main/btn_Close", 0.6f);
+        Assert.Null(StandIn.Find("HandBookTC_Level(Clone)/main"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TappedDecorationsPlayTheirAnimationOrMove()
+    {
+        Enter();
+        Tap(Find("Decorations/deco_Spine"));
+        var spine = Find("Decorations/deco_Spine/skeleton").GetComponent<Spine.Unity.SkeletonAnimation>();
+        Assert.Equal("play", spine.AnimationName);
+        Tap(Find("Decorations/deco_Figure/main/content"));
+        var armature = Find("Decorations/deco_Figure/armature").GetComponent<DragonBones.UnityArmatureComponent>();
+        Assert.Equal("play", armature.animation.lastAnimationName);
+        Transform cloud = Find("Decorations/deco_Cloud/cloud").transform;
+        float x = cloud.localPosition.x;
+        Tap(Find("Decorations/deco_Cloud"), 1.1f);
+        Assert.Equal(x + 2, cloud.localPosition.x, 3);
+        StandIn.Run(2);
+        Assert.Equal("idle", spine.AnimationName);
+        Assert.Equal("idle", armature.animation.lastAnimationName);
+        StandIn.Run(2);
+        Assert.Equal(x, cloud.localPosition.x, 3);
+        NoErrors();
+    }
+}
