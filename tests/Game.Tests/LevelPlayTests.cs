@@ -23,9 +23,16 @@ public class LevelPlayTests : GameTest
             Restart();
             Launch();
         }
+        EnterFromHall(city);
+    }
+
+    static void EnterFromHall(int city)
+    {
         Assert.True(StandIn.Click(MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city]._clickButton.gameObject));
         StandIn.Run(1);
-        Click("LevelChooseWindow(Clone)/main/btn_Enter", 1);
+        Click("LevelChooseWindow(Clone)/main/btn_Enter", 0.2f);
+        if (StandIn.Find("WarehourseNoSpace/main/_buttonComfirm") is GameObject goOn) Click("WarehourseNoSpace/main/_buttonComfirm", 0.2f);
+        StandIn.Run(0.8f);
         Assert.Equal(LevelNameDic.LevleNameDictionary[city], SceneManager.GetActiveScene().name);
     }
 
@@ -148,6 +155,71 @@ public class LevelPlayTests : GameTest
         Assert.Equal("idle", armature.animation.lastAnimationName);
         StandIn.Run(2);
         Assert.Equal(x, cloud.localPosition.x, 3);
+        NoErrors();
+    }
+
+    /// <summary>Taps the first specialties on show, one after another, and lets them land in the tray.</summary>
+    static CollectElement[] Collect(int count)
+    {
+        CollectElement[] got = Specialties().Take(count).ToArray();
+        foreach (CollectElement e in got) Tap(e.ElementContent.gameObject, 0.05f);
+        StandIn.Run(1.2f);
+        return got;
+    }
+
+    [Fact]
+    public void FinishingAsksThenListsTheFindsAndCollectingStoresThemAndGoesHome()
+    {
+        Enter();
+        CollectElement[] got = Collect(2);
+        Click("PassCollectBox/btn_PreFinish");
+        Assert.Equal("确定要结束探索吗？", TextOf("PreFinishGameISSureTC(Clone)/main/txt_Get"));
+        Click("PreFinishGameISSureTC(Clone)/main/obj_Get");
+        for (int i = 0; i < 2; i++)
+        {
+            Transform source = Find($"SettlementResultTC(Clone)/obj_Show/item{i}/img_Source").transform;
+            Assert.Equal("DH_specialty_" + got[i].collectItemSpecialID, source.GetComponent<Image>().sprite.name);
+            Assert.Equal("X 1", source.Find("txt_Count").GetComponent<Text>().text);
+            Assert.True(source.Find("img_New").gameObject.activeSelf);
+        }
+        Assert.Null(StandIn.Find("SettlementResultTC(Clone)/obj_Show/item2/img_Source"));
+        Click("SettlementResultTC(Clone)/obj_Show/btn_Get", 1);
+        Assert.Equal("Hall", SceneManager.GetActiveScene().name);
+        foreach (CollectElement e in got)
+        {
+            Assert.Equal(1, Save.WareHourseDataAsset.GetItemCount(e.collectItemSpecialID));
+            Assert.Contains(e.collectItemSpecialID, Save.LevelDataAsset.GetLevelDataForID(0).AlreadyCollectedSpecialProductsIDs);
+        }
+        NoErrors();
+    }
+
+    [Fact]
+    public void GoodsThatDoNotFitAreGivenUpOrStoredByAd()
+    {
+        Enter(0, s => s.WareHourseDataAsset.ADDItemsSingle(7, s.WareHourseDataAsset.WarehourseCount - 1));
+        int capacity = Save.WareHourseDataAsset.WarehourseCount;
+        void FinishWith(int count)
+        {
+            Collect(count);
+            Click("PassCollectBox/btn_PreFinish");
+            Click("PreFinishGameISSureTC(Clone)/main/obj_Get");
+            Click("SettlementResultTC(Clone)/obj_Show/btn_Get");
+        }
+        FinishWith(2);
+        Assert.Equal("X 1", TextOf("SignInWareHouseTC(Clone)/main/item0/_sourceImg/txt"));
+        Assert.Null(StandIn.Find("SignInWareHouseTC(Clone)/main/item1/_sourceImg"));
+        Click("SignInWareHouseTC(Clone)/main/btn_GiveUp", 1);
+        Assert.Equal("Hall", SceneManager.GetActiveScene().name);
+        Assert.Equal(capacity, Save.WareHourseDataAsset.WarehourseUseCount());
+
+        EnterFromHall(0);
+        CollectElement got = Specialties()[0];
+        FinishWith(1);
+        Assert.Equal("DH_specialty_" + got.collectItemSpecialID, Find("SignInWareHouseTC(Clone)/main/item0/_sourceImg").GetComponent<Image>().sprite.name);
+        Click("SignInWareHouseTC(Clone)/main/btn_AD");
+        Click("SignInWareHouseTC(Clone)/SignInSucTC/main/btn_BackHome", 1);
+        Assert.Equal("Hall", SceneManager.GetActiveScene().name);
+        Assert.Equal(capacity + 1, Save.WareHourseDataAsset.WarehourseUseCount());
         NoErrors();
     }
 }
