@@ -222,4 +222,58 @@ public class LevelPlayTests : GameTest
         Assert.Equal(capacity + 1, Save.WareHourseDataAsset.WarehourseUseCount());
         NoErrors();
     }
+
+    const string Slot = "PassCollectBox/items/item0/main/obj_JMModel/";
+
+    /// <summary>Takes a task from its character; it claims the first tray slot and its time starts.</summary>
+    static AT_TaskBase TakeTask()
+    {
+        Tap(Find("Level_DH/AT_IssueTask_FSS_DH/npc/main/content"), 1);
+        return Find("Level_DH/AT_IssueTask_FSS_DH").GetComponent<AT_TaskBase>();
+    }
+
+    [Fact]
+    public void ATimedSlotCountsDownAndAtZeroAnAdGivesMoreTime()
+    {
+        Enter();
+        AT_TaskBase task = TakeTask();
+        Assert.Equal(task.finishTime - 1 + "s", TextOf(Slot + "rect_Times/txt_Time"));
+        StandIn.Run(task.finishTime);
+        Assert.Equal("0s", TextOf(Slot + "rect_Times/txt_Time"));
+        Assert.Equal("DH_head_" + task.achievementID, Find("FailIsAddTimeTC(Clone)/main/img_HeadIcon").GetComponent<Image>().sprite.name);
+        Click("FailIsAddTimeTC(Clone)/main/obj_Fail/btn_SeeAdv", 2.2f);
+        Assert.Null(StandIn.Find("FailIsAddTimeTC(Clone)/main"));
+        Assert.InRange(int.Parse(TextOf(Slot + "rect_Times/txt_Time").TrimEnd('s')), task.addTime - 1, task.addTime);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DecliningMoreTimeFailsTheTaskAndFreesItsSlot()
+    {
+        Enter();
+        AT_TaskBase task = TakeTask();
+        StandIn.Run(task.finishTime);
+        Click("FailIsAddTimeTC(Clone)/main/obj_Fail/btn_Close", 1);
+        Assert.Null(StandIn.Find(Slot));
+        Assert.False(Level.CollectBox.GetIsAchieving(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AnAdWatchedToTheEndPaysItsRewardAndOneClosedEarlyPaysNothing()
+    {
+        Enter(0, s => { s.LevelDataAsset.SetIsShowRecommend(true); s.LevelDataAsset.SetRecommendTipsCount(0); });
+        Click("RecommendBox/btn_Find");
+        AdSdk.AdNetwork.CloseEarly = true;
+        Click("RecommCountIsAddTC(Clone)/main/btn_SeeAdv");
+        Assert.Equal("0", TextOf("RecommendBox/txt_Count"));
+        Assert.Equal(0, Save.PersistenceDataAsset.GetTodaySeeAdCount());
+
+        AdSdk.AdNetwork.CloseEarly = false;
+        Click("RecommendBox/btn_Find");
+        Click("RecommCountIsAddTC(Clone)/main/btn_SeeAdv");
+        Assert.Equal("3", TextOf("RecommendBox/txt_Count"));
+        Assert.Equal(1, Save.PersistenceDataAsset.GetTodaySeeAdCount());
+        NoErrors();
+    }
 }
