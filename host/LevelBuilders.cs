@@ -84,6 +84,7 @@ public static partial class Builders
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
         ["AT_issueTask_HAY_YCL.ATelements"] = 4,
+        ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
@@ -306,7 +307,14 @@ public static partial class Builders
             tc.souvenirItem = Enumerable.Range(0, Souvenirs).Select(i => Tile<HandBook_SouItem>("souvenir" + i, tc.main.transform, "kuangdi/target")).ToList();
             On("btn_Close", tc.main.transform, tc.CloseWindow);
         });
-        StandIn.Prefabs["CollectInfoTC_Level"] = () => Popup<CollectInfoTC_Level>("CollectInfoTC_Level", null);
+        StandIn.Prefabs["CollectInfoTC_Level"] = () => Popup<CollectInfoTC_Level>("CollectInfoTC_Level", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform, typeof(CanvasGroup));
+            tc.canvansGroup = tc.main.GetComponent<CanvasGroup>();
+            tc.txt_Title = Txt("txt_Title", tc.main.transform);
+            tc.obj_Close = On("obj_Close", tc.main.transform, tc.Z_BtnClick_CLoseWindow);
+        });
         StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);
         StandIn.Prefabs["RecommCountIsAddTC"] = () => Popup<RecommCountIsAddTC>("RecommCountIsAddTC", tc =>
         {

@@ -276,4 +276,33 @@ public class LevelPlayTests : GameTest
         Assert.Equal(1, Save.PersistenceDataAsset.GetTodaySeeAdCount());
         NoErrors();
     }
+
+    [Fact]
+    public void FinishingWithATaskUnderWayAsksAboutTheMissingSouvenirAndListsOnlyTheFinds()
+    {
+        Enter();
+        CollectElement got = Collect(1)[0];
+        TakeTask();
+        Click("PassCollectBox/btn_PreFinish");
+        Assert.Null(StandIn.Find("PreFinishGameISSureTC(Clone)/main"));
+        Click("PreFinishGame_SouIsNotGet_IssueTC(Clone)/main/btn_Sure");
+        Assert.Equal("DH_specialty_" + got.collectItemSpecialID, Find("SettlementResultTC(Clone)/obj_Show/item0/img_Source").GetComponent<Image>().sprite.name);
+        Assert.Null(StandIn.Find("SettlementResultTC(Clone)/obj_Show/item1/img_Source"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ATraySlotRisesAndOpensItsSpecialtyCardAndClosingLowersIt()
+    {
+        Enter();
+        CollectElement got = Collect(1)[0];
+        Transform main = Find("PassCollectBox/items/item0/main").transform;
+        Click("PassCollectBox/items/item0/main/btn");
+        Assert.Equal(20, main.localPosition.y, 3);
+        Assert.Equal("DH特产" + (got.collectItemSpecialID + 1), TextOf("CollectInfoTC_Level(Clone)/main/txt_Title"));
+        Click("CollectInfoTC_Level(Clone)/main/obj_Close");
+        Assert.Null(StandIn.Find("CollectInfoTC_Level(Clone)/main"));
+        Assert.Equal(0, main.localPosition.y, 3);
+        NoErrors();
+    }
 }
