@@ -305,4 +305,30 @@ public class LevelPlayTests : GameTest
         Assert.Equal(0, main.localPosition.y, 3);
         NoErrors();
     }
+
+    [Fact]
+    public void WelvoriosFlowerStageIsKeptBetweenVisits()
+    {
+        const int welvorio = 18;
+        Enter(welvorio, s =>
+        {
+            for (int city = 1; city <= welvorio; city++)
+            {
+                s.HallDataAsset.AlreadyUnlockCitysIDs.Add(city);
+                s.LevelDataAsset.GetLevelDataForID(city);
+            }
+        });
+        const string task = "Level_WELVORIO/AT_Task11_QCLLZ_WELVORIO/";
+        Assert.NotNull(StandIn.Find(task + "huaState0"));
+        Tap(Find(task + "element"));
+        Assert.Null(StandIn.Find(task + "huaState0"));
+        Assert.NotNull(StandIn.Find(task + "huaState1"));
+
+        Click("Canvas_LevelUI/btn_Back");
+        Click("SureBackTC/main/btn_Sure", 1);
+        EnterFromHall(welvorio);
+        Assert.NotNull(StandIn.Find(task + "huaState1"));
+        Assert.Null(StandIn.Find(task + "huaState0"));
+        NoErrors();
+    }
 }
