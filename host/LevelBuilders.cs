@@ -565,7 +565,7 @@ public static partial class Builders
     /// <summary>Characters per level, with chat ids 0 and up; the talking decoration has the next id.</summary>
     const int Characters = 3;
 
-    /// <summary>Decorations a tap plays: a talking figure with an animation, an armature, a spine figure, a cloud, snow, a window; and a walker.</summary>
+    /// <summary>Decorations a tap plays (a talking figure with an animation, an armature, a spine figure, a cloud, snow, a window) and ambient ones (a walker, a hopper, a floating sign, a lamp).</summary>
     static void Decorations(Transform parent)
     {
         int n = 0;
@@ -609,6 +609,14 @@ public static partial class Builders
         walker.transform.localPosition = Next();
         PersonMove move = walker.AddComponent<PersonMove>();
         move.paths = new[] { Vector3.zero, new Vector3(4, 0, 0) }.Select((p, i) => { Transform t = Add("path" + i, parent).transform; t.localPosition = walker.transform.localPosition + p; return t; }).ToArray();
+
+        // ambient ones: a hopper, a floating sign and a flickering lamp
+        JumpController jumper = Add("deco_Jumper", parent, typeof(JumpController)).GetComponent<JumpController>();
+        jumper.transform.localPosition = Next();
+        jumper.mainObj = Add("main", jumper.transform, typeof(SpriteRenderer));
+        Add("deco_Float", parent, typeof(SpriteRenderer), typeof(P_FloatAni)).GetComponent<P_FloatAni>()._yOffset = 0.2f;
+        HCUvPlay_Sprite lamp = Add("deco_Lamp", parent, typeof(SpriteRenderer), typeof(HCUvPlay_Sprite)).GetComponent<HCUvPlay_Sprite>();
+        lamp.uvs = Sprites("lamp", 3);
     }
 
     /// <summary>The content's click event (set in the scene) calls the decoration.</summary>
