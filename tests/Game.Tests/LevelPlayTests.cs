@@ -31,7 +31,7 @@ public class LevelPlayTests : GameTest
         Assert.True(StandIn.Click(MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city]._clickButton.gameObject));
         StandIn.Run(1);
         Click("LevelChooseWindow(Clone)/main/btn_Enter", 0.2f);
-        if (StandIn.Find("WarehourseNoSpace/main/_buttonComfirm") is GameObject goOn) Click("WarehourseNoSpace/main/_buttonComfirm", 0.2f);
+        if (StandIn.Find("WarehourseNoSpace/main/_buttonComfirm") != null) Click("WarehourseNoSpace/main/_buttonComfirm", 0.2f);
         StandIn.Run(0.8f);
         Assert.Equal(LevelNameDic.LevleNameDictionary[city], SceneManager.GetActiveScene().name);
     }
