@@ -106,12 +106,7 @@ public static partial class Builders
     {
         Camera();
         Tips();
-        foreach (string canvasName in new[] { "Canvas_Game_World_200", "Canvas_Game_World_400" })
-        {
-            GameObject c = Ui(canvasName, null, typeof(Canvas));
-            c.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
-            c.transform.localScale = Vector3.one * 0.01f;
-        }
+        WorldCanvases();
         LevelMananger_NewGuide level = Add("LevelSceneMananger", null, typeof(LevelMananger_NewGuide), typeof(ChatMananger), typeof(ChatElementMananger))
             .GetComponent<LevelMananger_NewGuide>();
         AudioDataSource audio = Add("AudioDataSource", null, typeof(AudioDataSource)).GetComponent<AudioDataSource>();

@@ -503,17 +503,23 @@ public static partial class Builders
             .OrderBy(t => t.Name, StringComparer.Ordinal).ToList();
     }
 
-    /// <summary>A city: camera, tips, the two world chat canvases, the level's managers, its mini-game panels, specialties and tasks.</summary>
-    static void Level(string code)
+    /// <summary>The two world-space canvases of a level's chats.</summary>
+    static void WorldCanvases()
     {
-        Camera();
-        Tips();
         foreach (string canvasName in new[] { "Canvas_Game_World_200", "Canvas_Game_World_400" })
         {
             GameObject c = Ui(canvasName, null, typeof(Canvas));
             c.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
             c.transform.localScale = Vector3.one * 0.01f;
         }
+    }
+
+    /// <summary>A city: camera, tips, the two world chat canvases, the level's managers, its mini-game panels, specialties and tasks.</summary>
+    static void Level(string code)
+    {
+        Camera();
+        Tips();
+        WorldCanvases();
 
         // the level's manager, with its chat managers beside it
         Type levelType = LevelType(typeof(LevelSceneMananger), code, "LevelSceneMananger_", "LevelSceneMgr_");

@@ -11,15 +11,6 @@ public class CityTests : GameTest
     static LevleModuelService Card(int city) => MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city];
     static string TextOf(GameObject go) => go.GetComponent<Text>().text;
 
-    void LaunchWith(System.Action<LocalSaveStruct> change)
-    {
-        Launch();
-        change(Save);
-        StandIn.Quit();
-        Restart();
-        Launch();
-    }
-
     static void Press(Button button, float seconds = 1)
     {
         Assert.True(StandIn.Click(button.gameObject), button.name + " took no click");

@@ -46,15 +46,24 @@ public abstract class GameTest : IDisposable
 
     protected static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
 
-    /// <summary>Starts, unlocks the city (and changes the save as given), starts again and enters the city from its card and preview.</summary>
-    protected void EnterCity(int city, Action<LocalSaveStruct> change = null)
+    /// <summary>Starts once, changes the save, and starts again on it.</summary>
+    protected void LaunchWith(Action<LocalSaveStruct> change)
     {
         Launch();
-        if (!Save.HallDataAsset.AlreadyUnlockCitysIDs.Contains(city)) Save.HallDataAsset.AlreadyUnlockCitysIDs.Add(city);
-        change?.Invoke(Save);
+        change(Save);
         StandIn.Quit();
         Restart();
         Launch();
+    }
+
+    /// <summary>Starts, unlocks the city (and changes the save as given), starts again and enters the city from its card and preview.</summary>
+    protected void EnterCity(int city, Action<LocalSaveStruct> change = null)
+    {
+        LaunchWith(s =>
+        {
+            if (!s.HallDataAsset.AlreadyUnlockCitysIDs.Contains(city)) s.HallDataAsset.AlreadyUnlockCitysIDs.Add(city);
+            change?.Invoke(s);
+        });
         Assert.True(StandIn.Click(MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[city]._clickButton.gameObject));
         StandIn.Run(1);
         Click("LevelChooseWindow(Clone)/main/btn_Enter", 2);

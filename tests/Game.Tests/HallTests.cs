@@ -9,16 +9,6 @@ public class HallTests : GameTest
 {
     static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 
-    /// <summary>Starts once, changes the save, and starts again on it.</summary>
-    void LaunchWith(Action<LocalSaveStruct> change)
-    {
-        Launch();
-        change(Save);
-        StandIn.Quit();
-        Restart();
-        Launch();
-    }
-
     [Fact]
     public void TheHallShowsTheSavedGoldAndStaminaAndPlaysItsMusic()
     {

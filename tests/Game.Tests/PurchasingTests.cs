@@ -13,15 +13,6 @@ public class PurchasingTests : GameTest
     const string Card = "PurchasingCityModule(Clone)/";
     const string Picker = "PuschasingStaffService/main/";
 
-    void LaunchWith(Action<LocalSaveStruct> change)
-    {
-        Launch();
-        change(Save);
-        StandIn.Quit();
-        Restart();
-        Launch();
-    }
-
     /// <summary>A save where purchasing is open: city SY played once, DH explored to a third with two
     /// specialties found, and the given staff heads recruited.</summary>
     void LaunchPurchasing(int staff, Action<LocalSaveStruct> more = null) => LaunchWith(s =>

@@ -11,15 +11,6 @@ public class RecruitmentTests : GameTest
     static RecuitmentDataAsset_New Staff => Save.RecuitmentDataAssetNew;
     static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 
-    void LaunchWith(Action<LocalSaveStruct> change)
-    {
-        Launch();
-        change(Save);
-        StandIn.Quit();
-        Restart();
-        Launch();
-    }
-
     const string Window = "RecruitmentWindow(Clone)/main/_showObj/";
     static RecruitCFGDataAsset_New Cfg => MonoSingleton<CFGMananger>.Instance.GetGameCFG<RecruitCFGDataAsset_New>();
 

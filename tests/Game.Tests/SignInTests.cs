@@ -14,15 +14,6 @@ public class SignInTests : GameTest
     static string ShownDigit(string reel) =>
         Find(reel).GetComponentsInChildren<RollingItem>().OrderBy(d => Math.Abs(d.rect_this.localPosition.y)).First().txt_Infos.text;
 
-    void LaunchWith(Action<LocalSaveStruct> change)
-    {
-        Launch();
-        change(Save);
-        StandIn.Quit();
-        Restart();
-        Launch();
-    }
-
     [Fact]
     public void AfterTheDaysCityEntriesTheRollPaysOnceADay()
     {
