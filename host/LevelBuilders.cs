@@ -64,6 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+        ["AT_Task14_ZJYB_TW"] = 5,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -84,6 +85,11 @@ public static partial class Builders
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
         ["AT_issueTask_HAY_YCL.ATelements"] = 4,
+        ["TC_Game2_JSZ_YN.passwords"] = 5, ["TC_Game2_JSZ_YN.letters"] = 8, ["TC_Game2_JSZ_YN.buttonImgs"] = 5,
+        ["TC_Game3_BZX_YN.lights"] = 16, ["TC_Game3_BZX_YN.falls"] = 16,
+        ["TC_Game4_TD_YN.colors"] = 5, ["TC_Game4_TD_YN.colors1"] = 5, ["TC_Game4_TD_YN.colors2"] = 5,
+        ["TC_Game4_TD_YN.towers"] = 2, ["TC_Game4_TD_YN.colorImgs"] = 3, ["TC_Game4_TD_YN.towerBtns"] = 3,
+        ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
@@ -135,6 +141,9 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
+        ["TC_Game2_JSZ_YN"] = c => JSZ_YN((TC_Game2_JSZ_YN)c), ["TC_Game3_BZX_YN"] = c => BZX_YN((TC_Game3_BZX_YN)c), ["TC_Game4_TD_YN"] = c => TD_YN((TC_Game4_TD_YN)c),
+        ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
+        ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>
@@ -500,7 +509,7 @@ public static partial class Builders
         var later = new List<Type>();
         foreach (Type t in types)
         {
-            Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_)(\d+)");
+            Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_|(?:AT_)?Game)(\d+)");
             int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
