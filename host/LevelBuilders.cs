@@ -41,7 +41,7 @@ public static partial class Builders
         ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
         ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
-        ["AT_BaseTask_LSHY_TT"] = 2,
+        ["AT_BaseTask_LSHY_TT"] = 2, ["AT_BaseTask_GHS_TT"] = 6, ["AT_IssueTask_ZZBX_TT"] = 13, ["AT_IssueTask_RCZB_TWG"] = 13,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14,
         ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14,
         ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_Task14_ZJYB_TW"] = 5,
+        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -142,6 +142,9 @@ public static partial class Builders
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
         ["TC_Game2_JSZ_YN"] = c => JSZ_YN((TC_Game2_JSZ_YN)c), ["TC_Game3_BZX_YN"] = c => BZX_YN((TC_Game3_BZX_YN)c), ["TC_Game4_TD_YN"] = c => TD_YN((TC_Game4_TD_YN)c),
+        ["AT_IssueTask_ZJ_TT"] = c => { var dogs = ((AT_IssueTask_ZJ_TT)c).otherDogs = Child("otherDogs", c.transform, new Vector3(-1.5f, 3, 0)).transform; Element<AT_TaskItem_TT>("dog", dogs, Vector3.zero).chatStr = NpcLine; },
+        ["AT_IssueTask_ZZBX_TT"] = c => { var t = (AT_IssueTask_ZZBX_TT)c; t.othertapes.ForEach(o => o.chatStr = NpcLine); t.tapes.ForEach(o => o.gameObject.SetActive(false)); },
+        ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
     };

@@ -6,46 +6,15 @@ using Xunit;
 /// YN: the three mini-game tasks (code lock JSZ, platforms BZX, tower lights TD), each taken from its
 /// character, played in its pop-up to the souvenir, failed and retried or given up, and skipped by ad.
 /// </summary>
-public class LevelYNTests : GameTest
+public class LevelYNTests : LevelPlayTest
 {
     const int YN = 22;
-
-    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " could not be tapped");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c) => Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
 
     /// <summary>Takes the task from its character and opens its pop-up through its trigger.</summary>
     static void TakeAndOpen(AT_IssueTask task, ElementContent trigger)
     {
-        Tap(task.triggerEle.ElementContent, 1);
+        Take(task);
         Tap(trigger, 1);
-    }
-
-    /// <summary>The success notice closes, the reward shows beside the character and is taken: the souvenir is in the save.</summary>
-    void Collect(AT_TaskBase task)
-    {
-        Get<SucTellTC>().CloseWindow();
-        StandIn.Run(1.5f);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(task.GetAchieveIsFinish());
-        Assert.True(Save.LevelDataAsset.GetLevelDataForID(YN).SouvenirIsGet[task.achievementID]);
-    }
-
-    /// <summary>The fail notice closes (after its 2 s), then the retry prompt: retry by ad or give up.</summary>
-    static void FailThen(bool retry)
-    {
-        StandIn.Run(2.5f);
-        Get<ChallangeFailTC>().CloseWindw();
-        StandIn.Run(0.5f);
-        if (retry) Get<GameAgainTC>().Z_Btnclick_ClickAD();
-        else Get<GameAgainTC>().Z_BtnClick_CLoseWindow();
-        StandIn.Run(1);
     }
 
     [Fact]
@@ -64,7 +33,7 @@ public class LevelYNTests : GameTest
         Assert.False(panel.main.activeSelf);
         Assert.True(task.obj_OpenB.activeSelf);
         Assert.False(task.obj_CloseB.activeSelf);
-        Collect(task);
+        Collect(task, YN);
         NoErrors();
     }
 
@@ -91,7 +60,7 @@ public class LevelYNTests : GameTest
         }
         StandIn.Run(5);
         Assert.Equal(panel.finalPos.position, panel.player.transform.position);
-        Collect(task);
+        Collect(task, YN);
         NoErrors();
     }
 
@@ -136,7 +105,7 @@ public class LevelYNTests : GameTest
         Press(panel.towerBtns[2]);
         StandIn.Run(4);
         Assert.False(panel.main.activeSelf);
-        Collect(task);
+        Collect(task, YN);
         NoErrors();
     }
 
@@ -170,7 +139,7 @@ public class LevelYNTests : GameTest
         TakeAndOpen(task, trigger);
         if (game == 3) Click("TC_Game3_BZX_YN/main/btn_Start", 1);
         Click("TC_Game" + game + (game == 2 ? "_JSZ" : game == 3 ? "_BZX" : "_TD") + "_YN/main/skipButton", 4);
-        Collect(task);
+        Collect(task, YN);
         NoErrors();
     }
 
@@ -186,5 +155,68 @@ public class LevelYNTests : GameTest
         Assert.True(MonoSingleton<LevelSceneMananger>.Instance.CollectBox.GetIsAchieving(task.achievementID));
         Assert.False(task.obj_OpenB.activeSelf);
         NoErrors();
+    }
+}
+
+/// <summary>Playing a level's tasks as a player does: take, find, fail, collect (shared by the Level*Tests files).</summary>
+public abstract class LevelPlayTest : GameTest
+{
+    protected static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    protected static T Task<T>() where T : AT_TaskBase => (T)Object.FindObjectOfType<ATBaseMananger>().baseItems.First(t => t is T);
+
+    protected static AT_TaskBase TaskNamed(string name) => Object.FindObjectOfType<ATBaseMananger>().baseItems.First(t => t != null && t.GetType().Name == name);
+
+    protected static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " could not be tapped");
+        StandIn.Run(seconds);
+    }
+
+    protected static void Press(Component c) => Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+
+    /// <summary>Takes the task from its character.</summary>
+    protected static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
+
+    /// <summary>Taps each of the task's items in turn.</summary>
+    protected static void FindAll(AT_TaskBase task)
+    {
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent);
+    }
+
+    protected static bool Achieving(AT_TaskBase task) => MonoSingleton<LevelSceneMananger>.Instance.CollectBox.GetIsAchieving(task.achievementID);
+
+    /// <summary>The success notice closes (when up), the reward (beside the character, or where the task ended) is taken: the souvenir is in the save.</summary>
+    protected void Collect(AT_TaskBase task, int city)
+    {
+        StandIn.Run(1.5f);
+        SucTellTC suc = Get<SucTellTC>();
+        if (suc != null && suc.main.activeSelf) suc.CloseWindow();
+        StandIn.Run(1.5f);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(task.GetAchieveIsFinish());
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(city).SouvenirIsGet[task.achievementID]);
+    }
+
+    /// <summary>Takes the task (if it has a character), finds all its items and collects the souvenir.</summary>
+    protected void PlayToSouvenir(int city, string name)
+    {
+        EnterCity(city);
+        AT_TaskBase task = TaskNamed(name);
+        if (task is AT_IssueTask issue) Take(issue);
+        FindAll(task);
+        Collect(task, city);
+        NoErrors();
+    }
+
+    /// <summary>The fail notice closes (after its 2 s), then the retry prompt: retry by ad or give up.</summary>
+    protected static void FailThen(bool retry)
+    {
+        StandIn.Run(2.5f);
+        Get<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(0.5f);
+        if (retry) Get<GameAgainTC>().Z_Btnclick_ClickAD();
+        else Get<GameAgainTC>().Z_BtnClick_CLoseWindow();
+        StandIn.Run(1);
     }
 }

@@ -1,0 +1,99 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// TT: its find tasks played to their souvenirs, and the tasks with their own rules (the ordered dogs,
+/// the tapes, the carrying pole, the stone puzzle pop-up) played to completion and to failure.
+/// </summary>
+public class LevelTTTests : LevelPlayTest
+{
+    const int TT = 4;
+
+    [Theory]
+    [InlineData("AT_IssueTask_BHBD_TT")]
+    [InlineData("AT_IssueTask_WL_TT")]
+    [InlineData("AT_IssueTask_YSHS_TT")]
+    [InlineData("AT_IssueTask_NXT_TT")]
+    [InlineData("AT_IssueTask_HCDMB_TT")]
+    [InlineData("AT_IssueTask_XQ_TT")]
+    [InlineData("AT_IssueTask_DMCH_TT")]
+    [InlineData("AT_BaseTask_LSHY_TT")]
+    public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(TT, task);
+
+    [Fact]
+    public void ZJ_TheDogsTappedInOrderFinishTheTask()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_ZJ_TT>();
+        Take(task);
+        foreach (AT_TaskItem dog in task.ATelements) Tap(dog.ElementContent, 2.5f);
+        StandIn.Run(2);
+        Assert.True(Achieving(task));
+        Collect(task, TT);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZJ_ADogTappedOutOfOrderFailsTheTask()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_ZJ_TT>();
+        Take(task);
+        Tap(task.ATelements[2].ElementContent, 2.5f);
+        StandIn.Run(2.5f);
+        Get<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(1);
+        Assert.False(Achieving(task));
+        Assert.False(task.GetAchieveIsFinish());
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZZBX_EachRightTapeShowsTheNextPiece_AWrongTapeFails()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_ZZBX_TT>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent);
+        Assert.True(task.tapes[0].gameObject.activeSelf);
+        Assert.False(task.tapes[1].gameObject.activeSelf);
+        Tap(task.othertapes[0].ElementContent);
+        StandIn.Run(2.5f);
+        Get<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(1);
+        Assert.False(Achieving(task));
+        NoErrors();
+    }
+
+    [Fact]
+    public void MB_AskingTheManThreeTimesFindsThePoleOnHisBack()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_MB_TT>();
+        Take(task);
+        StandIn.Run(1.5f);
+        Tap(task.triggerEle.ElementContent, 2.5f);
+        Assert.False(task.biandan.gameObject.activeSelf);
+        for (int i = 0; i < 3; i++) Tap(task.triggerEle.ElementContent, 2.5f);
+        Assert.True(task.biandan.gameObject.activeSelf);
+        Collect(task, TT);
+        NoErrors();
+    }
+
+    [Fact]
+    public void GHS_TheStonePuzzleOpensFromItsEntryAndIsSkippedByAd()
+    {
+        EnterCity(TT);
+        var task = Task<AT_BaseTask_GHS_TT>();
+        var panel = Get<AT_Game2_GHS_TT>();
+        Tap(task.entry_btn, 1);
+        Assert.True(panel.main.activeSelf);
+        panel.OnClickSkipButton();
+        StandIn.Run(4);
+        Assert.True(task.finishElement.gameObject.activeSelf);
+        panel.CloseWindow();
+        Collect(task, TT);
+        NoErrors();
+    }
+}
