@@ -89,7 +89,7 @@ public static partial class Builders
         ["TC_Game3_BZX_YN.lights"] = 16, ["TC_Game3_BZX_YN.falls"] = 16,
         ["TC_Game4_TD_YN.colors"] = 5, ["TC_Game4_TD_YN.colors1"] = 5, ["TC_Game4_TD_YN.colors2"] = 5,
         ["TC_Game4_TD_YN.towers"] = 2, ["TC_Game4_TD_YN.colorImgs"] = 3, ["TC_Game4_TD_YN.towerBtns"] = 3,
-        ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4, ["AT_Task4_GYHL_TW.obj_Num"] = 16,
+        ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4, ["AT_Task4_GYHL_TW.obj_Num"] = 16, ["AT_IssueTask_HPJB_YCL.imaCai"] = 8,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
@@ -147,6 +147,7 @@ public static partial class Builders
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
+        ["AT_IssueTask_HPJB_YCL"] = c => { var t = (AT_IssueTask_HPJB_YCL)c; t.skipButton = Btn("skipButton", Ui("Canvas_HPJB", c.transform, typeof(Canvas)).transform); t.skipButton.onClick.AddListener(t.OnClickSkipButton); t.skipButton.gameObject.SetActive(false); foreach (Transform d in t.imaCai) d.gameObject.SetActive(false); },
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

@@ -205,6 +205,7 @@ public abstract class LevelPlayTest : GameTest
         AT_TaskBase task = TaskNamed(name);
         if (task is AT_IssueTask issue) Take(issue);
         FindAll(task);
+        StandIn.Run(2);
         Collect(task, city);
         NoErrors();
     }

@@ -1,0 +1,68 @@
+using System.Collections;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// YCL: its find tasks played to their souvenirs, the box game of YZ (photo, pop-up, the person who comes
+/// out, the box), and the dishes game of HPJB skipped by ad with its table layout saved under the level.
+/// </summary>
+public class LevelYCLTests : LevelPlayTest
+{
+    const int YCL = 10;
+
+    [Theory]
+    [InlineData("AT_IssueTask_HASD_YCL")]
+    [InlineData("AT_IssueTask_LCY_YCL")]
+    [InlineData("AT_IssueTask_TTQQ_YCL")]
+    [InlineData("AT_IssueTask_YCQL_YCL")]
+    [InlineData("AT_issueTask_HAY_YCL")]
+    public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(YCL, task);
+
+    [Fact]
+    public void YZ_ThePhotoOpensTheBoxGame_ThePersonComesOutAndTheBoxGivesTheSouvenir()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_YZ_YCL>();
+        var panel = Get<TC_Game2_YZ_YCL>();
+        Assert.False(task.triggerEle.gameObject.activeSelf);
+        Tap(task.photo.GetComponent<ElementContent>(), 1);
+        Assert.True(panel.main.activeSelf);
+        Click("TC_Game2_YZ_YCL/main/btn_Box", 1);
+        Assert.False(panel.main.activeSelf);
+        Assert.True(task.isTCOver);
+        Assert.True(task.tcPhoto.activeSelf);
+        Assert.False(task.photo.activeSelf);
+        Assert.True(task.canvasYes.All(i => i.gameObject.activeSelf) && task.canvasNo.All(i => !i.gameObject.activeSelf));
+        Assert.True(task.triggerEle.gameObject.activeSelf);
+        Take(task);
+        Tap(task.ATelements[0].ElementContent);
+        Assert.False(task.ATelements[0].ElementContent.Box2D.enabled);
+        Collect(task, YCL);
+        NoErrors();
+    }
+
+    [Fact]
+    public void HPJB_SkippedByAdLaysTheDishesOut_TheLayoutIsSavedUnderTheLevelAndRestoredOnTheNextVisit()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_HPJB_YCL>();
+        Take(task);
+        Press(task.skipButton);
+        StandIn.Run(1);
+        Assert.True(task.imaCai.All(d => d.gameObject.activeSelf));
+        Collect(task, YCL);
+        IList saved = (IList)((IDictionary)MiniJSON.Json.Deserialize(Save.LevelDataAsset.GetLevelDataForID(YCL).LevelInfo))["Pos"];
+        Assert.Equal(8, saved.Count);
+
+        SceneManager.LoadScene("YCL");
+        StandIn.Run(2);
+        task = Task<AT_IssueTask_HPJB_YCL>();
+        Assert.False(task.imaCai.Any(d => d.gameObject.activeSelf));
+        MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(1);
+        StandIn.Run(1);
+        Assert.True(task.imaCai.All(d => d.gameObject.activeSelf));
+        NoErrors();
+    }
+}
