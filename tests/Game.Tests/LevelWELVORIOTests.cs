@@ -1,0 +1,59 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// WELVORIO: its find tasks played to their souvenirs, and QCLLZ, whose flower grows one stage a visit
+/// (the stage kept in the level's save by LevelSceneMananger_WELVORIO) until the last stage gives the souvenir.
+/// </summary>
+public class LevelWELVORIOTests : LevelPlayTest
+{
+    const int WELVORIO = 18;
+
+    [Theory]
+    [InlineData("AT_Task1_MNH_WELVORIO")]
+    [InlineData("AT_Task2_ZKMB_WELVORIO")]
+    [InlineData("AT_Task3_JYC_WELVORIO")]
+    [InlineData("AT_Task4_BMZCYT_WELVORIO")]
+    [InlineData("AT_Task13_BLG_WELVORIO")]
+    [InlineData("AT_Task14_XGG_WELVORIO")]
+    public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(WELVORIO, task);
+
+    static string Stage => Save.LevelDataAsset.GetLevelDataForID(WELVORIO).LevelInfo;
+
+    [Fact]
+    public void QCLLZ_OneStageAVisit_TheStageIsSavedAndShownOnTheNextVisit()
+    {
+        EnterCity(WELVORIO);
+        var task = Task<AT_Task11_QCLLZ_WELVORIO>();
+        Assert.True(task.huaState[0].activeSelf);
+        Tap(task.element);
+        Assert.False(task.element.gameObject.activeSelf);
+        Assert.True(task.huaState[1].activeSelf && !task.huaState[0].activeSelf);
+        Assert.Equal("1", Stage);
+
+        SceneManager.LoadScene("WELVORIO");
+        StandIn.Run(2);
+        task = Task<AT_Task11_QCLLZ_WELVORIO>();
+        Assert.True(task.huaState[1].activeSelf && !task.huaState[0].activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void QCLLZ_TheLastStageShowsTheSouvenir_TakingItMarksTheFlowerDone()
+    {
+        EnterCity(WELVORIO, save => save.LevelDataAsset.GetLevelDataForID(WELVORIO).LevelInfo = "3");
+        var task = Task<AT_Task11_QCLLZ_WELVORIO>();
+        Assert.True(task.huaState[3].activeSelf);
+        Tap(task.element, 1);
+        Assert.True(task.huaState[4].activeSelf);
+        Assert.Equal("0", Stage);
+        Assert.True(task.finishElement.gameObject.activeSelf);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(task.GetAchieveIsFinish());
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(WELVORIO).SouvenirIsGet[task.achievementID]);
+        Assert.Equal("10", Stage);
+        NoErrors();
+    }
+}
