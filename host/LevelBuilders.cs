@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4,
+        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -144,6 +144,7 @@ public static partial class Builders
         ["TC_Game2_JSZ_YN"] = c => JSZ_YN((TC_Game2_JSZ_YN)c), ["TC_Game3_BZX_YN"] = c => BZX_YN((TC_Game3_BZX_YN)c), ["TC_Game4_TD_YN"] = c => TD_YN((TC_Game4_TD_YN)c),
         ["AT_IssueTask_ZJ_TT"] = c => { var dogs = ((AT_IssueTask_ZJ_TT)c).otherDogs = Child("otherDogs", c.transform, new Vector3(-1.5f, 3, 0)).transform; Element<AT_TaskItem_TT>("dog", dogs, Vector3.zero).chatStr = NpcLine; },
         ["AT_IssueTask_ZZBX_TT"] = c => { var t = (AT_IssueTask_ZZBX_TT)c; t.othertapes.ForEach(o => o.chatStr = NpcLine); t.tapes.ForEach(o => o.gameObject.SetActive(false)); },
+        ["AT_IssueTask_ZNBF_TWG"] = c => { var items = ((AT_TaskBase)c).ATelements; for (int i = 0; i < items.Count; i++) { ((AT_TaskItem_ZNBF_TWG)items[i]).index = i; items[i].chatStr = NpcLine; } },
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),

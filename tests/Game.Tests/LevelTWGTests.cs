@@ -1,0 +1,91 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// TWG: its find tasks played to their souvenirs, the mask (NMJ: the right one of four, a wrong one fails
+/// and is retried or given up) and the word pairs (ZNBF: three stages, a wrong pair fails).
+/// </summary>
+public class LevelTWGTests : LevelPlayTest
+{
+    const int TWG = 14;
+
+    [Theory]
+    [InlineData("AT_IssueTask_HHHHZ_TWG")]
+    [InlineData("AT_IssueTask_HRJZ_TWG")]
+    [InlineData("AT_IssueTask_NCCBH_TWG")]
+    [InlineData("AT_IssueTask_LDMB_TWG")]
+    [InlineData("AT_IssueTask_WZXB_TWG")]
+    [InlineData("AT_IssueTask_YFMBZ_TWG")]
+    public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(TWG, task);
+
+    /// <summary>The mask that is right this time (drawn at random when the task starts).</summary>
+    static int RightMask(AT_IssueTask_NMJ_TWG task) =>
+        (int)typeof(AT_IssueTask_NMJ_TWG).GetField("tempIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(task);
+
+    [Fact]
+    public void NMJ_AWrongMaskFailsAndIsRetried_TheRightOneTappedTwiceFinds()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_NMJ_TWG>();
+        Take(task);
+        int right = RightMask(task);
+        Tap(task.ATelements[(right + 1) % 4].ElementContent);
+        FailThen(retry: true);
+        Assert.True(task.ATelements.All(m => m.ElementContent.Box2D.enabled));
+        Vector3 before = task.ATelements[right].transform.position;
+        Tap(task.ATelements[right].ElementContent);
+        Assert.NotEqual(before, task.ATelements[right].transform.position);
+        Assert.False(task.didi.activeSelf);
+        Tap(task.ATelements[right].ElementContent);
+        Assert.True(task.didi.activeSelf);
+        Collect(task, TWG);
+        NoErrors();
+    }
+
+    [Fact]
+    public void NMJ_GivingUpAfterAWrongMaskFailsTheTask()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_NMJ_TWG>();
+        Take(task);
+        int right = RightMask(task);
+        Tap(task.ATelements[(right + 1) % 4].ElementContent);
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
+        Assert.False(task.ATelements[right].ElementContent.Box2D.enabled);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZNBF_TheThreePairsInTurnFinishTheWord()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_ZNBF_TWG>();
+        Take(task);
+        foreach (int[] pair in new[] { new[] { 4, 5 }, new[] { 2, 3 }, new[] { 0, 1 } })
+        {
+            Tap(task.ATelements[pair[0]].ElementContent, 0.2f);
+            Tap(task.ATelements[pair[1]].ElementContent, 1.5f);
+        }
+        StandIn.Run(2);
+        Collect(task, TWG);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZNBF_AWrongPairFailsTheTask()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_ZNBF_TWG>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 0.2f);
+        Tap(task.ATelements[1].ElementContent, 1.5f);
+        StandIn.Run(2.5f);
+        Get<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(1);
+        Assert.False(Achieving(task));
+        Assert.False(task.ATelements[0].gameObject.activeSelf);
+        NoErrors();
+    }
+}
