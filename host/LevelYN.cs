@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// What the YN, YCL and TW scenes wire beyond the common level build: the mini-game pop-ups' buttons
+/// What the YN, YCL, TW and TWG scenes wire beyond the common level build: the mini-game pop-ups' buttons
 /// (each calling its method with its index), the parts that start hidden, and the YCL photo that opens
 /// the box game.
 /// </summary>
@@ -47,5 +47,16 @@ public static partial class Builders
         photo.clickEvent = new UnityEngine.Events.UnityEvent();
         photo.clickEvent.AddListener(p.OpenBox);
         task.photo = photo.gameObject;
+    }
+
+    /// <summary>TWG's dragon-walk board: 42 tiles (6 by 7) with a hole at pos[1, 1], and the four arrow buttons.</summary>
+    static void LWY_TWG(TC_Game3_LWY_TWG p)
+    {
+        foreach (Transform tile in p.grid) { Have(tile, typeof(Image)); tile.GetComponent<Image>().sprite = p.defaultGrid; }
+        p.grid[7].name = "dong";
+        Press(p.arrUp, p.MoveUp);
+        Press(p.arrDown, p.MoveDown);
+        Press(p.arrLeft, p.MoveLeft);
+        Press(p.arrRight, p.MoveRight);
     }
 }

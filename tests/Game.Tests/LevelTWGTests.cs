@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
@@ -86,6 +87,49 @@ public class LevelTWGTests : LevelPlayTest
         StandIn.Run(1);
         Assert.False(Achieving(task));
         Assert.False(task.ATelements[0].gameObject.activeSelf);
+        NoErrors();
+    }
+
+    /// <summary>Opens the dragon-walk board (pop-up 3) and takes the task from the figure on it: after its two lines the arrows show.</summary>
+    static (AT_IssueTask_LWY_TWG, TC_Game3_LWY_TWG) OpenBoard()
+    {
+        var task = Task<AT_IssueTask_LWY_TWG>();
+        var panel = Get<TC_Game3_LWY_TWG>();
+        MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(3);
+        StandIn.Run(1);
+        Take(task);
+        StandIn.Run(4);
+        return (task, panel);
+    }
+
+    [Fact]
+    public void LWY_WalkingTheBoardAroundTheHoleReachesTheGoal()
+    {
+        EnterCity(TWG);
+        var (task, panel) = OpenBoard();
+        Press(panel.arrRight);
+        StandIn.Run(0.2f);
+        for (int i = 0; i < 5; i++) { Press(panel.arrUp); StandIn.Run(0.2f); }
+        Assert.True(panel.person == null); // the board locks once the goal is reached
+        Collect(task, TWG);
+        NoErrors();
+    }
+
+    [Fact]
+    public void LWY_AHoleFailsTheWalk_ItIsSavedUnderTheLevelAndStillShownOnTheNextVisit()
+    {
+        EnterCity(TWG);
+        var (task, panel) = OpenBoard();
+        Press(panel.arrUp);
+        StandIn.Run(0.2f);
+        Assert.Equal(panel.burrowGrid, panel.grid[7].GetComponent<UnityEngine.UI.Image>().sprite);
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
+        Assert.Contains("\"Grid\":[\"11\"]", Save.LevelDataAsset.GetLevelDataForID(TWG).LevelInfo);
+
+        SceneManager.LoadScene("TWG");
+        StandIn.Run(2);
+        Assert.Equal(Get<TC_Game3_LWY_TWG>().burrowGrid, Get<TC_Game3_LWY_TWG>().grid[7].GetComponent<UnityEngine.UI.Image>().sprite);
         NoErrors();
     }
 }
