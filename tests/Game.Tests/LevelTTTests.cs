@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -16,8 +17,6 @@ public class LevelTTTests : LevelPlayTest
     [InlineData("AT_IssueTask_YSHS_TT")]
     [InlineData("AT_IssueTask_NXT_TT")]
     [InlineData("AT_IssueTask_HCDMB_TT")]
-    [InlineData("AT_IssueTask_XQ_TT")]
-    [InlineData("AT_IssueTask_DMCH_TT")]
     [InlineData("AT_BaseTask_LSHY_TT")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(TT, task);
 
@@ -94,6 +93,99 @@ public class LevelTTTests : LevelPlayTest
         Assert.True(task.finishElement.gameObject.activeSelf);
         panel.CloseWindow();
         Collect(task, TT);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DMCH_LinkingThePointsInTurnFromTheStartToTheLastFinishesTheTask()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_DMCH_TT>();
+        var panel = Get<AT_Game1_DMCH_TT>();
+        Take(task);
+        Tap(task.entry_btn, 1);
+        Assert.True(panel.main.activeSelf);
+        foreach (Button point in panel.point_btns) Press(point);
+        Assert.True(panel.tranform_lines.Count(l => l.gameObject.activeSelf) == 18);
+        StandIn.Run(2);
+        Assert.False(panel.main.activeSelf);
+        Collect(task, TT);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DMCH_ADeadEndFailsAndIsRetried_OrGivenUp()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_DMCH_TT>();
+        var panel = Get<AT_Game1_DMCH_TT>();
+        Take(task);
+        Tap(task.entry_btn, 1);
+        // start → 2 → 1: from point 1 the only way on is back to 2
+        Press(panel.point_btns[1]);
+        Press(panel.point_btns[0]);
+        FailThen(retry: true);
+        Assert.False(panel.point_btns[0].transform.GetChild(0).gameObject.activeSelf);
+        Press(panel.point_btns[1]);
+        Press(panel.point_btns[0]);
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
+        Tap(task.entry_btn, 1);
+        Assert.False(panel.main.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DMCH_ThePuzzleIsSkippedByAd()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_DMCH_TT>();
+        var panel = Get<AT_Game1_DMCH_TT>();
+        Take(task);
+        Tap(task.entry_btn, 1);
+        panel.OnClickSkipButton();
+        StandIn.Run(4);
+        Collect(task, TT);
+        NoErrors();
+    }
+
+    /// <summary>Runs frames until the line of the man the ball should hit shows (at most 5 s).</summary>
+    static void WaitForLine(TC_Game0_XiuQiu_TT panel, int man, bool shown)
+    {
+        for (int i = 0; i < 150 && panel.lines[man].gameObject.activeSelf != shown; i++) StandIn.Tick(1 / 30f);
+        Assert.Equal(shown, panel.lines[man].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void XQ_ThrowingTheBallWhenTheRightManIsMarkedFinishesTheTask()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_XQ_TT>();
+        var panel = Get<TC_Game0_XiuQiu_TT>();
+        Take(task);
+        Tap(task.entryButton, 1);
+        WaitForLine(panel, panel.rightMan, true);
+        Press(panel.click_btn);
+        StandIn.Run(1.5f);
+        Assert.False(panel.obj_Close.GetComponent<Button>().interactable);
+        Collect(task, TT);
+        Assert.True(panel.obj_Close.GetComponent<Button>().interactable);
+        NoErrors();
+    }
+
+    [Fact]
+    public void XQ_AThrowAtAnotherManFailsAndCanBeGivenUp()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_XQ_TT>();
+        var panel = Get<TC_Game0_XiuQiu_TT>();
+        Take(task);
+        Tap(task.entryButton, 1);
+        WaitForLine(panel, panel.rightMan, false);
+        Press(panel.click_btn);
+        StandIn.Run(1.2f);
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
         NoErrors();
     }
 }
