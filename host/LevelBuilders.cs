@@ -146,7 +146,8 @@ public static partial class Builders
         ["AT_IssueTask_ZJ_TT"] = c => { var dogs = ((AT_IssueTask_ZJ_TT)c).otherDogs = Child("otherDogs", c.transform, new Vector3(-1.5f, 3, 0)).transform; Element<AT_TaskItem_TT>("dog", dogs, Vector3.zero).chatStr = NpcLine; },
         ["AT_IssueTask_ZZBX_TT"] = c => { var t = (AT_IssueTask_ZZBX_TT)c; t.othertapes.ForEach(o => o.chatStr = NpcLine); t.tapes.ForEach(o => o.gameObject.SetActive(false)); },
         ["AT_IssueTask_ZNBF_TWG"] = c => { var items = ((AT_TaskBase)c).ATelements; for (int i = 0; i < items.Count; i++) { ((AT_TaskItem_ZNBF_TWG)items[i]).index = i; items[i].chatStr = NpcLine; } },
-        ["TC_Game3_LWY_TWG"] = c => LWY_TWG((TC_Game3_LWY_TWG)c),
+        ["TC_Game3_LWY_TWG"] = c => LWY_TWG((TC_Game3_LWY_TWG)c), ["AT_IssueTask_RCZB_TWG"] = c => RCZB_TWG((AT_IssueTask_RCZB_TWG)c),
+        ["AT_IssueTask_LWY_TWG"] = c => Door("door", c, 4),
         ["AT_Game1_DMCH_TT"] = c => { foreach (Button b in ((AT_Game1_DMCH_TT)c).point_btns) Kids(b.transform, 1); },
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
@@ -450,6 +451,7 @@ public static partial class Builders
         SceneGamePanelMananger panels = Ui<SceneGamePanelMananger>("SceneGamePanelMananger", gameCanvas.transform);
         panels.gameZheZhao = Ui("gameZheZhao", panels.transform, typeof(Image));
         panels.games = GamePanels(code, panels.transform);
+        LevelPanelOrder(code, panels.games);
 
         // specialties: a group per specialty id, a few places each
         CollectManangerNew collect = Add("CollectManangerNew", null, typeof(CollectManangerNew)).GetComponent<CollectManangerNew>();

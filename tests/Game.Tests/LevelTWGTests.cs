@@ -90,13 +90,17 @@ public class LevelTWGTests : LevelPlayTest
         NoErrors();
     }
 
-    /// <summary>Opens the dragon-walk board (pop-up 3) and takes the task from the figure on it: after its two lines the arrows show.</summary>
+    /// <summary>Opens the dragon-walk board through its door (the first tap opens the door, the next goes in) and takes the task from the figure on it: after its two lines the arrows show.</summary>
     static (AT_IssueTask_LWY_TWG, TC_Game3_LWY_TWG) OpenBoard()
     {
         var task = Task<AT_IssueTask_LWY_TWG>();
         var panel = Get<TC_Game3_LWY_TWG>();
-        MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(3);
-        StandIn.Run(1);
+        var door = task.GetComponentsInChildren<AT_ClickDoor13_TWG>().Single(d => d.openIndex == 4);
+        Tap(door);
+        Assert.True(door.door.activeSelf);
+        Assert.False(panel.main.activeSelf);
+        Tap(door, 1);
+        Assert.True(panel.main.activeSelf);
         Take(task);
         StandIn.Run(4);
         return (task, panel);

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>What the TWG scene holds beyond the common level build: its pop-ups in scene order, and the dragon-walk board.</summary>
+public static partial class Builders
+{
+    /// <summary>
+    /// TWG's pop-ups are numbered by their order in its scene, not by the number in their names: the tasks open
+    /// 0 (CiZuan, from JZ), 1-3 (the three rounds L1-L3, each opening the next by its own id) and 5 (THYW), and the
+    /// door opens 4 (LWY).
+    /// </summary>
+    static void LevelPanelOrder(string code, List<BaseGamePanel> games)
+    {
+        if (code != "TWG") return;
+        string[] order = { "TC_Game1_CiZuan_TWG", "TC_Game2_L1_TWG", "TC_Game2_L2_TWG", "TC_Game2_L3_TWG", "TC_Game3_LWY_TWG", "TC_Game4_THYW_TWG" };
+        var byName = games.FindAll(g => g != null);
+        games.Clear();
+        foreach (string name in order) games.Add(byName.Find(g => g.GetType().Name == name));
+    }
+
+    /// <summary>TWG's dragon-walk board: 42 tiles (6 by 7) with a hole at pos[1, 1], and the four arrow buttons.</summary>
+    static void LWY_TWG(TC_Game3_LWY_TWG p)
+    {
+        foreach (Transform tile in p.grid) { Have(tile, typeof(Image)); tile.GetComponent<Image>().sprite = p.defaultGrid; }
+        p.grid[7].name = "dong";
+        Press(p.arrUp, p.MoveUp);
+        Press(p.arrDown, p.MoveDown);
+        Press(p.arrLeft, p.MoveLeft);
+        Press(p.arrRight, p.MoveRight);
+    }
+
+    /// <summary>A door in the level (closed and open looks) that opens the pop-up of that id.</summary>
+    static AT_ClickDoor13_TWG Door(string name, Component task, int openIndex)
+    {
+        ElementContent content = Content(name, task.transform, new Vector3(-1.5f, 6, 0));
+        AT_ClickDoor13_TWG door = content.gameObject.AddComponent<AT_ClickDoor13_TWG>();
+        door.openIndex = openIndex;
+        door.closeDoor = Child("closeDoor", door.transform, Vector3.zero);
+        door.door = Child("door", door.transform, Vector3.zero);
+        door.door.SetActive(false);
+        content.clickEvent = new UnityEngine.Events.UnityEvent();
+        content.clickEvent.AddListener(door.ClickDoor);
+        return door;
+    }
+
+    /// <summary>RCZB's door opens the round under way (1 to 3, set by the rounds' pop-ups).</summary>
+    static void RCZB_TWG(AT_IssueTask_RCZB_TWG task)
+    {
+        AT_ClickDoor13_TWG door = Door("door13", task, 1);
+        Object.FindObjectOfType<TC_Game2_L1_TWG>().aT_ClickDoor13_TWG = door;
+        Object.FindObjectOfType<TC_Game2_L2_TWG>().aT_ClickDoor13_TWG = door;
+        Object.FindObjectOfType<TC_Game2_L3_TWG>().aT_ClickDoor13_TWG = door;
+    }
+}
