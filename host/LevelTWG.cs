@@ -52,4 +52,10 @@ public static partial class Builders
         Object.FindObjectOfType<TC_Game2_L2_TWG>().aT_ClickDoor13_TWG = door;
         Object.FindObjectOfType<TC_Game2_L3_TWG>().aT_ClickDoor13_TWG = door;
     }
+
+    /// <summary>CiZuan's pillar buttons, each raising its own pillar.</summary>
+    static void CiZuan_TWG(TC_Game1_CiZuan_TWG p)
+    {
+        for (int i = 0; i < p.btns.Length; i++) { int k = i; p.btns[i].onClick.AddListener(() => p.Click(k)); }
+    }
 }

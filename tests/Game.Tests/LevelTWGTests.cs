@@ -136,4 +136,51 @@ public class LevelTWGTests : LevelPlayTest
         Assert.Equal(Get<TC_Game3_LWY_TWG>().burrowGrid, Get<TC_Game3_LWY_TWG>().grid[7].GetComponent<UnityEngine.UI.Image>().sprite);
         NoErrors();
     }
+
+    /// <summary>Takes JZ and opens the drill pop-up from its item.</summary>
+    static (AT_IssueTask_JZ_TWG, TC_Game1_CiZuan_TWG) OpenDrill()
+    {
+        var task = Task<AT_IssueTask_JZ_TWG>();
+        var panel = Get<TC_Game1_CiZuan_TWG>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 1);
+        Assert.True(panel.main.activeSelf);
+        return (task, panel);
+    }
+
+    [Fact]
+    public void JZ_RaisingEachPillarToItsHeightDrillsTheHoles()
+    {
+        EnterCity(TWG);
+        var (task, panel) = OpenDrill();
+        for (int i = 0; i < panel.btns.Length; i++)
+            for (int n = 0; n < panel.correctOrder[i]; n++) Press(panel.btns[i]);
+        StandIn.Run(5);
+        Assert.False(panel.main.activeSelf);
+        Collect(task, TWG);
+        NoErrors();
+    }
+
+    [Fact]
+    public void JZ_TheDrillTimesOutAfter25Seconds_GivingUpFailsTheTask()
+    {
+        EnterCity(TWG);
+        var (task, panel) = OpenDrill();
+        StandIn.Run(26);
+        FailThen(retry: false);
+        Assert.False(panel.main.activeSelf);
+        Assert.False(Achieving(task));
+        NoErrors();
+    }
+
+    [Fact]
+    public void JZ_TheDrillIsSkippedByAd()
+    {
+        EnterCity(TWG);
+        var (task, panel) = OpenDrill();
+        panel.OnClickSkipButton();
+        StandIn.Run(5);
+        Collect(task, TWG);
+        NoErrors();
+    }
 }
