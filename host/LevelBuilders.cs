@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6,
+        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -90,6 +90,7 @@ public static partial class Builders
         ["TC_Game4_TD_YN.colors"] = 5, ["TC_Game4_TD_YN.colors1"] = 5, ["TC_Game4_TD_YN.colors2"] = 5,
         ["TC_Game4_TD_YN.towers"] = 2, ["TC_Game4_TD_YN.colorImgs"] = 3, ["TC_Game4_TD_YN.towerBtns"] = 3,
         ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4, ["AT_Task4_GYHL_TW.obj_Num"] = 16, ["AT_IssueTask_HPJB_YCL.imaCai"] = 8,
+        ["AT_IssueTask_JZY_YCL.frameSpr"] = 9, ["AT_IssueTask_JZY_YCL.aT_ClickBubble"] = 2,
         ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
@@ -152,6 +153,7 @@ public static partial class Builders
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
+        ["AT_IssueTask_JZY_YCL"] = c => JZY_YCL((AT_IssueTask_JZY_YCL)c),
         ["AT_IssueTask_HPJB_YCL"] = c => { var t = (AT_IssueTask_HPJB_YCL)c; t.skipButton = Btn("skipButton", Ui("Canvas_HPJB", c.transform, typeof(Canvas)).transform); t.skipButton.onClick.AddListener(t.OnClickSkipButton); t.skipButton.gameObject.SetActive(false); foreach (Transform d in t.imaCai) d.gameObject.SetActive(false); },
     };
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>What the YCL scene wires beyond the common level build: the box game's box and the photo that opens it.</summary>
+/// <summary>What the YCL scene wires beyond the common level build: the box game's box and the photo that opens it, JZY's bubbles.</summary>
 public static partial class Builders
 {
     static void YZ_YCL(AT_IssueTask_YZ_YCL task)
@@ -13,5 +13,17 @@ public static partial class Builders
         photo.clickEvent = new UnityEngine.Events.UnityEvent();
         photo.clickEvent.AddListener(p.OpenBox);
         task.photo = photo.gameObject;
+    }
+
+    /// <summary>JZY's two bubbles, each choosing itself.</summary>
+    static void JZY_YCL(AT_IssueTask_JZY_YCL task)
+    {
+        for (int i = 0; i < task.aT_ClickBubble.Length; i++)
+        {
+            int k = i;
+            ElementContent content = task.aT_ClickBubble[i].ElementContent;
+            content.clickEvent = new UnityEngine.Events.UnityEvent();
+            content.clickEvent.AddListener(() => task.ClickBubble(k));
+        }
     }
 }

@@ -65,4 +65,25 @@ public class LevelYCLTests : LevelPlayTest
         Assert.True(task.imaCai.All(d => d.gameObject.activeSelf));
         NoErrors();
     }
+
+    [Fact]
+    public void JZY_TheEightBlinkingItemsThenABubble_AWrongGuessIsRetriedAndTheRetryWins()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_JZY_YCL>();
+        Take(task);
+        StandIn.Run(7.5f);
+        FindAll(task);
+        StandIn.Run(3);
+        Tap(task.aT_ClickBubble[0].ElementContent, 1);
+        // the guess wins at random the first time (tempRand above 2); a lost one is retried, and the retry always wins
+        ChallangeFailTC fail = Get<ChallangeFailTC>();
+        if (fail != null && fail.transform.Find("mainObj").gameObject.activeSelf)
+        {
+            FailThen(retry: true);
+            Tap(task.aT_ClickBubble[1].ElementContent, 1);
+        }
+        Collect(task, YCL);
+        NoErrors();
+    }
 }
