@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8,
+        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -153,7 +153,7 @@ public static partial class Builders
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
-        ["AT_IssueTask_JZY_YCL"] = c => JZY_YCL((AT_IssueTask_JZY_YCL)c),
+        ["AT_IssueTask_JZY_YCL"] = c => JZY_YCL((AT_IssueTask_JZY_YCL)c), ["AT_IssueTask_XMZX_YCL"] = c => ((AT_IssueTask_XMZX_YCL)c).moveAllCount = 5,
         ["AT_IssueTask_HPJB_YCL"] = c => { var t = (AT_IssueTask_HPJB_YCL)c; t.skipButton = Btn("skipButton", Ui("Canvas_HPJB", c.transform, typeof(Canvas)).transform); t.skipButton.onClick.AddListener(t.OnClickSkipButton); t.skipButton.gameObject.SetActive(false); foreach (Transform d in t.imaCai) d.gameObject.SetActive(false); },
     };
 

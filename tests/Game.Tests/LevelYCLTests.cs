@@ -86,4 +86,33 @@ public class LevelYCLTests : LevelPlayTest
         Collect(task, YCL);
         NoErrors();
     }
+
+    [Fact]
+    public void RMH_AskingTheMakerFourMoreTimesGetsTheWork()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_RMH_YCL>();
+        Take(task);
+        for (int n = 0; n < 4; n++)
+        {
+            StandIn.Run(2);
+            Assert.True(Achieving(task) && !task.GetAchieveIsFinish());
+            Tap(task.triggerEle.ElementContent);
+        }
+        Collect(task, YCL);
+        NoErrors();
+    }
+
+    [Fact]
+    public void XMZX_EachPieceTappedAllTheWayToItsPlaceFinishesTheTask()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_XMZX_YCL>();
+        Take(task);
+        for (int i = 0; i < task.ATelements.Count; i++)
+            for (int n = 0; n < task.moveAllCount; n++) Tap(task.ATelements[i].ElementContent, 0.1f);
+        Assert.Equal(task.endPos[0].position, task.ATelements[0].transform.position);
+        Collect(task, YCL);
+        NoErrors();
+    }
 }
