@@ -188,4 +188,36 @@ public class LevelTTTests : LevelPlayTest
         Assert.False(Achieving(task));
         NoErrors();
     }
+
+    [Fact]
+    public void DHG_PickingTheRightCupInFiveShuffledRoundsFinishesTheTask()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_DHG_TT>();
+        Take(task);
+        StandIn.Run(2.6f);
+        for (int round = 0; round < 5; round++)
+        {
+            StandIn.Run(0.6f);
+            Tap(task.ATelements[0].ElementContent, 0.5f);
+        }
+        Collect(task, TT);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DHG_AWrongCupFailsAndCanBeGivenUp_TooSlowFailsToo()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_DHG_TT>();
+        Take(task);
+        StandIn.Run(3.2f);
+        Tap(task.ATelements[1].ElementContent);
+        FailThen(retry: true);
+        StandIn.Run(3.2f + 3);
+        Assert.True(Get<ChallangeFailTC>().transform.Find("mainObj").gameObject.activeSelf); // no pick within the time
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
+        NoErrors();
+    }
 }
