@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4,
+        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4, ["AT_IssueTask_ZZWW_TT"] = 9,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -91,6 +91,7 @@ public static partial class Builders
         ["TC_Game4_TD_YN.towers"] = 2, ["TC_Game4_TD_YN.colorImgs"] = 3, ["TC_Game4_TD_YN.towerBtns"] = 3,
         ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4, ["AT_Task4_GYHL_TW.obj_Num"] = 16, ["AT_IssueTask_HPJB_YCL.imaCai"] = 8,
         ["AT_IssueTask_JZY_YCL.frameSpr"] = 9, ["AT_IssueTask_JZY_YCL.aT_ClickBubble"] = 2,
+        ["AT_IssueTask_ZZTG_TT.mans"] = 4,
         ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
@@ -150,6 +151,7 @@ public static partial class Builders
         ["TC_Game3_LWY_TWG"] = c => LWY_TWG((TC_Game3_LWY_TWG)c), ["AT_IssueTask_RCZB_TWG"] = c => RCZB_TWG((AT_IssueTask_RCZB_TWG)c),
         ["AT_IssueTask_LWY_TWG"] = c => Door("door", c, 4), ["TC_Game1_CiZuan_TWG"] = c => CiZuan_TWG((TC_Game1_CiZuan_TWG)c),
         ["AT_Game1_DMCH_TT"] = c => { foreach (Button b in ((AT_Game1_DMCH_TT)c).point_btns) Kids(b.transform, 1); },
+        ["AT_IssueTask_ZZTG_TT"] = c => { var t = (AT_IssueTask_ZZTG_TT)c; t.mans.Concat(t.womans).ToList().ForEach(b => b.chatStr = NpcLine); },
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),

@@ -220,4 +220,42 @@ public class LevelTTTests : LevelPlayTest
         Assert.False(Achieving(task));
         NoErrors();
     }
+
+    [Fact]
+    public void ZZTG_TheBirdsAskedInTheSongsOrderFinishTheTask()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_ZZTG_TT>();
+        Take(task);
+        foreach (AT_TaskItem bird in task.mans) Tap(bird.ElementContent, 2.6f);
+        Collect(task, TT);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZZTG_ABirdOutOfOrderFailsAndCanBeGivenUp()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_ZZTG_TT>();
+        Take(task);
+        Tap(task.mans[2].ElementContent);
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZZWW_MatchingTheFourPairsThenTheOddOneFinishesTheTask_AWrongPairTurnsBack()
+    {
+        EnterCity(TT);
+        var task = Task<AT_IssueTask_ZZWW_TT>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 0.1f);
+        Tap(task.ATelements[1].ElementContent, 1.2f);
+        Assert.Equal(task.sps[0], task.ATelements[1].ElementContent.SprteR.sprite);
+        foreach (int i in new[] { 0, 4, 1, 5, 2, 6, 3, 7, 8 }) Tap(task.ATelements[i].ElementContent, 0.1f);
+        Assert.NotEqual(task.sps[0], task.ATelements[1].ElementContent.SprteR.sprite);
+        Collect(task, TT);
+        NoErrors();
+    }
 }
