@@ -91,7 +91,7 @@ public static partial class Builders
         ["TC_Game4_TD_YN.towers"] = 2, ["TC_Game4_TD_YN.colorImgs"] = 3, ["TC_Game4_TD_YN.towerBtns"] = 3,
         ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4, ["AT_Task4_GYHL_TW.obj_Num"] = 16, ["AT_IssueTask_HPJB_YCL.imaCai"] = 8,
         ["AT_IssueTask_JZY_YCL.frameSpr"] = 9, ["AT_IssueTask_JZY_YCL.aT_ClickBubble"] = 2,
-        ["AT_IssueTask_ZZTG_TT.mans"] = 4,
+        ["AT_IssueTask_ZZTG_TT.mans"] = 4, ["AT_Task12_MSHX_WELVORIO.triggers"] = 4,
         ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,

@@ -56,4 +56,29 @@ public class LevelWELVORIOTests : LevelPlayTest
         Assert.Equal("10", Stage);
         NoErrors();
     }
+
+    [Fact]
+    public void MSHX_TheKingsAskedRoundInTurnBackToTheFirstFinishTheTask()
+    {
+        EnterCity(WELVORIO);
+        var task = Task<AT_Task12_MSHX_WELVORIO>();
+        Tap(task.triggers[0].ElementContent, 2.5f);
+        Assert.True(Achieving(task));
+        foreach (int i in new[] { 1, 2, 3 }) Tap(task.triggers[i].ElementContent);
+        Tap(task.triggers[0].ElementContent, 3);
+        Collect(task, WELVORIO);
+        NoErrors();
+    }
+
+    [Fact]
+    public void MSHX_AKingOutOfTurnFailsTheTask()
+    {
+        EnterCity(WELVORIO);
+        var task = Task<AT_Task12_MSHX_WELVORIO>();
+        Tap(task.triggers[0].ElementContent, 2.5f);
+        Tap(task.triggers[2].ElementContent);
+        Assert.False(Achieving(task));
+        Assert.False(task.GetAchieveIsFinish());
+        NoErrors();
+    }
 }
