@@ -58,4 +58,17 @@ public static partial class Builders
     {
         for (int i = 0; i < p.btns.Length; i++) { int k = i; p.btns[i].onClick.AddListener(() => p.Click(k)); }
     }
+
+    /// <summary>THYW's clock, which opens its pop-up, and the prop that the water brings out, taken with a tap.</summary>
+    static void THYW_TWG(AT_IssueTask_THYW_TWG task)
+    {
+        ElementContent clock = Content("zhong", task.transform, new Vector3(-1.5f, 3, 0));
+        clock.clickEvent = new UnityEngine.Events.UnityEvent();
+        clock.clickEvent.AddListener(task.ClickZhong);
+        ElementContent prop = Content("prop", task.transform, new Vector3(-1.5f, 6, 0));
+        prop.clickEvent = new UnityEngine.Events.UnityEvent();
+        prop.clickEvent.AddListener(task.GetPorp);
+        task.prop = prop.gameObject;
+        task.prop.SetActive(false);
+    }
 }

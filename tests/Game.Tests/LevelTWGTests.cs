@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -180,6 +181,31 @@ public class LevelTWGTests : LevelPlayTest
         var (task, panel) = OpenDrill();
         panel.OnClickSkipButton();
         StandIn.Run(5);
+        Collect(task, TWG);
+        NoErrors();
+    }
+
+    /// <summary>The hour a clock hand shows (each step turns it 30 degrees clockwise from 12).</summary>
+    static int Hour(Button hand) => Mathf.RoundToInt((360 - hand.transform.localEulerAngles.z) % 360 / 30) % 12;
+
+    [Fact]
+    public void THYW_SettingTheClockToEightSpraysTheWaterAndBringsOutTheProp()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_THYW_TWG>();
+        var panel = Get<TC_Game4_THYW_TWG>();
+        Take(task);
+        Tap(task.transform.Find("zhong").GetComponent<ElementContent>(), 1);
+        Assert.True(panel.main.activeSelf);
+        int hour = Hour(panel.sz_Btn), minute = Hour(panel.fz_Btn);
+        for (int n = 0; n < (12 - minute) % 12; n++) Press(panel.fz_Btn);
+        StandIn.Run(1.2f);
+        for (int n = 0; n < (20 - hour) % 12; n++) Press(panel.sz_Btn);
+        StandIn.Run(1.5f);
+        Assert.False(panel.main.activeSelf);
+        StandIn.Run(3.5f);
+        Assert.True(task.prop.activeSelf);
+        Tap(task.prop.GetComponent<ElementContent>());
         Collect(task, TWG);
         NoErrors();
     }
