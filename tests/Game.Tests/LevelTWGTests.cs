@@ -209,4 +209,28 @@ public class LevelTWGTests : LevelPlayTest
         Collect(task, TWG);
         NoErrors();
     }
+
+    [Fact]
+    public void YLP_SwappingTheBoardsIntoOrderFinishesTheTask()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_YLP_TWG>();
+        Take(task);
+        var boards = task.aT_TaskItem_YLP_TWGs;
+        if (boards.Select(b => b.index).SequenceEqual(Enumerable.Range(0, boards.Count)))
+        {
+            // drawn in order already: the check runs after a swap, so swap two and back
+            Tap(boards[1].ElementContent); Tap(boards[2].ElementContent);
+        }
+        for (int i = 0; i < boards.Count; i++)
+        {
+            var at = boards.First(b => b.index == i);
+            if (at == boards[i]) continue;
+            Tap(boards[i].ElementContent);
+            Tap(at.ElementContent);
+        }
+        Assert.Equal(Enumerable.Range(0, boards.Count), boards.Select(b => b.index));
+        Collect(task, TWG);
+        NoErrors();
+    }
 }
