@@ -154,6 +154,7 @@ public static partial class Builders
         ["AT_Game1_DMCH_TT"] = c => { foreach (Button b in ((AT_Game1_DMCH_TT)c).point_btns) Kids(b.transform, 1); },
         ["AT_IssueTask_ZZTG_TT"] = c => { var t = (AT_IssueTask_ZZTG_TT)c; t.mans.Concat(t.womans).ToList().ForEach(b => b.chatStr = NpcLine); },
         ["AT_IssueTask_YLP_TWG"] = c => { var t = (AT_IssueTask_YLP_TWG)c; t.aT_TaskItem_YLP_TWGs = t.ATelements.Cast<AT_TaskItem_YLP_TWG>().ToList(); },
+        ["AT_TaskBase_GX_TWG"] = c => { var t = (AT_TaskBase_GX_TWG)c; t.prop = t.finishElement; t.endTime = 3; },
         ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),

@@ -233,4 +233,30 @@ public class LevelTWGTests : LevelPlayTest
         Collect(task, TWG);
         NoErrors();
     }
+
+    [Fact]
+    public void GX_ButterfliesSentOffSoTheyArriveTogetherBringTheSouvenir()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_TaskBase_GX_TWG>();
+        // the nearer the butterfly, the shorter its flight (one second each): the farthest goes first
+        for (int i = task.ATelements.Count - 1; i >= 0; i--) Tap(task.ATelements[i].ElementContent, 1);
+        StandIn.Run(3);
+        Assert.True(task.finishElement.gameObject.activeSelf);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(TWG).SouvenirIsGet[task.achievementID]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void GX_AButterflyArrivingAloneFailsAndCanBeGivenUp()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_TaskBase_GX_TWG>();
+        Tap(task.ATelements[0].ElementContent, 1.5f);
+        FailThen(retry: false);
+        Assert.False(task.finishElement.gameObject.activeSelf);
+        Assert.False(task.GetAchieveIsFinish());
+        NoErrors();
+    }
 }
