@@ -17,7 +17,6 @@ public class LevelWELVORIOTests : LevelPlayTest
     [InlineData("AT_Task3_JYC_WELVORIO")]
     [InlineData("AT_Task4_BMZCYT_WELVORIO")]
     [InlineData("AT_Task13_BLG_WELVORIO")]
-    [InlineData("AT_Task14_XGG_WELVORIO")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(WELVORIO, task);
 
     static string Stage => Save.LevelDataAsset.GetLevelDataForID(WELVORIO).LevelInfo;
@@ -79,6 +78,18 @@ public class LevelWELVORIOTests : LevelPlayTest
         Tap(task.triggers[2].ElementContent);
         Assert.False(Achieving(task));
         Assert.False(task.GetAchieveIsFinish());
+        NoErrors();
+    }
+
+    [Fact]
+    public void XGG_ThePigeonChasedThreeTimesToItsLastPerchFinishesTheTask()
+    {
+        EnterCity(WELVORIO);
+        var task = Task<AT_Task14_XGG_WELVORIO>();
+        Assert.Equal(task.bird.pos[0].position, task.bird.transform.position);
+        Take(task);
+        for (int i = 1; i <= 3; i++) Tap(task.bird.element, task.bird.time[i] + 0.2f);
+        Collect(task, WELVORIO);
         NoErrors();
     }
 }
