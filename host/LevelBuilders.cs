@@ -151,7 +151,7 @@ public static partial class Builders
         ["AT_IssueTask_ZNBF_TWG"] = c => { var items = ((AT_TaskBase)c).ATelements; for (int i = 0; i < items.Count; i++) { ((AT_TaskItem_ZNBF_TWG)items[i]).index = i; items[i].chatStr = NpcLine; } },
         ["TC_Game3_LWY_TWG"] = c => LWY_TWG((TC_Game3_LWY_TWG)c), ["AT_IssueTask_RCZB_TWG"] = c => RCZB_TWG((AT_IssueTask_RCZB_TWG)c),
         ["AT_IssueTask_LWY_TWG"] = c => Door("door", c, 4), ["TC_Game1_CiZuan_TWG"] = c => CiZuan_TWG((TC_Game1_CiZuan_TWG)c),
-        ["AT_IssueTask_THYW_TWG"] = c => THYW_TWG((AT_IssueTask_THYW_TWG)c),
+        ["AT_IssueTask_THYW_TWG"] = c => THYW_TWG((AT_IssueTask_THYW_TWG)c), ["TC_Game2_L1_TWG"] = c => L1_TWG((TC_Game2_L1_TWG)c),
         ["AT_Game1_DMCH_TT"] = c => { foreach (Button b in ((AT_Game1_DMCH_TT)c).point_btns) Kids(b.transform, 1); },
         ["AT_IssueTask_ZZTG_TT"] = c => { var t = (AT_IssueTask_ZZTG_TT)c; t.mans.Concat(t.womans).ToList().ForEach(b => b.chatStr = NpcLine); },
         ["AT_IssueTask_YLP_TWG"] = c => { var t = (AT_IssueTask_YLP_TWG)c; t.aT_TaskItem_YLP_TWGs = t.ATelements.Cast<AT_TaskItem_YLP_TWG>().ToList(); },

@@ -71,4 +71,14 @@ public static partial class Builders
         task.prop = prop.gameObject;
         task.prop.SetActive(false);
     }
+
+    /// <summary>The first round's pop-up: the kettle opens, then the left and right lotus buttons.</summary>
+    static void L1_TWG(TC_Game2_L1_TWG p)
+    {
+        p.kettle.onClick.AddListener(p.ClickKettle);
+        p.left.onClick.AddListener(p.ClickLeft);
+        p.right.onClick.AddListener(p.ClickRight);
+        p.left.gameObject.SetActive(false);
+        p.right.gameObject.SetActive(false);
+    }
 }

@@ -259,4 +259,27 @@ public class LevelTWGTests : LevelPlayTest
         Assert.False(task.GetAchieveIsFinish());
         NoErrors();
     }
+
+    [Fact]
+    public void RCZB_TheFirstRoundsKettleGivesItsLotus_WhichIsSavedUnderTheLevel()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_RCZB_TWG>();
+        var panel = Get<TC_Game2_L1_TWG>();
+        Tap(task.triggerEle_TWG[0].ElementContent, 1);
+        Assert.True(task.isTrigger[0]);
+        var door = task.GetComponentInChildren<AT_ClickDoor13_TWG>();
+        Tap(door, 1);
+        Assert.True(panel.main.activeSelf);
+        Press(panel.kettle);
+        StandIn.Run(0.6f);
+        // the lotus is on the right or the left at random, drawn when the pop-up opens
+        bool right = (int)typeof(TC_Game2_L1_TWG).GetField("tempInt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel) < 3;
+        Press(right ? panel.right : panel.left);
+        StandIn.Run(3.5f);
+        Assert.Contains("\"Lotus\":[\"" + (right ? "Right" : "Left") + "\"]", Save.LevelDataAsset.GetLevelDataForID(TWG).LevelInfo);
+        Assert.False(task.isTrigger[0]);
+        Assert.True(Achieving(task));
+        NoErrors();
+    }
 }
