@@ -161,7 +161,7 @@ public static partial class Builders
         ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
         ["AT_IssueTask_JZY_YCL"] = c => JZY_YCL((AT_IssueTask_JZY_YCL)c), ["AT_IssueTask_XMZX_YCL"] = c => ((AT_IssueTask_XMZX_YCL)c).moveAllCount = 5,
-        ["AT_IssueTask_HPJB_YCL"] = c => { var t = (AT_IssueTask_HPJB_YCL)c; t.skipButton = Btn("skipButton", Ui("Canvas_HPJB", c.transform, typeof(Canvas)).transform); t.skipButton.onClick.AddListener(t.OnClickSkipButton); t.skipButton.gameObject.SetActive(false); foreach (Transform d in t.imaCai) d.gameObject.SetActive(false); },
+        ["AT_IssueTask_HPJB_YCL"] = c => HPJB_YCL((AT_IssueTask_HPJB_YCL)c),
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>What the YCL scene wires beyond the common level build: the box game's box and the photo that opens it, JZY's bubbles.</summary>
+/// <summary>What the YCL scene wires beyond the common level build: the box game's box and the photo that opens it, JZY's bubbles, HPJB's dishes and buttons.</summary>
 public static partial class Builders
 {
     static void YZ_YCL(AT_IssueTask_YZ_YCL task)
@@ -25,5 +26,22 @@ public static partial class Builders
             content.clickEvent = new UnityEngine.Events.UnityEvent();
             content.clickEvent.AddListener(() => task.ClickBubble(k));
         }
+    }
+
+    /// <summary>
+    /// HPJB's restaurant: the eight dishes under one parent (the tables' lists name them by sibling index: three, three
+    /// and two a table), hidden until served; the three table buttons and the skip button.
+    /// </summary>
+    static void HPJB_YCL(AT_IssueTask_HPJB_YCL task)
+    {
+        Transform dishes = Child("dishes", task.transform, new Vector3(-1.5f, 12, 0)).transform;
+        foreach (Transform d in task.imaCai) { d.SetParent(dishes, true); d.gameObject.SetActive(false); }
+        task.correct1 = new List<int> { 0, 1, 2 };
+        task.correct2 = new List<int> { 3, 4, 5 };
+        task.correct3 = new List<int> { 6, 7 };
+        for (int i = 0; i < task.btns.Length; i++) { int k = i; task.btns[i].onClick.AddListener(() => task.Z_ClickBtn(k)); }
+        task.skipButton = Btn("skipButton", Ui("Canvas_HPJB", task.transform, typeof(Canvas)).transform);
+        task.skipButton.onClick.AddListener(task.OnClickSkipButton);
+        task.skipButton.gameObject.SetActive(false);
     }
 }

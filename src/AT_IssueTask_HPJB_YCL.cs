@@ -183,7 +183,7 @@ public class AT_IssueTask_HPJB_YCL : AT_IssueTask
        
         HCUtils.TimeTween(3, () =>
         {
-            if (isSkip) return;
+            if (isSkip || clickCount >= 8) return;
             HCUtils.Show(cai[selectCai].gameObject);
             // Dialog text is chosen by the dish's sibling index, not its position in the shuffled
             // order.

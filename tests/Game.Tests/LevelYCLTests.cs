@@ -115,4 +115,48 @@ public class LevelYCLTests : LevelPlayTest
         Collect(task, YCL);
         NoErrors();
     }
+
+    /// <summary>Serves the dishes one by one: each, once shown, goes to the table its buttons come back for (by its place among the dishes: 3, 3, 2), or to the given wrong one.</summary>
+    static void ServeDishes(AT_IssueTask_HPJB_YCL task, int count, int wrongTable = -1)
+    {
+        var served = new System.Collections.Generic.List<Transform>();
+        for (int k = 0; k < count; k++)
+        {
+            Transform dish = null;
+            for (int f = 0; f < 300 && dish == null; f++) { StandIn.Tick(1 / 30f); dish = task.imaCai.FirstOrDefault(d => d.gameObject.activeSelf && !served.Contains(d)); }
+            Assert.NotNull(dish);
+            served.Add(dish);
+            int s = dish.GetSiblingIndex();
+            int table = wrongTable >= 0 ? wrongTable : s < 3 ? 0 : s < 6 ? 1 : 2;
+            for (int f = 0; f < 300 && !task.btns[table].enabled; f++) StandIn.Tick(1 / 30f);
+            Press(task.btns[table]);
+        }
+    }
+
+    [Fact]
+    public void HPJB_EachDishSentToItsTableFinishesTheTask_TheLayoutIsSaved()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_HPJB_YCL>();
+        Take(task);
+        ServeDishes(task, 8);
+        Collect(task, YCL);
+        Assert.Contains("\"Pos\":[", Save.LevelDataAsset.GetLevelDataForID(YCL).LevelInfo);
+        NoErrors();
+    }
+
+    [Fact]
+    public void HPJB_ADishAtTheWrongTableFailsAndCanBeGivenUp()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_HPJB_YCL>();
+        Take(task);
+        Transform dish = null;
+        for (int f = 0; f < 300 && dish == null; f++) { StandIn.Tick(1 / 30f); dish = task.imaCai.FirstOrDefault(d => d.gameObject.activeSelf); }
+        int s = dish.GetSiblingIndex();
+        ServeDishes(task, 1, wrongTable: s < 3 ? 2 : 0);
+        FailThen(retry: false);
+        Assert.False(Achieving(task));
+        NoErrors();
+    }
 }
