@@ -93,7 +93,7 @@ public static partial class Builders
         ["AT_IssueTask_JZY_YCL.frameSpr"] = 9, ["AT_IssueTask_JZY_YCL.aT_ClickBubble"] = 2,
         ["AT_IssueTask_ZZTG_TT.mans"] = 4, ["AT_Task12_MSHX_WELVORIO.triggers"] = 4,
         ["AT_Task14_BirdFly_WELVORIO.pos"] = 4, ["AT_Task14_BirdFly_WELVORIO.time"] = 4,
-        ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
+        ["AT_Game2_GHS_TT.stones"] = 6, ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,

@@ -258,4 +258,56 @@ public class LevelTTTests : LevelPlayTest
         Collect(task, TT);
         NoErrors();
     }
+
+    /// <summary>
+    /// The fewest stone taps from the shuffled ring (slot → stone, stone 0 fixed in slot 0) to every stone in its own
+    /// slot, by the pop-up's rules: a tap sends a stone to the empty centre, brings the centre stone back to the empty
+    /// slot, or slides a stone next to the empty slot into it.
+    /// </summary>
+    static System.Collections.Generic.List<int> StoneTaps(int[] slots)
+    {
+        string Key(int[] s, int c) => string.Join(",", s) + "|" + c;
+        var queue = new System.Collections.Generic.Queue<(int[] slots, int centre, System.Collections.Generic.List<int> taps)>();
+        var seen = new System.Collections.Generic.HashSet<string> { Key(slots, -1) };
+        queue.Enqueue((slots, -1, new System.Collections.Generic.List<int>()));
+        while (queue.Count > 0)
+        {
+            var (s, c, taps) = queue.Dequeue();
+            if (c < 0 && s.Select((v, i) => v == i).All(b => b)) return taps;
+            for (int stone = 0; stone < 6; stone++)
+            {
+                int[] n = (int[])s.Clone();
+                int nc = c, at = System.Array.IndexOf(s, stone), hole = System.Array.IndexOf(s, -1);
+                if (c < 0) { n[at] = -1; nc = stone; }
+                else if (c == stone) { n[hole] = stone; nc = -1; }
+                else if (hole >= 0 && (hole == (at + 1) % 6 || hole == (at + 5) % 6)) { n[hole] = stone; n[at] = -1; }
+                else continue;
+                if (seen.Add(Key(n, nc))) queue.Enqueue((n, nc, new System.Collections.Generic.List<int>(taps) { stone }));
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void GHS_TheStonesPutBackInOrderShowTheSouvenir()
+    {
+        EnterCity(TT);
+        var task = Task<AT_BaseTask_GHS_TT>();
+        var panel = Get<AT_Game2_GHS_TT>();
+        Tap(task.entry_btn, 1);
+        // the ring is shuffled at random when the level starts
+        var ring = (System.Collections.Generic.List<int>)typeof(AT_Game2_GHS_TT).GetField("stroageOfIdxs", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(panel);
+        var taps = StoneTaps(ring.ToArray());
+        if (taps.Count == 0) taps.AddRange(new[] { 1, 1 }); // drawn in order: the check runs after a move
+        foreach (int stone in taps)
+        {
+            Press(panel.stones[stone]);
+            StandIn.Run(0.5f);
+        }
+        StandIn.Run(4);
+        Assert.True(task.finishElement.gameObject.activeSelf);
+        panel.CloseWindow();
+        Collect(task, TT);
+        NoErrors();
+    }
 }
