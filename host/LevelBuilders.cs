@@ -41,7 +41,7 @@ public static partial class Builders
         ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
         ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
-        ["AT_BaseTask_LSHY_TT"] = 2,
+        ["AT_BaseTask_LSHY_TT"] = 2, ["AT_BaseTask_GHS_TT"] = 6, ["AT_IssueTask_ZZBX_TT"] = 13, ["AT_IssueTask_RCZB_TWG"] = 13, ["AT_IssueTask_LWY_TWG"] = 14,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14,
         ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14,
         ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
@@ -64,6 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+        ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4, ["AT_IssueTask_ZZWW_TT"] = 9,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -85,7 +86,15 @@ public static partial class Builders
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
         ["AT_issueTask_HAY_YCL.ATelements"] = 4,
-        ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5,
+        ["TC_Game2_JSZ_YN.passwords"] = 5, ["TC_Game2_JSZ_YN.letters"] = 8, ["TC_Game2_JSZ_YN.buttonImgs"] = 5,
+        ["TC_Game3_BZX_YN.lights"] = 16, ["TC_Game3_BZX_YN.falls"] = 16,
+        ["TC_Game4_TD_YN.colors"] = 5, ["TC_Game4_TD_YN.colors1"] = 5, ["TC_Game4_TD_YN.colors2"] = 5,
+        ["TC_Game4_TD_YN.towers"] = 2, ["TC_Game4_TD_YN.colorImgs"] = 3, ["TC_Game4_TD_YN.towerBtns"] = 3,
+        ["AT_Task11_QCLLZ_WELVORIO.huaState"] = 5, ["AT_Task6_OXJYD_TW.obj_ATs"] = 4, ["AT_Task4_GYHL_TW.obj_Num"] = 16, ["AT_IssueTask_HPJB_YCL.imaCai"] = 8,
+        ["AT_IssueTask_JZY_YCL.frameSpr"] = 9, ["AT_IssueTask_JZY_YCL.aT_ClickBubble"] = 2,
+        ["AT_IssueTask_ZZTG_TT.mans"] = 4, ["AT_Task12_MSHX_WELVORIO.triggers"] = 4,
+        ["AT_Task14_BirdFly_WELVORIO.pos"] = 4, ["AT_Task14_BirdFly_WELVORIO.time"] = 4,
+        ["AT_Game2_GHS_TT.stones"] = 6, ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
@@ -137,6 +146,23 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
+        ["TC_Game2_JSZ_YN"] = c => JSZ_YN((TC_Game2_JSZ_YN)c), ["TC_Game3_BZX_YN"] = c => BZX_YN((TC_Game3_BZX_YN)c), ["TC_Game4_TD_YN"] = c => TD_YN((TC_Game4_TD_YN)c),
+        ["AT_IssueTask_ZJ_TT"] = c => { var dogs = ((AT_IssueTask_ZJ_TT)c).otherDogs = Child("otherDogs", c.transform, new Vector3(-1.5f, 3, 0)).transform; Element<AT_TaskItem_TT>("dog", dogs, Vector3.zero).chatStr = NpcLine; },
+        ["AT_IssueTask_ZZBX_TT"] = c => { var t = (AT_IssueTask_ZZBX_TT)c; t.othertapes.ForEach(o => o.chatStr = NpcLine); t.tapes.ForEach(o => o.gameObject.SetActive(false)); },
+        ["AT_IssueTask_ZNBF_TWG"] = c => { var items = ((AT_TaskBase)c).ATelements; for (int i = 0; i < items.Count; i++) { ((AT_TaskItem_ZNBF_TWG)items[i]).index = i; items[i].chatStr = NpcLine; } },
+        ["TC_Game3_LWY_TWG"] = c => LWY_TWG((TC_Game3_LWY_TWG)c), ["AT_IssueTask_RCZB_TWG"] = c => RCZB_TWG((AT_IssueTask_RCZB_TWG)c),
+        ["AT_IssueTask_LWY_TWG"] = c => Door("door", c, 4), ["TC_Game1_CiZuan_TWG"] = c => CiZuan_TWG((TC_Game1_CiZuan_TWG)c),
+        ["AT_IssueTask_THYW_TWG"] = c => THYW_TWG((AT_IssueTask_THYW_TWG)c), ["TC_Game2_L1_TWG"] = c => L1_TWG((TC_Game2_L1_TWG)c),
+        ["AT_Game1_DMCH_TT"] = c => { foreach (Button b in ((AT_Game1_DMCH_TT)c).point_btns) Kids(b.transform, 1); },
+        ["AT_IssueTask_ZZTG_TT"] = c => { var t = (AT_IssueTask_ZZTG_TT)c; t.mans.Concat(t.womans).ToList().ForEach(b => b.chatStr = NpcLine); },
+        ["AT_IssueTask_YLP_TWG"] = c => { var t = (AT_IssueTask_YLP_TWG)c; t.aT_TaskItem_YLP_TWGs = t.ATelements.Cast<AT_TaskItem_YLP_TWG>().ToList(); },
+        ["AT_TaskBase_GX_TWG"] = c => { var t = (AT_TaskBase_GX_TWG)c; t.prop = t.finishElement; t.endTime = 3; },
+        ["AT_Task14_BirdFly_WELVORIO"] = c => { foreach (Transform perch in ((AT_Task14_BirdFly_WELVORIO)c).pos) perch.SetParent(c.transform.parent, true); },
+        ["AT_IssueTask_MB_TT"] = c => (((AT_IssueTask_MB_TT)c).biandan = Child("biandan", c.transform, new Vector3(0, -1, 0)).transform).gameObject.SetActive(false),
+        ["AT_Task6_OXJYD_TW"] = c => { foreach (GameObject g in ((AT_Task6_OXJYD_TW)c).obj_ATs) g.SetActive(false); },
+        ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
+        ["AT_IssueTask_JZY_YCL"] = c => JZY_YCL((AT_IssueTask_JZY_YCL)c), ["AT_IssueTask_XMZX_YCL"] = c => ((AT_IssueTask_XMZX_YCL)c).moveAllCount = 5,
+        ["AT_IssueTask_HPJB_YCL"] = c => HPJB_YCL((AT_IssueTask_HPJB_YCL)c),
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>
@@ -535,6 +561,7 @@ public static partial class Builders
         SceneGamePanelMananger panels = Ui<SceneGamePanelMananger>("SceneGamePanelMananger", gameCanvas.transform);
         panels.gameZheZhao = Ui("gameZheZhao", panels.transform, typeof(Image));
         panels.games = GamePanels(code, panels.transform);
+        LevelPanelOrder(code, panels.games);
 
         // specialties: a group per specialty id, a few places each
         CollectManangerNew collect = Add("CollectManangerNew", null, typeof(CollectManangerNew)).GetComponent<CollectManangerNew>();
@@ -672,7 +699,7 @@ public static partial class Builders
         var later = new List<Type>();
         foreach (Type t in types)
         {
-            Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_)(\d+)");
+            Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_|(?:AT_)?Game)(\d+)");
             int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
@@ -697,11 +724,11 @@ public static partial class Builders
             && Regex.IsMatch(m.Name, "^(OnClick|Z_).*Skip", RegexOptions.IgnoreCase));
         if (skip != null)
         {
-            Button skipButton = Btn("btn_Skip", panel.main.transform);
-            skipButton.onClick.AddListener(() => skip.Invoke(panel, null));
             FieldInfo field = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(f => f.Name.IndexOf("skip", StringComparison.OrdinalIgnoreCase) >= 0 && f.GetValue(panel) == null
                     && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.FieldType == typeof(Button)));
+            Button skipButton = Btn(field?.Name ?? "btn_Skip", panel.main.transform);
+            skipButton.onClick.AddListener(() => skip.Invoke(panel, null));
             field?.SetValue(panel, field.FieldType == typeof(GameObject) ? skipButton.gameObject : field.FieldType == typeof(Transform) ? skipButton.transform : skipButton);
         }
         SetFields(panel, typeof(BaseGamePanel), GamePanelListLength, panel.main.transform, new Placer(Vector3.zero), engineParts: true);
