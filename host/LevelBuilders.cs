@@ -30,7 +30,7 @@ public static partial class Builders
     /// <summary>Tasks whose class name does not carry the level code, by level.</summary>
     static readonly Dictionary<string, string[]> TasksWithoutCode = new Dictionary<string, string[]>
     {
-        ["LS"] = new[] { "AT_Issue_GaWuHe", "AT_Issue_SheXiang", "AT_Issue_TianZhu", "AT_Issue_ZhaNangPuLu", "AT_Issue_ZhuoMaDao" },
+        ["LS"] = new[] { "AT_Issue_FoXiangShouBan", "AT_Issue_GaWuHe", "AT_Issue_SheXiang", "AT_Issue_TianZhu", "AT_Issue_WuZeiJinQi", "AT_Issue_YouSuTong", "AT_Issue_ZangXiang", "AT_Issue_ZhaNangPuLu", "AT_Issue_ZhuoMaDao" },
         ["XZ"] = new[] { "AT_Base_XiZangBiYanHu" },
     };
 
