@@ -62,7 +62,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -135,6 +135,7 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
+        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX,
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

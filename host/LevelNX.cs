@@ -1,0 +1,27 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>NX (city 5): what its tasks find in the level's scene beyond their fields.</summary>
+public static partial class Builders
+{
+    /// <summary>KZYHQ: the six desks in its pop-up (game 2), each button placing the selected item, with the six items each can show.</summary>
+    static void KZYHQ_NX(Component c)
+    {
+        var task = (AT_IssueTask_KZYHQ_NX)c;
+        Transform main = Object.FindObjectOfType<TC_Game2_KZYHQ_NX>().main.transform;
+        task.desks = new Image[6];
+        task.ATItemObj_Down = new GameObject[36];
+        for (int d = 0; d < 6; d++)
+        {
+            int desk = d;
+            Button b = Btn("desk" + d, main);
+            b.onClick.AddListener(() => task.Z_ClickDesk(desk));
+            task.desks[d] = b.image;
+            for (int i = 0; i < 6; i++)
+            {
+                task.ATItemObj_Down[d * 6 + i] = Ui("item" + i, b.transform, typeof(Image));
+                task.ATItemObj_Down[d * 6 + i].SetActive(false);
+            }
+        }
+    }
+}
