@@ -78,6 +78,7 @@ public static partial class Builders
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
+        ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
@@ -228,7 +229,11 @@ public static partial class Builders
         StandIn.Prefabs["ChallangeSucTC"] = () => Popup<ChallangeSucTC>("ChallangeSucTC", tc =>
             Ui("zis", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup)));
         StandIn.Prefabs["ChallangeFailTC"] = () => Popup<ChallangeFailTC>("ChallangeFailTC", tc =>
-            Ui("shibai", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup)));
+        {
+            Ui("shibai", Ui("show", Ui("mainObj", tc.transform).transform).transform, typeof(CanvasGroup));
+            tc.obj_ClickClose = Btn("obj_ClickClose", tc.transform.GetChild(0)).gameObject;
+            tc.obj_ClickClose.GetComponent<Button>().onClick.AddListener(tc.CloseWindw);
+        });
         StandIn.Prefabs["SignInWareHouseTC"] = () => Popup<SignInWareHouseTC>("SignInWareHouseTC", null);
         StandIn.Prefabs["SettlementResultTC"] = () => Popup<SettlementResultTC>("SettlementResultTC", tc =>
         {
@@ -239,8 +244,19 @@ public static partial class Builders
         StandIn.Prefabs["PreFinishGameISSureTC"] = () => Popup<PreFinishGameISSureTC>("PreFinishGameISSureTC", null);
         StandIn.Prefabs["PreFinishGame_SouIsNotGet_IssueTC"] = () => Popup<PreFinishGame_SouIsNotGet_IssueTC>("PreFinishGame_SouIsNotGet_IssueTC", null);
         StandIn.Prefabs["FailIsAddTimeTC"] = () => Popup<FailIsAddTimeTC>("FailIsAddTimeTC", null);
-        StandIn.Prefabs["SucTellTC"] = () => Popup<SucTellTC>("SucTellTC", null);
-        StandIn.Prefabs["GameAgainTC"] = () => Popup<GameAgainTC>("GameAgainTC", null);
+        StandIn.Prefabs["SucTellTC"] = () => Popup<SucTellTC>("SucTellTC", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image), typeof(Button));
+            tc.zhezhao.GetComponent<Button>().onClick.AddListener(tc.CloseWindow);
+        });
+        StandIn.Prefabs["GameAgainTC"] = () => Popup<GameAgainTC>("GameAgainTC", tc =>
+        {
+            tc.main = Ui("main", tc.transform);
+            tc.obj_Ad = Btn("obj_Ad", tc.main.transform).gameObject;
+            tc.obj_Ad.GetComponent<Button>().onClick.AddListener(tc.Z_Btnclick_ClickAD);
+            tc.obj_Close = Btn("obj_Close", tc.main.transform).gameObject;
+            tc.obj_Close.GetComponent<Button>().onClick.AddListener(tc.Z_BtnClick_CLoseWindow);
+        });
         StandIn.Prefabs["HandBookTC_Level"] = () => Popup<HandBookTC_Level>("HandBookTC_Level", null);
         StandIn.Prefabs["CollectInfoTC_Level"] = () => Popup<CollectInfoTC_Level>("CollectInfoTC_Level", null);
         StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);
@@ -521,6 +537,18 @@ public static partial class Builders
         Button close = Btn("btn_Close", panel.main.transform);
         close.onClick.AddListener(panel.CloseWindow);
         panel.obj_Close = close.gameObject;
+        // The ad-skip button: the panel's skip listener (OnClickSkipButton, Z_BtnClick_Skip…) on its skip field's object.
+        MethodInfo skip = type.GetMethods().FirstOrDefault(m => m.GetParameters().Length == 0 && m.DeclaringType != typeof(BaseGamePanel)
+            && Regex.IsMatch(m.Name, "^(OnClick|Z_).*Skip", RegexOptions.IgnoreCase));
+        if (skip != null)
+        {
+            Button skipButton = Btn("btn_Skip", panel.main.transform);
+            skipButton.onClick.AddListener(() => skip.Invoke(panel, null));
+            FieldInfo field = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(f => f.Name.IndexOf("skip", StringComparison.OrdinalIgnoreCase) >= 0 && f.GetValue(panel) == null
+                    && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.FieldType == typeof(Button)));
+            field?.SetValue(panel, field.FieldType == typeof(GameObject) ? skipButton.gameObject : field.FieldType == typeof(Transform) ? skipButton.transform : skipButton);
+        }
         SetFields(panel, typeof(BaseGamePanel), GamePanelListLength, panel.main.transform, new Placer(Vector3.zero), engineParts: true);
         return panel;
     }

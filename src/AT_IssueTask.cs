@@ -219,12 +219,7 @@ public class AT_IssueTask : AT_TaskBase
     /// </summary>
     public virtual void LimitTriggerShowStr()
     {
-        if (isChatAni) return;
-        isChatAni = true;
-        MonoSingleton<LevelSceneMananger>.Instance.ShowNormalChat_AutoRecycle(MonoSingleton<LevelSceneMananger>.Instance.GetTriggerLimitStr(), triggerEle.ChatPos.position, triggerEle.isTopElement, () =>
-        {
-            isChatAni = false;
-        }, null, triggerEle.strLimit, 0, chatOffset);
+        MonoSingleton<LevelSceneMananger>.Instance.ShowNormalChat_AutoRecycle(MonoSingleton<LevelSceneMananger>.Instance.GetTriggerLimitStr(), triggerEle.ChatPos.position, triggerEle.isTopElement, null, null, triggerEle.strLimit, 0, chatOffset);
     }
 
     /// <summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -15,7 +16,15 @@ public class DataManager : MonoSingleton<DataManager>
         base.Awake();
         DontDestroyOnLoad(gameObject);
         string json = PlayerPrefs.GetString(SaveKey, "");
-        localSaveStruct = string.IsNullOrEmpty(json) ? new LocalSaveStruct() : JsonConversion.JsonToClass<LocalSaveStruct>(json);
+        localSaveStruct = string.IsNullOrEmpty(json) ? NewSave() : JsonConversion.JsonToClass<LocalSaveStruct>(json);
+    }
+
+    /// <summary>A new save holds each city's level save at the position of its id, where the levels and the hall read it.</summary>
+    static LocalSaveStruct NewSave()
+    {
+        LocalSaveStruct save = new LocalSaveStruct();
+        foreach (int id in LevelNameDic.LevleNameDictionary.Keys.Where(k => k >= 0).OrderBy(k => k)) save.LevelDataAsset.GetLevelDataForID(id);
+        return save;
     }
 
     public void Save()
