@@ -62,7 +62,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -72,6 +72,8 @@ public static partial class Builders
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
+        ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
+        ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
@@ -96,7 +98,9 @@ public static partial class Builders
         ["TC_Game_14PLP_YuanHuanDi_SY"] = c => { Path(c, "quan/img", typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
         ["TC_Game_14PLP_IsRightPoint_SY"] = c => { Path(c, "Right"); Path(c, "Mistake"); },
         ["TC_Game_1HHLFZ_Xiang_SY"] = c => { Path(c, "btn_Click", typeof(Image), typeof(Button)); Path(c, "xian", typeof(Image)); Path(c, "xian/huo", typeof(Image)); },
-        ["TC_Game3_XiaoMengGuBao_NMG"] = c => { foreach (Button b in ((TC_Game3_XiaoMengGuBao_NMG)c).firePits) Kids(b.transform, 2); },
+        ["TC_Game3_XiaoMengGuBao_NMG"] = XiaoMengGuBao_NMG,
+        ["TC_Game2_TaoTieTuHai_NMG"] = TaoTieTuHai_NMG,
+        ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

@@ -1,0 +1,29 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>NMG (city 2): what its tasks and pop-ups find in the level's scene beyond their fields.</summary>
+public static partial class Builders
+{
+    /// <summary>XiaoMengGuBao: each fire pit's done mark (child 0) and its smoke, an image sprite player (child 1).</summary>
+    static void XiaoMengGuBao_NMG(Component c)
+    {
+        foreach (Button b in ((TC_Game3_XiaoMengGuBao_NMG)c).firePits)
+        {
+            Kids(b.transform, 2);
+            Have(b.transform.GetChild(1), typeof(Image), typeof(HCUvPlay_Image));
+            b.transform.GetChild(1).GetComponent<HCUvPlay_Image>().uvs = Sprites("yan", 3);
+        }
+    }
+
+    /// <summary>TaoTieTuHai: each potion's button in a holder of its own (hidden while it is picked), the pour marks below tips.</summary>
+    static void TaoTieTuHai_NMG(Component c)
+    {
+        var tc = (TC_Game2_TaoTieTuHai_NMG)c;
+        for (int i = 0; i < tc.buttons.Count; i++)
+            tc.buttons[i].transform.SetParent(Ui("potion" + i, tc.main.transform).transform, false);
+        Kids(tc.tips, 4, typeof(Image));
+    }
+
+    /// <summary>XMGB: the door opens the pop-up, it does not talk (its click is the task's, not a chat).</summary>
+    static void XMGB_NMG(Component c) => ((AT_IssueTask_XMGB_NMG)c).door.isAutoInitChat = false;
+}

@@ -1,0 +1,109 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>NMG (city 2): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
+public class LevelNMGTests : GameTest
+{
+    const int City = 2;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
+
+    static void Collect(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao", 1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+    }
+
+    /// <summary>Closes the fail pop-up and answers the try-again one: by ad (retry) or by closing (give up).</summary>
+    static void FailThen(bool retry)
+    {
+        StandIn.Run(2.1f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 1.5f);
+    }
+
+    /// <summary>Runs frames until a fish is cooked and presses its fire pit.</summary>
+    static void TakeACookedFish(TC_Game3_XiaoMengGuBao_NMG tc)
+    {
+        for (int f = 0; f < 300; f++)
+        {
+            int i = tc.fishs.FindIndex(x => x.gameObject.activeSelf && x.sprite == tc.fishPics[1]);
+            if (i >= 0) { Press(tc.firePits[i], 0); return; }
+            StandIn.Run(1 / 30f);
+        }
+        Assert.Fail("no fish cooked");
+    }
+
+    [Fact]
+    public void XMGB_FourFishBaggedAfterTenTurnsCompleteTheTaskAndARawOneFailsToRetryOrGiveUp()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_XMGB_NMG>();
+        var tc = task.tc_comp;
+        Take(task, 2.1f);
+        Tap(task.door.ElementContent);
+        Assert.True(tc.main.activeInHierarchy);
+        Press(tc.firePits[0]);
+        FailThen(retry: true);
+        StandIn.Run(2);
+        for (int n = 0; n < 14; n++) TakeACookedFish(tc);
+        Assert.Equal("bagPics1", tc.bag.sprite.name);
+        StandIn.Run(4);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TTTH_EachPotionPouredItsTimesCompletesTheTaskAndAPourTooManyFailsToGiveUp()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TTTH_NMG>();
+        var tc = task.tc_comp;
+        Take(task);
+        Tap(task.button);
+        Assert.True(tc.main.activeInHierarchy);
+        int[] times = { 4, 2, 3, 1, 3 };
+        for (int p = 0; p < 5; p++)
+        {
+            Press(tc.buttons[p]);
+            for (int n = 0; n < times[p]; n++) Press(tc.entryButton, 0.4f);
+        }
+        StandIn.Run(4);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TTTH_APourTooManyFailsAndGivingUpFailsTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TTTH_NMG>();
+        var tc = task.tc_comp;
+        Take(task);
+        Tap(task.button);
+        Press(tc.buttons[3]);
+        Press(tc.entryButton, 0.4f);
+        Press(tc.entryButton, 0.4f);
+        FailThen(retry: false);
+        Assert.True(task.triggerEle.WMark.activeInHierarchy);
+        NoErrors();
+    }
+}
