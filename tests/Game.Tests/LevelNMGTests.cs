@@ -106,4 +106,56 @@ public class LevelNMGTests : GameTest
         Assert.True(task.triggerEle.WMark.activeInHierarchy);
         NoErrors();
     }
+
+    static string SharedLevelInfo => Save.LevelDataAsset._AllLevelDatas[0].LevelInfo;
+
+    [Fact]
+    public void BLS_WrongHolesFailToRetryAndTheRightOneCompletesTheTaskWhoseLayoutIsSaved()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_BLS_NMG>();
+        Take(task);
+        int right = -1;
+        for (int i = 0; i < task.ATelements.Count && right < 0; i++)
+        {
+            Tap(task.ATelements[i].ElementContent, 0.5f);
+            if (StandIn.Find("ChallangeFailTC(Clone)/mainObj") != null) FailThen(retry: true);
+            else right = i;
+        }
+        Assert.True(right >= 0);
+        StandIn.Run(4);
+        Collect(task);
+        string layout = string.Join("/", Enumerable.Range(0, 7).Select(i => i == right ? 1 : 0));
+        Assert.Contains("\"nmg_bls_data\":\"" + layout + "\"", SharedLevelInfo);
+        NoErrors();
+    }
+
+    [Fact]
+    public void HD_TheWolfComesOnlyFromTheFifthVisitAndTenHornsCompleteTheTask()
+    {
+        EnterCity(City);
+        Assert.Contains("\"entry_nmg_third\":\"2\"", SharedLevelInfo);
+        var task = Of<AT_IssueTask_HD_NMG>();
+        Assert.False(task.wolf.activeSelf);
+        for (int visit = 3; visit <= 4; visit++)
+        {
+            SceneManager.LoadScene("NMG");
+            StandIn.Run(0.2f);
+            Assert.False(Of<AT_IssueTask_HD_NMG>().wolf.activeSelf);
+        }
+        for (int n = 0; n < 20 && !Of<AT_IssueTask_HD_NMG>().wolf.activeSelf; n++)
+        {
+            SceneManager.LoadScene("NMG");
+            StandIn.Run(0.2f);
+        }
+        Assert.Contains("\"entry_nmg_third\":\"4\"", SharedLevelInfo);
+        task = Of<AT_IssueTask_HD_NMG>();
+        Assert.True(task.wolf.activeSelf);
+        StandIn.Run(1);
+        Take(task);
+        foreach (AT_TaskItem horn in task.ATelements) Tap(horn.ElementContent, 0.05f);
+        StandIn.Run(5);
+        Collect(task);
+        NoErrors();
+    }
 }
