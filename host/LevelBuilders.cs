@@ -101,6 +101,7 @@ public static partial class Builders
         ["TC_Game3_XiaoMengGuBao_NMG"] = XiaoMengGuBao_NMG,
         ["TC_Game2_TaoTieTuHai_NMG"] = TaoTieTuHai_NMG,
         ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG,
+        ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

@@ -1,0 +1,137 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>LS (city 17): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
+public class LevelLSTests : GameTest
+{
+    const int City = 17;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
+
+    static void Collect(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao", 1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+    }
+
+    static void FailThen(bool retry)
+    {
+        StandIn.Run(2.1f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 1.5f);
+    }
+
+    [Fact]
+    public void FXSB_TheCodeOpensTheLockAndCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_FoXiangShouBan>();
+        Take(task);
+        Tap(task.entry);
+        TC_Game0_FXSB_LS tc = task.tc_comp;
+        Assert.True(tc.main.activeInHierarchy);
+        int[] code = { 5, 4, 1, 8 };
+        for (int i = 0; i < 4; i++)
+            for (int n = 0; n < code[i]; n++) Press(tc.pwd_btns[i], 0);
+        Assert.Equal("8", tc.pwd_btns[3].transform.GetChild(0).GetComponent<Text>().text);
+        StandIn.Run(4);
+        Assert.False(tc.main.activeInHierarchy);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void FXSB_TheSkipOpensTheLockAfterAWatchedAdOnly()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_FoXiangShouBan>();
+        Take(task);
+        Tap(task.entry);
+        TC_Game0_FXSB_LS tc = task.tc_comp;
+        AdSdk.AdNetwork.CloseEarly = true;
+        Click("TC_Game0_FXSB_LS/main/btn_Skip", 1);
+        Assert.Null(StandIn.Find("ChallangeSucTC(Clone)/mainObj"));
+        AdSdk.AdNetwork.CloseEarly = false;
+        Click("TC_Game0_FXSB_LS/main/btn_Skip", 4);
+        Assert.Equal("5418", string.Concat(tc.pwd_btns.Select(b => b.transform.GetChild(0).GetComponent<Text>().text)));
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void YST_ThingsOfTheirWeightMakeAHundredAndCompleteTheTaskATooHeavyOneFailsToRetry()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_YouSuTong>();
+        Take(task);
+        Tap(task.entry);
+        TC_Game2_YST_LS tc = task.tc_comp;
+        Assert.True(tc.main.activeInHierarchy);
+        Press(tc.content.GetChild(8));
+        Press(tc.electronicScale);
+        Assert.Equal("30", tc.electronicScale.transform.GetChild(0).GetComponent<Text>().text);
+        Press(tc.bucket, 0.7f);
+        FailThen(retry: true);
+        for (int i = 0; i < 8; i++)
+        {
+            Press(tc.content.GetChild(i));
+            Press(tc.bucket, 0.7f);
+        }
+        StandIn.Run(1);
+        Press(tc.obj_Close.GetComponent<Button>(), 0.5f);
+        Assert.True(tc.main.activeInHierarchy);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZX_AStopOffTheMarkFailsToRetryOrGiveUpAndTheSkipCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_ZangXiang>();
+        Take(task);
+        Tap(task.entrys[0]);
+        TC_Game1_ZX_LS tc = task.tc_comp;
+        Assert.True(tc.main.activeInHierarchy);
+        Press(tc.start_btn, 0.3f);
+        Assert.Equal("文本1708" + 1 + "文本1709", tc.text.text);
+        Press(tc.stop_btn);
+        FailThen(retry: true);
+        Assert.True(tc.stop_btn.gameObject.activeSelf);
+        Press(tc.stop_btn);
+        FailThen(retry: false);
+        Assert.False(tc.main.activeInHierarchy);
+        Assert.True(task.triggerEle.WMark.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZX_TheSkipByAdCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_ZangXiang>();
+        Take(task);
+        Tap(task.entrys[0]);
+        Click("TC_Game1_ZX_LS/main/btn_Skip", 6);
+        Assert.False(task.tc_comp.main.activeInHierarchy);
+        Collect(task);
+        NoErrors();
+    }
+}
