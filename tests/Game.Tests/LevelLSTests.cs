@@ -134,4 +134,37 @@ public class LevelLSTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void WZJQ_TheTwoRightAnswersTheMoneyAndTheLaughsEndTheStoryAndThePoliceGiveTheReward()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_WuZeiJinQi>();
+        TC_Game3_WZJQ_LS tc = task.tc_comp;
+        Take(task);
+        Tap(task.entry);
+        Assert.True(tc.main.activeInHierarchy);
+        Tap(tc.nishu.ElementContent);
+        var first = tc.tcs[0].GetComponent<Game3_TC1_LS>();
+        Press(first.select_btns[0]);
+        Assert.False(first.gameObject.activeSelf);
+        FailThen(retry: true);
+        Tap(tc.nishu.ElementContent);
+        Press(first.select_btns[3], 3.5f);
+        var second = tc.tcs[1].GetComponent<Game3_TC2_LS>();
+        Assert.True(second.gameObject.activeSelf);
+        Press(second.select_btns[2]);
+        for (int n = 0; n < 80 && !tc.jiefei2.transform.GetChild(1).gameObject.activeSelf; n++) StandIn.Run(1);
+        Assert.True(tc.jiefei2.transform.GetChild(1).gameObject.activeSelf, StandIn.Screen());
+        Press(tc.money);
+        // the three last lines, then everyone laughs (a bubble each)
+        for (int n = 0; n < 40 && System.Text.RegularExpressions.Regex.Matches(StandIn.Screen(), "NormalChatModel").Count < tc.allPeopel.Length; n++) StandIn.Run(0.5f);
+        for (int i = 0; i < tc.allPeopel.Length; i++) Tap(tc.allPeopel[i].ElementContent, 0.1f);
+        for (int n = 0; n < 30 && task.triggerEle != tc.police; n++) StandIn.Run(1);
+        StandIn.Run(1);
+        Assert.Same(tc.police, task.triggerEle);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+        NoErrors();
+    }
 }
