@@ -62,7 +62,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_Issue_SheXiang"] = 8, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -102,6 +102,7 @@ public static partial class Builders
         ["TC_Game2_TaoTieTuHai_NMG"] = TaoTieTuHai_NMG,
         ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG,
         ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS,
+        ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

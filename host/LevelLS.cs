@@ -41,4 +41,16 @@ public static partial class Builders
         tc.nishu.transform.GetChild(1).gameObject.SetActive(false);
         tc.jiefei2.transform.GetChild(1).gameObject.SetActive(false);
     }
+
+    /// <summary>GaWuHe: each word's picture (child 0).</summary>
+    static void GaWuHe_LS(Component c)
+    {
+        foreach (ElementContent word in ((AT_Issue_GaWuHe)c).words) Kids(word.transform, 1, typeof(SpriteRenderer));
+    }
+
+    /// <summary>TianZhu: the lights are out until the task shows one.</summary>
+    static void TianZhu_LS(Component c)
+    {
+        foreach (ElementContent light in ((AT_Issue_TianZhu)c).lights) light.gameObject.SetActive(false);
+    }
 }

@@ -167,4 +167,93 @@ public class LevelLSTests : GameTest
         Assert.True(Souvenirs[task.achievementID]);
         NoErrors();
     }
+
+    [Fact]
+    public void GaWuHe_WordsSwappedBackToTheirPlacesCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_GaWuHe>();
+        Take(task);
+        // the scene lays the words out in order, going up
+        float[] places = task.words.Select(w => w.transform.localPosition.y).OrderBy(y => y).ToArray();
+        for (int i = 0; i < task.words.Count; i++)
+        {
+            if (task.words[i].transform.localPosition.y == places[i]) continue;
+            ElementContent there = task.words.First(w => w.transform.localPosition.y == places[i]);
+            Tap(task.words[i], 0.1f);
+            Assert.Equal("selectSPs" + i, task.words[i].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
+            Tap(there, 0.1f);
+        }
+        StandIn.Run(1);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SheXiang_TheBubbleCountsBothKindsAndAllEightCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_SheXiang>();
+        Take(task);
+        for (int i = 0; i < 6; i++) Tap(task.ATelements[i].ElementContent, 0.1f);
+        string bubble = Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Replace("\n", "");
+        Assert.Contains("5/5", bubble);
+        Assert.Contains("1/3", bubble);
+        for (int i = 6; i < 8; i++) Tap(task.ATelements[i].ElementContent, 0.1f);
+        StandIn.Run(1);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TianZhu_EachLightTappedShowsTheNextAndTheLastCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_TianZhu>();
+        ElementContent[] lights = task.lights.ToArray();
+        Assert.All(lights, l => Assert.False(l.gameObject.activeSelf));
+        Take(task);
+        for (int n = 0; n < lights.Length; n++)
+        {
+            Assert.Single(lights, l => l.gameObject.activeSelf);
+            Tap(lights.First(l => l.gameObject.activeSelf), 0.1f);
+        }
+        Assert.Empty(task.lights);
+        StandIn.Run(1);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZhuoMaDao_OnlyTheNextVerseCountsAndAllInOrderCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_ZhuoMaDao>();
+        Take(task);
+        Tap(task.ATelements[1].ElementContent, 0.2f);
+        Assert.Equal("0/3", Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text);
+        Tap(task.ATelements[0].ElementContent, 0.2f);
+        Tap(task.ATelements[0].ElementContent, 0.2f);
+        Assert.Equal("1/3", Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text);
+        Tap(task.ATelements[1].ElementContent, 0.2f);
+        Tap(task.ATelements[2].ElementContent, 4);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ZhaNangPuLu_FoundThingsVanishWhereTheyAreAndAllCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_ZhaNangPuLu>();
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements)
+        {
+            Tap(item.ElementContent, 0.1f);
+            Assert.False(item.gameObject.activeSelf);
+        }
+        StandIn.Run(1);
+        Collect(task);
+        NoErrors();
+    }
 }
