@@ -73,6 +73,7 @@ public static partial class Builders
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
+        ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
         ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
@@ -103,6 +104,7 @@ public static partial class Builders
         ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG,
         ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS,
         ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
+        ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)
