@@ -73,6 +73,7 @@ public static partial class Builders
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
+        ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
         ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
         ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
@@ -105,6 +106,7 @@ public static partial class Builders
         ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS,
         ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
+        ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

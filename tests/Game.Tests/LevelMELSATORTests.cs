@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>MELSATOR (city 16): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
+public class LevelMELSATORTests : GameTest
+{
+    const int City = 16;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
+
+    static void Collect(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao", 1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+    }
+
+    [Fact]
+    public void HT_EachWallPatternTurnedToItsFirstPictureCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_HT_MELSATOR>();
+        TC_Game3_HeTu_MELSATOR tc = task.tc_comp;
+        Take(task);
+        Tap(task.HT_Entry);
+        Assert.True(tc.main.activeInHierarchy);
+        Assert.NotEqual(tc.blocks_list[0].Count + tc.blocks_list[3].Count, 0);
+        for (int i = 0; i < 4; i++)
+        {
+            Image pattern = tc.wall_patterns.GetChild(i).GetComponent<Image>();
+            for (int n = 0; n < 3 && pattern.sprite != tc.sprites[i * 3]; n++) Press(pattern.GetComponent<Button>());
+        }
+        // the solved picture: the cells of each pattern's first state are lit, the others dark
+        var lit = Enumerable.Range(0, 4).SelectMany(i => tc.blocks_list[i * 3]).ToHashSet();
+        Assert.All(Enumerable.Range(0, 81), k => Assert.Equal(lit.Contains(k), tc.content.GetChild(k).gameObject.activeSelf));
+        StandIn.Run(4);
+        Collect(task);
+        NoErrors();
+    }
+
+    /// <summary>Opens a task's pop-up the way the task offers it: its entry, or the character again.</summary>
+    static BaseGamePanel Open(string taskName)
+    {
+        var task = (AT_IssueTask)Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
+        Take(task, 5.5f);
+        switch (task)
+        {
+            case AT_Issue_QL_MELSATOR ql: Tap(ql.entry_btn); return ql.tc_comp;
+            case AT_Issue_HT_MELSATOR ht: Tap(ht.HT_Entry); return ht.tc_comp;
+            case AT_Issue_LJ_MELSATOR lj: Tap(lj.triggerEle.ElementContent); return lj.tc_comp;
+            default: Tap(task.triggerEle.ElementContent); return Of<TC_Game2_ZhanQi_MELSATOR>();
+        }
+    }
+
+    [Theory]
+    [InlineData("AT_Issue_QL_MELSATOR")]
+    [InlineData("AT_Issue_ZQ_MELSATOR")]
+    [InlineData("AT_Issue_HT_MELSATOR")]
+    [InlineData("AT_Issue_LJ_MELSATOR")]
+    public void APopUpSkippedByAWatchedAdCompletesItsTask(string taskName)
+    {
+        EnterCity(City);
+        BaseGamePanel tc = Open(taskName);
+        Assert.True(tc.main.activeInHierarchy);
+        AdSdk.AdNetwork.CloseEarly = true;
+        Click(tc.name + "/main/btn_Skip", 1);
+        Assert.Null(StandIn.Find("ChallangeSucTC(Clone)/mainObj"));
+        AdSdk.AdNetwork.CloseEarly = false;
+        Click(tc.name + "/main/btn_Skip", 4);
+        Collect(Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName));
+        NoErrors();
+    }
+}
