@@ -39,4 +39,30 @@ public static partial class Builders
         Ui("note", tc.mussel_btn.transform, typeof(Image));
         Ui("note", tc.crocodile_btn.transform, typeof(Image));
     }
+
+    /// <summary>A holder below the task with count hidden children (the marks its finds show in turn).</summary>
+    static Transform Holder(Component task, string name, int count)
+    {
+        Transform holder = Add(name, task.transform).transform;
+        Kids(holder, count, typeof(SpriteRenderer));
+        for (int i = 0; i < count; i++) holder.GetChild(i).gameObject.SetActive(false);
+        return holder;
+    }
+
+    /// <summary>SGXR: a flower shows for each find.</summary>
+    static void SGXR_MELSATOR(Component c) => ((AT_Issue_SGXR_MELSATOR)c).flower_parent = Holder(c, "flower_parent", ((AT_TaskBase)c).ATelements.Count);
+
+    /// <summary>LJJLH: ten beads to pick up, of the nine types and one of type 1 again, and the nine places the string shows them.</summary>
+    static void LJJLH_MELSATOR(Component c)
+    {
+        var task = (AT_Issue_LJJLH_MELSATOR)c;
+        foreach (AT_TaskItem placeholder in task.ATelements) Object.DestroyImmediate(placeholder.gameObject);
+        task.ATelements = Enumerable.Range(0, 10).Select(i =>
+        {
+            var bead = (TaskItem_LJJLH_MELSATOR)Element(typeof(TaskItem_LJJLH_MELSATOR), "bead" + i, c.transform, new Vector3(1.5f, 3 * i + 3, 0));
+            bead.type = i % 9 + 1;
+            return (AT_TaskItem)bead;
+        }).ToList();
+        task.bead_parent = Holder(c, "bead_parent", 9);
+    }
 }

@@ -26,4 +26,16 @@ public static partial class Builders
 
     /// <summary>XMGB: the door opens the pop-up, it does not talk (its click is the task's, not a chat).</summary>
     static void XMGB_NMG(Component c) => ((AT_IssueTask_XMGB_NMG)c).door.isAutoInitChat = false;
+
+    /// <summary>BYH: a finished piece shows for each find.</summary>
+    static void BYH_NMG(Component c) => ((AT_IssueTask_BYH_NMG)c).completeItems = Holder(c, "completeItems", ((AT_TaskBase)c).ATelements.Count);
+
+    /// <summary>MGWW: a piece shows for each find.</summary>
+    static void MGWW_NMG(Component c) => ((AT_IssueTask_MGWW_NMG)c).items = Holder(c, "items", ((AT_TaskBase)c).ATelements.Count);
+
+    /// <summary>MGW: each sled slides off by its own animation.</summary>
+    static void MGW_NMG(Component c)
+    {
+        foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Have(item, typeof(Animation));
+    }
 }

@@ -86,4 +86,20 @@ public class LevelMELSATORTests : GameTest
         Collect(Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName));
         NoErrors();
     }
+
+    /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
+    [Theory]
+    [InlineData("AT_Issue_CLXP_MELSATOR")]
+    [InlineData("AT_Issue_HYSQ_MELSATOR")]
+    [InlineData("AT_Issue_SGXR_MELSATOR")]
+    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
+        StandIn.Run(3);
+        Collect(task);
+        NoErrors();
+    }
 }

@@ -158,4 +158,44 @@ public class LevelNMGTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_BYH_NMG")]
+    [InlineData("AT_IssueTask_KLD_NMG")]
+    [InlineData("AT_IssueTask_LTGD_NMG")]
+    [InlineData("AT_IssueTask_MGHP_NMG")]
+    [InlineData("AT_IssueTask_MTQ_NMG")]
+    [InlineData("AT_IssueTask_MGWW_NMG")]
+    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
+        StandIn.Run(3);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ALSTR_TheWrongCamelFailsTheTaskAndTheRightOneOnTheNextVisitCompletesIt()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_ALSTR_NMG>();
+        Random.InitState(0); // the camel the task draws is the third
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 2.5f);
+        Find("ChallangeFailTC(Clone)/mainObj");
+        Assert.True(task.triggerEle.WMark.activeInHierarchy);
+
+        SceneManager.LoadScene("NMG");
+        StandIn.Run(1.5f);
+        task = Of<AT_IssueTask_ALSTR_NMG>();
+        Random.InitState(1); // the first
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 4);
+        Collect(task);
+        NoErrors();
+    }
 }

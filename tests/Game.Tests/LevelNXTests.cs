@@ -93,4 +93,25 @@ public class LevelNXTests : GameTest
         Assert.True(panel.obj_Close.activeSelf);
         NoErrors();
     }
+
+    /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_DJJB_NX")]
+    [InlineData("AT_IssueTask_HLPY_NX")]
+    [InlineData("AT_IssueTask_HNZ_NX")]
+    [InlineData("AT_IssueTask_JXYRG_NX")]
+    [InlineData("AT_IssueTask_LSD_NX")]
+    [InlineData("AT_IssueTask_MXDB_NX")]
+    [InlineData("AT_IssueTask_YXLP_NX")]
+    [InlineData("AT_IssueTask_YZGQJ_NX")]
+    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
+        StandIn.Run(3);
+        Collect(task);
+        NoErrors();
+    }
 }
