@@ -59,6 +59,12 @@ public static partial class Builders
         ["DALSAVEX"] = new[] { 10, 11 },
     };
 
+    /// <summary>Game ids of pop-ups whose task opens them under another number than their name's (the scene's list order).</summary>
+    static readonly Dictionary<string, int> PanelIds = new Dictionary<string, int>
+    {
+        ["TC_Game5_NMB_NX"] = 4,
+    };
+
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
@@ -73,6 +79,7 @@ public static partial class Builders
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
+        ["TC_Game5_NMB_NX.pos"] = 6, ["TC_Game5_NMB_NX.nums"] = 5, ["TC_Game5_NMB_NX.pos_Sun"] = 3,
         ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
         ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
         ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
@@ -107,7 +114,7 @@ public static partial class Builders
         ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
         ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
-        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG,
+        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)
@@ -147,7 +154,7 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
-        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX,
+        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["TC_Game5_NMB_NX"] = NMB_NX,
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>
@@ -529,7 +536,7 @@ public static partial class Builders
         foreach (Type t in types)
         {
             Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_)(\d+)");
-            int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
+            int id = PanelIds.TryGetValue(t.Name, out int known) ? known : m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
             if (games[id] == null) games[id] = GamePanel(t, parent);

@@ -65,4 +65,10 @@ public static partial class Builders
         }).ToList();
         task.bead_parent = Holder(c, "bead_parent", 9);
     }
+
+    /// <summary>BS: its things are the task's to click (they do not talk).</summary>
+    static void BS_MELSATOR(Component c)
+    {
+        foreach (AT_TaskItem item in ((AT_Issue_BS_MELSATOR)c).items) item.isAutoInitChat = false;
+    }
 }

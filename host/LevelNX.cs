@@ -24,4 +24,18 @@ public static partial class Builders
             }
         }
     }
+
+    /// <summary>NMB: the four buttons (bigger, smaller, left, right) on their images; only the first round's number shows.</summary>
+    static void NMB_NX(Component c)
+    {
+        var tc = (TC_Game5_NMB_NX)c;
+        UnityEngine.Events.UnityAction[] presses = { tc.Z_ToBig, tc.Z_ToSamll, tc.Z_ToLeft, tc.Z_ToRight };
+        for (int i = 0; i < 4; i++)
+        {
+            Have(tc.fourButtonImage[i], typeof(Button));
+            tc.fourButtonImage[i].GetComponent<Button>().onClick.AddListener(presses[i]);
+            tc.fourButtonImage[i].gameObject.SetActive(false);
+        }
+        for (int i = 1; i < tc.nums.Length; i++) tc.nums[i].gameObject.SetActive(false);
+    }
 }

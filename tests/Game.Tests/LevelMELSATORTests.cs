@@ -102,4 +102,22 @@ public class LevelMELSATORTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void BS_ThingsDropIntoTheStoneAndTheFirstSlidesOutToCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_BS_MELSATOR>();
+        Take(task);
+        float mask = task.mask.localPosition.y;
+        Tap(task.items[1].ElementContent, 0.1f);
+        Assert.Equal(new Vector3(3.16f, 4.16f, 0), task.items[1].transform.localPosition);
+        Assert.Equal(mask + 0.07f, task.mask.localPosition.y, 3);
+        Tap(task.items[0].ElementContent, 1);
+        Assert.False(task.items[0].gameObject.activeSelf);
+        Assert.True(task.glassJars[1].gameObject.activeSelf);
+        StandIn.Run(3);
+        Collect(task);
+        NoErrors();
+    }
 }

@@ -114,4 +114,43 @@ public class LevelNXTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    /// <summary>Runs until the condition holds (at most the given seconds).</summary>
+    static void Until(System.Func<bool> done, float seconds)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.1f) StandIn.Run(0.1f);
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void YGZ_TheClubSetRightInEachOfTheFiveRoundsWinsAndAMissedRoundFailsToRetry()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_YGZ_NX>();
+        TC_Game5_NMB_NX tc = task.tC_Game5_NMB_NX;
+        Take(task);
+        Tap(task.elementContent);
+        Assert.True(tc.main.activeInHierarchy);
+        Button big = tc.fourButtonImage[0].GetComponent<Button>(), small = tc.fourButtonImage[1].GetComponent<Button>(),
+            left = tc.fourButtonImage[2].GetComponent<Button>(), right = tc.fourButtonImage[3].GetComponent<Button>();
+        Until(() => big.gameObject.activeSelf, 8);
+        // round 1 missed: the fail pop-up comes when round 2 starts; try again by ad
+        Until(() => StandIn.Find("ChallangeFailTC(Clone)/mainObj") != null, 7);
+        StandIn.Run(2.1f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Until(() => big.gameObject.activeSelf, 8);
+        StandIn.Run(0.1f);
+
+        Press(big); Press(left);                                          // round 1: big, left
+        Until(() => tc.nums[1].gameObject.activeSelf, 7); Press(right); Press(right);   // 2: big, right
+        Until(() => tc.nums[2].gameObject.activeSelf, 7); Press(small); Press(left);    // 3: small, middle
+        Until(() => tc.nums[3].gameObject.activeSelf, 7); Press(left);                  // 4: small, left
+        Until(() => tc.nums[4].gameObject.activeSelf, 7); Press(right); Press(right, 1); // 5: small, right
+        Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
+        StandIn.Run(1);
+        Collect(task);
+        Assert.True(tc.obj_Close.activeSelf);
+        NoErrors();
+    }
 }
