@@ -79,6 +79,8 @@ public static partial class Builders
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
+        ["TC_Game6_JMMO_NX.xiantouImg"] = 8, ["TC_Game6_JMMO_NX.blueLines"] = 8, ["TC_Game6_JMMO_NX.greenLines"] = 8, ["TC_Game6_JMMO_NX.yellowLines"] = 8,
+        ["TC_Game6_JMMO_NX.redLines"] = 8, ["TC_Game6_JMMO_NX.arms"] = 8, ["TC_Game6_JMMO_NX.legs"] = 8,
         ["TC_Game5_NMB_NX.pos"] = 6, ["TC_Game5_NMB_NX.nums"] = 5, ["TC_Game5_NMB_NX.pos_Sun"] = 3,
         ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
         ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
@@ -154,7 +156,7 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
-        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["TC_Game5_NMB_NX"] = NMB_NX,
+        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX,
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

@@ -38,4 +38,17 @@ public static partial class Builders
         }
         for (int i = 1; i < tc.nums.Length; i++) tc.nums[i].gameObject.SetActive(false);
     }
+
+    /// <summary>JMMO: the eight string heads (blue, green, yellow, red on the left, then on the right), each pulling its own string.</summary>
+    static void JMMO_NX(Component c)
+    {
+        var tc = (TC_Game6_JMMO_NX)c;
+        System.Action<int>[] pulls = { tc.Z_ClickBlue, tc.Z_ClickGreen, tc.Z_ClickYellow, tc.Z_ClickRed };
+        for (int i = 0; i < tc.xiantouImg.Length; i++)
+        {
+            int index = i;
+            Have(tc.xiantouImg[i], typeof(Button));
+            tc.xiantouImg[i].GetComponent<Button>().onClick.AddListener(() => pulls[index % 4](index));
+        }
+    }
 }

@@ -153,4 +153,24 @@ public class LevelNXTests : GameTest
         Assert.True(tc.obj_Close.activeSelf);
         NoErrors();
     }
+
+    [Fact]
+    public void JMMO_PullingTheLeftBlueGreenAndRedStringsCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_JMMO_NX>();
+        TC_Game6_JMMO_NX tc = task.tC_Game6_JMMO_NX;
+        Take(task);
+        Tap(task.elementContent);
+        Assert.True(tc.isInOpen);
+        Press(tc.xiantouImg[2], 0.3f);
+        Press(tc.xiantouImg[2], 0.3f);
+        Assert.Equal(0, tc.stateIndex[2]);
+        foreach (int s in new[] { 0, 1, 3 }) Press(tc.xiantouImg[s], 0.3f);
+        Assert.False(tc.xiantouImg[4].GetComponent<Button>().enabled);
+        StandIn.Run(4);
+        Assert.False(tc.isInOpen);
+        Collect(task);
+        NoErrors();
+    }
 }
