@@ -173,4 +173,29 @@ public class LevelNXTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void LMKZT_AWrongPairFailsTheTaskAndTheFourPairsOnTheNextVisitCompleteIt()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_LMKZT_NX>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 0.1f);
+        Tap(task.ATelements[1].ElementContent, 2.1f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
+        Assert.True(task.triggerEle.WMark.activeInHierarchy);
+
+        UnityEngine.SceneManagement.SceneManager.LoadScene("NX");
+        StandIn.Run(1.5f);
+        task = Of<AT_IssueTask_LMKZT_NX>();
+        Take(task);
+        for (int i = 0; i < 4; i++)
+        {
+            Tap(task.ATelements[i + 4].ElementContent, 0.1f);
+            Tap(task.ATelements[i].ElementContent, 0.1f);
+        }
+        StandIn.Run(3);
+        Collect(task);
+        NoErrors();
+    }
 }
