@@ -116,7 +116,7 @@ public static partial class Builders
         ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
         ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
-        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG,
+        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,5 +38,12 @@ public static partial class Builders
     static void MGW_NMG(Component c)
     {
         foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Have(item, typeof(Animation));
+    }
+
+    /// <summary>BTJZ: the eagle, the frog and the other animals talk when tapped.</summary>
+    static void BTJZ_NMG(Component c)
+    {
+        var task = (AT_IssueTask_BTJZ_NMG)c;
+        foreach (AT_TaskItem item in task.ATelements.Concat(task.taskItems)) item.chatStr = NpcLine;
     }
 }

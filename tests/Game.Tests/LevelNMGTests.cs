@@ -198,4 +198,28 @@ public class LevelNMGTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void BTJZ_AnotherAnimalFirstFailsTheTaskAndTheEagleThenTheFrogTwiceComplete()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_BTJZ_NMG>();
+        Take(task);
+        Tap(task.taskItems[0].ElementContent, 2.5f);
+        Find("ChallangeFailTC(Clone)/mainObj");
+        Assert.True(task.triggerEle.WMark.activeInHierarchy);
+
+        SceneManager.LoadScene("NMG");
+        StandIn.Run(1.5f);
+        task = Of<AT_IssueTask_BTJZ_NMG>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 2.5f);
+        Tap(task.ATelements[1].ElementContent, 2.5f);
+        Assert.True(task.redPaper.activeSelf);
+        Tap(task.ATelements[1].ElementContent, 2.5f);
+        Assert.False(task.redPaper.activeSelf);
+        StandIn.Run(2);
+        Collect(task);
+        NoErrors();
+    }
 }
