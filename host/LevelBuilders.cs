@@ -81,6 +81,7 @@ public static partial class Builders
         ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
         ["TC_Game6_JMMO_NX.xiantouImg"] = 8, ["TC_Game6_JMMO_NX.blueLines"] = 8, ["TC_Game6_JMMO_NX.greenLines"] = 8, ["TC_Game6_JMMO_NX.yellowLines"] = 8,
         ["TC_Game6_JMMO_NX.redLines"] = 8, ["TC_Game6_JMMO_NX.arms"] = 8, ["TC_Game6_JMMO_NX.legs"] = 8,
+        ["TC_Game1_MengGuDao_NMG.pointsSP"] = 2,
         ["TC_Game5_NMB_NX.pos"] = 6, ["TC_Game5_NMB_NX.nums"] = 5, ["TC_Game5_NMB_NX.pos_Sun"] = 3,
         ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
         ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
@@ -117,6 +118,7 @@ public static partial class Builders
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
         ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
         ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
+        ["TC_Game1_MengGuDao_NMG"] = MengGuDao_NMG, ["TC_Game0_KongLongDan_NMG"] = KongLongDan_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

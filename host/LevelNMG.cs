@@ -46,4 +46,25 @@ public static partial class Builders
         var task = (AT_IssueTask_BTJZ_NMG)c;
         foreach (AT_TaskItem item in task.ATelements.Concat(task.taskItems)) item.chatStr = NpcLine;
     }
+
+    /// <summary>MengGuDao: the 6 × 6 knives (a button each, two sides in two looks) and the twelve row and column marks.</summary>
+    static void MengGuDao_NMG(Component c)
+    {
+        var tc = (TC_Game1_MengGuDao_NMG)c;
+        for (int i = 0; i < 36; i++)
+        {
+            MengGuDao_Item knife = Btn("knife" + i, tc.game_Object).gameObject.AddComponent<MengGuDao_Item>();
+            knife.sprites = Sprites("knife", 2).ToList();
+            knife.seleteSps = Sprites("knife_selected", 2).ToList();
+        }
+        Kids(tc.points, 12, typeof(Image));
+    }
+
+    /// <summary>KongLongDan: the blue and the yellow ring of five egg pieces (a button each, at its own place).</summary>
+    static void KongLongDan_NMG(Component c)
+    {
+        var tc = (TC_Game0_KongLongDan_NMG)c;
+        foreach (Transform ring in new[] { tc.blueGroups, tc.yellowGroups })
+            for (int i = 0; i < 5; i++) Btn("piece" + i, ring).transform.localPosition = new Vector3(100 * i, 0, 0);
+    }
 }

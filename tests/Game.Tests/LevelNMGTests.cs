@@ -222,4 +222,49 @@ public class LevelNMGTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void MGD_KnivesSwappedToThreeOfEachSideInEveryLineCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_BaseTask_MGD_NMG>();
+        TC_Game1_MengGuDao_NMG tc = task.panelComp;
+        Tap(task.button);
+        Assert.True(tc.main.activeInHierarchy);
+        int[] answer = { 0,1,1,0,1,0, 1,0,0,1,0,1, 1,0,1,0,1,0, 0,1,0,0,1,1, 0,1,0,1,0,1, 1,0,1,1,0,0 };
+        MengGuDao_Item Knife(int k) => tc.game_Object.GetChild(k).GetComponent<MengGuDao_Item>();
+        for (int k = 0; k < 36; k++)
+        {
+            if (Knife(k).KnifeType == answer[k]) continue;
+            int j = Enumerable.Range(k + 1, 35 - k).First(x => Knife(x).KnifeType == answer[k] && Knife(x).KnifeType != answer[x]);
+            // the first column's knives only take a swap, they do not start one
+            Press(Knife(k % 6 == 0 ? j : k).GetComponent<Button>());
+            Press(Knife(k % 6 == 0 ? k : j).GetComponent<Button>());
+        }
+        Assert.All(Enumerable.Range(0, 12), i => Assert.Equal("pointsSP1", tc.points.GetChild(i).GetComponent<Image>().sprite.name));
+        StandIn.Run(4);
+        Assert.False(tc.main.activeInHierarchy);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void KLD_TheEggSkippedByAWatchedAdOnlyCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_KLD_NMG>();
+        Take(task);
+        Tap(task.entryButton);
+        var tc = Of<TC_Game0_KongLongDan_NMG>();
+        Assert.True(tc.main.activeInHierarchy);
+        AdSdk.AdNetwork.CloseEarly = true;
+        Click("TC_Game0_KongLongDan_NMG/main/btn_Skip", 1);
+        Assert.Null(StandIn.Find("ChallangeSucTC(Clone)/mainObj"));
+        AdSdk.AdNetwork.CloseEarly = false;
+        Click("TC_Game0_KongLongDan_NMG/main/btn_Skip", 4.5f);
+        Assert.False(tc.main.activeInHierarchy);
+        Collect(task);
+        NoErrors();
+    }
 }
