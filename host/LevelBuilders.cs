@@ -68,7 +68,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_Issue_SheXiang"] = 8, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_LMKZT_NX"] = 8, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_Issue_SheXiang"] = 8, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_LMKZT_NX"] = 8, ["AT_Issue_RZZS_MELSATOR"] = 5, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -117,7 +117,7 @@ public static partial class Builders
         ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
         ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
-        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
+        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_RZZS_MELSATOR"] = RZZS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
         ["TC_Game1_MengGuDao_NMG"] = MengGuDao_NMG, ["TC_Game0_KongLongDan_NMG"] = KongLongDan_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {

@@ -71,4 +71,20 @@ public static partial class Builders
     {
         foreach (AT_TaskItem item in ((AT_Issue_BS_MELSATOR)c).items) item.isAutoInitChat = false;
     }
+
+    /// <summary>RZZS: the five height choices (clickable) with their labels, shown at the place marker, whose picture is child 0.</summary>
+    static void RZZS_MELSATOR(Component c)
+    {
+        var task = (AT_Issue_RZZS_MELSATOR)c;
+        task.option_obj = Add("option_obj", c.transform).transform;
+        task.option_obj.localPosition = new Vector3(1.5f, 20, 0);
+        task.option_obj.localScale = Vector3.zero;
+        task.text_obj = Add("text_obj", c.transform).transform;
+        for (int i = 0; i < 5; i++)
+        {
+            Content("option" + i, task.option_obj, new Vector3(0, i, 0));
+            Add("text" + i, task.text_obj, typeof(SpriteRenderer)).transform.localPosition = new Vector3(0, i, 0);
+        }
+        Kids(task.locationP.transform, 1, typeof(SpriteRenderer));
+    }
 }

@@ -102,7 +102,7 @@ public class LevelLSTests : GameTest
     }
 
     [Fact]
-    public void ZX_AStopOffTheMarkFailsToRetryOrGiveUpAndTheSkipCompletesTheTask()
+    public void ZX_AStopOffTheMarkFailsToRetryOrGiveUp()
     {
         EnterCity(City);
         var task = Of<AT_Issue_ZangXiang>();

@@ -120,4 +120,31 @@ public class LevelMELSATORTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void RZZS_TheFiveInTheWrongOrderFailToRetryAndByHeightCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_RZZS_MELSATOR>();
+        Take(task, 2.5f);
+        void Place(params int[] order)
+        {
+            foreach (int i in order)
+            {
+                Tap(task.locationP, 0.6f);
+                Tap(task.option_obj.GetChild(i), 0.3f);
+            }
+        }
+        Place(0, 1, 2, 3, 4);
+        Assert.Equal(task.poss[4], task.ATelements[4].transform.localPosition);
+        StandIn.Run(2.1f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.True(task.option_obj.GetChild(0).gameObject.activeSelf);
+        Place(task.right_poss);
+        Assert.False(task.locationP.gameObject.activeSelf);
+        StandIn.Run(4);
+        Collect(task);
+        NoErrors();
+    }
 }
