@@ -158,7 +158,7 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
-        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX,
+        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX, ["AT_IssueTask_TYQP_NX"] = TYQP_NX,
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

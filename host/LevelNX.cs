@@ -51,4 +51,10 @@ public static partial class Builders
             tc.xiantouImg[i].GetComponent<Button>().onClick.AddListener(() => pulls[index % 4](index));
         }
     }
+
+    /// <summary>TYQP: the two buckets the corn goes into talk when tapped.</summary>
+    static void TYQP_NX(Component c)
+    {
+        foreach (ChatElement bucket in ((AT_IssueTask_TYQP_NX)c).chatElements) bucket.chatStr = NpcLine;
+    }
 }

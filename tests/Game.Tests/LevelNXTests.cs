@@ -198,4 +198,25 @@ public class LevelNXTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TYQP_GroundCornPutInBothBucketsThenTheSixFindsAndTheLastCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TYQP_NX>();
+        Take(task);
+        Tap(task.elementContent, 0.5f);
+        Assert.True(task.mo[1].activeSelf);
+        Tap(task.elementContent, 1);
+        Tap(task.ATelements[0].ElementContent, 0.1f);
+        Tap(task.chatElements[0].ElementContent, 0.1f);
+        Tap(task.ATelements[1].ElementContent, 0.1f);
+        Tap(task.chatElements[1].ElementContent, 0.5f);
+        Assert.Equal(task.chatElements[1].transform.position.x, task.ATelements[1].transform.position.x, 3);
+        for (int i = 2; i < 9; i++) Tap(task.ATelements[i].ElementContent, 0.5f);
+        StandIn.Run(3);
+        Assert.False(task.audioSign.activeSelf);
+        Collect(task);
+        NoErrors();
+    }
 }
