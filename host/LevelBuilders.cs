@@ -111,14 +111,6 @@ public static partial class Builders
         ["TC_Game_14PLP_IsRightPoint_SY"] = c => { Path(c, "Right"); Path(c, "Mistake"); },
         ["TC_Game_1HHLFZ_Xiang_SY"] = c => { Path(c, "btn_Click", typeof(Image), typeof(Button)); Path(c, "xian", typeof(Image)); Path(c, "xian/huo", typeof(Image)); },
         ["TC_Game3_XiaoMengGuBao_NMG"] = XiaoMengGuBao_NMG,
-        ["TC_Game2_TaoTieTuHai_NMG"] = TaoTieTuHai_NMG,
-        ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG,
-        ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS,
-        ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
-        ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
-        ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
-        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_RZZS_MELSATOR"] = RZZS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
-        ["TC_Game1_MengGuDao_NMG"] = MengGuDao_NMG, ["TC_Game0_KongLongDan_NMG"] = KongLongDan_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)
@@ -158,7 +150,14 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
-        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX, ["AT_IssueTask_TYQP_NX"] = TYQP_NX,
+        // NMG, NX, LS, XZ, MELSATOR (host/Level<CODE>.cs)
+        ["TC_Game2_TaoTieTuHai_NMG"] = TaoTieTuHai_NMG, ["TC_Game1_MengGuDao_NMG"] = MengGuDao_NMG, ["TC_Game0_KongLongDan_NMG"] = KongLongDan_NMG,
+        ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
+        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["AT_IssueTask_TYQP_NX"] = TYQP_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX,
+        ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS, ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
+        ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
+        ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
+        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_RZZS_MELSATOR"] = RZZS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR,
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

@@ -11,6 +11,14 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         public virtual bool OverlapPoint(Vector2 point) => false;
+        /// <summary>The point in the collider's own space; false where a zero scale flattens the collider, which then holds no point.</summary>
+        protected bool Local(Vector2 point, out Vector2 local)
+        {
+            local = (Vector2)transform.InverseTransformPoint(point);
+            Vector3 back = transform.TransformPoint(local);
+            local -= offset;
+            return Math.Abs(back.x - point.x) < 1e-3f && Math.Abs(back.y - point.y) < 1e-3f;
+        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -18,8 +26,7 @@ namespace UnityEngine
         public Vector2 size { get; set; } = Vector2.one;
         public override bool OverlapPoint(Vector2 point)
         {
-            Vector3 p = transform.InverseTransformPoint(point) - (Vector3)offset;
-            return Math.Abs(p.x) <= size.x / 2 && Math.Abs(p.y) <= size.y / 2;
+            return Local(point, out Vector2 p) && Math.Abs(p.x) <= size.x / 2 && Math.Abs(p.y) <= size.y / 2;
         }
     }
 
@@ -28,7 +35,7 @@ namespace UnityEngine
         public Vector2[] points { get; set; } = new Vector2[0];
         public override bool OverlapPoint(Vector2 point)
         {
-            Vector2 p = (Vector2)transform.InverseTransformPoint(point) - offset;
+            if (!Local(point, out Vector2 p)) return false;
             bool inside = false;
             for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
                 if ((points[i].y > p.y) != (points[j].y > p.y) &&
