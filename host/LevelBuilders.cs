@@ -83,6 +83,7 @@ public static partial class Builders
         ["TC_Game6_JMMO_NX.redLines"] = 8, ["TC_Game6_JMMO_NX.arms"] = 8, ["TC_Game6_JMMO_NX.legs"] = 8,
         ["TC_Game1_MengGuDao_NMG.pointsSP"] = 2,
         ["TC_Game5_NMB_NX.pos"] = 6, ["TC_Game5_NMB_NX.nums"] = 5, ["TC_Game5_NMB_NX.pos_Sun"] = 3,
+        ["TC_Game2_ZhanQi_MELSATOR.ranks_A"] = 5, ["TC_Game2_ZhanQi_MELSATOR.ranks_B"] = 5, ["TC_Game2_ZhanQi_MELSATOR.result_sps"] = 3,
         ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
         ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
         ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
@@ -156,7 +157,7 @@ public static partial class Builders
         ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["AT_IssueTask_TYQP_NX"] = TYQP_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX,
         ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS, ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
-        ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR,
+        ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR, ["TC_Game2_ZhanQi_MELSATOR"] = ZhanQi_MELSATOR,
         ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_RZZS_MELSATOR"] = RZZS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR,
     };
 

@@ -87,4 +87,11 @@ public static partial class Builders
         }
         Kids(task.locationP.transform, 1, typeof(SpriteRenderer));
     }
+
+    /// <summary>ZhanQi: the pieces are off the board until each side draws its three.</summary>
+    static void ZhanQi_MELSATOR(Component c)
+    {
+        var tc = (TC_Game2_ZhanQi_MELSATOR)c;
+        foreach (Component piece in tc.ranks_A.Cast<Component>().Concat(tc.ranks_B)) piece.gameObject.SetActive(false);
+    }
 }

@@ -147,4 +147,44 @@ public class LevelMELSATORTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    /// <summary>Each piece type and the two it beats.</summary>
+    static readonly int[][] Beats = { new[] { 1, 2 }, new[] { 2, 4 }, new[] { 3, 4 }, new[] { 0, 1 }, new[] { 3, 0 } };
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ZQ_ThreeRoundsWonMoreThanLostCompleteTheTaskFewerFailToGiveUp(bool wins)
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_ZQ_MELSATOR>();
+        var tc = Of<TC_Game2_ZhanQi_MELSATOR>();
+        Take(task, 5.5f);
+        Random.InitState(0); // the pieces each side draws
+        Tap(task.triggerEle.ElementContent);
+        Assert.True(tc.main.activeInHierarchy);
+        for (int round = 0; round < 3; round++)
+        {
+            int theirs = tc.ranks_B.FindIndex(b => b.gameObject.activeSelf && b.localPosition == new Vector3(5, 10));
+            var mine = Enumerable.Range(0, 5).Where(i => tc.ranks_A[i].gameObject.activeSelf).ToList();
+            // the piece that beats theirs, else one of the same type; playing badly, the reverse
+            int pick = mine.OrderBy(i => (Beats[i].Contains(theirs) ? 0 : i == theirs ? 1 : 2) * (wins ? 1 : -1)).First();
+            Press(tc.ranks_A[pick]);
+            Press(tc.A_button, 1.2f);
+        }
+        if (wins)
+        {
+            StandIn.Run(3);
+            Collect(task);
+        }
+        else
+        {
+            StandIn.Run(2.1f);
+            Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+            Click("GameAgainTC(Clone)/main/obj_Close", 1);
+            Assert.False(tc.main.activeInHierarchy);
+            Assert.True(task.triggerEle.WMark.activeInHierarchy);
+        }
+        NoErrors();
+    }
 }
