@@ -31,13 +31,15 @@ public static partial class Builders
         }
     }
 
-    /// <summary>QuLuo: the 25 notes of the song, the two singers' buttons with their note picture (child 1).</summary>
+    /// <summary>QuLuo: the 25 notes of the song, the two singers' buttons with their note picture (child 1), off until the song starts.</summary>
     static void QuLuo_MELSATOR(Component c)
     {
         var tc = (TC_Game0_QuLuo_MELSATOR)c;
         for (int i = 0; i < 25; i++) Ui("note" + i, tc.song_parent, typeof(Image));
         Ui("note", tc.mussel_btn.transform, typeof(Image));
         Ui("note", tc.crocodile_btn.transform, typeof(Image));
+        tc.mussel_btn.gameObject.SetActive(false);
+        tc.crocodile_btn.gameObject.SetActive(false);
     }
 
     /// <summary>A holder below the task with count hidden children (the marks its finds show in turn).</summary>

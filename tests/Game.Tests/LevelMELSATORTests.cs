@@ -187,4 +187,27 @@ public class LevelMELSATORTests : GameTest
         }
         NoErrors();
     }
+
+    [Fact]
+    public void QL_EachNoteSungByTheSingerOfItsColourWinsTheSongAndCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_Issue_QL_MELSATOR>();
+        TC_Game0_QuLuo_MELSATOR tc = task.tc_comp;
+        Take(task);
+        Tap(task.entry_btn);
+        Assert.True(tc.main.activeInHierarchy);
+        for (int note = 0; note < 25; note++)
+        {
+            for (int f = 0; f < 200 && !tc.mussel_btn.gameObject.activeSelf; f++) StandIn.Run(0.05f);
+            // the mussel sings the red notes, the crocodile the green ones
+            bool red = tc.song_parent.GetChild(note).GetComponent<Image>().color.g < 0.5f;
+            Press(red ? tc.mussel_btn : tc.crocodile_btn);
+        }
+        Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
+        StandIn.Run(8);
+        Assert.False(tc.crocodile_btn.gameObject.activeSelf);
+        Collect(task);
+        NoErrors();
+    }
 }
