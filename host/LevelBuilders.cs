@@ -30,7 +30,7 @@ public static partial class Builders
     /// <summary>Tasks whose class name does not carry the level code, by level.</summary>
     static readonly Dictionary<string, string[]> TasksWithoutCode = new Dictionary<string, string[]>
     {
-        ["LS"] = new[] { "AT_Issue_GaWuHe", "AT_Issue_SheXiang", "AT_Issue_TianZhu", "AT_Issue_ZhaNangPuLu", "AT_Issue_ZhuoMaDao" },
+        ["LS"] = new[] { "AT_Issue_FoXiangShouBan", "AT_Issue_GaWuHe", "AT_Issue_SheXiang", "AT_Issue_TianZhu", "AT_Issue_WuZeiJinQi", "AT_Issue_YouSuTong", "AT_Issue_ZangXiang", "AT_Issue_ZhaNangPuLu", "AT_Issue_ZhuoMaDao" },
         ["XZ"] = new[] { "AT_Base_XiZangBiYanHu" },
     };
 
@@ -59,10 +59,16 @@ public static partial class Builders
         ["DALSAVEX"] = new[] { 10, 11 },
     };
 
+    /// <summary>Game ids of pop-ups whose task opens them under another number than their name's (the scene's list order).</summary>
+    static readonly Dictionary<string, int> PanelIds = new Dictionary<string, int>
+    {
+        ["TC_Game5_NMB_NX"] = 4,
+    };
+
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_Issue_SheXiang"] = 8, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_LMKZT_NX"] = 8, ["AT_Issue_RZZS_MELSATOR"] = 5, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
         ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4, ["AT_IssueTask_ZZWW_TT"] = 9,
     };
@@ -73,6 +79,15 @@ public static partial class Builders
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
+        ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
+        ["TC_Game6_JMMO_NX.xiantouImg"] = 8, ["TC_Game6_JMMO_NX.blueLines"] = 8, ["TC_Game6_JMMO_NX.greenLines"] = 8, ["TC_Game6_JMMO_NX.yellowLines"] = 8,
+        ["TC_Game6_JMMO_NX.redLines"] = 8, ["TC_Game6_JMMO_NX.arms"] = 8, ["TC_Game6_JMMO_NX.legs"] = 8,
+        ["TC_Game1_MengGuDao_NMG.pointsSP"] = 2,
+        ["TC_Game5_NMB_NX.pos"] = 6, ["TC_Game5_NMB_NX.nums"] = 5, ["TC_Game5_NMB_NX.pos_Sun"] = 3,
+        ["TC_Game2_ZhanQi_MELSATOR.ranks_A"] = 5, ["TC_Game2_ZhanQi_MELSATOR.ranks_B"] = 5, ["TC_Game2_ZhanQi_MELSATOR.result_sps"] = 3,
+        ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
+        ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
+        ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
@@ -106,7 +121,7 @@ public static partial class Builders
         ["TC_Game_14PLP_YuanHuanDi_SY"] = c => { Path(c, "quan/img", typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
         ["TC_Game_14PLP_IsRightPoint_SY"] = c => { Path(c, "Right"); Path(c, "Mistake"); },
         ["TC_Game_1HHLFZ_Xiang_SY"] = c => { Path(c, "btn_Click", typeof(Image), typeof(Button)); Path(c, "xian", typeof(Image)); Path(c, "xian/huo", typeof(Image)); },
-        ["TC_Game3_XiaoMengGuBao_NMG"] = c => { foreach (Button b in ((TC_Game3_XiaoMengGuBao_NMG)c).firePits) Kids(b.transform, 2); },
+        ["TC_Game3_XiaoMengGuBao_NMG"] = XiaoMengGuBao_NMG,
         ["AT_IssueTask_ALSTR_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)
@@ -163,6 +178,14 @@ public static partial class Builders
         ["AT_IssueTask_YZ_YCL"] = c => YZ_YCL((AT_IssueTask_YZ_YCL)c),
         ["AT_IssueTask_JZY_YCL"] = c => JZY_YCL((AT_IssueTask_JZY_YCL)c), ["AT_IssueTask_XMZX_YCL"] = c => ((AT_IssueTask_XMZX_YCL)c).moveAllCount = 5,
         ["AT_IssueTask_HPJB_YCL"] = c => HPJB_YCL((AT_IssueTask_HPJB_YCL)c),
+        // NMG, NX, LS, XZ, MELSATOR (host/Level<CODE>.cs)
+        ["TC_Game2_TaoTieTuHai_NMG"] = TaoTieTuHai_NMG, ["TC_Game1_MengGuDao_NMG"] = MengGuDao_NMG, ["TC_Game0_KongLongDan_NMG"] = KongLongDan_NMG,
+        ["AT_IssueTask_XMGB_NMG"] = XMGB_NMG, ["AT_IssueTask_BYH_NMG"] = BYH_NMG, ["AT_IssueTask_MGWW_NMG"] = MGWW_NMG, ["AT_IssueTask_MGW_NMG"] = MGW_NMG, ["AT_IssueTask_BTJZ_NMG"] = BTJZ_NMG,
+        ["AT_IssueTask_KZYHQ_NX"] = KZYHQ_NX, ["AT_IssueTask_TYQP_NX"] = TYQP_NX, ["TC_Game5_NMB_NX"] = NMB_NX, ["TC_Game6_JMMO_NX"] = JMMO_NX,
+        ["TC_Game0_FXSB_LS"] = FXSB_LS, ["TC_Game2_YST_LS"] = YST_LS, ["TC_Game3_WZJQ_LS"] = WZJQ_LS, ["AT_Issue_GaWuHe"] = GaWuHe_LS, ["AT_Issue_TianZhu"] = TianZhu_LS,
+        ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
+        ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR, ["TC_Game2_ZhanQi_MELSATOR"] = ZhanQi_MELSATOR,
+        ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_RZZS_MELSATOR"] = RZZS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR,
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>
@@ -700,7 +723,7 @@ public static partial class Builders
         foreach (Type t in types)
         {
             Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_|(?:AT_)?Game)(\d+)");
-            int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
+            int id = PanelIds.TryGetValue(t.Name, out int known) ? known : m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
             if (games[id] == null) games[id] = GamePanel(t, parent);
@@ -727,7 +750,7 @@ public static partial class Builders
             FieldInfo field = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
                 .FirstOrDefault(f => f.Name.IndexOf("skip", StringComparison.OrdinalIgnoreCase) >= 0 && f.GetValue(panel) == null
                     && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.FieldType == typeof(Button)));
-            Button skipButton = Btn(field?.Name ?? "btn_Skip", panel.main.transform);
+            Button skipButton = Btn("btn_Skip", panel.main.transform);
             skipButton.onClick.AddListener(() => skip.Invoke(panel, null));
             field?.SetValue(panel, field.FieldType == typeof(GameObject) ? skipButton.gameObject : field.FieldType == typeof(Transform) ? skipButton.transform : skipButton);
         }

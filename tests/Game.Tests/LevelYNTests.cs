@@ -138,7 +138,7 @@ public class LevelYNTests : LevelPlayTest
         ElementContent trigger = game == 2 ? Get<AT_IssueTask_JSZ_YN>().trigger : game == 3 ? Get<AT_IssueTask_BZX_YN>().trigger : Get<AT_IssueTask_TD_YN>().trigger;
         TakeAndOpen(task, trigger);
         if (game == 3) Click("TC_Game3_BZX_YN/main/btn_Start", 1);
-        Click("TC_Game" + game + (game == 2 ? "_JSZ" : game == 3 ? "_BZX" : "_TD") + "_YN/main/skipButton", 4);
+        Click("TC_Game" + game + (game == 2 ? "_JSZ" : game == 3 ? "_BZX" : "_TD") + "_YN/main/btn_Skip", 4);
         Collect(task, YN);
         NoErrors();
     }
@@ -150,7 +150,7 @@ public class LevelYNTests : LevelPlayTest
         var task = Get<AT_IssueTask_JSZ_YN>();
         TakeAndOpen(task, task.trigger);
         AdSdk.AdNetwork.CloseEarly = true;
-        Click("TC_Game2_JSZ_YN/main/skipButton", 4);
+        Click("TC_Game2_JSZ_YN/main/btn_Skip", 4);
         Assert.True(Get<TC_Game2_JSZ_YN>().main.activeSelf);
         Assert.True(MonoSingleton<LevelSceneMananger>.Instance.CollectBox.GetIsAchieving(task.achievementID));
         Assert.False(task.obj_OpenB.activeSelf);
