@@ -37,7 +37,7 @@ public static partial class Builders
     /// <summary>Achievement ids that the game's code reads for a task (its own souvenir slot), where the class name has no number.</summary>
     static readonly Dictionary<string, int> KnownAchievementIds = new Dictionary<string, int>
     {
-        ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10,
+        ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10, ["AT_IssueTask_ZLYYY_BJ"] = 12,
         ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
         ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
@@ -70,7 +70,7 @@ public static partial class Builders
     static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
     {
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
-        ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
+        ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9, ["TC_Game0_GJT_DALSAVEX.sixTran"] = 6, ["TC_Game0_GJT_DALSAVEX.sixButtons"] = 6,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
@@ -501,7 +501,7 @@ public static partial class Builders
         foreach (Type t in types)
         {
             Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_)(\d+)");
-            int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
+            int id = GamePanelIds.TryGetValue(t.Name, out int known) ? known : m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
             if (games[id] == null) games[id] = GamePanel(t, parent);

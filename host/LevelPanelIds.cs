@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Game ids of mini-game pop-ups whose id is not the number in their name: the id is the pop-up's place
+/// under the level's SceneGamePanelMananger, which the tasks open by number (DH counts from TC_Game1 = 0,
+/// its three TC_Game4_ parts are 3, 4, 5; BJ's three cloisonné steps are 2, 3, 4 and SYRTG 6; GD's are Game0..2).
+/// </summary>
+public static partial class Builders
+{
+    static readonly Dictionary<string, int> GamePanelIds = new Dictionary<string, int>
+    {
+        ["TC_Game1_ZhangPeng1_DH"] = 0, ["TC_Game2_ZhangPeng2_DH"] = 1, ["TC_Game3_ShiKu_DH"] = 2, ["TC_Game4_1_PinTu_DH"] = 3,
+        ["TC_Game4_2_FengShaTa_DH"] = 4, ["TC_Game4_3_DiGong_DH"] = 5, ["TC_Game5_ShenFanGouXiang_DH"] = 6, ["TC_Game6_DengShen_DH"] = 7,
+        ["TC_Game2_JTLHZ_BJ"] = 2, ["TC_Game2_JTLPT_BJ"] = 3, ["TC_Game2_JTLDL_BJ"] = 4, ["TC_Game4_SYRTG_BJ"] = 6,
+        ["Game0_JQMD_GD"] = 0, ["Game1_DWQJD_GD"] = 1, ["Game2_WYJMX_GD"] = 2,
+    };
+}
