@@ -86,6 +86,8 @@ public static partial class Builders
         ["AT_issueTask_HAY_YCL.ATelements"] = 4,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
+        ["Game0_JQMD_GD.answer"] = 6, ["Game0_JQMD_GD.sprites"] = 10, ["Game1_DWQJD_GD.xPos"] = 6, ["Game1_DWQJD_GD.yPos"] = 6,
+        ["Game2_WYJMX_GD.image_Items"] = 8, ["Game2_WYJMX_GD.sprite_Qiu"] = 8, ["Game2_WYJMX_GD.balls"] = 2,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
     };
 
@@ -135,6 +137,16 @@ public static partial class Builders
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
+        ["Game0_Answer_JQMD_GD"] = c => ((Game0_Answer_JQMD_GD)c).btn_Click = Btn("btn_Click", c.transform),
+        ["Game2_Ball_WYJMX_GD"] = c => ((Game2_Ball_WYJMX_GD)c).btn_Ball = Btn("btn_Ball", c.transform),
+        ["Game1_Point_DWQJD_GD"] = c => { var p = (Game1_Point_DWQJD_GD)c; p.btn_Click = Btn("btn_Click", c.transform); p.rect_Pos = (RectTransform)p.btn_Click.transform; },
+        // the skip buttons of the pop-ups, wired to their handlers as in the scenes
+        ["Game0_JQMD_GD"] = c => OnClick(((Game0_JQMD_GD)c).obj_Skip, ((Game0_JQMD_GD)c).Z_BtnClick_Skip),
+        ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
+        ["TC_Game0_TST_BJ"] = c => OnClick(((TC_Game0_TST_BJ)c).skipButton.gameObject, ((TC_Game0_TST_BJ)c).OnClickSkipButton),
+        ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton),
+        ["TC_Game0_GJT_DALSAVEX"] = c => OnClick(((TC_Game0_GJT_DALSAVEX)c).skipButton.gameObject, ((TC_Game0_GJT_DALSAVEX)c).OnClickSkipButton),
+        ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton),
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Game ids of mini-game pop-ups whose id is not the number in their name: the id is the pop-up's place
@@ -14,4 +16,11 @@ public static partial class Builders
         ["TC_Game2_JTLHZ_BJ"] = 2, ["TC_Game2_JTLPT_BJ"] = 3, ["TC_Game2_JTLDL_BJ"] = 4, ["TC_Game4_SYRTG_BJ"] = 6,
         ["Game0_JQMD_GD"] = 0, ["Game1_DWQJD_GD"] = 1, ["Game2_WYJMX_GD"] = 2,
     };
+
+    /// <summary>A pop-up's button object, with the Button and Image it needs, calling the handler the scene wires.</summary>
+    static void OnClick(GameObject go, UnityEngine.Events.UnityAction handler)
+    {
+        Have(go.transform, typeof(Image), typeof(Button));
+        go.GetComponent<Button>().onClick.AddListener(handler);
+    }
 }

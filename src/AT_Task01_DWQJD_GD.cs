@@ -16,7 +16,8 @@ public class AT_Task01_DWQJD_GD : AT_TaskBase
 
     void OpenTC()
     {
-        if (MonoSingleton<LevelSceneMananger>.Instance.GetATAchieveIsCompleteInfo()[achievementID])
+        // A got souvenir, or a task that failed or timed out, opens nothing.
+        if (MonoSingleton<LevelSceneMananger>.Instance.GetATAchieveIsCompleteInfo()[achievementID] || isTaskEnd)
             return;
 
         if (!isTaskTrigger)
