@@ -70,6 +70,9 @@ public static partial class Builders
     static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
     {
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
+        ["TC_Game0_TST_BJ.paopaoBtn_high"] = 5, ["TC_Game0_TST_BJ.paopaoBtn_low"] = 5, ["TC_Game0_TST_BJ.daiding"] = 5, ["TC_Game0_TST_BJ.tiaowan"] = 5,
+        ["TC_Game0_TST_BJ.tiaotai_high"] = 5, ["TC_Game0_TST_BJ.tiaotai_low"] = 5, ["TC_Game0_TST_BJ.rushui_high"] = 5, ["TC_Game0_TST_BJ.rushui_low"] = 5,
+        ["TC_Game0_TST_BJ.scoreImage"] = 5, ["TC_Game0_TST_BJ.scoreSprites"] = 10, ["TC_Game0_TST_BJ.paopao"] = 2, ["TC_Game0_TST_BJ.tiaotaichufa"] = 2,
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9, ["TC_Game0_GJT_DALSAVEX.sixTran"] = 6, ["TC_Game0_GJT_DALSAVEX.sixButtons"] = 6,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
@@ -143,7 +146,8 @@ public static partial class Builders
         // the skip buttons of the pop-ups, wired to their handlers as in the scenes
         ["Game0_JQMD_GD"] = c => OnClick(((Game0_JQMD_GD)c).obj_Skip, ((Game0_JQMD_GD)c).Z_BtnClick_Skip),
         ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
-        ["TC_Game0_TST_BJ"] = c => OnClick(((TC_Game0_TST_BJ)c).skipButton.gameObject, ((TC_Game0_TST_BJ)c).OnClickSkipButton),
+        ["TC_Game0_TST_BJ"] = c => WireTST((TC_Game0_TST_BJ)c),
+        ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
         ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton),
         ["TC_Game0_GJT_DALSAVEX"] = c => OnClick(((TC_Game0_GJT_DALSAVEX)c).skipButton.gameObject, ((TC_Game0_GJT_DALSAVEX)c).OnClickSkipButton),
         ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton),

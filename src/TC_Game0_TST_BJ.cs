@@ -234,7 +234,7 @@ public class TC_Game0_TST_BJ : BaseGamePanel
                 ShowScore(nowScore);
                 clickCount++;
                 // After the fifth landing the total decides success; e.g.
-                // 8550+8480+8800+8910+10030=44805.
+                // 8550+8480+8835+8910+10030=44805 (third dive low).
                 if (clickCount == 5)
                 {
                     if (nowScore == 44805)

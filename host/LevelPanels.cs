@@ -23,4 +23,24 @@ public static partial class Builders
         Have(go.transform, typeof(Image), typeof(Button));
         go.GetComponent<Button>().onClick.AddListener(handler);
     }
+
+    /// <summary>The diving pool: its skip button and each slot's high and low jump buttons, wired as in the scene.</summary>
+    static void WireTST(TC_Game0_TST_BJ tst)
+    {
+        OnClick(tst.skipButton.gameObject, tst.OnClickSkipButton);
+        for (int i = 0; i < tst.paopaoBtn_high.Length; i++)
+        {
+            int index = i;
+            tst.paopaoBtn_high[i].onClick.AddListener(() => tst.Z_OnClickPaoPaoHigh(index));
+            tst.paopaoBtn_low[i].onClick.AddListener(() => tst.Z_OnClickPaoPaoLow(index));
+        }
+    }
+
+    /// <summary>A clickable object beside a task whose scene event opens a mini-game pop-up (no code of the task does).</summary>
+    static void PanelEntry(Component task, string name, int gameID)
+    {
+        ElementContent entry = Content(name, task.transform, new Vector3(1.5f, 3, 0));
+        entry.clickEvent = new UnityEngine.Events.UnityEvent();
+        entry.clickEvent.AddListener(() => MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(gameID));
+    }
 }

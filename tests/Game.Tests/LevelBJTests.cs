@@ -1,0 +1,200 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>BJ (city 6): the tasks that play a mini-game pop-up, each taken from its character.</summary>
+public class LevelBJTests : GameTest
+{
+    const int City = 6;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    /// <summary>Takes the task from its character.</summary>
+    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
+
+    /// <summary>
+    /// After a task is done: the success pop-up ends, the "done" window closes (as its button does; not wired on
+    /// this branch), the reward waits beside the character and is tapped; its souvenir is then got in the save.
+    /// </summary>
+    static void CollectReward(AT_IssueTask task)
+    {
+        StandIn.Run(4);
+        Of<SucTellTC>().CloseWindow();
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
+    }
+
+    /// <summary>Closes the fail pop-up as its close prompt does (not wired on this branch).</summary>
+    static void CloseFail(float seconds = 0.6f)
+    {
+        Of<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(seconds);
+    }
+
+    [Fact]
+    public void TheDivingBubblesAllPoppedCompleteTheTaskAndThePopUpCannotCloseUntilTheRewardIsTaken()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_ZLYYY_BJ>();
+        var nc = task.tC_Game1_NC_BJ;
+        Take(task);
+        Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>());
+        Assert.True(nc.main.activeInHierarchy);
+        Assert.True(nc.skipButton.gameObject.activeInHierarchy);
+        foreach (Button b in nc.paopao) Press(b);
+        StandIn.Run(3.5f);
+        Assert.False(nc.obj_Close.GetComponent<Button>().interactable);
+        Assert.False(nc.skipButton.gameObject.activeSelf);
+        CollectReward(task);
+        Assert.True(nc.obj_Close.GetComponent<Button>().interactable);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheDivingGameSkippedByAnAdCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_ZLYYY_BJ>();
+        Take(task);
+        Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>());
+        Press(task.tC_Game1_NC_BJ.skipButton, 1);
+        Assert.False(task.isTriggerTask);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheCloisonneIsDrawnWiredAndColouredInThreeVisitsToTheShopAndCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_JTL_BJ>();
+        Take(task);
+        Tap(task.elementContent_JTL);
+        Assert.True(task.tC_Game2_JTLHZ_BJ.main.activeInHierarchy);
+        foreach (Button b in task.tC_Game2_JTLHZ_BJ.btn_Lines) Press(b);
+        StandIn.Run(1);
+        Assert.False(task.tC_Game2_JTLHZ_BJ.main.activeInHierarchy);
+        Assert.StartsWith("文本705", Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text);
+
+        Tap(task.elementContent_JTL);
+        foreach (Button b in task.tC_Game2_JTLPT_BJ.btn_Wires) Press(b);
+        StandIn.Run(1);
+        Assert.Equal(new[] { true, true }, task.tcOver);
+
+        Tap(task.elementContent_JTL);
+        var dl = task.tC_Game2_JTLDL_BJ;
+        Assert.True(dl.main.activeInHierarchy);
+        for (int i = 0; i < dl.btn_Cells.Length; i++)
+        {
+            Press(dl.btn_Colors[dl.cellColors[i]]);
+            Press(dl.btn_Cells[i]);
+        }
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongColourFailsTheCloisonneTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_JTL_BJ>();
+        Take(task);
+        task.tcOver[0] = task.tcOver[1] = true;
+        Tap(task.elementContent_JTL);
+        var dl = task.tC_Game2_JTLDL_BJ;
+        Press(dl.btn_Colors[1]);
+        Press(dl.btn_Cells[0], 2.5f);
+        CloseFail();
+        Assert.False(dl.main.activeInHierarchy);
+        Assert.False(Souvenirs[task.achievementID]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheSYRTGPiecesAllPlacedCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_SYRTG_BJ>();
+        Take(task);
+        Tap(task.elementContent_SYRTG);
+        var game = task.tC_Game4_SYRTG_BJ;
+        Assert.True(game.main.activeInHierarchy);
+        foreach (Button b in game.btn_Items) Press(b);
+        CollectReward(task);
+        Assert.False(game.main.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void WhenTheSYRTGTimeRunsOutThePopUpClosesAndItsEntryGoes()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_SYRTG_BJ>();
+        task.finishTime = 1;
+        Take(task);
+        Tap(task.elementContent_SYRTG, 2);
+        Assert.True(task.tC_Game4_SYRTG_BJ.isInOpen);
+        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        StandIn.Run(1);
+        Assert.False(task.tC_Game4_SYRTG_BJ.isInOpen);
+        Assert.False(task.elementContent_SYRTG.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DivesHighButTheThirdLowScoreTheWinningTotalAndCompleteThePoolTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_LYBB_BJ>();
+        var tst = task.tC_Game0_TST_BJ;
+        Take(task);
+        Tap(task.elementContent_lybb);
+        for (int i = 0; i < 5; i++)
+        {
+            bool low = i == 2;
+            Press(tst.tiaotaichufa[low ? 1 : 0], 0.2f);
+            Press(low ? tst.paopaoBtn_low[i] : tst.paopaoBtn_high[i], 0.2f);
+        }
+        StandIn.Run(1.5f);
+        Assert.Equal("scoreSprites4", tst.scoreImage[0].sprite.name);
+        Assert.Equal("scoreSprites5", tst.scoreImage[4].sprite.name);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AnyLowDiveMissesTheTotalAndARetryBoughtWithAnAdStartsAgain()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_LYBB_BJ>();
+        var tst = task.tC_Game0_TST_BJ;
+        Take(task);
+        Tap(task.elementContent_lybb);
+        for (int i = 0; i < 5; i++)
+        {
+            Press(tst.tiaotaichufa[1], 0.2f);
+            Press(tst.paopaoBtn_low[i], 0.2f);
+        }
+        StandIn.Run(3.5f);
+        CloseFail();
+        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        StandIn.Run(1);
+        Assert.True(tst.paopaoBtn_high[0].interactable);
+        Assert.Equal("scoreSprites0", tst.scoreImage[1].sprite.name);
+        NoErrors();
+    }
+}
