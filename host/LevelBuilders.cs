@@ -42,7 +42,8 @@ public static partial class Builders
         ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
         ["AT_BaseTask_LSHY_TT"] = 2,
-        ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14,
+        ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14, ["AT_IssueTask_BX_DALSAVEX"] = 11, ["AT_IssueTask_NGG_DALSAVEX"] = 6,
+        ["AT_IssueTask_TSC_DALSAVEX"] = 13, ["AT_IssueTask_MDC_DALSAVEX"] = 8,
         ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14,
         ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
         ["AT_TaskBase_SCBGL_HZ"] = 6,
@@ -74,6 +75,7 @@ public static partial class Builders
         ["TC_Game0_TST_BJ.tiaotai_high"] = 5, ["TC_Game0_TST_BJ.tiaotai_low"] = 5, ["TC_Game0_TST_BJ.rushui_high"] = 5, ["TC_Game0_TST_BJ.rushui_low"] = 5,
         ["TC_Game0_TST_BJ.scoreImage"] = 5, ["TC_Game0_TST_BJ.scoreSprites"] = 10, ["TC_Game0_TST_BJ.paopao"] = 2, ["TC_Game0_TST_BJ.tiaotaichufa"] = 2,
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9, ["TC_Game0_GJT_DALSAVEX.sixTran"] = 6, ["TC_Game0_GJT_DALSAVEX.sixButtons"] = 6,
+        ["AT_IssueTask_BX_DALSAVEX.taijitu"] = 4, ["AT_IssueTask_BX_DALSAVEX.taijitu2"] = 6,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
@@ -148,9 +150,16 @@ public static partial class Builders
         ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
         ["TC_Game0_TST_BJ"] = c => WireTST((TC_Game0_TST_BJ)c),
         ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
-        ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton),
-        ["TC_Game0_GJT_DALSAVEX"] = c => OnClick(((TC_Game0_GJT_DALSAVEX)c).skipButton.gameObject, ((TC_Game0_GJT_DALSAVEX)c).OnClickSkipButton),
-        ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton),
+        ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton, hidden: true),
+        ["TC_Game0_GJT_DALSAVEX"] = c =>
+        {
+            var gjt = (TC_Game0_GJT_DALSAVEX)c;
+            OnClick(gjt.skipButton.gameObject, gjt.OnClickSkipButton, hidden: true);
+            // the plate stand is in the level, beside the plate task (slot 8), not in the pop-up
+            gjt.elementContent_guanjingtai = Content("guanjingtai", null, new Vector3(5.5f, 6, 0));
+            for (int i = 0; i < 6; i++) { int index = i; gjt.sixButtons[i].onClick.AddListener(() => gjt.Z_ClickPanZi(index)); }
+        },
+        ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton, hidden: true),
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>

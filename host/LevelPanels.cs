@@ -17,17 +17,19 @@ public static partial class Builders
         ["Game0_JQMD_GD"] = 0, ["Game1_DWQJD_GD"] = 1, ["Game2_WYJMX_GD"] = 2,
     };
 
-    /// <summary>A pop-up's button object, with the Button and Image it needs, calling the handler the scene wires.</summary>
-    static void OnClick(GameObject go, UnityEngine.Events.UnityAction handler)
+    /// <summary>A pop-up's button object, with the Button and Image it needs, calling the handler the scene wires (a skip button
+    /// that the pop-up shows once its task is taken starts hidden).</summary>
+    static void OnClick(GameObject go, UnityEngine.Events.UnityAction handler, bool hidden = false)
     {
         Have(go.transform, typeof(Image), typeof(Button));
         go.GetComponent<Button>().onClick.AddListener(handler);
+        go.SetActive(!hidden);
     }
 
     /// <summary>The diving pool: its skip button and each slot's high and low jump buttons, wired as in the scene.</summary>
     static void WireTST(TC_Game0_TST_BJ tst)
     {
-        OnClick(tst.skipButton.gameObject, tst.OnClickSkipButton);
+        OnClick(tst.skipButton.gameObject, tst.OnClickSkipButton, hidden: true);
         for (int i = 0; i < tst.paopaoBtn_high.Length; i++)
         {
             int index = i;

@@ -1,0 +1,120 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>DALSAVEX (city 7): the chest code, the plates and the two alternating tasks of slots 10 and 11.</summary>
+public class LevelDALSAVEXTests : GameTest
+{
+    const int City = 7;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
+
+    /// <summary>The success pop-up ends, the "done" window closes (as its button does), and the reward beside the character is tapped.</summary>
+    static void CollectReward(AT_IssueTask task)
+    {
+        StandIn.Run(4);
+        Of<SucTellTC>().CloseWindow();
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
+    }
+
+    [Fact]
+    public void TheBannerShowsTheCodeAndTheCodeOpensTheChestWhichCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
+        Take(task);
+        Tap(task.elementContent_mima);
+        Assert.True(task.tiaofu[1].activeSelf);
+        Assert.False(task.elementContent_mima.gameObject.activeSelf);
+        Tap(task.elementContent_baoxiang);
+        var game = task.tC_Game2_TSC_DALSAVEX;
+        Assert.True(game.isInOpen);
+        for (int i = 0; i < game.numButtons.Length; i++)
+            for (int n = 0; n < game.password[i]; n++) Press(game.numButtons[i]);
+        Assert.Equal("3", game.numTexts[3].text);
+        StandIn.Run(4);
+        Assert.False(game.isInOpen);
+        Assert.True(task.baoxiang[1].activeSelf);
+        CollectReward(task);
+        Assert.False(task.baoxiang[2].activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheChestSkippedByAnAdOpensIt()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        Take(task);
+        Tap(task.elementContent_baoxiang);
+        Press(task.tC_Game2_TSC_DALSAVEX.skipButton, 4.5f);
+        Assert.True(task.baoxiang[1].activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void WhenTheChestTimeRunsOutThePopUpClosesAndTheChestCanNoLongerBeOpened()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        task.finishTime = 1;
+        Take(task);
+        Tap(task.elementContent_baoxiang, 1.5f);
+        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        StandIn.Run(1);
+        Assert.False(task.tC_Game2_TSC_DALSAVEX.isInOpen);
+        Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
+        Assert.False(task.tC_Game2_TSC_DALSAVEX.skipButton.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePlatesSkippedByAnAdAreSetRightAndCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_MDC_DALSAVEX>();
+        var game = task.tC_Game0_GJT_DALSAVEX;
+        Assert.False(game.sixButtons[0].interactable);
+        Tap(game.elementContent_guanjingtai);
+        Assert.False(game.skipButton.gameObject.activeInHierarchy);
+        Click(game.obj_Close.name, 0.5f);
+        Take(task);
+        Assert.True(game.sixButtons[0].interactable);
+        Tap(game.elementContent_guanjingtai);
+        Press(game.skipButton, 3.5f);
+        Assert.False(game.sixButtons[0].interactable);
+        Assert.False(game.obj_Close.GetComponent<Button>().interactable);
+        CollectReward(task);
+        Assert.True(game.obj_Close.GetComponent<Button>().interactable);
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(true, false)]
+    [InlineData(false, true)]
+    public void OfSlots10And11OnlyTheOneWhoseSouvenirIsMissingIsInTheLevel(bool got10, bool got11)
+    {
+        EnterCity(City, s => { s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = got10; s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[11] = got11; });
+        Assert.Equal(!got10, Of<AT_IssueTask_FC_DALSAVEX>() != null);
+        Assert.Equal(!got11, Of<AT_IssueTask_BX_DALSAVEX>() != null);
+        NoErrors();
+    }
+}
