@@ -39,7 +39,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10, ["AT_IssueTask_ZLYYY_BJ"] = 12,
         ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
-        ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
+        ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14, ["AT_IssueTask_XJJZ_EMS"] = 6,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
         ["AT_BaseTask_LSHY_TT"] = 2,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14, ["AT_IssueTask_BX_DALSAVEX"] = 11, ["AT_IssueTask_NGG_DALSAVEX"] = 6,
@@ -489,6 +489,7 @@ public static partial class Builders
         }
         // what the level's own achievement manager names (NX: the two alternative triggers)
         SetFields(at, typeof(ATBaseMananger), 2, world.transform, new Placer(new Vector3(-32, 0, 0)));
+        if (LevelParts.TryGetValue(code, out Action<Transform> parts)) parts(world.transform);
     }
 
     static Type[] SlotTypes(string code, List<Type> tasks)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -45,4 +46,18 @@ public static partial class Builders
         entry.clickEvent = new UnityEngine.Events.UnityEvent();
         entry.clickEvent.AddListener(() => MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(gameID));
     }
+
+    /// <summary>Scene parts of a level that no task or manager field names, placed after its tasks.</summary>
+    static readonly Dictionary<string, Action<Transform>> LevelParts = new Dictionary<string, Action<Transform>>
+    {
+        // EMS: the places that open the ring (game 0, first tapped to swap the drawing of achievement 6) and the amulet (game 2)
+        ["EMS"] = world =>
+        {
+            Game_EMS game = Add("Game_EMS", world, typeof(Game_EMS)).GetComponent<Game_EMS>();
+            game.buttons = new[] { Content("entry_XinJinJieZhi", game.transform, new Vector3(-4.5f, -7, 0)), Content("entry_PingAnFu", game.transform, new Vector3(-1.5f, -7, 0)) };
+            game.idxs = new[] { 0, 2 };
+            game.AT_6_Gameobjects = new[] { Add("drawing", game.transform), Add("drawing_swapped", game.transform) };
+            game.AT_6_Gameobjects[1].SetActive(false);
+        },
+    };
 }

@@ -1,0 +1,76 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>EMS (city 8): the ring and the amulet pop-ups, opened from their places in the level once their tasks are taken.</summary>
+public class LevelEMSTests : GameTest
+{
+    const int City = 8;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
+
+    /// <summary>The "done" window closes (as its button does), and the reward beside the character is tapped.</summary>
+    static void CollectReward(AT_IssueTask task)
+    {
+        StandIn.Run(1);
+        Of<SucTellTC>().CloseWindow();
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
+    }
+
+    [Fact]
+    public void TheRingsPartsAllSetCompleteItsTaskAndItsPopUpStaysOpenUntilTheRewardIsTaken()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_XJJZ_EMS>();
+        var game = task.xinjinComp;
+        var places = Of<Game_EMS>();
+        Take(task);
+        Tap(places.buttons[0]);
+        Assert.True(places.AT_6_Gameobjects[1].activeSelf);
+        Assert.False(game.main.activeInHierarchy);
+        Tap(places.buttons[0]);
+        Assert.True(game.main.activeInHierarchy);
+        foreach (Button b in game.btn_Parts) Press(b);
+        Assert.False(game.isCanCloseWindow);
+        game.CloseWindow();
+        StandIn.Run(0.5f);
+        Assert.True(game.main.activeInHierarchy);
+        CollectReward(task);
+        Press(game.obj_Close.GetComponent<Button>(), 0.5f);
+        Assert.False(game.main.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheAmuletsCharmsAllHungCompleteItsTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_PAF_EMS>();
+        var game = task.pinganfuComps;
+        Take(task);
+        Tap(Of<Game_EMS>().buttons[1]);
+        Assert.True(game.main.activeInHierarchy);
+        foreach (Button b in game.btn_Parts) Press(b);
+        Assert.False(game.isCanCloseWindow);
+        CollectReward(task);
+        Assert.True(game.isCanCloseWindow);
+        NoErrors();
+    }
+}
