@@ -44,7 +44,7 @@ public static partial class Builders
         ["AT_BaseTask_LSHY_TT"] = 2,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14, ["AT_IssueTask_BX_DALSAVEX"] = 11, ["AT_IssueTask_NGG_DALSAVEX"] = 6,
         ["AT_IssueTask_TSC_DALSAVEX"] = 13, ["AT_IssueTask_MDC_DALSAVEX"] = 8,
-        ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14,
+        ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14, ["AT_IssueTask_FSS_DH"] = 8,
         ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
         ["AT_TaskBase_SCBGL_HZ"] = 6,
         ["AT_IssueTask_HPJB_YCL"] = 13,
@@ -71,6 +71,9 @@ public static partial class Builders
     static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
     {
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
+        ["TC_Game5_ShenFanGouXiang_DH.nums1"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums2"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums3"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums4"] = 10,
+        ["TC_Game4_3_DiGong_DH.jingwen_buttons"] = 6, ["TC_Game4_3_DiGong_DH.jingwen_liang"] = 6, ["TC_Game4_3_DiGong_DH.tieshuiImages"] = 2, ["TC_Game4_3_DiGong_DH.jiguangImages"] = 4,
+        ["TC_Game4_2_FengShaTa_DH.dizhuan"] = 2, ["TC_Game4_1_PinTu_DH.fengshata_door"] = 2,
         ["TC_Game0_TST_BJ.paopaoBtn_high"] = 5, ["TC_Game0_TST_BJ.paopaoBtn_low"] = 5, ["TC_Game0_TST_BJ.daiding"] = 5, ["TC_Game0_TST_BJ.tiaowan"] = 5,
         ["TC_Game0_TST_BJ.tiaotai_high"] = 5, ["TC_Game0_TST_BJ.tiaotai_low"] = 5, ["TC_Game0_TST_BJ.rushui_high"] = 5, ["TC_Game0_TST_BJ.rushui_low"] = 5,
         ["TC_Game0_TST_BJ.scoreImage"] = 5, ["TC_Game0_TST_BJ.scoreSprites"] = 10, ["TC_Game0_TST_BJ.paopao"] = 2, ["TC_Game0_TST_BJ.tiaotaichufa"] = 2,
@@ -150,6 +153,37 @@ public static partial class Builders
         ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
         ["TC_Game0_TST_BJ"] = c => WireTST((TC_Game0_TST_BJ)c),
         ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
+        ["TC_Game5_ShenFanGouXiang_DH"] = c =>
+        {
+            var sfgx = (TC_Game5_ShenFanGouXiang_DH)c;
+            OnClick(sfgx.skipButton.gameObject, sfgx.OnClickSkipButton, hidden: true);
+            for (int i = 0; i < 4; i++) { int index = i; sfgx.mima_buttons[i].onClick.AddListener(() => sfgx.Z_ClickMiMa(index)); }
+            foreach (GameObject[] digits in new[] { sfgx.nums1, sfgx.nums2, sfgx.nums3, sfgx.nums4 }) for (int i = 1; i < digits.Length; i++) digits[i].SetActive(false);
+        },
+        ["TC_Game4_1_PinTu_DH"] = c =>
+        {
+            var pintu = (TC_Game4_1_PinTu_DH)c;
+            OnClick(pintu.skip_Button.gameObject, pintu.OnClickSkipButton, hidden: true);
+            for (int i = 0; i < pintu.pintu_button.Length; i++) { int index = i; pintu.pintu_button[i].onClick.AddListener(() => pintu.ClickPinTu(index)); }
+            // the tower and its door stand in the level; the puzzle itself is opened from the level too (game 3)
+            pintu.fengshata_elementContent = Content("fengshata", null, new Vector3(-30, 9, 0));
+            pintu.fengshata_door[0].SetActive(false);
+            ElementContent entry = Content("entry_PinTu", null, new Vector3(-30, 12, 0));
+            entry.clickEvent = new UnityEngine.Events.UnityEvent();
+            entry.clickEvent.AddListener(() => MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(3));
+        },
+        ["TC_Game4_2_FengShaTa_DH"] = c =>
+        {
+            var ta = (TC_Game4_2_FengShaTa_DH)c;
+            ta.tongdao_button.onClick.AddListener(ta.Z_ClickTongDao);
+            OnClick(ta.dizhuan[0], ta.Z_ClickDiZhuan);
+            ta.dizhuan[1].SetActive(false);
+        },
+        ["TC_Game4_3_DiGong_DH"] = c =>
+        {
+            var gong = (TC_Game4_3_DiGong_DH)c;
+            for (int i = 0; i < 6; i++) { int index = i; gong.jingwen_buttons[i].onClick.AddListener(() => gong.Z_ClickJingWen(index)); }
+        },
         ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton, hidden: true),
         ["TC_Game0_GJT_DALSAVEX"] = c =>
         {

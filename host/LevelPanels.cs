@@ -50,6 +50,13 @@ public static partial class Builders
     /// <summary>Scene parts of a level that no task or manager field names, placed after its tasks.</summary>
     static readonly Dictionary<string, Action<Transform>> LevelParts = new Dictionary<string, Action<Transform>>
     {
+        // DH: the hidden-mechanism task of slot 10 has no code of its own; the underground palace pop-up shows its reward
+        ["DH"] = world =>
+        {
+            ATBaseMananger at = UnityEngine.Object.FindObjectOfType<ATBaseMananger>();
+            at.baseItems[10] = Task(typeof(AT_TaskBase), 10, "DH", world, new Vector3(12, 0, 0));
+            UnityEngine.Object.FindObjectOfType<TC_Game4_3_DiGong_DH>().aT_TaskBase_jgsl = at.baseItems[10];
+        },
         // EMS: the places that open the ring (game 0, first tapped to swap the drawing of achievement 6) and the amulet (game 2)
         ["EMS"] = world =>
         {

@@ -55,6 +55,7 @@ public class TC_Game4_1_PinTu_DH : BaseGamePanel
                 }
             });
         }
+        InitGame();
     }
 
     private void InitGame()

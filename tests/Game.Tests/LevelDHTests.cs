@@ -1,0 +1,97 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>DH (city 0): the chest code, and the tower chain (tile puzzle, tower, underground palace) whose progress is saved in the level's data.</summary>
+public class LevelDHTests : GameTest
+{
+    const int City = 0;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    [Fact]
+    public void TheChestsCodeTurnedRightOpensItAndItsSouvenirIsCollected()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_SFGX_DH>();
+        var game = Of<TC_Game5_ShenFanGouXiang_DH>();
+        Tap(task.elementContent_baoxiang[0]);
+        Assert.True(game.main.activeInHierarchy);
+        for (int n = 0; n < 9; n++) Press(game.mima_buttons[0]);
+        Assert.True(game.nums1[9].activeSelf);
+        Press(game.mima_buttons[0], 4);
+        Assert.False(game.main.activeInHierarchy);
+        Assert.True(task.baoxiang[2].activeSelf);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[12]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheChestSkippedByAnAdOpensIt()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_SFGX_DH>();
+        Tap(task.elementContent_baoxiang[0]);
+        Press(Of<TC_Game5_ShenFanGouXiang_DH>().skipButton, 4);
+        Assert.True(task.finishElement.MainObj.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheTilesSetUprightOpenTheTowerWhoseFloorLeadsToThePalaceWhereSixScripturesShowTheHiddenTasksReward()
+    {
+        EnterCity(City);
+        var pintu = Of<TC_Game4_1_PinTu_DH>();
+        Tap(Find("entry_PinTu").GetComponent<ElementContent>());
+        Assert.True(pintu.main.activeInHierarchy);
+        for (int i = 0; i < pintu.pintu.Length; i++)
+        {
+            int turns = Mathf.RoundToInt(pintu.pintu[i].localEulerAngles.z / 90) % 4;
+            for (int n = 0; n < turns; n++) Press(pintu.pintu_button[i], 0.4f);
+        }
+        StandIn.Run(4);
+        Assert.False(pintu.main.activeInHierarchy);
+        Assert.True(pintu.fengshata_door[0].activeSelf);
+        Assert.Contains("isAlreadyOpenFengShaTa", Save.LevelDataAsset.GetLevelDataForID(City).LevelInfo);
+
+        Tap(pintu.fengshata_elementContent);
+        Tap(pintu.fengshata_elementContent);
+        var ta = Of<TC_Game4_2_FengShaTa_DH>();
+        Assert.True(ta.main.activeInHierarchy);
+        Press(ta.dizhuan[0].GetComponent<Button>());
+        Assert.True(ta.dizhuan[1].activeSelf);
+        Press(ta.tongdao_button, 1.5f);
+        var gong = Of<TC_Game4_3_DiGong_DH>();
+        Assert.True(gong.main.activeInHierarchy);
+        foreach (Button b in gong.jingwen_buttons) Press(b);
+        StandIn.Run(4);
+        Assert.True(gong.aT_TaskBase_jgsl.finishElement.MainObj.activeSelf);
+        Assert.Equal("{\"isAlreadyOpenFengShaTa\":\"true\",\"isAlreadOpenDiGong\":\"true\"}", Save.LevelDataAsset.GetLevelDataForID(City).LevelInfo);
+        NoErrors();
+    }
+
+    [Fact]
+    public void OnALaterVisitTheSavedTowerDoorIsOpenAndTheFirstTapEntersTheTower()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).LevelInfo = "{\"isAlreadyOpenFengShaTa\":\"true\"}");
+        var pintu = Of<TC_Game4_1_PinTu_DH>();
+        Assert.True(pintu.fengshata_door[0].activeSelf);
+        Tap(pintu.fengshata_elementContent);
+        Assert.True(Of<TC_Game4_2_FengShaTa_DH>().main.activeInHierarchy);
+        NoErrors();
+    }
+}
