@@ -87,7 +87,7 @@ public static partial class Builders
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game3_LWY_TWG.grid"] = 42,
-        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
+        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
@@ -153,6 +153,12 @@ public static partial class Builders
         ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
         ["TC_Game0_TST_BJ"] = c => WireTST((TC_Game0_TST_BJ)c),
         ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
+        // the three ducks stand beside the items, within the view's height, and say a line when tapped
+        ["AT_IssueTask_XBY_FHGZ"] = c =>
+        {
+            var ducks = ((AT_IssueTask_XBY_FHGZ)c).yazi;
+            for (int i = 0; i < ducks.Length; i++) { ducks[i].chatStr = NpcLine; ducks[i].transform.localPosition = new Vector3(1.5f, 3 + 3 * i, 0); }
+        },
         ["TC_Game5_ShenFanGouXiang_DH"] = c =>
         {
             var sfgx = (TC_Game5_ShenFanGouXiang_DH)c;
