@@ -153,12 +153,9 @@ public static partial class Builders
         ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
         ["TC_Game0_TST_BJ"] = c => WireTST((TC_Game0_TST_BJ)c),
         ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
-        // the three ducks stand beside the items, within the view's height, and say a line when tapped
-        ["AT_IssueTask_XBY_FHGZ"] = c =>
-        {
-            var ducks = ((AT_IssueTask_XBY_FHGZ)c).yazi;
-            for (int i = 0; i < ducks.Length; i++) { ducks[i].chatStr = NpcLine; ducks[i].transform.localPosition = new Vector3(1.5f, 3 + 3 * i, 0); }
-        },
+        // the decoys (three ducks, four fake scissors) say a line when tapped (a chat element's box is on only with a line)
+        ["AT_IssueTask_XBY_FHGZ"] = c => { foreach (AT_TaskItem_XBY_FHGZ duck in ((AT_IssueTask_XBY_FHGZ)c).yazi) duck.chatStr = NpcLine; },
+        ["AT_IssueTask_WMZJD_BJ"] = c => { foreach (AT_TaskItem fake in ((AT_IssueTask_WMZJD_BJ)c).fadeScissor) fake.chatStr = NpcLine; },
         ["TC_Game5_ShenFanGouXiang_DH"] = c =>
         {
             var sfgx = (TC_Game5_ShenFanGouXiang_DH)c;

@@ -197,4 +197,36 @@ public class LevelBJTests : GameTest
         Assert.Equal("scoreSprites0", tst.scoreImage[1].sprite.name);
         NoErrors();
     }
+
+    [Fact]
+    public void TheSixFiresAreLitOneByOneInTheirShuffledOrderAndTheBigFireShowsAtTheEnd()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_SHHH_BJ>();
+        Take(task);
+        for (int n = 0; n < 6; n++)
+        {
+            int lit = System.Array.FindIndex(task.huo_small, f => f.activeSelf);
+            Assert.True(task.ATelements[lit].isShowTipsEffect);
+            Tap(task.ATelements[lit].ElementContent, 0.4f);
+        }
+        Assert.True(task.huo_big.activeSelf);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AFakeScissorFailsAndGivingUpEndsTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_WMZJD_BJ>();
+        Take(task);
+        Tap(task.fadeScissor[0].ElementContent, 2.5f);
+        CloseFail();
+        Of<GameAgainTC>().Z_BtnClick_CLoseWindow();
+        StandIn.Run(0.5f);
+        Tap(task.ATelements[0].ElementContent);
+        Assert.Equal("0/" + task.ATelements.Count, task.GetTaskCountInfo());
+        NoErrors();
+    }
 }
