@@ -63,7 +63,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5, ["AT_IssueTask_NGG_DALSAVEX"] = 4,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -155,6 +155,28 @@ public static partial class Builders
         ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
         // the decoys (three ducks, four fake scissors) say a line when tapped (a chat element's box is on only with a line)
         ["AT_IssueTask_XBY_FHGZ"] = c => { foreach (AT_TaskItem_XBY_FHGZ duck in ((AT_IssueTask_XBY_FHGZ)c).yazi) duck.chatStr = NpcLine; },
+        // the paint buckets call the task's pick handlers from their scene events; the four people's standing figures chat
+        ["AT_IssueTask_BX_DALSAVEX"] = c =>
+        {
+            var bx = (AT_IssueTask_BX_DALSAVEX)c;
+            for (int i = 0; i < bx.elementContents_youqitong.Length; i++)
+            {
+                int index = i;
+                bx.elementContents_youqitong[i].clickEvent = new UnityEngine.Events.UnityEvent();
+                bx.elementContents_youqitong[i].clickEvent.AddListener(() => { bx.Z_ClickYouQiTong(index); bx.Y_ClickYanLiao(index); });
+            }
+        },
+        ["AT_IssueTask_NGG_DALSAVEX"] = c =>
+        {
+            var ngg = (AT_IssueTask_NGG_DALSAVEX)c;
+            for (int i = 0; i < ngg.fourPersons_stand.Length; i++)
+            {
+                Transform old = ngg.fourPersons_stand[i].transform;
+                ngg.fourPersons_stand[i] = Element<ChatElement>(old.name, c.transform, old.localPosition + new Vector3(1.5f, 0, 0)).gameObject;
+                UnityEngine.Object.DestroyImmediate(old.gameObject);
+                ngg.fourPersons_stand[i].SetActive(false);
+            }
+        },
         ["AT_IssueTask_WMZJD_BJ"] = c => { foreach (AT_TaskItem fake in ((AT_IssueTask_WMZJD_BJ)c).fadeScissor) fake.chatStr = NpcLine; },
         ["TC_Game5_ShenFanGouXiang_DH"] = c =>
         {

@@ -117,4 +117,74 @@ public class LevelDALSAVEXTests : GameTest
         Assert.Equal(!got11, Of<AT_IssueTask_BX_DALSAVEX>() != null);
         NoErrors();
     }
+
+    /// <summary>Closes the fail pop-up as its close prompt does (not wired on this branch).</summary>
+    static void CloseFail(float seconds = 0.6f)
+    {
+        Of<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(seconds);
+    }
+
+    static void Paint(AT_IssueTask_BX_DALSAVEX task, params int[] buckets)
+    {
+        foreach (int b in buckets) Tap(task.elementContents_youqitong[b], 0.1f);
+    }
+
+    [Fact]
+    public void TheTaijiIsPaintedGreenThenPurpleThenBackToBlackAndCompletesTheTask()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = true);
+        var task = Of<AT_IssueTask_BX_DALSAVEX>();
+        Take(task);
+        Paint(task, 1, 2);
+        Assert.True(task.taijitu[0].activeSelf);
+        Tap(task.ele_Reset);
+        Paint(task, 0, 2);
+        Assert.True(task.taijitu[1].activeSelf);
+        Tap(task.ele_Reset);
+        Paint(task, 0, 1, 2);
+        Assert.True(task.taijitu[3].activeSelf);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongPairOfPaintsFailsTheRoundAndARetryBoughtWithAnAdStartsAgain()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = true);
+        var task = Of<AT_IssueTask_BX_DALSAVEX>();
+        Take(task);
+        Paint(task, 0, 1);
+        StandIn.Run(2.5f);
+        CloseFail();
+        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        StandIn.Run(1);
+        Assert.False(task.taijitu[2].activeSelf);
+        Paint(task, 1, 2);
+        Assert.True(task.ele_Reset.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EachPersonFoundStandsUpAndTheFourCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_NGG_DALSAVEX>();
+        Take(task);
+        foreach (AT_TaskItem person in task.ATelements) Tap(person.ElementContent, 0.4f);
+        Assert.All(task.fourPersons_stand, p => Assert.True(p.activeSelf));
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheDriftingCloudTappedGivesItsSouvenir()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_QCXY_DALSAVEX>();
+        Tap(task.elementContent, 1);
+        Assert.True(Souvenirs[14]);
+        Assert.False(task.caiyun.gameObject.activeSelf);
+        NoErrors();
+    }
 }
