@@ -73,4 +73,36 @@ public class LevelEMSTests : GameTest
         Assert.True(game.isCanCloseWindow);
         NoErrors();
     }
+
+    [Fact]
+    public void TheFourAnimalsTappedInTheHintedOrderAndToldToTheKeeperCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_XMM_EMS>();
+        Take(task);
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.True(task.ATelements[i].isShowTipsEffect);
+            Tap(task.ATelements[i].ElementContent, 0.3f);
+        }
+        Take(task);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AnAnimalOutOfOrderOrTellingTheKeeperTooEarlyFailsTheTask(bool early)
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_XMM_EMS>();
+        Take(task);
+        Tap(task.ATelements[0].ElementContent, 0.3f);
+        if (early) Take(task);
+        else Tap(task.ATelements[2].ElementContent, 0.3f);
+        Assert.All(task.ATelements, a => Assert.False(a.isShowTipsEffect));
+        Assert.Equal("文本211", task.ATelements[0].chatStr);
+        NoErrors();
+    }
 }
