@@ -229,4 +229,20 @@ public class LevelBJTests : GameTest
         Assert.Equal("0/" + task.ATelements.Count, task.GetTaskCountInfo());
         NoErrors();
     }
+    /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_JJLP_BJ")]
+    [InlineData("AT_IssueTask_BJMRL_BJ")]
+    [InlineData("AT_IssueTask_YYNN_BJ")]
+    [InlineData("AT_IssueTask_LBJBX_BJ")]
+    [InlineData("AT_IssueTask_GD_BJ")]
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        CollectReward(task);
+        NoErrors();
+    }
 }

@@ -187,4 +187,18 @@ public class LevelDALSAVEXTests : GameTest
         Assert.False(task.caiyun.gameObject.activeSelf);
         NoErrors();
     }
+    /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_HH_DALSAVEX")]
+    [InlineData("AT_IssueTask_MHY_DALSAVEX")]
+    [InlineData("AT_IssueTask_TXS_DALSAVEX")]
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        CollectReward(task);
+        NoErrors();
+    }
 }

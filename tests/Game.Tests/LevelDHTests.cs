@@ -94,4 +94,28 @@ public class LevelDHTests : GameTest
         Assert.True(Of<TC_Game4_2_FengShaTa_DH>().main.activeInHierarchy);
         NoErrors();
     }
+    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
+
+    /// <summary>The success pop-up ends, the "done" window closes (as its button does; not wired on this branch) and the reward beside the character is tapped.</summary>
+    static void CollectReward(AT_IssueTask task)
+    {
+        StandIn.Run(4);
+        Of<SucTellTC>().CloseWindow();
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
+    }
+
+    /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_FSS_DH")]
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        CollectReward(task);
+        NoErrors();
+    }
 }

@@ -105,4 +105,17 @@ public class LevelEMSTests : GameTest
         Assert.Equal("文本211", task.ATelements[0].chatStr);
         NoErrors();
     }
+    /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_HGQ_EMS")]
+    [InlineData("AT_IssueTask_CBFX_EMS")]
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        CollectReward(task);
+        NoErrors();
+    }
 }
