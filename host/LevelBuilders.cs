@@ -74,6 +74,7 @@ public static partial class Builders
         ["TC_Game5_ShenFanGouXiang_DH.nums1"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums2"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums3"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums4"] = 10,
         ["TC_Game4_3_DiGong_DH.jingwen_buttons"] = 6, ["TC_Game4_3_DiGong_DH.jingwen_liang"] = 6, ["TC_Game4_3_DiGong_DH.tieshuiImages"] = 2, ["TC_Game4_3_DiGong_DH.jiguangImages"] = 4,
         ["TC_Game4_2_FengShaTa_DH.dizhuan"] = 2, ["TC_Game4_1_PinTu_DH.fengshata_door"] = 2,
+        ["TC_Game6_DengShen_DH.first_buttons"] = 3, ["TC_Game6_DengShen_DH.second_buttons"] = 2, ["TC_Game6_DengShen_DH.thirdly_buttons"] = 2,
         ["TC_Game0_TST_BJ.paopaoBtn_high"] = 5, ["TC_Game0_TST_BJ.paopaoBtn_low"] = 5, ["TC_Game0_TST_BJ.daiding"] = 5, ["TC_Game0_TST_BJ.tiaowan"] = 5,
         ["TC_Game0_TST_BJ.tiaotai_high"] = 5, ["TC_Game0_TST_BJ.tiaotai_low"] = 5, ["TC_Game0_TST_BJ.rushui_high"] = 5, ["TC_Game0_TST_BJ.rushui_low"] = 5,
         ["TC_Game0_TST_BJ.scoreImage"] = 5, ["TC_Game0_TST_BJ.scoreSprites"] = 10, ["TC_Game0_TST_BJ.paopao"] = 2, ["TC_Game0_TST_BJ.tiaotaichufa"] = 2,
@@ -204,6 +205,7 @@ public static partial class Builders
             OnClick(ta.dizhuan[0], ta.Z_ClickDiZhuan);
             ta.dizhuan[1].SetActive(false);
         },
+        ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
         ["TC_Game4_3_DiGong_DH"] = c =>
         {
             var gong = (TC_Game4_3_DiGong_DH)c;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,6 +38,26 @@ public static partial class Builders
             tst.paopaoBtn_high[i].onClick.AddListener(() => tst.Z_OnClickPaoPaoHigh(index));
             tst.paopaoBtn_low[i].onClick.AddListener(() => tst.Z_OnClickPaoPaoLow(index));
         }
+    }
+
+    /// <summary>
+    /// The lamp-god questions: three pages of answers (three, two, two), each answer an image with its text, the later
+    /// pages hidden; the fail note starts folded away.
+    /// </summary>
+    static void WireDengShen(TC_Game6_DengShen_DH ds)
+    {
+        Image[] Page(string name, int count, Button[] buttons, Action<int> click, bool shown)
+        {
+            Transform page = Ui(name, ds.main.transform).transform;
+            page.gameObject.SetActive(shown);
+            for (int i = 0; i < count; i++) { int index = i; buttons[i].onClick.AddListener(() => click(index)); }
+            return Enumerable.Range(0, count).Select(i => { Image img = Ui<Image>(name + "_answer" + i, page); Txt("txt", img.transform); return img; }).ToArray();
+        }
+        ds.first_images = Page("first", 3, ds.first_buttons, ds.Z_ClickFirstButton, true);
+        ds.second_images = Page("second", 2, ds.second_buttons, ds.Z_ClickSecondButton, false);
+        ds.thirdly_images = Page("thirdly", 2, ds.thirdly_buttons, ds.Z_ClickThirdlyButton, false);
+        ds.FailTC.transform.localScale = Vector3.zero;
+        OnClick(ds.skipButton.gameObject, ds.OnClickSkipButton, hidden: true);
     }
 
     /// <summary>A clickable object beside a task whose scene event opens a mini-game pop-up (no code of the task does).</summary>

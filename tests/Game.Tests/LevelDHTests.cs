@@ -118,4 +118,34 @@ public class LevelDHTests : GameTest
         CollectReward(task);
         NoErrors();
     }
+
+    [Theory]
+    [InlineData(2, 1, 0, true)]
+    [InlineData(0, 0, 0, false)]
+    public void TheLampGodsThreeQuestionsAnsweredRightCompleteTheTaskAndAWrongAnswerFailsIt(int first, int second, int third, bool right)
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_PB_DH>();
+        var ds = task.tc_DengShen;
+        Take(task);
+        StandIn.Run(1.5f);
+        Assert.True(ds.main.activeInHierarchy);
+        Press(ds.first_buttons[first], 0.7f);
+        Assert.True(ds.second_images[0].transform.parent.gameObject.activeSelf);
+        Press(ds.second_buttons[second], 0.7f);
+        Press(ds.thirdly_buttons[third], 0.1f);
+        if (right)
+        {
+            Assert.False(ds.skipButton.gameObject.activeSelf);
+            CollectReward(task);
+        }
+        else
+        {
+            Assert.Equal("文本7", ds.text_failTC.text);
+            StandIn.Run(3.5f);
+            Assert.False(ds.main.activeInHierarchy);
+            Assert.False(Souvenirs[task.achievementID]);
+        }
+        NoErrors();
+    }
 }
