@@ -51,4 +51,21 @@ public class LevelFHGZTests : GameTest
         Assert.False(Souvenirs[task.achievementID]);
         NoErrors();
     }
+
+    [Fact]
+    public void TheThreeArrowsTurnedHomeOpenTheBoxAndItsSouvenirIsCollected()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_LFHP_FHGZ>();
+        // the left arrow turns itself and the middle one, the middle all three, the right the middle and itself
+        int[] taps = { 4, 2, 3 };
+        for (int a = 0; a < 3; a++)
+            for (int n = 0; n < taps[a]; n++) Tap(task.jian[a].GetComponent<ElementContent>(), 0.05f);
+        Assert.Equal(task.jianPath_2[0].localPosition, task.jian[2].localPosition);
+        StandIn.Run(1.2f);
+        Assert.True(task.box[1].gameObject.activeSelf);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[11]);
+        NoErrors();
+    }
 }
