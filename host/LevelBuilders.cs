@@ -206,6 +206,20 @@ public static partial class Builders
             ta.dizhuan[1].SetActive(false);
         },
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        // the jump dial (needle from left to right, the jump is good left of the mark) is its own object, hidden until the jumps
+        // start; the jumper's taps are the task's own (not the auto chat), its picture has an overlay child
+        ["AT_TaskBase_FHD_FHGZ"] = c =>
+        {
+            var fhd = (AT_TaskBase_FHD_FHGZ)c;
+            Transform dial = Child("dial", c.transform, new Vector3(3, 0, 0)).transform;
+            fhd.zhizhen = Child("zhizhen", dial, new Vector3(-2, 0, 0)).transform;
+            fhd.zhizhen_Tran = new[] { -2f, 2f, -1f }.Select(x => Child("mark", dial, new Vector3(x, 0, 0)).transform).ToArray();
+            dial.gameObject.SetActive(false);
+            foreach (GameObject post in fhd.zhedang_zhuzi) post.SetActive(false);
+            fhd.triggerEle.chatStr = NpcLine;
+            fhd.triggerEle.isAutoInitChat = false;
+            Kids(fhd.triggerEle.ElementContent.transform, 1);
+        },
         ["TC_Game4_3_DiGong_DH"] = c =>
         {
             var gong = (TC_Game4_3_DiGong_DH)c;

@@ -68,4 +68,35 @@ public class LevelFHGZTests : GameTest
         Assert.True(Souvenirs[11]);
         NoErrors();
     }
+
+    [Fact]
+    public void ThreeJumpsTimedWhileTheNeedleIsLeftOfTheMarkCrossTheRiverAndShowTheReward()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_FHD_FHGZ>();
+        Tap(task.triggerEle.ElementContent, 3.1f);
+        Assert.True(task.zhizhen.parent.gameObject.activeSelf);
+        for (int i = 0; i < 3; i++) Tap(task.triggerEle.ElementContent, 0.45f);
+        Assert.True(task.finishElement.MainObj.activeSelf);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[2]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AJumpTimedLateFallsIntoTheRiverAndGivingUpFailsTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_FHD_FHGZ>();
+        Tap(task.triggerEle.ElementContent, 4.5f);
+        Tap(task.triggerEle.ElementContent, 2.5f);
+        Assert.True(task.zhedang_zhuzi[0].activeSelf);
+        Assert.False(task.zhizhen.parent.gameObject.activeSelf);
+        Of<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(0.5f);
+        Of<GameAgainTC>().Z_BtnClick_CLoseWindow();
+        StandIn.Run(0.5f);
+        Assert.False(task.triggerEle.gameObject.activeSelf);
+        NoErrors();
+    }
 }
