@@ -88,7 +88,7 @@ public static partial class Builders
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game3_LWY_TWG.grid"] = 42,
-        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
+        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
@@ -143,6 +143,15 @@ public static partial class Builders
             var task = (AT_IssueTask_YKZ_FHGZ)c;
             task.paopao = Content("paopao", c.transform, new Vector3(1.5f, -3, 0)).transform;
             task.maomao = Element<ChatElement>("maomao", c.transform, new Vector3(1.5f, -6, 0)).transform;
+            task.maomao.GetComponent<ChatElement>().chatStr = NpcLine;
+            // the five tourists' places call the pose change from their scene events, shown once the task is taken
+            for (int i = 0; i < task.elementContents.Length; i++)
+            {
+                int index = i;
+                task.elementContents[i].clickEvent = new UnityEngine.Events.UnityEvent();
+                task.elementContents[i].clickEvent.AddListener(() => task.Z_ClickYouKe(index));
+                task.elementContents[i].gameObject.SetActive(false);
+            }
         },
         ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },

@@ -65,6 +65,7 @@ public class AT_IssueTask_YKZ_FHGZ : AT_IssueTask
             {
                 _youke[0, 1].Hide();
                 _youke[0, 0].Show();
+                isInJu[0] = true;
             }
         });
         

@@ -99,4 +99,53 @@ public class LevelFHGZTests : GameTest
         Assert.False(task.triggerEle.gameObject.activeSelf);
         NoErrors();
     }
+
+    /// <summary>Poses the five tourists (the second and fourth with hands raised) and walks the cat to its second place.</summary>
+    static void Pose(AT_IssueTask_YKZ_FHGZ task)
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            bool raised = !task.youke[2 * i + 1].activeSelf;
+            if (raised != (i % 2 == 1)) Tap(task.elementContents[i], 0.05f);
+        }
+        for (int n = 0; n < 6 && task.maomao.position != task.maomaoTranPos[0].position; n++) Tap(task.maomao.GetComponent<ChatElement>().ElementContent, 0.05f);
+        Tap(task.maomao.GetComponent<ChatElement>().ElementContent, 0.05f);
+    }
+
+    [Fact]
+    public void TheTouristsPosedAndTheCatInPlaceMakeThePhotoThatCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_YKZ_FHGZ>();
+        Take(task);
+        Pose(task);
+        Tap(task.paopao.GetComponent<ElementContent>());
+        Assert.False(task.elementContents[0].gameObject.activeSelf);
+        StandIn.Run(1);
+        Of<SucTellTC>().CloseWindow();
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void APhotoWithTheCatElsewhereFailsAndARetryLetsThePhotoBeTakenAgain()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_YKZ_FHGZ>();
+        Take(task);
+        Pose(task);
+        Tap(task.maomao.GetComponent<ChatElement>().ElementContent, 0.05f);
+        Tap(task.paopao.GetComponent<ElementContent>(), 2.5f);
+        Of<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(0.5f);
+        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        StandIn.Run(1);
+        Assert.True(task.paopao.gameObject.activeSelf);
+        for (int n = 0; n < 4; n++) Tap(task.maomao.GetComponent<ChatElement>().ElementContent, 0.05f);
+        Tap(task.paopao.GetComponent<ElementContent>());
+        Assert.False(task.elementContents[0].gameObject.activeSelf);
+        NoErrors();
+    }
 }
