@@ -44,7 +44,7 @@ public static partial class Builders
         ["AT_BaseTask_LSHY_TT"] = 2,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14, ["AT_IssueTask_BX_DALSAVEX"] = 11, ["AT_IssueTask_NGG_DALSAVEX"] = 6,
         ["AT_IssueTask_TSC_DALSAVEX"] = 13, ["AT_IssueTask_MDC_DALSAVEX"] = 8,
-        ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14, ["AT_IssueTask_FSS_DH"] = 8,
+        ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14, ["AT_IssueTask_FSS_DH"] = 8, ["AT_TaskBase_QL_DH"] = 5,
         ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
         ["AT_TaskBase_SCBGL_HZ"] = 6,
         ["AT_IssueTask_HPJB_YCL"] = 13,

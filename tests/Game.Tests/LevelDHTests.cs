@@ -148,4 +148,32 @@ public class LevelDHTests : GameTest
         }
         NoErrors();
     }
+
+    [Fact]
+    public void ThePassingBirdTappedGivesItsSouvenir()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_QL_DH>();
+        Tap(task._eleContent, 1);
+        Assert.False(task._eleContent.gameObject.activeSelf);
+        Assert.True(Souvenirs[5]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void BothClimbersBroughtUpTheWallOpenTheCaveAndItsSouvenirIsCollected()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_DFZ_DH>();
+        for (int n = 0; n < 4; n++)
+        {
+            Tap(task._eleContents[0], 0.05f);
+            Tap(task._eleContents[1], 0.6f);
+        }
+        Assert.False(task.dongkou.activeSelf);
+        Assert.Equal(task.pathL[2].position, task.bihuL.position);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[14]);
+        NoErrors();
+    }
 }
