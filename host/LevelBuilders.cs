@@ -215,6 +215,14 @@ public static partial class Builders
             ta.dizhuan[1].SetActive(false);
         },
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        ["TC_Game2_ZhangPeng2_DH"] = c =>
+        {
+            var tent = (TC_Game2_ZhangPeng2_DH)c;
+            tent.lazhuButton.onClick.AddListener(tent.Z_ClickLaZhu);
+            tent.baoxiang_button.onClick.AddListener(tent.Z_OpenBaoXiang);
+            tent.baoxiang[1].SetActive(false);
+            tent.baoxiang[2].SetActive(false);
+        },
         // the jump dial (needle from left to right, the jump is good left of the mark) is its own object, hidden until the jumps
         // start; the jumper's taps are the task's own (not the auto chat), its picture has an overlay child
         ["AT_TaskBase_FHD_FHGZ"] = c =>

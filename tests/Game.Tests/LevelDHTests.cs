@@ -176,4 +176,27 @@ public class LevelDHTests : GameTest
         Assert.True(Souvenirs[14]);
         NoErrors();
     }
+
+    [Fact]
+    public void TheTentsCandleLightsOnlyOnceTheTaskIsTakenAndItsPopUpCannotCloseUntilTheRewardIsTaken()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_YGB_DH>();
+        var tent = task.tC_Game1_ZhangPeng2_DH;
+        Tap(task.eleContent_zhangpang2);
+        Assert.True(tent.main.activeInHierarchy);
+        Assert.False(tent.lazhuButton.interactable);
+        Click(tent.obj_Close.name, 0.5f);
+        Take(task);
+        Tap(task.eleContent_zhangpang2);
+        Press(tent.lazhuButton);
+        Assert.True(tent.ygb.activeSelf);
+        Assert.False(tent.zhuhuo.activeSelf);
+        Click(tent.obj_Close.name, 0.5f);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        Assert.False(tent.obj_Close.GetComponent<Button>().interactable);
+        CollectReward(task);
+        Assert.True(tent.obj_Close.GetComponent<Button>().interactable);
+        NoErrors();
+    }
 }
