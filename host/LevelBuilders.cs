@@ -63,7 +63,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5, ["AT_IssueTask_NGG_DALSAVEX"] = 4, ["AT_IssueTask_XMM_EMS"] = 4,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5, ["AT_IssueTask_NGG_DALSAVEX"] = 4, ["AT_IssueTask_XMM_EMS"] = 4, ["AT_IssueTask_CZTH_EMS"] = 4,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -215,6 +215,8 @@ public static partial class Builders
             ta.dizhuan[1].SetActive(false);
         },
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        // the waiter carrying the teapot: its pictures without and with tea
+        ["AT_IssueTask_CZTH_EMS"] = c => { var czth = (AT_IssueTask_CZTH_EMS)c; czth.aniObj = Child("aniObj", c.transform, new Vector3(1.5f, 0, 0)).transform; Kids(czth.aniObj, 2); },
         ["TC_Game2_ZhangPeng2_DH"] = c =>
         {
             var tent = (TC_Game2_ZhangPeng2_DH)c;

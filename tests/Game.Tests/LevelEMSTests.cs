@@ -118,4 +118,57 @@ public class LevelEMSTests : GameTest
         CollectReward(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheBuddhaLightTappedWhileItShowsGivesItsSouvenir()
+    {
+        EnterCity(City);
+        var task = Of<AT_BaseTask_SFPX_EMS>();
+        Assert.False(task.button.gameObject.activeSelf);
+        for (int s = 0; s < 60 && !task.button.gameObject.activeSelf; s++) StandIn.Run(1);
+        Assert.True(task.buddhaLight.activeSelf);
+        Tap(task.button, 1);
+        Assert.False(task.buddhaLight.activeSelf);
+        Assert.True(Souvenirs[task.achievementID]);
+        NoErrors();
+    }
+
+    /// <summary>What the guests ask for now (the bubbles on show).</summary>
+    static string[] Asked() => Object.FindObjectsOfType<NormalChatModel>().Where(m => m.gameObject.activeInHierarchy).Select(m => m.GetComponentInChildren<Text>().text).ToArray();
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TeaPouredForEachGuestWhoAsksForTeaAndNotForDishesCompletesTheTaskAndAMissedTeaFailsIt(bool pourAll)
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_CZTH_EMS>();
+        Take(task);
+        bool missed = false;
+        for (int round = 0; round < 6 && !missed; round++)
+        {
+            StandIn.Run(0.2f);
+            if (Asked().Any(t => t.Contains("文本200")))
+            {
+                if (pourAll) Tap(task.ATelements[round % 4].ElementContent, 0.1f);
+                else missed = true;
+            }
+            StandIn.Run(3.2f);
+        }
+        if (pourAll)
+        {
+            StandIn.Run(1);
+            Of<SucTellTC>().CloseWindow();
+            StandIn.Run(1);
+            Tap(task.finishElement.ElementContent, 1);
+            Assert.True(Souvenirs[task.achievementID]);
+        }
+        else
+        {
+            StandIn.Run(1);
+            Assert.NotEqual("……", task.triggerEle.chatStr);
+            Assert.False(Souvenirs[task.achievementID]);
+        }
+        NoErrors();
+    }
 }
