@@ -215,6 +215,14 @@ public static partial class Builders
             ta.dizhuan[1].SetActive(false);
         },
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        // a lamp per item, each with its lit picture as second child
+        ["AT_IssueTask_LHD_EMS"] = c =>
+        {
+            var lhd = (AT_IssueTask_LHD_EMS)c;
+            lhd.lights = Child("lights", c.transform, new Vector3(1.5f, 0, 0)).transform;
+            Kids(lhd.lights, lhd.ATelements.Count);
+            foreach (Transform lamp in lhd.lights) Kids(lamp, 2, typeof(SpriteRenderer));
+        },
         // the waiter carrying the teapot: its pictures without and with tea
         ["AT_IssueTask_CZTH_EMS"] = c => { var czth = (AT_IssueTask_CZTH_EMS)c; czth.aniObj = Child("aniObj", c.transform, new Vector3(1.5f, 0, 0)).transform; Kids(czth.aniObj, 2); },
         ["TC_Game2_ZhangPeng2_DH"] = c =>

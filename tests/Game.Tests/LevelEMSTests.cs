@@ -171,4 +171,18 @@ public class LevelEMSTests : GameTest
         }
         NoErrors();
     }
+
+    [Fact]
+    public void EachItemTurnsItsNeighboursLampsAndAllLampsLitCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_LHD_EMS>();
+        Take(task);
+        Assert.All(task.lights.Cast<Transform>(), l => Assert.False(l.GetChild(1).gameObject.activeSelf));
+        Tap(task.ATelements[1].ElementContent, 1.2f);
+        Assert.Equal(new[] { true, false, true }, task.lights.Cast<Transform>().Select(l => l.GetChild(1).gameObject.activeSelf));
+        Tap(task.ATelements[0].ElementContent, 1.2f);
+        CollectReward(task);
+        NoErrors();
+    }
 }
