@@ -63,7 +63,7 @@ public static partial class Builders
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
-        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5, ["AT_IssueTask_NGG_DALSAVEX"] = 4, ["AT_IssueTask_XMM_EMS"] = 4, ["AT_IssueTask_CZTH_EMS"] = 4,
+        ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5, ["AT_IssueTask_NGG_DALSAVEX"] = 4, ["AT_IssueTask_XMM_EMS"] = 4, ["AT_IssueTask_CZTH_EMS"] = 4, ["AT_IssueTask_JGJ_EMS"] = 4,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
     };
 
@@ -215,6 +215,8 @@ public static partial class Builders
             ta.dizhuan[1].SetActive(false);
         },
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        // the cat hiding in an item is its third child
+        ["AT_IssueTask_JGJ_EMS"] = c => { foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Kids(item.MainObj.transform, 3); },
         // a lamp per item, each with its lit picture as second child
         ["AT_IssueTask_LHD_EMS"] = c =>
         {

@@ -185,4 +185,24 @@ public class LevelEMSTests : GameTest
         CollectReward(task);
         NoErrors();
     }
+
+    [Fact]
+    public void ACatShakenThreeTimesLeavesItsHidingPlaceWhichThenCountsAndAllFourCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_JGJ_EMS>();
+        Take(task);
+        int[] hides = { 0, 2, 3 };
+        for (int n = 0; n < 3; n++)
+        {
+            Assert.True(task.ATelements[0].MainObj.transform.GetChild(2).gameObject.activeSelf);
+            foreach (int i in hides) Tap(task.ATelements[i].ElementContent, 0.05f);
+            StandIn.Run(1.5f);
+        }
+        Assert.All(hides, i => Assert.False(task.ATelements[i].MainObj.transform.GetChild(2).gameObject.activeSelf));
+        Assert.Equal("0/4", task.GetTaskCountInfo());
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        CollectReward(task);
+        NoErrors();
+    }
 }
