@@ -153,7 +153,18 @@ public static partial class Builders
                 task.elementContents[i].gameObject.SetActive(false);
             }
         },
-        ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
+        ["AT_IssueTask_FC_DALSAVEX"] = c =>
+        {
+            var fc = (AT_IssueTask_FC_DALSAVEX)c;
+            for (int i = 0; i < fc.nineTran.Length; i++)
+            {
+                int index = i;
+                Have(fc.nineTran[i], typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(ElementContent));
+                ElementContent tile = fc.nineTran[i].GetComponent<ElementContent>();
+                tile.clickEvent = new UnityEngine.Events.UnityEvent();
+                tile.clickEvent.AddListener(() => fc.Z_ClickZi(index));
+            }
+        },
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
         ["Game0_Answer_JQMD_GD"] = c => ((Game0_Answer_JQMD_GD)c).btn_Click = Btn("btn_Click", c.transform),
         ["Game2_Ball_WYJMX_GD"] = c => ((Game2_Ball_WYJMX_GD)c).btn_Ball = Btn("btn_Ball", c.transform),

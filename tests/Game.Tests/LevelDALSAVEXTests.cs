@@ -201,4 +201,45 @@ public class LevelDALSAVEXTests : GameTest
         CollectReward(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheNineTilesSwappedBackInOrderCompleteTheTask()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[11] = true);
+        var task = Of<AT_IssueTask_FC_DALSAVEX>();
+        Take(task);
+        // the tiles were placed one above the other in order before the shuffle
+        float[] home = task.nineTran.Select(t => t.localPosition.y).OrderBy(y => y).ToArray();
+        for (int i = 0; i < 9; i++)
+        {
+            if (task.nineTran[i].localPosition.y == home[i]) continue;
+            int j = System.Array.FindIndex(task.nineTran, t => t.localPosition.y == home[i]);
+            Tap(task.nineTran[i], 0.05f);
+            Tap(task.nineTran[j], 0.05f);
+        }
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePlatesSwappedBackInOrderCompleteThePlateTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_MDC_DALSAVEX>();
+        var game = task.tC_Game0_GJT_DALSAVEX;
+        Take(task);
+        Tap(game.elementContent_guanjingtai);
+        float[] home = game.sixTran.Select(t => t.localPosition.y).OrderBy(y => y).ToArray();
+        for (int i = 0; i < 6; i++)
+        {
+            if (game.sixTran[i].localPosition.y == home[i]) continue;
+            int j = System.Array.FindIndex(game.sixTran, t => t.localPosition.y == home[i]);
+            Press(game.sixButtons[i]);
+            Press(game.sixButtons[j]);
+        }
+        Assert.False(game.sixButtons[0].interactable);
+        Assert.False(game.skipButton.gameObject.activeSelf);
+        CollectReward(task);
+        NoErrors();
+    }
 }
