@@ -107,13 +107,24 @@ public class LevelBJTests : GameTest
         NoErrors();
     }
 
+    /// <summary>The first two steps of the cloisonné, each in its own visit to the shop.</summary>
+    static void DrawAndWire(AT_IssueTask_JTL_BJ task)
+    {
+        Tap(task.elementContent_JTL);
+        foreach (Button b in task.tC_Game2_JTLHZ_BJ.btn_Lines) Press(b);
+        StandIn.Run(0.5f);
+        Tap(task.elementContent_JTL);
+        foreach (Button b in task.tC_Game2_JTLPT_BJ.btn_Wires) Press(b);
+        StandIn.Run(0.5f);
+    }
+
     [Fact]
     public void AWrongColourFailsTheCloisonneTask()
     {
         EnterCity(City);
         var task = Of<AT_IssueTask_JTL_BJ>();
         Take(task);
-        task.tcOver[0] = task.tcOver[1] = true;
+        DrawAndWire(task);
         Tap(task.elementContent_JTL);
         var dl = task.tC_Game2_JTLDL_BJ;
         Press(dl.btn_Colors[1]);
@@ -243,6 +254,56 @@ public class LevelBJTests : GameTest
         Take(task);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
         CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePoolSkippedByAnAdShowsTheWinningTotalAndCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_LYBB_BJ>();
+        var tst = task.tC_Game0_TST_BJ;
+        Take(task);
+        Tap(task.elementContent_lybb);
+        Press(tst.skipButton, 0.5f);
+        Assert.Equal("scoreSprites8", tst.scoreImage[2].sprite.name);
+        Assert.False(tst.tiaotaichufa[0].interactable);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void WhenTheDivingTimeRunsOutTheBubblesLockAndSkipGoes()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_ZLYYY_BJ>();
+        var nc = task.tC_Game1_NC_BJ;
+        task.finishTime = 1;
+        Take(task);
+        Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>(), 1.5f);
+        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        StandIn.Run(1);
+        Assert.All(nc.paopao, b => Assert.False(b.interactable));
+        Assert.False(nc.skipButton.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void WhenTheCloisonneTimeRunsOutDuringTheColouringTheStepFailsAndTheShopCloses()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_JTL_BJ>();
+        task.finishTime = 2;
+        Take(task);
+        DrawAndWire(task);
+        Tap(task.elementContent_JTL, 2f);
+        Assert.True(task.tC_Game2_JTLDL_BJ.isInOpen);
+        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        StandIn.Run(2.5f);
+        CloseFail();
+        Assert.True(task.taskIsFail);
+        Assert.False(task.tC_Game2_JTLDL_BJ.isInOpen);
+        Assert.False(task.elementContent_JTL.gameObject.activeSelf);
         NoErrors();
     }
 }
