@@ -143,28 +143,9 @@ public static partial class Builders
             var task = (AT_IssueTask_YKZ_FHGZ)c;
             task.paopao = Content("paopao", c.transform, new Vector3(1.5f, -3, 0)).transform;
             task.maomao = Element<ChatElement>("maomao", c.transform, new Vector3(1.5f, -6, 0)).transform;
-            task.maomao.GetComponent<ChatElement>().chatStr = NpcLine;
-            // the five tourists' places call the pose change from their scene events, shown once the task is taken
-            for (int i = 0; i < task.elementContents.Length; i++)
-            {
-                int index = i;
-                task.elementContents[i].clickEvent = new UnityEngine.Events.UnityEvent();
-                task.elementContents[i].clickEvent.AddListener(() => task.Z_ClickYouKe(index));
-                task.elementContents[i].gameObject.SetActive(false);
-            }
+            YKZTourists(task);
         },
-        ["AT_IssueTask_FC_DALSAVEX"] = c =>
-        {
-            var fc = (AT_IssueTask_FC_DALSAVEX)c;
-            for (int i = 0; i < fc.nineTran.Length; i++)
-            {
-                int index = i;
-                Have(fc.nineTran[i], typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(ElementContent));
-                ElementContent tile = fc.nineTran[i].GetComponent<ElementContent>();
-                tile.clickEvent = new UnityEngine.Events.UnityEvent();
-                tile.clickEvent.AddListener(() => fc.Z_ClickZi(index));
-            }
-        },
+        ["AT_IssueTask_FC_DALSAVEX"] = c => FCTiles((AT_IssueTask_FC_DALSAVEX)c),
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
         ["Game0_Answer_JQMD_GD"] = c => ((Game0_Answer_JQMD_GD)c).btn_Click = Btn("btn_Click", c.transform),
         ["Game2_Ball_WYJMX_GD"] = c => ((Game2_Ball_WYJMX_GD)c).btn_Ball = Btn("btn_Ball", c.transform),
@@ -176,104 +157,23 @@ public static partial class Builders
         ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
         // the decoys (three ducks, four fake scissors) say a line when tapped (a chat element's box is on only with a line)
         ["AT_IssueTask_XBY_FHGZ"] = c => { foreach (AT_TaskItem_XBY_FHGZ duck in ((AT_IssueTask_XBY_FHGZ)c).yazi) duck.chatStr = NpcLine; },
-        // the paint buckets call the task's pick handlers from their scene events; the four people's standing figures chat
-        ["AT_IssueTask_BX_DALSAVEX"] = c =>
-        {
-            var bx = (AT_IssueTask_BX_DALSAVEX)c;
-            for (int i = 0; i < bx.elementContents_youqitong.Length; i++)
-            {
-                int index = i;
-                bx.elementContents_youqitong[i].clickEvent = new UnityEngine.Events.UnityEvent();
-                bx.elementContents_youqitong[i].clickEvent.AddListener(() => { bx.Z_ClickYouQiTong(index); bx.Y_ClickYanLiao(index); });
-            }
-        },
-        ["AT_IssueTask_NGG_DALSAVEX"] = c =>
-        {
-            var ngg = (AT_IssueTask_NGG_DALSAVEX)c;
-            for (int i = 0; i < ngg.fourPersons_stand.Length; i++)
-            {
-                Transform old = ngg.fourPersons_stand[i].transform;
-                ngg.fourPersons_stand[i] = Element<ChatElement>(old.name, c.transform, old.localPosition + new Vector3(1.5f, 0, 0)).gameObject;
-                UnityEngine.Object.DestroyImmediate(old.gameObject);
-                ngg.fourPersons_stand[i].SetActive(false);
-            }
-        },
+        ["AT_IssueTask_BX_DALSAVEX"] = c => BXBuckets((AT_IssueTask_BX_DALSAVEX)c),
+        ["AT_IssueTask_NGG_DALSAVEX"] = c => NGGStanding((AT_IssueTask_NGG_DALSAVEX)c),
         ["AT_IssueTask_WMZJD_BJ"] = c => { foreach (AT_TaskItem fake in ((AT_IssueTask_WMZJD_BJ)c).fadeScissor) fake.chatStr = NpcLine; },
-        ["TC_Game5_ShenFanGouXiang_DH"] = c =>
-        {
-            var sfgx = (TC_Game5_ShenFanGouXiang_DH)c;
-            OnClick(sfgx.skipButton.gameObject, sfgx.OnClickSkipButton, hidden: true);
-            for (int i = 0; i < 4; i++) { int index = i; sfgx.mima_buttons[i].onClick.AddListener(() => sfgx.Z_ClickMiMa(index)); }
-            foreach (GameObject[] digits in new[] { sfgx.nums1, sfgx.nums2, sfgx.nums3, sfgx.nums4 }) for (int i = 1; i < digits.Length; i++) digits[i].SetActive(false);
-        },
-        ["TC_Game4_1_PinTu_DH"] = c =>
-        {
-            var pintu = (TC_Game4_1_PinTu_DH)c;
-            OnClick(pintu.skip_Button.gameObject, pintu.OnClickSkipButton, hidden: true);
-            for (int i = 0; i < pintu.pintu_button.Length; i++) { int index = i; pintu.pintu_button[i].onClick.AddListener(() => pintu.ClickPinTu(index)); }
-            // the tower and its door stand in the level; the puzzle itself is opened from the level too (game 3)
-            pintu.fengshata_elementContent = Content("fengshata", null, new Vector3(-30, 9, 0));
-            pintu.fengshata_door[0].SetActive(false);
-            ElementContent entry = Content("entry_PinTu", null, new Vector3(-30, 12, 0));
-            entry.clickEvent = new UnityEngine.Events.UnityEvent();
-            entry.clickEvent.AddListener(() => MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(3));
-        },
-        ["TC_Game4_2_FengShaTa_DH"] = c =>
-        {
-            var ta = (TC_Game4_2_FengShaTa_DH)c;
-            ta.tongdao_button.onClick.AddListener(ta.Z_ClickTongDao);
-            OnClick(ta.dizhuan[0], ta.Z_ClickDiZhuan);
-            ta.dizhuan[1].SetActive(false);
-        },
+        ["TC_Game5_ShenFanGouXiang_DH"] = c => SFGXDials((TC_Game5_ShenFanGouXiang_DH)c),
+        ["TC_Game4_1_PinTu_DH"] = c => PinTuTiles((TC_Game4_1_PinTu_DH)c),
+        ["TC_Game4_2_FengShaTa_DH"] = c => FengShaTaFloor((TC_Game4_2_FengShaTa_DH)c),
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
         // the cat hiding in an item is its third child
         ["AT_IssueTask_JGJ_EMS"] = c => { foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Kids(item.MainObj.transform, 3); },
-        // a lamp per item, each with its lit picture as second child
-        ["AT_IssueTask_LHD_EMS"] = c =>
-        {
-            var lhd = (AT_IssueTask_LHD_EMS)c;
-            lhd.lights = Child("lights", c.transform, new Vector3(1.5f, 0, 0)).transform;
-            Kids(lhd.lights, lhd.ATelements.Count);
-            foreach (Transform lamp in lhd.lights) Kids(lamp, 2, typeof(SpriteRenderer));
-        },
+        ["AT_IssueTask_LHD_EMS"] = c => LHDLamps((AT_IssueTask_LHD_EMS)c),
         // the waiter carrying the teapot: its pictures without and with tea
         ["AT_IssueTask_CZTH_EMS"] = c => { var czth = (AT_IssueTask_CZTH_EMS)c; czth.aniObj = Child("aniObj", c.transform, new Vector3(1.5f, 0, 0)).transform; Kids(czth.aniObj, 2); },
-        ["TC_Game2_ZhangPeng2_DH"] = c =>
-        {
-            var tent = (TC_Game2_ZhangPeng2_DH)c;
-            tent.lazhuButton.onClick.AddListener(tent.Z_ClickLaZhu);
-            tent.baoxiang_button.onClick.AddListener(tent.Z_OpenBaoXiang);
-            tent.baoxiang[1].SetActive(false);
-            tent.baoxiang[2].SetActive(false);
-        },
-        // the jump dial (needle from left to right, the jump is good left of the mark) is its own object, hidden until the jumps
-        // start; the jumper's taps are the task's own (not the auto chat), its picture has an overlay child
-        ["AT_TaskBase_FHD_FHGZ"] = c =>
-        {
-            var fhd = (AT_TaskBase_FHD_FHGZ)c;
-            Transform dial = Child("dial", c.transform, new Vector3(3, 0, 0)).transform;
-            fhd.zhizhen = Child("zhizhen", dial, new Vector3(-2, 0, 0)).transform;
-            fhd.zhizhen_Tran = new[] { -2f, 2f, -1f }.Select(x => Child("mark", dial, new Vector3(x, 0, 0)).transform).ToArray();
-            dial.gameObject.SetActive(false);
-            foreach (GameObject post in fhd.zhedang_zhuzi) post.SetActive(false);
-            fhd.triggerEle.chatStr = NpcLine;
-            fhd.triggerEle.isAutoInitChat = false;
-            Kids(fhd.triggerEle.ElementContent.transform, 1);
-        },
-        ["TC_Game4_3_DiGong_DH"] = c =>
-        {
-            var gong = (TC_Game4_3_DiGong_DH)c;
-            for (int i = 0; i < 6; i++) { int index = i; gong.jingwen_buttons[i].onClick.AddListener(() => gong.Z_ClickJingWen(index)); }
-        },
+        ["TC_Game2_ZhangPeng2_DH"] = c => ZhangPeng2Candle((TC_Game2_ZhangPeng2_DH)c),
+        ["AT_TaskBase_FHD_FHGZ"] = c => FHDDial((AT_TaskBase_FHD_FHGZ)c),
+        ["TC_Game4_3_DiGong_DH"] = c => DiGongScriptures((TC_Game4_3_DiGong_DH)c),
         ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton, hidden: true),
-        ["TC_Game0_GJT_DALSAVEX"] = c =>
-        {
-            var gjt = (TC_Game0_GJT_DALSAVEX)c;
-            OnClick(gjt.skipButton.gameObject, gjt.OnClickSkipButton, hidden: true);
-            // the plate stand is in the level, beside the plate task (slot 8), not in the pop-up
-            gjt.elementContent_guanjingtai = Content("guanjingtai", null, new Vector3(5.5f, 6, 0));
-            for (int i = 0; i < 6; i++) { int index = i; gjt.sixButtons[i].onClick.AddListener(() => gjt.Z_ClickPanZi(index)); }
-        },
+        ["TC_Game0_GJT_DALSAVEX"] = c => GJTPlates((TC_Game0_GJT_DALSAVEX)c),
         ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton, hidden: true),
     };
 
