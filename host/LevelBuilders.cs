@@ -164,6 +164,8 @@ public static partial class Builders
         ["TC_Game4_1_PinTu_DH"] = c => PinTuTiles((TC_Game4_1_PinTu_DH)c),
         ["TC_Game4_2_FengShaTa_DH"] = c => FengShaTaFloor((TC_Game4_2_FengShaTa_DH)c),
         ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        // the dark lattice slides within its own frame
+        ["AT_IssueTask_FJQB_EMS"] = c => ((AT_IssueTask_FJQB_EMS)c).lattice = Child("lattice", Child("latticeFrame", c.transform, new Vector3(1.5f, 0, 0)).transform, Vector3.zero).transform,
         // the cat hiding in an item is its third child
         ["AT_IssueTask_JGJ_EMS"] = c => { foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Kids(item.MainObj.transform, 3); },
         ["AT_IssueTask_LHD_EMS"] = c => LHDLamps((AT_IssueTask_LHD_EMS)c),

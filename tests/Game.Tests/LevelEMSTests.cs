@@ -205,4 +205,21 @@ public class LevelEMSTests : GameTest
         CollectReward(task);
         NoErrors();
     }
+
+    [Fact]
+    public void OnceTheDarkLatticesSouvenirIsCollectedItsSwitchSlidesTheLatticeUpAndDown()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_FJQB_EMS>();
+        Assert.False(task.lattice.parent.gameObject.activeSelf);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID]);
+        Tap(task.latticeSwitch, 0.5f);
+        Assert.Equal(0.6f, task.lattice.localPosition.y, 3);
+        Tap(task.latticeSwitch, 0.5f);
+        Assert.Equal(0f, task.lattice.localPosition.y, 3);
+        NoErrors();
+    }
 }
