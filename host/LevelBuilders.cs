@@ -37,13 +37,14 @@ public static partial class Builders
     /// <summary>Achievement ids that the game's code reads for a task (its own souvenir slot), where the class name has no number.</summary>
     static readonly Dictionary<string, int> KnownAchievementIds = new Dictionary<string, int>
     {
-        ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10,
+        ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10, ["AT_IssueTask_ZLYYY_BJ"] = 12,
         ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
-        ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14,
+        ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14, ["AT_IssueTask_XJJZ_EMS"] = 6,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
         ["AT_BaseTask_LSHY_TT"] = 2, ["AT_BaseTask_GHS_TT"] = 6, ["AT_IssueTask_ZZBX_TT"] = 13, ["AT_IssueTask_RCZB_TWG"] = 13, ["AT_IssueTask_LWY_TWG"] = 14,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14,
         ["AT_TaskBase_ShiKu_DH"] = 2, ["AT_TaskBase_SFGX_DH"] = 12, ["AT_TaskBase_DFZ_DH"] = 14,
+        ["AT_IssueTask_BX_DALSAVEX"] = 11, ["AT_IssueTask_NGG_DALSAVEX"] = 6, ["AT_IssueTask_TSC_DALSAVEX"] = 13, ["AT_IssueTask_MDC_DALSAVEX"] = 8, ["AT_IssueTask_FSS_DH"] = 8, ["AT_TaskBase_QL_DH"] = 5,
         ["AT_TaskBase_FHD_FHGZ"] = 2, ["AT_TaskBase_LFHP_FHGZ"] = 11,
         ["AT_TaskBase_SCBGL_HZ"] = 6,
         ["AT_IssueTask_HPJB_YCL"] = 13,
@@ -69,6 +70,7 @@ public static partial class Builders
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_Issue_SheXiang"] = 8, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_LMKZT_NX"] = 8, ["AT_Issue_RZZS_MELSATOR"] = 5, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
+        ["AT_IssueTask_NGG_DALSAVEX"] = 4, ["AT_IssueTask_XMM_EMS"] = 4, ["AT_IssueTask_CZTH_EMS"] = 4, ["AT_IssueTask_JGJ_EMS"] = 4,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
         ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4, ["AT_IssueTask_ZZWW_TT"] = 9,
     };
@@ -77,7 +79,15 @@ public static partial class Builders
     static readonly Dictionary<string, int> ListLengths = new Dictionary<string, int>
     {
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
-        ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
+        ["TC_Game5_ShenFanGouXiang_DH.nums1"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums2"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums3"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums4"] = 10,
+        ["TC_Game4_3_DiGong_DH.jingwen_buttons"] = 6, ["TC_Game4_3_DiGong_DH.jingwen_liang"] = 6, ["TC_Game4_3_DiGong_DH.tieshuiImages"] = 2, ["TC_Game4_3_DiGong_DH.jiguangImages"] = 4,
+        ["TC_Game4_2_FengShaTa_DH.dizhuan"] = 2, ["TC_Game4_1_PinTu_DH.fengshata_door"] = 2,
+        ["TC_Game6_DengShen_DH.first_buttons"] = 3, ["TC_Game6_DengShen_DH.second_buttons"] = 2, ["TC_Game6_DengShen_DH.thirdly_buttons"] = 2,
+        ["TC_Game0_TST_BJ.paopaoBtn_high"] = 5, ["TC_Game0_TST_BJ.paopaoBtn_low"] = 5, ["TC_Game0_TST_BJ.daiding"] = 5, ["TC_Game0_TST_BJ.tiaowan"] = 5,
+        ["TC_Game0_TST_BJ.tiaotai_high"] = 5, ["TC_Game0_TST_BJ.tiaotai_low"] = 5, ["TC_Game0_TST_BJ.rushui_high"] = 5, ["TC_Game0_TST_BJ.rushui_low"] = 5,
+        ["TC_Game0_TST_BJ.scoreImage"] = 5, ["TC_Game0_TST_BJ.scoreSprites"] = 10, ["TC_Game0_TST_BJ.paopao"] = 2, ["TC_Game0_TST_BJ.tiaotaichufa"] = 2,
+        ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9, ["TC_Game0_GJT_DALSAVEX.sixTran"] = 6, ["TC_Game0_GJT_DALSAVEX.sixButtons"] = 6,
+        ["AT_IssueTask_BX_DALSAVEX.taijitu"] = 4, ["AT_IssueTask_BX_DALSAVEX.taijitu2"] = 6,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
         ["AT_IssueTask_HD_NMG.sheep_group"] = 20,
         ["TC_Game6_JMMO_NX.xiantouImg"] = 8, ["TC_Game6_JMMO_NX.blueLines"] = 8, ["TC_Game6_JMMO_NX.greenLines"] = 8, ["TC_Game6_JMMO_NX.yellowLines"] = 8,
@@ -96,7 +106,7 @@ public static partial class Builders
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
-        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
+        ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
@@ -112,6 +122,8 @@ public static partial class Builders
         ["AT_Game2_GHS_TT.stones"] = 6, ["AT_Game1_DMCH_TT.point_btns"] = 18, ["AT_Game1_DMCH_TT.tranform_lines"] = 28,
         ["AT_IssueTask_SGAJG_SD.ATelements"] = 5,
         ["AT_IssueTask_SHHH_BJ.ATelements"] = 6, ["AT_IssueTask_SHHH_BJ.huo_small"] = 6,
+        ["Game0_JQMD_GD.answer"] = 6, ["Game0_JQMD_GD.sprites"] = 10, ["Game1_DWQJD_GD.xPos"] = 6, ["Game1_DWQJD_GD.yPos"] = 6,
+        ["Game2_WYJMX_GD.image_Items"] = 8, ["Game2_WYJMX_GD.sprite_Qiu"] = 8, ["Game2_WYJMX_GD.balls"] = 2,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
     };
 
@@ -158,8 +170,9 @@ public static partial class Builders
             var task = (AT_IssueTask_YKZ_FHGZ)c;
             task.paopao = Content("paopao", c.transform, new Vector3(1.5f, -3, 0)).transform;
             task.maomao = Element<ChatElement>("maomao", c.transform, new Vector3(1.5f, -6, 0)).transform;
+            YKZTourists(task);
         },
-        ["AT_IssueTask_FC_DALSAVEX"] = c => { foreach (Transform t in ((AT_IssueTask_FC_DALSAVEX)c).nineTran) Have(t, typeof(ElementContent)); },
+        ["AT_IssueTask_FC_DALSAVEX"] = c => FCTiles((AT_IssueTask_FC_DALSAVEX)c),
         ["AT_TaskBase_LFHP_FHGZ"] = c => { foreach (Transform t in ((AT_TaskBase_LFHP_FHGZ)c).jian) Have(t, typeof(ElementContent)); },
         ["TC_Game2_JSZ_YN"] = c => JSZ_YN((TC_Game2_JSZ_YN)c), ["TC_Game3_BZX_YN"] = c => BZX_YN((TC_Game3_BZX_YN)c), ["TC_Game4_TD_YN"] = c => TD_YN((TC_Game4_TD_YN)c),
         ["AT_IssueTask_ZJ_TT"] = c => { var dogs = ((AT_IssueTask_ZJ_TT)c).otherDogs = Child("otherDogs", c.transform, new Vector3(-1.5f, 3, 0)).transform; Element<AT_TaskItem_TT>("dog", dogs, Vector3.zero).chatStr = NpcLine; },
@@ -186,6 +199,36 @@ public static partial class Builders
         ["AT_Base_XiZangBiYanHu"] = XiZangBiYanHu_XZ,
         ["TC_Game3_HeTu_MELSATOR"] = HeTu_MELSATOR, ["TC_Game4_LongJiao_MELSATOR"] = LongJiao_MELSATOR, ["TC_Game0_QuLuo_MELSATOR"] = QuLuo_MELSATOR, ["TC_Game2_ZhanQi_MELSATOR"] = ZhanQi_MELSATOR,
         ["AT_Issue_SGXR_MELSATOR"] = SGXR_MELSATOR, ["AT_Issue_BS_MELSATOR"] = BS_MELSATOR, ["AT_Issue_RZZS_MELSATOR"] = RZZS_MELSATOR, ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR,
+        ["Game0_Answer_JQMD_GD"] = c => ((Game0_Answer_JQMD_GD)c).btn_Click = Btn("btn_Click", c.transform),
+        ["Game2_Ball_WYJMX_GD"] = c => ((Game2_Ball_WYJMX_GD)c).btn_Ball = Btn("btn_Ball", c.transform),
+        ["Game1_Point_DWQJD_GD"] = c => { var p = (Game1_Point_DWQJD_GD)c; p.btn_Click = Btn("btn_Click", c.transform); p.rect_Pos = (RectTransform)p.btn_Click.transform; },
+        // the skip buttons of the pop-ups, wired to their handlers as in the scenes
+        ["Game0_JQMD_GD"] = c => OnClick(((Game0_JQMD_GD)c).obj_Skip, ((Game0_JQMD_GD)c).Z_BtnClick_Skip),
+        ["Game1_DWQJD_GD"] = c => OnClick(((Game1_DWQJD_GD)c).skipBtn, ((Game1_DWQJD_GD)c).Z_BtnCLick_SkipGame),
+        ["TC_Game0_TST_BJ"] = c => WireTST((TC_Game0_TST_BJ)c),
+        ["AT_IssueTask_ZLYYY_BJ"] = c => PanelEntry(c, "entry_NC", 1),
+        // the decoys (three ducks, four fake scissors) say a line when tapped (a chat element's box is on only with a line)
+        ["AT_IssueTask_XBY_FHGZ"] = c => { foreach (AT_TaskItem_XBY_FHGZ duck in ((AT_IssueTask_XBY_FHGZ)c).yazi) duck.chatStr = NpcLine; },
+        ["AT_IssueTask_BX_DALSAVEX"] = c => BXBuckets((AT_IssueTask_BX_DALSAVEX)c),
+        ["AT_IssueTask_NGG_DALSAVEX"] = c => NGGStanding((AT_IssueTask_NGG_DALSAVEX)c),
+        ["AT_IssueTask_WMZJD_BJ"] = c => { foreach (AT_TaskItem fake in ((AT_IssueTask_WMZJD_BJ)c).fadeScissor) fake.chatStr = NpcLine; },
+        ["TC_Game5_ShenFanGouXiang_DH"] = c => SFGXDials((TC_Game5_ShenFanGouXiang_DH)c),
+        ["TC_Game4_1_PinTu_DH"] = c => PinTuTiles((TC_Game4_1_PinTu_DH)c),
+        ["TC_Game4_2_FengShaTa_DH"] = c => FengShaTaFloor((TC_Game4_2_FengShaTa_DH)c),
+        ["TC_Game6_DengShen_DH"] = c => WireDengShen((TC_Game6_DengShen_DH)c),
+        // the dark lattice slides within its own frame
+        ["AT_IssueTask_FJQB_EMS"] = c => ((AT_IssueTask_FJQB_EMS)c).lattice = Child("lattice", Child("latticeFrame", c.transform, new Vector3(1.5f, 0, 0)).transform, Vector3.zero).transform,
+        // the cat hiding in an item is its third child
+        ["AT_IssueTask_JGJ_EMS"] = c => { foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Kids(item.MainObj.transform, 3); },
+        ["AT_IssueTask_LHD_EMS"] = c => LHDLamps((AT_IssueTask_LHD_EMS)c),
+        // the waiter carrying the teapot: its pictures without and with tea
+        ["AT_IssueTask_CZTH_EMS"] = c => { var czth = (AT_IssueTask_CZTH_EMS)c; czth.aniObj = Child("aniObj", c.transform, new Vector3(1.5f, 0, 0)).transform; Kids(czth.aniObj, 2); },
+        ["TC_Game2_ZhangPeng2_DH"] = c => ZhangPeng2Candle((TC_Game2_ZhangPeng2_DH)c),
+        ["AT_TaskBase_FHD_FHGZ"] = c => FHDDial((AT_TaskBase_FHD_FHGZ)c),
+        ["TC_Game4_3_DiGong_DH"] = c => DiGongScriptures((TC_Game4_3_DiGong_DH)c),
+        ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton, hidden: true),
+        ["TC_Game0_GJT_DALSAVEX"] = c => GJTPlates((TC_Game0_GJT_DALSAVEX)c),
+        ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton, hidden: true),
     };
 
     /// <summary>The object at that path below the component (made where missing), with the given components.</summary>
@@ -622,6 +665,7 @@ public static partial class Builders
         }
         // what the level's own achievement manager names (NX: the two alternative triggers)
         SetFields(at, typeof(ATBaseMananger), 2, world.transform, new Placer(new Vector3(-32, 0, 0)));
+        if (LevelParts.TryGetValue(code, out Action<Transform> parts)) parts(world.transform);
     }
 
     /// <summary>Characters per level, with chat ids 0 and up; the talking decoration has the next id.</summary>
@@ -723,7 +767,7 @@ public static partial class Builders
         foreach (Type t in types)
         {
             Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_|(?:AT_)?Game)(\d+)");
-            int id = PanelIds.TryGetValue(t.Name, out int known) ? known : m.Success ? int.Parse(m.Groups[1].Value) : -1;
+            int id = PanelIds.TryGetValue(t.Name, out int known) || GamePanelIds.TryGetValue(t.Name, out known) ? known : m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
             if (games[id] == null) games[id] = GamePanel(t, parent);

@@ -1,0 +1,245 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>DALSAVEX (city 7): the chest code, the plates and the two alternating tasks of slots 10 and 11.</summary>
+public class LevelDALSAVEXTests : GameTest
+{
+    const int City = 7;
+    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
+    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
+
+    static void Tap(Component c, float seconds = 0.5f)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.05f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
+
+    /// <summary>The success pop-up ends, the "done" window closes (as its button does), and the reward beside the character is tapped.</summary>
+    static void CollectReward(AT_IssueTask task)
+    {
+        StandIn.Run(4);
+        Of<SucTellTC>().CloseWindow();
+        StandIn.Run(1);
+        Tap(task.finishElement.ElementContent, 1);
+        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
+    }
+
+    [Fact]
+    public void TheBannerShowsTheCodeAndTheCodeOpensTheChestWhichCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
+        Take(task);
+        Tap(task.elementContent_mima);
+        Assert.True(task.tiaofu[1].activeSelf);
+        Assert.False(task.elementContent_mima.gameObject.activeSelf);
+        Tap(task.elementContent_baoxiang);
+        var game = task.tC_Game2_TSC_DALSAVEX;
+        Assert.True(game.isInOpen);
+        for (int i = 0; i < game.numButtons.Length; i++)
+            for (int n = 0; n < game.password[i]; n++) Press(game.numButtons[i]);
+        Assert.Equal("3", game.numTexts[3].text);
+        StandIn.Run(4);
+        Assert.False(game.isInOpen);
+        Assert.True(task.baoxiang[1].activeSelf);
+        CollectReward(task);
+        Assert.False(task.baoxiang[2].activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheChestSkippedByAnAdOpensIt()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        Take(task);
+        Tap(task.elementContent_baoxiang);
+        Press(task.tC_Game2_TSC_DALSAVEX.skipButton, 4.5f);
+        Assert.True(task.baoxiang[1].activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void WhenTheChestTimeRunsOutThePopUpClosesAndTheChestCanNoLongerBeOpened()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        task.finishTime = 1;
+        Take(task);
+        Tap(task.elementContent_baoxiang, 1.5f);
+        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        StandIn.Run(1);
+        Assert.False(task.tC_Game2_TSC_DALSAVEX.isInOpen);
+        Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
+        Assert.False(task.tC_Game2_TSC_DALSAVEX.skipButton.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePlatesSkippedByAnAdAreSetRightAndCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_MDC_DALSAVEX>();
+        var game = task.tC_Game0_GJT_DALSAVEX;
+        Assert.False(game.sixButtons[0].interactable);
+        Tap(game.elementContent_guanjingtai);
+        Assert.False(game.skipButton.gameObject.activeInHierarchy);
+        Click(game.obj_Close.name, 0.5f);
+        Take(task);
+        Assert.True(game.sixButtons[0].interactable);
+        Tap(game.elementContent_guanjingtai);
+        Press(game.skipButton, 3.5f);
+        Assert.False(game.sixButtons[0].interactable);
+        Assert.False(game.obj_Close.GetComponent<Button>().interactable);
+        CollectReward(task);
+        Assert.True(game.obj_Close.GetComponent<Button>().interactable);
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(true, false)]
+    [InlineData(false, true)]
+    public void OfSlots10And11OnlyTheOneWhoseSouvenirIsMissingIsInTheLevel(bool got10, bool got11)
+    {
+        EnterCity(City, s => { s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = got10; s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[11] = got11; });
+        Assert.Equal(!got10, Of<AT_IssueTask_FC_DALSAVEX>() != null);
+        Assert.Equal(!got11, Of<AT_IssueTask_BX_DALSAVEX>() != null);
+        NoErrors();
+    }
+
+    /// <summary>Closes the fail pop-up as its close prompt does (not wired on this branch).</summary>
+    static void CloseFail(float seconds = 0.6f)
+    {
+        Of<ChallangeFailTC>().CloseWindw();
+        StandIn.Run(seconds);
+    }
+
+    static void Paint(AT_IssueTask_BX_DALSAVEX task, params int[] buckets)
+    {
+        foreach (int b in buckets) Tap(task.elementContents_youqitong[b], 0.1f);
+    }
+
+    [Fact]
+    public void TheTaijiIsPaintedGreenThenPurpleThenBackToBlackAndCompletesTheTask()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = true);
+        var task = Of<AT_IssueTask_BX_DALSAVEX>();
+        Take(task);
+        Paint(task, 1, 2);
+        Assert.True(task.taijitu[0].activeSelf);
+        Tap(task.ele_Reset);
+        Paint(task, 0, 2);
+        Assert.True(task.taijitu[1].activeSelf);
+        Tap(task.ele_Reset);
+        Paint(task, 0, 1, 2);
+        Assert.True(task.taijitu[3].activeSelf);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongPairOfPaintsFailsTheRoundAndARetryBoughtWithAnAdStartsAgain()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = true);
+        var task = Of<AT_IssueTask_BX_DALSAVEX>();
+        Take(task);
+        Paint(task, 0, 1);
+        StandIn.Run(2.5f);
+        CloseFail();
+        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        StandIn.Run(1);
+        Assert.False(task.taijitu[2].activeSelf);
+        Paint(task, 1, 2);
+        Assert.True(task.ele_Reset.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EachPersonFoundStandsUpAndTheFourCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_NGG_DALSAVEX>();
+        Take(task);
+        foreach (AT_TaskItem person in task.ATelements) Tap(person.ElementContent, 0.4f);
+        Assert.All(task.fourPersons_stand, p => Assert.True(p.activeSelf));
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheDriftingCloudTappedGivesItsSouvenir()
+    {
+        EnterCity(City);
+        var task = Of<AT_TaskBase_QCXY_DALSAVEX>();
+        Tap(task.elementContent, 1);
+        Assert.True(Souvenirs[14]);
+        Assert.False(task.caiyun.gameObject.activeSelf);
+        NoErrors();
+    }
+    /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
+    [Theory]
+    [InlineData("AT_IssueTask_HH_DALSAVEX")]
+    [InlineData("AT_IssueTask_MHY_DALSAVEX")]
+    [InlineData("AT_IssueTask_TXS_DALSAVEX")]
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
+    {
+        EnterCity(City);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
+        Take(task);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheNineTilesSwappedBackInOrderCompleteTheTask()
+    {
+        EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[11] = true);
+        var task = Of<AT_IssueTask_FC_DALSAVEX>();
+        Take(task);
+        // the tiles were placed one above the other in order before the shuffle
+        float[] home = task.nineTran.Select(t => t.localPosition.y).OrderBy(y => y).ToArray();
+        for (int i = 0; i < 9; i++)
+        {
+            if (task.nineTran[i].localPosition.y == home[i]) continue;
+            int j = System.Array.FindIndex(task.nineTran, t => t.localPosition.y == home[i]);
+            Tap(task.nineTran[i], 0.05f);
+            Tap(task.nineTran[j], 0.05f);
+        }
+        CollectReward(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePlatesSwappedBackInOrderCompleteThePlateTask()
+    {
+        EnterCity(City);
+        var task = Of<AT_IssueTask_MDC_DALSAVEX>();
+        var game = task.tC_Game0_GJT_DALSAVEX;
+        Take(task);
+        Tap(game.elementContent_guanjingtai);
+        float[] home = game.sixTran.Select(t => t.localPosition.y).OrderBy(y => y).ToArray();
+        for (int i = 0; i < 6; i++)
+        {
+            if (game.sixTran[i].localPosition.y == home[i]) continue;
+            int j = System.Array.FindIndex(game.sixTran, t => t.localPosition.y == home[i]);
+            Press(game.sixButtons[i]);
+            Press(game.sixButtons[j]);
+        }
+        Assert.False(game.sixButtons[0].interactable);
+        Assert.False(game.skipButton.gameObject.activeSelf);
+        CollectReward(task);
+        NoErrors();
+    }
+}
