@@ -106,16 +106,8 @@ public static partial class Builders
                 Have(item, typeof(Animation));
             }
         },
-        // the maze data asset of the pop-up is not in src/Data: an open maze of its size (12 rows of 17 cells, no walls)
-        ["TC_Game2_YYHS_SD"] = c =>
-        {
-            Level_SD_Data data = ScriptableObject.CreateInstance<Level_SD_Data>();
-            data.level_YYHS_SD = new Level_YYHS_SD
-            {
-                yyhsCFG = Enumerable.Range(0, 12).Select(_ => new YYHSCFG_SD { state = Enumerable.Repeat(0, 17).ToList() }).ToList()
-            };
-            ((TC_Game2_YYHS_SD)c).level_SD_Data = data;
-        },
+        ["TC_Game2_YYHS_SD"] = c => ((TC_Game2_YYHS_SD)c).level_SD_Data = DataAsset<Level_SD_Data>("Level_SD_Data"),
+        ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_IssueTask_HD_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

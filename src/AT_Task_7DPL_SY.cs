@@ -95,4 +95,9 @@ public class AT_Task_7DPL_SY : AT_TaskBase
 
 
     }
+
+    private void OnDestroy()
+    {
+        seq.Kill();
+    }
 }
