@@ -63,7 +63,7 @@ public static partial class Builders
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
-        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4, ["AT_IssueTask_LCP_SH"] = 6,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -106,7 +106,10 @@ public static partial class Builders
                 Have(item, typeof(Animation));
             }
         },
-        ["TC_Game2_YYHS_SD"] = c => ((TC_Game2_YYHS_SD)c).level_SD_Data = DataAsset<Level_SD_Data>("Level_SD_Data"),
+        ["TC_Game2_YYHS_SD"] = c => YyhsMaze((TC_Game2_YYHS_SD)c),
+        ["AT_IssueTask_YYHS_SD"] = c => OpensPanel(((AT_IssueTask_YYHS_SD)c).elementContent, 2),
+        ["AT_IssueTask_JDJZ_SD"] = c => JdjzTask((AT_IssueTask_JDJZ_SD)c),
+        ["TC_Game0_JDJZ_SD"] = c => JdjzTiles((TC_Game0_JDJZ_SD)c),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_IssueTask_HD_NMG"] = c =>
         {

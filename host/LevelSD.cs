@@ -1,8 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
-/// <summary>SD: the data asset the YYHS maze pop-up references.</summary>
+/// <summary>SD: the data asset the YYHS maze pop-up references, the openers of its pop-ups and the JDJZ puzzle's tiles.</summary>
 public static partial class Builders
 {
     /// <summary>A data asset a scene references, read from Data/&lt;name&gt;.json as the build ships it.</summary>
@@ -11,5 +12,43 @@ public static partial class Builders
         var asset = (T)JsonUtility.FromJson(File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Data", name + ".json")), typeof(T));
         asset.name = name;
         return asset;
+    }
+
+    /// <summary>
+    /// A world object whose click opens the level's mini-game pop-up of that id (OpenTC_SD.Z_Open in its click event);
+    /// its box is off until the task turns it on.
+    /// </summary>
+    static void OpensPanel(ElementContent opener, int gameId)
+    {
+        opener.GetComponent<BoxCollider2D>().enabled = false;
+        OpenTC_SD open = opener.gameObject.AddComponent<OpenTC_SD>();
+        opener.clickEvent = opener.clickEvent ?? new UnityEngine.Events.UnityEvent();
+        opener.clickEvent.AddListener(() => open.Z_Open(gameId));
+    }
+
+    /// <summary>The JDJZ puzzle's four tiles, clickable, in a row.</summary>
+    static void JdjzTiles(TC_Game0_JDJZ_SD panel) =>
+        panel.box = Enumerable.Range(0, 4).Select(i =>
+        {
+            GameObject go = Add("box" + i, panel.main.transform, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(AT_TaskBox_JDJZ_SD));
+            go.transform.localPosition = new Vector3(2 * i, 40, 0);
+            return go.GetComponent<AT_TaskBox_JDJZ_SD>();
+        }).ToArray();
+
+    /// <summary>The maze pop-up: its data asset and its four arrow buttons.</summary>
+    static void YyhsMaze(TC_Game2_YYHS_SD panel)
+    {
+        panel.level_SD_Data = DataAsset<Level_SD_Data>("Level_SD_Data");
+        Btn("btn_Up", panel.main.transform).onClick.AddListener(panel.Z_UP);
+        Btn("btn_Down", panel.main.transform).onClick.AddListener(panel.Z_DOWN);
+        Btn("btn_Left", panel.main.transform).onClick.AddListener(panel.Z_LEFT);
+        Btn("btn_Right", panel.main.transform).onClick.AddListener(panel.Z_RIGHT);
+    }
+
+    /// <summary>The JDJZ task: its pop-up's opener, and the pop-up's (hidden in the inspector) link back to it.</summary>
+    static void JdjzTask(AT_IssueTask_JDJZ_SD task)
+    {
+        OpensPanel(task.elementContent, 0);
+        UnityEngine.Object.FindObjectOfType<TC_Game0_JDJZ_SD>().aT_IssueTask_JDJZ_SD = task;
     }
 }

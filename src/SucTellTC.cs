@@ -49,10 +49,10 @@ public class SucTellTC : MonoBehaviour
 
 	public void CloseWindow()
 	{
-		// Each queued ID must resolve to an AT_IssueTask; any other result fails the cast.
+		// Only an AT_IssueTask shows a reward panel; other tasks show their reward where they end.
 		for (int i = 0; i < souIDList.Count; i++)
 		{
-			(MonoSingleton<LevelSceneMananger>.Instance.BaseIDGetAT(souIDList[i]) as AT_IssueTask).AfterTellFinishShowRewardPanel();
+			(MonoSingleton<LevelSceneMananger>.Instance.BaseIDGetAT(souIDList[i]) as AT_IssueTask)?.AfterTellFinishShowRewardPanel();
 		}
 		// Cleared so a later close does not show the same rewards again.
 		souIDList.Clear();

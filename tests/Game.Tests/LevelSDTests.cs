@@ -1,0 +1,104 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>SD's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelSDTests : GameTest
+{
+    const int SD = 12;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    /// <summary>Closes the success notice and takes the reward: the souvenir is in the save.</summary>
+    static void CollectSouvenir(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao");
+        Tap(task.finishElement);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID]);
+    }
+
+    static void Press(string button, int times = 1)
+    {
+        for (int i = 0; i < times; i++) Assert.True(StandIn.Click(Find("TC_Game2_YYHS_SD/main/" + button)));
+    }
+
+    [Fact]
+    public void TheMazeIsWalkedFromItsDataToItsExitAroundItsWall()
+    {
+        EnterCity(SD);
+        AT_IssueTask_YYHS_SD task = Get<AT_IssueTask_YYHS_SD>();
+        TC_Game2_YYHS_SD maze = Get<TC_Game2_YYHS_SD>();
+        StandIn.Tap(task.elementContent.gameObject);
+        StandIn.Run(1);
+        Assert.False(maze.main.activeInHierarchy);
+        Tap(task.triggerEle, 3);
+        Tap(task.elementContent);
+        Assert.True(maze.main.activeInHierarchy);
+
+        Vector2 start = maze.player.anchoredPosition;
+        Press("btn_Left");
+        Press("btn_Right", 8);
+        Vector2 atWall = maze.player.anchoredPosition;
+        Assert.Equal(start + new Vector2(8 * 38, 0), atWall);
+        Press("btn_Right");
+        Assert.Equal(atWall, maze.player.anchoredPosition);
+        Press("btn_Up", 5);
+        Press("btn_Right");
+        Press("btn_Down", 7);
+        Press("btn_Right", 6);
+        StandIn.Run(3);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Press("btn_Right");
+        StandIn.Run(4);
+        Assert.False(maze.main.activeInHierarchy);
+        Assert.True(task.yuhe.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheMazeIsSkippedByAWatchedAd()
+    {
+        EnterCity(SD);
+        AT_IssueTask_YYHS_SD task = Get<AT_IssueTask_YYHS_SD>();
+        TC_Game2_YYHS_SD maze = Get<TC_Game2_YYHS_SD>();
+        Tap(task.triggerEle, 3);
+        Tap(task.elementContent);
+        Click("TC_Game2_YYHS_SD/main/btn_Skip", 4);
+        Assert.False(maze.main.activeInHierarchy);
+        Assert.Equal(maze.yuhe.anchoredPosition, maze.player.anchoredPosition);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheTilePuzzleIsSolvedBySwappingItsTilesBack()
+    {
+        EnterCity(SD);
+        AT_IssueTask_JDJZ_SD task = Get<AT_IssueTask_JDJZ_SD>();
+        TC_Game0_JDJZ_SD puzzle = Get<TC_Game0_JDJZ_SD>();
+        Tap(task.triggerEle, 3);
+        Tap(task.elementContent);
+        Assert.True(puzzle.main.activeInHierarchy);
+        AT_TaskBox_JDJZ_SD[] tiles = puzzle.box;
+        for (int place = 0; place < tiles.Length; place++)
+        {
+            AT_TaskBox_JDJZ_SD wrong = tiles.FirstOrDefault(t => t.index != tiles.ToList().IndexOf(t));
+            if (wrong == null) break;
+            AT_TaskBox_JDJZ_SD other = tiles[wrong.index];
+            Tap(wrong, 0.1f);
+            Tap(other, 0.1f);
+        }
+        StandIn.Run(4);
+        Assert.False(puzzle.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+}
