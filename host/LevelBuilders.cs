@@ -77,7 +77,7 @@ public static partial class Builders
         ["TC_Game1_DJJ_HZ.nums"] = 50,
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
-        ["TC_Game3_SHYD_SH.btnSpr"] = 5,
+        ["TC_Game3_SHYD_SH.btnSpr"] = 5, ["TC_Game1_SHRX_SH.btns"] = 10,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,

@@ -1,0 +1,111 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>SH's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelSHTests : GameTest
+{
+    const int SH = 13;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    static void CollectSouvenir(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao");
+        Tap(task.finishElement);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID]);
+    }
+
+    /// <summary>The fail pop-up closed: the task is given up and its slot is free, with no souvenir.</summary>
+    static void Failed(AT_IssueTask task)
+    {
+        StandIn.Run(2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Assert.False(Save.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID]);
+    }
+
+    [Fact]
+    public void TheRecordPlayerPlaysItsNotesInOrderOrFailsOnAWrongOne()
+    {
+        EnterCity(SH);
+        AT_IssueTask_LCP_SH task = Get<AT_IssueTask_LCP_SH>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        Assert.True(task.CJ.activeInHierarchy);
+        Tap(task.triggerBox, 3);
+        foreach (int note in new[] { 2, 3, 1, 4 }) Tap(task.ATelements[note], 0.2f);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Tap(task.ATelements[5], 2);
+        CollectSouvenir(task);
+
+        EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_LCP_SH>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        Tap(task.triggerBox, 3);
+        Tap(task.ATelements[2], 0.2f);
+        Tap(task.ATelements[1], 0.2f);
+        Failed(task);
+        NoErrors();
+    }
+
+    static void Dial(string keys)
+    {
+        foreach (char k in keys) Assert.True(StandIn.Click(Find("TC_Game1_SHRX_SH/main/btns" + k)));
+        Assert.True(StandIn.Click(Find("TC_Game1_SHRX_SH/main/btns9")));
+        StandIn.Run(1);
+    }
+
+    [Fact]
+    public void ThePhoneIsDialledWithItsNumberOrTheTaskFails()
+    {
+        EnterCity(SH);
+        AT_IssueTask_SHRX_SH task = Get<AT_IssueTask_SHRX_SH>();
+        TC_Game1_SHRX_SH phone = Get<TC_Game1_SHRX_SH>();
+        Tap(task.triggerEle, 4);
+        Assert.True(phone.main.activeInHierarchy);
+        Dial("1234567");
+        Failed(task);
+        Assert.False(phone.main.activeInHierarchy);
+
+        EnterCity(SH);
+        task = Get<AT_IssueTask_SHRX_SH>();
+        phone = Get<TC_Game1_SHRX_SH>();
+        Tap(task.triggerEle, 4);
+        Assert.True(StandIn.Click(Find("TC_Game1_SHRX_SH/main/btns0")));
+        Assert.True(StandIn.Click(Find("TC_Game1_SHRX_SH/main/exitBtn")));
+        Dial("12345678");
+        Assert.Equal("12345678", phone.txt.text);
+        Assert.False(phone.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheDialsAreTurnedToTheirNumber()
+    {
+        EnterCity(SH);
+        AT_IssueTask_YLYMP_SH task = Get<AT_IssueTask_YLYMP_SH>();
+        TC_Game0_YLYMP_SH panel = Get<TC_Game0_YLYMP_SH>();
+        Tap(task.triggerEle, 4);
+        int[] turns = { 4, 8, 6, 3, 2, 3 };
+        for (int d = 0; d < turns.Length; d++)
+            for (int i = 0; i < turns[d] + (d == 0 ? 10 : 0); i++)
+            {
+                Assert.True(panel.main.activeInHierarchy);
+                Assert.True(StandIn.Click(panel.btns[d].gameObject));
+            }
+        Assert.Equal(panel.figureSpr[2], panel.btns[5].image.sprite);
+        StandIn.Run(1);
+        Assert.False(panel.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+}
