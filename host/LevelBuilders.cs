@@ -63,7 +63,8 @@ public static partial class Builders
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
-        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4, ["AT_IssueTask_LCP_SH"] = 6,
+        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+        ["AT_IssueTask_LCP_SH"] = 6,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -77,7 +78,8 @@ public static partial class Builders
         ["TC_Game1_DJJ_HZ.nums"] = 50,
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
-        ["TC_Game3_SHYD_SH.btnSpr"] = 5, ["TC_Game1_SHRX_SH.btns"] = 10,
+        ["TC_Game3_SHYD_SH.btnSpr"] = 5,
+        ["TC_Game1_SHRX_SH.btns"] = 10, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
@@ -111,6 +113,7 @@ public static partial class Builders
         ["AT_IssueTask_JDJZ_SD"] = c => JdjzTask((AT_IssueTask_JDJZ_SD)c),
         ["TC_Game0_JDJZ_SD"] = c => JdjzTiles((TC_Game0_JDJZ_SD)c),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
+        ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         ["AT_IssueTask_HD_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

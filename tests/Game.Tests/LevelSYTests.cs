@@ -1,0 +1,78 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>SY's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelSYTests : GameTest
+{
+    const int SY = 1;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    static void CollectSouvenir(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao");
+        Tap(task.finishElement);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
+    }
+
+    /// <summary>SY's tasks 4 and 14 are out only once souvenir 12 is got.</summary>
+    static void Souvenir12(LocalSaveStruct save) => save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[12] = true;
+
+    [Fact]
+    public void MoundsAreDugUpToTheLimitAndTheBoneFoundUnderOneIsTaken()
+    {
+        EnterCity(SY);
+        AT_Task_11BangZiGu_SY task = Get<AT_Task_11BangZiGu_SY>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(1);
+        for (int i = 0; i < 4; i++) Tap(task.tudui[i].transform.Find("顶"), 0.2f);
+        Assert.Equal(3, task.tudui.Count(t => !t.transform.Find("顶").gameObject.activeSelf));
+        Assert.True(task.tudui[3].transform.Find("顶").gameObject.activeSelf);
+        Assert.True(task.gutouItem.gameObject.activeInHierarchy);
+        Tap(task.gutouItem, 3);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheBirdsFlightEndsWithTheLevel()
+    {
+        EnterCity(SY);
+        StandIn.Run(3);
+        SceneManager.LoadScene(LevelNameDic.LevleNameDictionary[-1]);
+        StandIn.Run(30);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePillarRunIsLostWhenStandingStillThenGivenUpOrSkippedByAd()
+    {
+        EnterCity(SY, Souvenir12);
+        AT_Task_4_LJ_Sy task = Get<AT_Task_4_LJ_Sy>();
+        TC_Game_4LJ_SY run = Get<TC_Game_4LJ_SY>();
+        Tap(task.triggerEle, 1);
+        Assert.True(run.main.activeInHierarchy);
+        StandIn.Run(8);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(run.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(SY, Souvenir12);
+        task = Get<AT_Task_4_LJ_Sy>();
+        run = Get<TC_Game_4LJ_SY>();
+        Tap(task.triggerEle, 5);
+        Click("TC_Game_4LJ_SY/main/btn_Skip", 4);
+        Assert.False(run.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+}
