@@ -1,0 +1,74 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>SZ's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelSZTests : GameTest
+{
+    const int SZ = 24;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
+
+    static void CollectSouvenir(AT_TaskBase task)
+    {
+        Click("SucTellTC(Clone)/zhezhao");
+        Tap(task.finishElement);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[task.achievementID]);
+    }
+
+    SZ_TC_07_ChooseNumberPanel OpenTheLock(out SZ_AT07 task)
+    {
+        EnterCity(SZ);
+        task = Get<SZ_AT07>();
+        Tap(task.triggerEle, 3);
+        Tap(task.DoorCliclElementContent);
+        Click("SZ_TC_07/main/boxButton");
+        SZ_TC_07_ChooseNumberPanel lockPanel = Get<SZ_TC_07>().Tc07ChooseNumberPanel;
+        Assert.True(lockPanel.mainObj.activeInHierarchy);
+        return lockPanel;
+    }
+
+    [Fact]
+    public void AWrongCodeFailsTheTaskAndItsCodeOpensTheLock()
+    {
+        SZ_TC_07_ChooseNumberPanel lockPanel = OpenTheLock(out SZ_AT07 task);
+        Assert.True(StandIn.Click(lockPanel.buttons[0].gameObject));
+        Press(lockPanel.buttonComfirm, 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Assert.False(Get<SZ_TC_07>().boxOpen.activeSelf);
+
+        lockPanel = OpenTheLock(out task);
+        int[] code = { 6, 8, 3, 7 };
+        for (int d = 0; d < 4; d++)
+            for (int i = 0; i < code[d]; i++) Assert.True(StandIn.Click(lockPanel.buttons[d].gameObject));
+        Press(lockPanel.buttonComfirm, 4);
+        Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
+        Assert.False(lockPanel.mainObj.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheLockIsOpenedByAWatchedAd()
+    {
+        SZ_TC_07_ChooseNumberPanel lockPanel = OpenTheLock(out SZ_AT07 task);
+        Press(lockPanel.jumpGameButton, 4);
+        Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    static void Press(Button button, float seconds)
+    {
+        Assert.True(StandIn.Click(button.gameObject), button.name + " took no click");
+        StandIn.Run(seconds);
+    }
+}
