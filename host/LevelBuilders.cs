@@ -80,6 +80,7 @@ public static partial class Builders
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game1_SHRX_SH.btns"] = 10, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
+        ["SZ_TC_05.RotateModules"] = 3, ["SZ_TC_05.startIndex"] = 3, ["SZ_TC_05.currectIndex"] = 3,
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
@@ -117,6 +118,8 @@ public static partial class Builders
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         // the code the skip by ad sets (SZ_TC_07_ChooseNumberPanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
+        // three linked dials of six steps of 60°, from 0,0,0 to 1,2,1
+        ["SZ_TC_05"] = c => { ((SZ_TC_05)c).perRotateVlaue = 60; ((SZ_TC_05)c).startIndex = new[] { 0, 0, 0 }; ((SZ_TC_05)c).currectIndex = new[] { 1, 2, 1 }; },
         ["AT_IssueTask_HD_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

@@ -71,4 +71,34 @@ public class LevelSZTests : GameTest
         Assert.True(StandIn.Click(button.gameObject), button.name + " took no click");
         StandIn.Run(seconds);
     }
+
+    [Fact]
+    public void TheLinkedDialsAreTurnedToTheirMarksOrSkippedByAd()
+    {
+        EnterCity(SZ);
+        SZ_AT05 task = Get<SZ_AT05>();
+        SZ_TC_05 dials = Get<SZ_TC_05>();
+        Tap(task.doorElment);
+        Assert.False(dials.main.activeInHierarchy);
+        Tap(task.triggerEle, 3);
+        Tap(task.doorElment);
+        Assert.True(dials.main.activeInHierarchy);
+        Press(dials.RotateModules[0].GetComponent<Button>(), 0.5f);
+        Assert.False(dials.isGameOver);
+        Press(dials.RotateModules[2].GetComponent<Button>(), 4);
+        Assert.True(dials.isGameOver);
+        Assert.False(dials.main.activeInHierarchy);
+        Assert.True(task.fountain.activeSelf);
+        CollectSouvenir(task);
+
+        EnterCity(SZ, s => s.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[5] = false);
+        task = Get<SZ_AT05>();
+        dials = Get<SZ_TC_05>();
+        Tap(task.triggerEle, 3);
+        Tap(task.doorElment);
+        Press(dials.jumpGameButton, 4);
+        Assert.False(dials.main.activeInHierarchy);
+        Assert.True(task.fountain.activeSelf);
+        NoErrors();
+    }
 }
