@@ -116,8 +116,9 @@ public static partial class Builders
         ["TC_Game0_JDJZ_SD"] = c => JdjzTiles((TC_Game0_JDJZ_SD)c),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
-        // the code the skip by ad sets (SZ_TC_07_ChooseNumberPanel.OnViewAdCompleted)
+        // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
+        ["SZ_AT02"] = c => ((SZ_AT02)c).ChooseValuePanel.itemVlaue = "23468",
         // three linked dials of six steps of 60°, from 0,0,0 to 1,2,1
         ["SZ_TC_05"] = c => { ((SZ_TC_05)c).perRotateVlaue = 60; ((SZ_TC_05)c).startIndex = new[] { 0, 0, 0 }; ((SZ_TC_05)c).currectIndex = new[] { 1, 2, 1 }; },
         ["AT_IssueTask_HD_NMG"] = c =>

@@ -101,4 +101,38 @@ public class LevelSZTests : GameTest
         Assert.True(task.fountain.activeSelf);
         NoErrors();
     }
+
+    [Fact]
+    public void ThePriceIsGuessedOrThreeWrongGuessesFailTheTask()
+    {
+        EnterCity(SZ);
+        SZ_AT02 task = Get<SZ_AT02>();
+        SZ_TC_02_ChooseValuePanel guess = task.ChooseValuePanel;
+        Tap(task.triggerEle, 1);
+        Assert.True(guess.mainObj.activeInHierarchy);
+        foreach (SZ_TC_02_ChooseValueModule wrong in guess.ValueModules)
+        {
+            Assert.True(StandIn.Click(wrong.slowValueButtons[0].gameObject));
+            Press(wrong.comfirmButton, 0.5f);
+            Assert.Equal(wrong.slowOrAddFlagsSpr[1], wrong.slowOraddImg.overrideSprite);
+        }
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1);
+        Assert.False(guess.mainObj.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(SZ);
+        task = Get<SZ_AT02>();
+        guess = task.ChooseValuePanel;
+        Tap(task.triggerEle, 1);
+        SZ_TC_02_ChooseValueModule first = guess.ValueModules[0];
+        int[] price = { 2, 3, 4, 6, 8 };
+        for (int d = 0; d < price.Length; d++)
+            for (int i = 0; i < price[d]; i++) Assert.True(StandIn.Click(first.addVlaueButtons[d].gameObject));
+        Press(first.comfirmButton, 4);
+        Assert.False(guess.mainObj.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
