@@ -135,4 +135,42 @@ public class LevelSZTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    /// <summary>SZ_AT03's character is out once souvenir 8 is got.</summary>
+    static void Souvenir8(LocalSaveStruct save) => save.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[8] = true;
+
+    [Fact]
+    public void AWrongPathFailsIsRetriedByAdAndTheRightPathTakesTheBoatToItsEnd()
+    {
+        EnterCity(SZ, Souvenir8);
+        SZ_AT03 task = Get<SZ_AT03>();
+        SZ_TC_03 river = Get<SZ_TC_03>();
+        Tap(task.triggerEle, 4);
+        Assert.True(river.main.activeInHierarchy);
+        Press(river.comfirmButton, 2.5f);
+        Assert.False(river.main.activeInHierarchy);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 4);
+        Assert.True(river.main.activeInHierarchy);
+
+        foreach (int cell in river._currectArr) Assert.True(StandIn.Click(river.moduleBuiltTransform.GetChild(cell).gameObject));
+        Press(river.comfirmButton, 5);
+        Assert.Equal(river.endTransform.position, river.liBai.position);
+        Assert.False(river.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePathIsShownByAWatchedAd()
+    {
+        EnterCity(SZ, Souvenir8);
+        SZ_AT03 task = Get<SZ_AT03>();
+        SZ_TC_03 river = Get<SZ_TC_03>();
+        Tap(task.triggerEle, 4);
+        Press(river.jumpGameButton, 5);
+        Assert.False(river.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
