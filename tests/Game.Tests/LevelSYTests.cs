@@ -75,4 +75,36 @@ public class LevelSYTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    static void Light(TC_Game_1HHLFZ_Xiang_SY stick) => Assert.True(StandIn.Click(stick.transform.Find("btn_Click").gameObject));
+
+    [Fact]
+    public void IncenseLitTogetherBurnsOutTogetherAndTheTaskCompletes()
+    {
+        EnterCity(SY);
+        AT_Task_1_HHLFZ_SY task = Get<AT_Task_1_HHLFZ_SY>();
+        TC_Game_1HHLFZ_SY panel = Get<TC_Game_1HHLFZ_SY>();
+        Tap(task.triggerEle, 3);
+        Tap(task.elementGame);
+        Assert.True(panel.main.activeInHierarchy);
+        foreach (TC_Game_1HHLFZ_Xiang_SY stick in task.xiang) Light(stick);
+        StandIn.Run(2);
+        Click("TC_Game_1HHLFZ_SY/main/btn_Close");
+        Assert.True(panel.main.activeInHierarchy);
+        CollectSouvenir(task);
+        Click("TC_Game_1HHLFZ_SY/main/btn_Close");
+        Assert.False(panel.main.activeInHierarchy);
+
+        EnterCity(SY, s => s.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_Task_1_HHLFZ_SY>();
+        Tap(task.triggerEle, 3);
+        Tap(task.elementGame);
+        Light(task.xiang[0]);
+        StandIn.Run(2.5f);
+        foreach (TC_Game_1HHLFZ_Xiang_SY stick in task.xiang.Skip(1)) Light(stick);
+        StandIn.Run(2);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
 }
