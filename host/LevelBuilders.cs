@@ -116,6 +116,8 @@ public static partial class Builders
         ["TC_Game0_JDJZ_SD"] = c => JdjzTiles((TC_Game0_JDJZ_SD)c),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
+        ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
+        ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),
         // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
         ["SZ_AT02"] = c => ((SZ_AT02)c).ChooseValuePanel.itemVlaue = "23468",

@@ -107,4 +107,23 @@ public class LevelSYTests : GameTest
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
     }
+
+    [Fact]
+    public void TheDiscPuzzleIsOpenedFromTheBoltAndSkippedByAdWhichSendsTheBoat()
+    {
+        EnterCity(SY, Souvenir12);
+        AT_Task_14Bolt_SY task = Get<AT_Task_14Bolt_SY>();
+        TC_Game_14PLP_SY puzzle = Get<TC_Game_14PLP_SY>();
+        Tap(task.elemtGame);
+        Assert.True(puzzle.main.activeInHierarchy);
+        Assert.Equal(4, puzzle.yuanhuan.Select(d => d.num).Distinct().Count());
+        Click("TC_Game_14PLP_SY/main/btn_Adv", 4);
+        Assert.False(puzzle.main.activeInHierarchy);
+        Assert.Equal(new[] { 1, 2, 3, 4 }, puzzle.yuanhuan.Select(d => d.num));
+        StandIn.Run(5);
+        Assert.Equal(task.trans_TargetPos.position, task.obj_Chaun.transform.position);
+        Tap(task.finishElement);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
+        NoErrors();
+    }
 }
