@@ -51,4 +51,29 @@ public static partial class Builders
         OpensPanel(task.elementContent, 0);
         UnityEngine.Object.FindObjectOfType<TC_Game0_JDJZ_SD>().aT_IssueTask_JDJZ_SD = task;
     }
+
+    /// <summary>A task's win trigger: the collider of a world object beside it that opens its pop-up, off until the task turns it on.</summary>
+    static BoxCollider2D WinTrigger(AT_IssueTask task, int gameId)
+    {
+        ElementContent opener = Content("winTrigger", task.transform, new Vector3(1.5f, -6, 0));
+        OpensPanel(opener, gameId);
+        return opener.GetComponent<BoxCollider2D>();
+    }
+
+    /// <summary>The pouring task's win trigger, shared with its pop-up (which turns it off when won).</summary>
+    static void FlttTask(AT_IssueTask_FLTT_SD task) =>
+        UnityEngine.Object.FindObjectOfType<TC_Game5_FLTT_SD>().winTrigger = task.winTrigger = WinTrigger(task, 5);
+
+    /// <summary>The three pails, named tong1 to tong3 as the pop-up reads them, each passing itself to ClickTong when clicked.</summary>
+    static void FlttPails(TC_Game5_FLTT_SD panel)
+    {
+        for (int i = 0; i < panel.tong.Length; i++)
+        {
+            ElementContent pail = panel.tong[i];
+            pail.name = "tong" + (i + 1);
+            pail.transform.position = new Vector3(40 + 3 * i, 40, 0);
+            pail.clickEvent = pail.clickEvent ?? new UnityEngine.Events.UnityEvent();
+            pail.clickEvent.AddListener(() => panel.ClickTong(pail.transform));
+        }
+    }
 }

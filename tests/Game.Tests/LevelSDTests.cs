@@ -101,4 +101,53 @@ public class LevelSDTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void WaterIsPouredUntilThePailHoldsEight()
+    {
+        EnterCity(SD);
+        AT_IssueTask_FLTT_SD task = Get<AT_IssueTask_FLTT_SD>();
+        TC_Game5_FLTT_SD pails = Get<TC_Game5_FLTT_SD>();
+        pails.lastClick = null;  // empty in the scene (the pail held up); the stand-in's fill step gives every public Transform a placeholder
+        Tap(task.triggerEle, 3);
+        Tap(task.winTrigger);
+        Assert.True(pails.main.activeInHierarchy);
+        // (5, 0, 6) in pails of 10, 5 and 6 → (8, 0, 3)
+        foreach (var (from, to) in new[] { (3, 1), (3, 2), (1, 3), (3, 2), (2, 1), (3, 2), (1, 3), (3, 2) })
+        {
+            Tap(pails.tong[from - 1], 0.2f);
+            Tap(pails.tong[to - 1], 2.2f);
+        }
+        Assert.True(pails.main.activeInHierarchy);
+        Tap(pails.tong[1], 0.2f);
+        Tap(pails.tong[0], 6);
+        Assert.False(pails.main.activeInHierarchy);
+        Assert.False(task.winTrigger.enabled);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheFloatingRunIsWonByLastingItsThirtySecondsOrSkippedByAd()
+    {
+        EnterCity(SD);
+        AT_IssueTask_WQGJ_SD task = Get<AT_IssueTask_WQGJ_SD>();
+        TC_Game3_WQGJ_SD run = Get<TC_Game3_WQGJ_SD>();
+        Tap(task.triggerEle, 3);
+        Tap(task.winTrigger, 30);
+        Assert.True(run.main.activeInHierarchy);
+        StandIn.Run(9);
+        Assert.False(run.main.activeInHierarchy);
+        CollectSouvenir(task);
+
+        EnterCity(SD, s => s.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_WQGJ_SD>();
+        run = Get<TC_Game3_WQGJ_SD>();
+        Tap(task.triggerEle, 3);
+        Tap(task.winTrigger, 5);
+        Click("TC_Game3_WQGJ_SD/main/btn_Skip", 4);
+        Assert.False(run.main.activeInHierarchy);
+        Assert.False(task.winTrigger.enabled);
+        NoErrors();
+    }
 }
