@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -105,6 +106,66 @@ public class LevelSHTests : GameTest
         Assert.Equal(panel.figureSpr[2], panel.btns[5].image.sprite);
         StandIn.Run(1);
         Assert.False(panel.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheVaseWithTwoInsideIsFoundOrThreeMissesAreGivenUp()
+    {
+        EnterCity(SH);
+        AT_IssueTask_HB_SH task = Get<AT_IssueTask_HB_SH>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(9);
+        Tap(task.ATelements[0], 0.3f);
+        Tap(task.ATelements[1], 2);
+        Assert.Equal(task.doubleperson, task.sprRender[1].sprite);
+        CollectSouvenir(task);
+
+        EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_HB_SH>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(0);
+        foreach (AT_TaskItem vase in task.ATelements) Tap(vase, 0.3f);
+        Assert.DoesNotContain(task.doubleperson, task.sprRender.Select(r => r.sprite));
+        StandIn.Run(3);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheTwoBoxesThatKeptStillArePickedAfterTheFlicker()
+    {
+        EnterCity(SH);
+        AT_IssueTask_MB_SH task = Get<AT_IssueTask_MB_SH>();
+        Tap(task.triggerEle, 6);
+        Assert.True(task.yesBtn.gameObject.activeInHierarchy);
+        Click("yesBtn");
+        Tap(task.ATelements[2], 0.3f);
+        Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
+        Tap(task.ATelements[4], 2);
+        Assert.False(task.tc.obj_Close.activeSelf);
+        CollectSouvenir(task);
+        Assert.True(task.tc.obj_Close.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AFlickeringBoxPickedFailsAndIsRetriedByAd()
+    {
+        EnterCity(SH);
+        AT_IssueTask_MB_SH task = Get<AT_IssueTask_MB_SH>();
+        Tap(task.triggerEle, 6);
+        Click("yesBtn");
+        Tap(task.ATelements[1], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 5);
+        Tap(task.triggerEle, 1);
+        Click("yesBtn");
+        Tap(task.ATelements[2], 0.3f);
+        Tap(task.ATelements[4], 2);
         CollectSouvenir(task);
         NoErrors();
     }
