@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_IssueTask_LCP_SH"] = 6, ["AT_IssueTask_MB_SH"] = 5,
+        ["AT_IssueTask_LCP_SH"] = 6, ["AT_IssueTask_MB_SH"] = 5, ["AT_IssueTask_SHCQ_SH"] = 12,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -83,6 +83,7 @@ public static partial class Builders
         ["TC_Game5_FLTT_SD.tong"] = 3,
         ["SZ_TC_05.RotateModules"] = 3, ["SZ_TC_05.startIndex"] = 3, ["SZ_TC_05.currectIndex"] = 3,
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
+        ["AT_TaskItem_JDHCB_SH.btns"] = 2,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
@@ -119,6 +120,7 @@ public static partial class Builders
         ["TC_Game5_FLTT_SD"] = c => FlttPails((TC_Game5_FLTT_SD)c),
         ["AT_IssueTask_WQGJ_SD"] = c => ((AT_IssueTask_WQGJ_SD)c).winTrigger = WinTrigger((AT_IssueTask)c, 3),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
+        ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
         ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),

@@ -169,4 +169,59 @@ public class LevelSHTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    static readonly int[] Panes = { 0, 8, 4, 10, 11 };
+
+    [Fact]
+    public void TheWindowsAreWipedInTheOrderAsked()
+    {
+        EnterCity(SH);
+        AT_IssueTask_SHCQ_SH task = Get<AT_IssueTask_SHCQ_SH>();
+        Tap(task.triggerEle, 2);
+        for (int round = 0; round < Panes.Length; round++)
+        {
+            Assert.Equal(task.pos[round].localPosition, task.triggerEle.transform.localPosition);
+            Tap(task.ATelements[Panes[round]], 1);
+        }
+        StandIn.Run(1);
+        Assert.False(task.tc.obj_Close.activeSelf);
+        CollectSouvenir(task);
+        Assert.True(task.tc.obj_Close.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongWindowFailsAndTheRetryStartsFromTheFirst()
+    {
+        EnterCity(SH);
+        AT_IssueTask_SHCQ_SH task = Get<AT_IssueTask_SHCQ_SH>();
+        Tap(task.triggerEle, 2);
+        Tap(task.ATelements[0], 1);
+        Tap(task.ATelements[0], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 2);
+        Assert.Equal(task.pos[0].localPosition, task.triggerEle.transform.localPosition);
+        foreach (int pane in Panes) Tap(task.ATelements[pane], 1);
+        StandIn.Run(1);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EachPersonIsAnsweredByTheirRightBubbleOrAWrongOneFailsTheTask()
+    {
+        EnterCity(SH);
+        AT_IssueTask_JDHCB_SH task = Get<AT_IssueTask_JDHCB_SH>();
+        Tap(task.triggerEle, 2);
+        foreach (AT_TaskItem person in task.ATelements) Tap(((AT_TaskItem_JDHCB_SH)person).btns[0], 0.5f);
+        StandIn.Run(2);
+        CollectSouvenir(task);
+
+        EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_JDHCB_SH>();
+        Tap(task.triggerEle, 2);
+        Tap(((AT_TaskItem_JDHCB_SH)task.ATelements[0]).btns[1], 1);
+        Failed(task);
+        NoErrors();
+    }
 }
