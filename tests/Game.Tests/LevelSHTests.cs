@@ -224,4 +224,33 @@ public class LevelSHTests : GameTest
         Failed(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheCouplesRequestsAreMetOneByOneAndTheDecoyFailsTheLast()
+    {
+        EnterCity(SH);
+        AT_IssueTask_OBLEVIO_SH task = Get<AT_IssueTask_OBLEVIO_SH>();
+        Tap(task.triggerEle, 1);
+        for (int request = 0; request < 3; request++)
+        {
+            Assert.False(task.ATelements[request].ElementContent.Box2D.enabled);
+            Tap(task.triggerEle, 1);
+            Tap(task.ATelements[request], 1);
+        }
+        StandIn.Run(1);
+        CollectSouvenir(task);
+
+        EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_OBLEVIO_SH>();
+        Tap(task.triggerEle, 1);
+        for (int request = 0; request < 2; request++)
+        {
+            Tap(task.triggerEle, 1);
+            Tap(task.ATelements[request], 1);
+        }
+        Tap(task.triggerEle, 1);
+        Tap(task.ATelements[3], 1);
+        Failed(task);
+        NoErrors();
+    }
 }
