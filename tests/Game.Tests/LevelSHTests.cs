@@ -253,4 +253,17 @@ public class LevelSHTests : GameTest
         Failed(task);
         NoErrors();
     }
+
+    /// <summary>Tasks that show a person for each item found.</summary>
+    [Theory, InlineData("AT_IssueTask_DFMZ_SH"), InlineData("AT_IssueTask_QP_SH")]
+    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
+    {
+        EnterCity(SH);
+        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
+        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
+        StandIn.Run(4);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }

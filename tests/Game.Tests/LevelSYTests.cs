@@ -126,4 +126,17 @@ public class LevelSYTests : GameTest
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
         NoErrors();
     }
+
+    /// <summary>The shovel: one item completes the task at once.</summary>
+    [Theory, InlineData("AT_Task_8Castle_SY")]
+    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
+    {
+        EnterCity(SY);
+        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
+        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
+        StandIn.Run(4);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
