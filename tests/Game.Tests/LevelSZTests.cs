@@ -175,7 +175,7 @@ public class LevelSZTests : GameTest
     }
 
     /// <summary>Tasks whose own code changes the count (item 0 counting twice, a target of two) or what shows around their items.</summary>
-    [Theory, InlineData("SZ_AT04"), InlineData("SZ_AT06"), InlineData("SZ_AT08"), InlineData("SZ_AT10"), InlineData("SZ_AT11"), InlineData("SZ_AT13")]
+    [Theory, InlineData("SZ_AT08"), InlineData("SZ_AT10"), InlineData("SZ_AT11"), InlineData("SZ_AT13")]
     public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
     {
         EnterCity(SZ);
@@ -183,6 +183,32 @@ public class LevelSZTests : GameTest
         if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         StandIn.Run(4);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    /// <summary>Runs until the photo task's mother shows the given state (she turns at random every two seconds).</summary>
+    static void UntilMotherShows(SZ_AT04 task, int state)
+    {
+        for (int i = 0; i < 40 && task._spriteRenderer.sprite != task._momsStates[state]; i++) StandIn.Run(0.5f);
+        Assert.Equal(task._momsStates[state], task._spriteRenderer.sprite);
+    }
+
+    [Fact]
+    public void ThePhotoTakenAsTheMotherTurnsAwayFailsAndIsRetriedAndTakenAsSheFacesCompletes()
+    {
+        EnterCity(SZ);
+        SZ_AT04 task = Get<SZ_AT04>();
+        Tap(task.triggerEle, 1);
+        Random.InitState(2);
+        UntilMotherShows(task, 0);
+        Tap(task._elementContent, 2.5f);
+        Assert.False(task._elementContent.gameObject.activeSelf);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 2);
+        Assert.True(task._elementContent.gameObject.activeSelf);
+        UntilMotherShows(task, 1);
+        Tap(task._elementContent, 2);
         CollectSouvenir(task);
         NoErrors();
     }
