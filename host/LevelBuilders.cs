@@ -129,6 +129,8 @@ public static partial class Builders
         ["SZ_AT02"] = c => ((SZ_AT02)c).ChooseValuePanel.itemVlaue = "23468",
         // the photo task's mother turns every two seconds
         ["SZ_AT04"] = c => ((SZ_AT04)c)._timespace = 2,
+        // the treasure dig plays its frames once
+        ["SZ_AT06"] = c => { ((SZ_AT06)c).UvPlaySprite.loops = 1; ((SZ_AT06)c).UvPlaySprite.isAwakePlay = false; },
         // three linked dials of six steps of 60°, from 0,0,0 to 1,2,1
         ["SZ_TC_05"] = c => { ((SZ_TC_05)c).perRotateVlaue = 60; ((SZ_TC_05)c).startIndex = new[] { 0, 0, 0 }; ((SZ_TC_05)c).currectIndex = new[] { 1, 2, 1 }; },
         ["AT_IssueTask_HD_NMG"] = c =>

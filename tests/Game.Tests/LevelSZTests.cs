@@ -212,4 +212,27 @@ public class LevelSZTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheDigTurnsUpTheTreasureOrSomethingElseAndFails()
+    {
+        EnterCity(SZ);
+        SZ_AT06 task = Get<SZ_AT06>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(1);
+        Tap(task.triggerEle, 5);
+        Assert.True(task._treasures[0].activeSelf);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+
+        EnterCity(SZ);
+        task = Get<SZ_AT06>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(0);
+        Tap(task.triggerEle, 5);
+        Assert.True(task._treasures[2].activeSelf);
+        CollectSouvenir(task);
+        Assert.False(task._treasures[2].activeSelf);
+        NoErrors();
+    }
 }
