@@ -235,4 +235,29 @@ public class LevelSZTests : GameTest
         Assert.False(task._treasures[2].activeSelf);
         NoErrors();
     }
+
+    [Fact]
+    public void AfterHearingTheThreeTheRightOneIsPickedOrAWrongPickEndsInTheFailLine()
+    {
+        EnterCity(SZ);
+        SZ_AT_01 task = Get<SZ_AT_01>();
+        Tap(task.triggerEle, 3);
+        Assert.False(task._threePaoPaos.activeSelf);
+        foreach (AT_TaskItem person in task.ATelements) Tap(person, 0.5f);
+        Tap(task.triggerEle, 1);
+        Assert.True(task._threePaoPaos.activeSelf);
+        Tap(task._threeclcik[1], 2);
+        Assert.False(task._threePaoPaos.activeSelf);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Tap(task.triggerEle, 1);
+        Assert.False(task._threePaoPaos.activeSelf);
+
+        EnterCity(SZ);
+        task = Get<SZ_AT_01>();
+        Tap(task.triggerEle, 3);
+        Tap(task.triggerEle, 1);
+        Tap(task._threeclcik[0], 2);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
