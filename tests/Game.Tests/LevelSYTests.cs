@@ -139,4 +139,35 @@ public class LevelSYTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheSleeperIsTalkedToUntilSheWakesAndGivesTheNecklace()
+    {
+        EnterCity(SY);
+        AT_Task_2_ZZXL_SY task = Get<AT_Task_2_ZZXL_SY>();
+        Tap(task.triggerEle, 3);
+        for (int tap = 1; tap <= 12; tap++)
+        {
+            Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+            Tap(task.triggerEle, 3);
+            if (tap == 2) Assert.Equal(task.sprite_Sleep, task.sp_Nvren.sprite);
+            if (tap == 10) Assert.Equal(task.sprite_Normal, task.sp_Nvren.sprite);
+        }
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheTwoVoicesSpeakInTurnToTheLastLine()
+    {
+        EnterCity(SY);
+        AT_Task_3_HDSC_SY task = Get<AT_Task_3_HDSC_SY>();
+        Tap(task.triggerEle, 3);
+        Tap(task.triggerEle, 3);
+        Tap(task.triggerEle, 3);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Tap(task.triggerEle, 3);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
