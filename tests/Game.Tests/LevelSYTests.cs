@@ -170,4 +170,40 @@ public class LevelSYTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheBoatPickedWinsTheRaceOrLosesIt()
+    {
+        EnterCity(SY);
+        AT_Task_0_SJJB_SY task = Get<AT_Task_0_SJJB_SY>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(3);
+        Tap(task.ATelements[0], 12);
+        Assert.False(task.obj_Dragon.activeSelf);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(SY);
+        task = Get<AT_Task_0_SJJB_SY>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(2);
+        Tap(task.ATelements[0], 12);
+        CollectSouvenir(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheTwoWalkTowardsEachOtherStepByStepAndMeet()
+    {
+        EnterCity(SY);
+        AT_Task_16Tigger_SY task = Get<AT_Task_16Tigger_SY>();
+        Tap(task.triggerEle, 3);
+        Vector3 start = task.ATelements[0].transform.position;
+        for (int step = 0; step < 3; step++) Tap(task.ATelements[step % 2], 0.5f);
+        Assert.NotEqual(start, task.ATelements[0].transform.position);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Tap(task.ATelements[1], 3);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
