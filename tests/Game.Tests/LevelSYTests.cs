@@ -206,4 +206,27 @@ public class LevelSYTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void BalloonsPoppedInOrderCompleteTheTaskAndOneOutOfOrderFailsIt()
+    {
+        EnterCity(SY);
+        AT_Task_13YuJingPing_SY task = Get<AT_Task_13YuJingPing_SY>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0], 0.3f);
+        Tap(task.ATelements[2], 1);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(SY);
+        task = Get<AT_Task_13YuJingPing_SY>();
+        Tap(task.triggerEle, 3);
+        for (int balloon = 0; balloon < 6; balloon++)
+        {
+            Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+            Tap(task.ATelements[balloon], 0.3f);
+        }
+        StandIn.Run(2);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }

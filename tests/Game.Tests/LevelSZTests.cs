@@ -260,4 +260,25 @@ public class LevelSZTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void ItemsAreTakenUntilEachGroupLeavesAnEvenNumberOrTooFewAndTheTaskFails()
+    {
+        EnterCity(SZ);
+        SZ_AT12 task = Get<SZ_AT12>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0], 0.3f);
+        Tap(task.ATelements[1], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(SZ);
+        task = Get<SZ_AT12>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0], 0.3f);
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Tap(task.ATelements[13], 2);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
