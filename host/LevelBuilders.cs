@@ -118,6 +118,7 @@ public static partial class Builders
         ["TC_Game0_JDJZ_SD"] = c => JdjzTiles((TC_Game0_JDJZ_SD)c),
         ["AT_IssueTask_FLTT_SD"] = c => FlttTask((AT_IssueTask_FLTT_SD)c),
         ["TC_Game5_FLTT_SD"] = c => FlttPails((TC_Game5_FLTT_SD)c),
+        ["AT_IssueTask_SGAJG_SD"] = c => SgajgDonkey((AT_IssueTask_SGAJG_SD)c),
         ["AT_IssueTask_WQGJ_SD"] = c => ((AT_IssueTask_WQGJ_SD)c).winTrigger = WinTrigger((AT_IssueTask)c, 3),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),

@@ -76,4 +76,13 @@ public static partial class Builders
             pail.clickEvent.AddListener(() => panel.ClickTong(pail.transform));
         }
     }
+
+    /// <summary>The donkey of the SGAJG task walks off (Z_LvMove) when tapped; its box is off until the task turns it on.</summary>
+    static void SgajgDonkey(AT_IssueTask_SGAJG_SD task)
+    {
+        ElementContent donkey = task.lv.ElementContent;
+        donkey.GetComponent<BoxCollider2D>().enabled = false;
+        donkey.clickEvent = donkey.clickEvent ?? new UnityEngine.Events.UnityEvent();
+        donkey.clickEvent.AddListener(task.Z_LvMove);
+    }
 }

@@ -163,4 +163,24 @@ public class LevelSDTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
+
+    [Fact]
+    public void TheGelatinIsMadeOnceTheDonkeyHasWalkedOffAndItsHideIsReady()
+    {
+        EnterCity(SD);
+        AT_IssueTask_SGAJG_SD task = Get<AT_IssueTask_SGAJG_SD>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0], 0.5f);
+        for (int i = 1; i < 5; i++) Tap(task.ATelements[i], 0.5f);
+        Assert.Equal("4/5", SlotCount);
+        Tap(task.lv, 29);
+        Assert.NotEqual(task.eJiao, task.ATelements[0].ElementContent.SprteR.sprite);
+        StandIn.Run(2);
+        Assert.Equal(task.eJiao, task.ATelements[0].ElementContent.SprteR.sprite);
+        Tap(task.ATelements[0], 2);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
