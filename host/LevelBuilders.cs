@@ -64,7 +64,7 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
-        ["AT_IssueTask_LCP_SH"] = 6, ["AT_IssueTask_MB_SH"] = 5, ["AT_Task_13YuJingPing_SY"] = 6, ["SZ_AT12"] = 24, ["AT_IssueTask_SHCQ_SH"] = 12, ["AT_IssueTask_OBLEVIO_SH"] = 4,
+        ["AT_IssueTask_LCP_SH"] = 6, ["AT_IssueTask_MB_SH"] = 5, ["AT_Task_13YuJingPing_SY"] = 6, ["SZ_AT12"] = 24, ["AT_IssueTask_SDQSP_SD"] = 4, ["AT_IssueTask_SHCQ_SH"] = 12, ["AT_IssueTask_OBLEVIO_SH"] = 4,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>

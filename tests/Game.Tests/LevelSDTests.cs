@@ -183,4 +183,29 @@ public class LevelSDTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void AfterTheRiddlesAWrongPickFails()
+    {
+        EnterCity(SD);
+        AT_IssueTask_SDQSP_SD task = Get<AT_IssueTask_SDQSP_SD>();
+        Tap(task.triggerEle, 3);
+        Assert.False(task.ATelements[1].ElementContent.Box2D.enabled);
+        StandIn.Run(100);
+        Assert.True(task.ATelements[1].ElementContent.Box2D.enabled);
+        Tap(task.ATelements[0], 1);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AfterTheRiddlesTheOneWhoAnsweredBestIsPicked()
+    {
+        EnterCity(SD);
+        AT_IssueTask_SDQSP_SD task = Get<AT_IssueTask_SDQSP_SD>();
+        Tap(task.triggerEle, 103);
+        Tap(task.ATelements[1], 2);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
