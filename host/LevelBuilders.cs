@@ -119,6 +119,7 @@ public static partial class Builders
         ["AT_IssueTask_FLTT_SD"] = c => FlttTask((AT_IssueTask_FLTT_SD)c),
         ["TC_Game5_FLTT_SD"] = c => FlttPails((TC_Game5_FLTT_SD)c),
         ["AT_IssueTask_SGAJG_SD"] = c => SgajgDonkey((AT_IssueTask_SGAJG_SD)c),
+        ["AT_IssueTask_PD_SD"] = c => PdCouples((AT_IssueTask_PD_SD)c),
         ["AT_IssueTask_WQGJ_SD"] = c => ((AT_IssueTask_WQGJ_SD)c).winTrigger = WinTrigger((AT_IssueTask)c, 3),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),

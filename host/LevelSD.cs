@@ -85,4 +85,20 @@ public static partial class Builders
         donkey.clickEvent = donkey.clickEvent ?? new UnityEngine.Events.UnityEvent();
         donkey.clickEvent.AddListener(task.Z_LvMove);
     }
+
+    /// <summary>
+    /// The PD couples: the task's items are its four men and four women; men stand in order 0-3, women as pairs
+    /// swapped (1, 0, 3, 2).
+    /// </summary>
+    static void PdCouples(AT_IssueTask_PD_SD task)
+    {
+        foreach (AT_TaskItem placeholder in task.ATelements) UnityEngine.Object.Destroy(placeholder.gameObject);
+        for (int i = 0; i < task.man.Length; i++)
+        {
+            task.man[i].isMan = true;
+            task.man[i].index = i;
+            task.woMan[i].index = i ^ 1;
+        }
+        task.ATelements = task.man.Concat(task.woMan).Cast<AT_TaskItem>().ToList();
+    }
 }

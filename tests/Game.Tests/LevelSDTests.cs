@@ -208,4 +208,29 @@ public class LevelSDTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void CouplesAreMatchedBySwappingWithinEachRow()
+    {
+        EnterCity(SD);
+        AT_IssueTask_PD_SD task = Get<AT_IssueTask_PD_SD>();
+        task.lastItem = null;  // empty in the scene (no one picked yet); the stand-in's fill step gives every public game part one
+        Tap(task.triggerEle, 3);
+        Vector3 first = task.man[0].transform.position;
+        Tap(task.man[0], 0.6f);
+        Tap(task.woMan[0], 0.6f);
+        Assert.Equal(first, task.man[0].transform.position);
+        Tap(task.man[1], 0.6f);
+        Assert.Equal(first, task.man[1].transform.position);
+        foreach (var (a, b) in new[] { (task.man[2], task.man[3]), (task.woMan[0], task.woMan[1]) })
+        {
+            Tap(a, 0.6f);
+            Tap(b, 0.6f);
+        }
+        Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
+        Tap(task.woMan[2], 0.6f);
+        Tap(task.woMan[3], 2);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
