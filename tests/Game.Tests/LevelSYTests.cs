@@ -229,4 +229,21 @@ public class LevelSYTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheBirdBringsThePrizeOrADecoyAndThePrizeIsTakenWhileItSits()
+    {
+        EnterCity(SY);
+        AT_Task_7DPL_SY task = Get<AT_Task_7DPL_SY>();
+        ElementContent prize = task.finishElement.ElementContent;
+        for (int i = 0; i < 200 && !(task.finishElement.gameObject.activeSelf && prize.Box2D.enabled); i++)
+        {
+            StandIn.Run(0.5f);
+            if (!task.finishElement.gameObject.activeSelf) Assert.Contains(task.obj_item.Take(2), item => item.activeSelf);
+        }
+        Assert.True(task.finishElement.gameObject.activeSelf && prize.Box2D.enabled);
+        Tap(task.finishElement);
+        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
+        NoErrors();
+    }
 }
