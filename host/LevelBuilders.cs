@@ -79,7 +79,7 @@ public static partial class Builders
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
-        ["TC_Game1_SHRX_SH.btns"] = 10, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
+        ["TC_Game1_SHRX_SH.btns"] = 10, ["TC_Game3_SHYD_SH.splitWater"] = 0, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
         ["TC_Game5_FLTT_SD.tong"] = 3,
         ["SZ_TC_05.RotateModules"] = 3, ["SZ_TC_05.startIndex"] = 3, ["SZ_TC_05.currectIndex"] = 3,
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,

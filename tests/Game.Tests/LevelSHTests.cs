@@ -266,4 +266,40 @@ public class LevelSHTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    /// <summary>Taps each bubble of the SHYD pop-up until it bursts (level 5), as many as the six taps allow.</summary>
+    static void BurstAll(TC_Game3_SHYD_SH panel)
+    {
+        foreach (AT_TaskItem_PaoPao_SH bubble in panel.aT_TaskItem_PaoPao_SH)
+            while (bubble.i != 0 && panel.count > 0) Tap(bubble.thisElem, 0.2f);
+    }
+
+    [Fact]
+    public void TheBubblesAreBurstWithinSixTapsOrTheTapsRunOut()
+    {
+        Random.InitState(4);  // bubbles at 4, 2, 3 and 0: six taps burst them all
+        EnterCity(SH);
+        AT_IssueTask_SHYD_SH task = Get<AT_IssueTask_SHYD_SH>();
+        TC_Game3_SHYD_SH panel = Get<TC_Game3_SHYD_SH>();
+        Tap(task.triggerEle, 4);
+        Assert.True(panel.main.activeInHierarchy);
+        BurstAll(panel);
+        Assert.Equal("0", panel.countText.text);
+        StandIn.Run(4);
+        Assert.False(panel.main.activeInHierarchy);
+        CollectSouvenir(task);
+
+        Random.InitState(2);  // bubbles at 1, 1, 2 and 4: twelve taps needed
+        EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_SHYD_SH>();
+        panel = Get<TC_Game3_SHYD_SH>();
+        Tap(task.triggerEle, 4);
+        BurstAll(panel);
+        StandIn.Run(2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
 }
