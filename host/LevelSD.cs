@@ -101,4 +101,22 @@ public static partial class Builders
         }
         task.ATelements = task.man.Concat(task.woMan).Cast<AT_TaskItem>().ToList();
     }
+
+    /// <summary>The dial pop-up: its lights and prize hidden, its left and right buttons away from the level's objects, and the object in the level that opens it.</summary>
+    static void ChdhlDial(TC_Game1_CHDHL_SD panel)
+    {
+        foreach (GameObject light in panel.lights) light.SetActive(false);
+        panel.prop.gameObject.SetActive(false);
+        int n = 0;
+        foreach (var (button, press) in new (ElementContent, UnityEngine.Events.UnityAction)[] { (panel.leftBtn, panel.LeftBtn), (panel.rightBtn, panel.RightBtn) })
+        {
+            button.transform.position = new Vector3(50 + 3 * n++, 40, 0);
+            button.clickEvent = button.clickEvent ?? new UnityEngine.Events.UnityEvent();
+            button.clickEvent.AddListener(press);
+        }
+        ElementContent opener = Content("CHDHL", null, new Vector3(50, -20, 0));
+        OpenTC_SD open = opener.gameObject.AddComponent<OpenTC_SD>();
+        opener.clickEvent = new UnityEngine.Events.UnityEvent();
+        opener.clickEvent.AddListener(() => open.Z_Open(1));
+    }
 }

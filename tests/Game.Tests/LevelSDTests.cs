@@ -233,4 +233,26 @@ public class LevelSDTests : GameTest
         CollectSouvenir(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheDialIsTurnedThroughItsTenMarksAndThePrizeAppears()
+    {
+        EnterCity(SD);
+        TC_Game1_CHDHL_SD dial = Get<TC_Game1_CHDHL_SD>();
+        Tap(Find("CHDHL").transform);
+        Assert.True(dial.main.activeInHierarchy);
+        // 10, 11, 0, 1, 0, 1, 2, 1, 0, 11 (a step left adds one, a step right takes one): a wrong first mark lights nothing
+        Tap(dial.leftBtn, 1.2f);
+        Assert.DoesNotContain(dial.lights, l => l.activeSelf);
+        Tap(dial.rightBtn, 1.2f);
+        foreach (bool left in new[] { false, false, true, true, true, false, true, true, false, false, false })
+        {
+            Assert.False(dial.prop.gameObject.activeSelf);
+            Tap(left ? dial.leftBtn : dial.rightBtn, 1.2f);
+        }
+        Assert.True(dial.lights.All(l => l.activeSelf));
+        Assert.True(dial.prop.gameObject.activeSelf);
+        Assert.False(dial.leftBtn.Box2D.enabled);
+        NoErrors();
+    }
 }
