@@ -63,7 +63,7 @@ public static partial class Builders
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
-        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+        ["AT_IssueTask_SHLCB_SD"] = 7, ["AT_Task_1_HHLFZ_SY"] = 4,
         ["AT_IssueTask_LCP_SH"] = 6, ["AT_IssueTask_MB_SH"] = 5, ["AT_Task_13YuJingPing_SY"] = 6, ["SZ_AT12"] = 24, ["AT_IssueTask_SDQSP_SD"] = 4, ["AT_IssueTask_SHCQ_SH"] = 12, ["AT_IssueTask_OBLEVIO_SH"] = 4,
     };
 
@@ -121,6 +121,7 @@ public static partial class Builders
         ["AT_IssueTask_SGAJG_SD"] = c => SgajgDonkey((AT_IssueTask_SGAJG_SD)c),
         ["AT_IssueTask_PD_SD"] = c => PdCouples((AT_IssueTask_PD_SD)c),
         ["TC_Game1_CHDHL_SD"] = c => ChdhlDial((TC_Game1_CHDHL_SD)c),
+        ["AT_IssueTask_SHLCB_SD"] = c => ShlcbProps((AT_IssueTask_SHLCB_SD)c),
         ["AT_IssueTask_WQGJ_SD"] = c => ((AT_IssueTask_WQGJ_SD)c).winTrigger = WinTrigger((AT_IssueTask)c, 3),
         ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
         ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),

@@ -119,4 +119,28 @@ public static partial class Builders
         opener.clickEvent = new UnityEngine.Events.UnityEvent();
         opener.clickEvent.AddListener(() => open.Z_Open(1));
     }
+
+    /// <summary>
+    /// The SHLCB task: items 0-2 are the three askers, items 3-6 the props they want (the child for asker 0, the
+    /// true and a false sceptre for asker 1, the peach for asker 2), each prop's box shut until its asker asks.
+    /// </summary>
+    static void ShlcbProps(AT_IssueTask_SHLCB_SD task)
+    {
+        int[] asker = { 0, 1, 1, 2 };
+        bool[] right = { true, true, false, true };
+        for (int k = 0; k < 4; k++)
+        {
+            AT_TaskItem item = task.ATelements[3 + k];
+            AT_TaskProp_SHLCB_SD prop = task.aT_TaskProp_SHLCB_SD[k];
+            task.propBox[k] = item.ElementContent.Box2D;
+            prop.id = asker[k];
+            prop.isTrue = right[k];
+            prop.item = item;
+            prop.thisTrans = item.transform;
+            prop.boxCollider2D = task.propBox[k];
+            prop.aT_IssueTask_SHLCB_SD = task;
+        }
+        task.aT_TaskProp_SHLCB_SD[1].otherBox = task.propBox[2];
+        task.aT_TaskProp_SHLCB_SD[2].otherBox = task.propBox[1];
+    }
 }

@@ -255,4 +255,31 @@ public class LevelSDTests : GameTest
         Assert.False(dial.leftBtn.Box2D.enabled);
         NoErrors();
     }
+
+    [Fact]
+    public void EachAskerIsBroughtWhatTheyLostAndAFalseSceptreFailsTheTask()
+    {
+        EnterCity(SD);
+        AT_IssueTask_SHLCB_SD task = Get<AT_IssueTask_SHLCB_SD>();
+        Tap(task.triggerEle, 3);
+        Assert.False(task.propBox[0].enabled);
+        foreach (var (asker, prop) in new[] { (0, 3), (1, 4), (2, 6) })
+        {
+            Tap(task.ATelements[asker], 1);
+            Assert.True(task.propBox[prop - 3].enabled);
+            Tap(task.ATelements[prop], 1);
+            if (asker == 1) Assert.Equal("1/3", SlotCount);
+            Tap(task.ATelements[asker], 1);
+        }
+        StandIn.Run(1);
+        CollectSouvenir(task);
+
+        EnterCity(SD, s => s.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID] = false);
+        task = Get<AT_IssueTask_SHLCB_SD>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[1], 1);
+        Tap(task.ATelements[5], 1);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
 }
