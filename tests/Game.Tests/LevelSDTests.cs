@@ -63,17 +63,20 @@ public class LevelSDTests : GameTest
         NoErrors();
     }
 
-    [Fact]
-    public void TheMazeIsSkippedByAWatchedAd()
+    /// <summary>The maze, the tile puzzle and the pails, each opened from its task and skipped by a watched ad.</summary>
+    [Theory, InlineData("TC_Game2_YYHS_SD"), InlineData("TC_Game0_JDJZ_SD"), InlineData("TC_Game5_FLTT_SD")]
+    public void APuzzleIsSkippedByAWatchedAd(string panelName)
     {
         EnterCity(SD);
-        AT_IssueTask_YYHS_SD task = Get<AT_IssueTask_YYHS_SD>();
-        TC_Game2_YYHS_SD maze = Get<TC_Game2_YYHS_SD>();
+        BaseGamePanel panel = Object.FindObjectsOfType<BaseGamePanel>().Single(p => p.GetType().Name == panelName);
+        AT_IssueTask task = panel is TC_Game2_YYHS_SD ? Get<AT_IssueTask_YYHS_SD>() : panel is TC_Game0_JDJZ_SD ? Get<AT_IssueTask_JDJZ_SD>() : (AT_IssueTask)Get<AT_IssueTask_FLTT_SD>();
+        Component opener = task is AT_IssueTask_YYHS_SD yyhs ? yyhs.elementContent : task is AT_IssueTask_JDJZ_SD jdjz ? jdjz.elementContent : ((AT_IssueTask_FLTT_SD)task).winTrigger;
         Tap(task.triggerEle, 3);
-        Tap(task.elementContent);
-        Click("TC_Game2_YYHS_SD/main/btn_Skip", 4);
-        Assert.False(maze.main.activeInHierarchy);
-        Assert.Equal(maze.yuhe.anchoredPosition, maze.player.anchoredPosition);
+        Tap(opener);
+        Assert.True(panel.main.activeInHierarchy);
+        Click(panelName + "/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        if (panel is TC_Game2_YYHS_SD maze) Assert.Equal(maze.yuhe.anchoredPosition, maze.player.anchoredPosition);
         CollectSouvenir(task);
         NoErrors();
     }
