@@ -302,4 +302,19 @@ public class LevelSHTests : GameTest
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
     }
+
+    [Fact]
+    public void ThePhoneIsDialledByAWatchedAd()
+    {
+        EnterCity(SH);
+        AT_IssueTask_SHRX_SH task = Get<AT_IssueTask_SHRX_SH>();
+        TC_Game1_SHRX_SH phone = Get<TC_Game1_SHRX_SH>();
+        Tap(task.triggerEle, 4);
+        Click("TC_Game1_SHRX_SH/main/btn_Skip", 1);
+        Assert.Equal("12345678", phone.txt.text);
+        Assert.False(phone.main.activeInHierarchy);
+        Assert.False(phone.skipBtn.gameObject.activeSelf);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
