@@ -128,6 +128,7 @@ public static partial class Builders
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
         ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),
+        ["TC_Game_4LJ_SY"] = c => PillarRunButtons((TC_Game_4LJ_SY)c),
         // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
         ["SZ_AT02"] = c => ((SZ_AT02)c).ChooseValuePanel.itemVlaue = "23468",

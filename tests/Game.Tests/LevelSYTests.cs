@@ -246,4 +246,34 @@ public class LevelSYTests : GameTest
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
         NoErrors();
     }
+
+    [Fact]
+    public void ThePillarRunIsWonByJumpingAsideAsThePillarsCloseAndBackAsTheyOpen()
+    {
+        EnterCity(SY, Souvenir12);
+        AT_Task_4_LJ_Sy task = Get<AT_Task_4_LJ_Sy>();
+        TC_Game_4LJ_SY run = Get<TC_Game_4LJ_SY>();
+        TC_Game_4LJ_ZhuGanAni_SY pillars = run.zhugan;
+        Tap(task.triggerEle, 1);
+        float left = pillars.trans_LeftZhuGan.anchoredPosition.x, right = pillars.trans_RightZhuGan.anchoredPosition.x;
+        for (int frame = 0; frame < 30 * 60 && !pillars.isGameEnd; frame++)
+        {
+            StandIn.Run(1 / 30f);
+            float l = pillars.trans_LeftZhuGan.anchoredPosition.x, r = pillars.trans_RightZhuGan.anchoredPosition.x;
+            if (l == left && r == right) continue;
+            bool leftIn = l > left, rightIn = r < right;
+            left = l;
+            right = r;
+            // closing pillars check the middle, the left one opening checks the left, the right one opening the right
+            int lane = leftIn ? (rightIn ? (pillars.player.GetPlayerState() == 1 ? 1 : -1) : -1) : (rightIn ? 1 : 0);
+            int now = pillars.player.GetPlayerState();
+            if (lane < now) StandIn.Click(Find("TC_Game_4LJ_SY/main/btn_Left"));
+            else if (lane > now) StandIn.Click(Find("TC_Game_4LJ_SY/main/btn_Right"));
+        }
+        Assert.True(pillars.isGameEnd);
+        StandIn.Run(4);
+        Assert.False(run.main.activeInHierarchy);
+        CollectSouvenir(task);
+        NoErrors();
+    }
 }
