@@ -127,8 +127,8 @@ public class LevelSYTests : GameTest
         NoErrors();
     }
 
-    /// <summary>The shovel: one item completes the task at once.</summary>
-    [Theory, InlineData("AT_Task_8Castle_SY")]
+    /// <summary>The shovel (one item completes the task at once) and the bird task (a task without a character: its success notice closes).</summary>
+    [Theory, InlineData("AT_Task_8Castle_SY"), InlineData("AT_Task_7DPL_SY")]
     public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
     {
         EnterCity(SY);
