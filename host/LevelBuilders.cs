@@ -132,8 +132,8 @@ public static partial class Builders
         // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
         ["SZ_AT02"] = c => ((SZ_AT02)c).ChooseValuePanel.itemVlaue = "23468",
-        // the photo task's mother turns every two seconds
         ["SZ_AT_01"] = c => SzAt01Bubbles((SZ_AT_01)c),
+        // the photo task's mother turns every two seconds
         ["SZ_AT04"] = c => ((SZ_AT04)c)._timespace = 2,
         // the treasure dig plays its frames once
         ["SZ_AT06"] = c => { ((SZ_AT06)c).UvPlaySprite.loops = 1; ((SZ_AT06)c).UvPlaySprite.isAwakePlay = false; },
