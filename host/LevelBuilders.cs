@@ -71,8 +71,9 @@ public static partial class Builders
     {
         ["AT_IssueTask_DJJB_NX"] = 4, ["AT_IssueTask_KZYHQ_NX"] = 6, ["AT_IssueTask_HD_NMG"] = 10, ["AT_IssueTask_BLS_NMG"] = 7, ["AT_Issue_SheXiang"] = 8, ["AT_IssueTask_ZXSL_NX"] = 2, ["AT_IssueTask_LMKZT_NX"] = 8, ["AT_Issue_RZZS_MELSATOR"] = 5, ["AT_IssueTask_HH_DALSAVEX"] = 4, ["AT_IssueTask_LBJBX_BJ"] = 5,
         ["AT_IssueTask_NGG_DALSAVEX"] = 4, ["AT_IssueTask_XMM_EMS"] = 4, ["AT_IssueTask_CZTH_EMS"] = 4, ["AT_IssueTask_JGJ_EMS"] = 4,
-        ["AT_IssueTask_SHLCB_SD"] = 4, ["AT_Task_1_HHLFZ_SY"] = 4,
+        ["AT_IssueTask_SHLCB_SD"] = 7, ["AT_Task_1_HHLFZ_SY"] = 4,
         ["AT_Task14_ZJYB_TW"] = 5, ["AT_IssueTask_ZJ_TT"] = 4, ["AT_IssueTask_NCCBH_TWG"] = 4, ["AT_IssueTask_NMJ_TWG"] = 4, ["AT_IssueTask_ZNBF_TWG"] = 6, ["AT_IssueTask_JZY_YCL"] = 8, ["AT_IssueTask_XMZX_YCL"] = 4, ["AT_IssueTask_ZZWW_TT"] = 9,
+        ["AT_IssueTask_LCP_SH"] = 6, ["AT_IssueTask_MB_SH"] = 5, ["AT_Task_13YuJingPing_SY"] = 6, ["SZ_AT12"] = 24, ["AT_IssueTask_SDQSP_SD"] = 4, ["AT_IssueTask_SHCQ_SH"] = 12, ["AT_IssueTask_OBLEVIO_SH"] = 4,
     };
 
     /// <summary>Lengths of lists (Class.field) that the class's code indexes or walks in step with a fixed-size array.</summary>
@@ -104,6 +105,11 @@ public static partial class Builders
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
+        ["TC_Game1_SHRX_SH.btns"] = 10, ["TC_Game3_SHYD_SH.splitWater"] = 0, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
+        ["TC_Game5_FLTT_SD.tong"] = 3, ["TC_Game1_CHDHL_SD.lights"] = 10,
+        ["SZ_TC_05.RotateModules"] = 3, ["SZ_TC_05.startIndex"] = 3, ["SZ_TC_05.currectIndex"] = 3,
+        ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
+        ["AT_TaskItem_JDHCB_SH.btns"] = 2,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
@@ -143,16 +149,33 @@ public static partial class Builders
                 Have(item, typeof(Animation));
             }
         },
-        // the maze data asset of the pop-up is not in src/Data: an open maze of its size (12 rows of 17 cells, no walls)
-        ["TC_Game2_YYHS_SD"] = c =>
-        {
-            Level_SD_Data data = ScriptableObject.CreateInstance<Level_SD_Data>();
-            data.level_YYHS_SD = new Level_YYHS_SD
-            {
-                yyhsCFG = Enumerable.Range(0, 12).Select(_ => new YYHSCFG_SD { state = Enumerable.Repeat(0, 17).ToList() }).ToList()
-            };
-            ((TC_Game2_YYHS_SD)c).level_SD_Data = data;
-        },
+        ["TC_Game2_YYHS_SD"] = c => YyhsMaze((TC_Game2_YYHS_SD)c),
+        ["AT_IssueTask_YYHS_SD"] = c => OpensPanel(((AT_IssueTask_YYHS_SD)c).elementContent, 2),
+        ["AT_IssueTask_JDJZ_SD"] = c => JdjzTask((AT_IssueTask_JDJZ_SD)c),
+        ["TC_Game0_JDJZ_SD"] = c => JdjzTiles((TC_Game0_JDJZ_SD)c),
+        ["AT_IssueTask_FLTT_SD"] = c => FlttTask((AT_IssueTask_FLTT_SD)c),
+        ["TC_Game5_FLTT_SD"] = c => FlttPails((TC_Game5_FLTT_SD)c),
+        ["AT_IssueTask_SGAJG_SD"] = c => SgajgDonkey((AT_IssueTask_SGAJG_SD)c),
+        ["AT_IssueTask_PD_SD"] = c => PdCouples((AT_IssueTask_PD_SD)c),
+        ["TC_Game1_CHDHL_SD"] = c => ChdhlDial((TC_Game1_CHDHL_SD)c),
+        ["AT_IssueTask_SHLCB_SD"] = c => ShlcbProps((AT_IssueTask_SHLCB_SD)c),
+        ["AT_IssueTask_WQGJ_SD"] = c => ((AT_IssueTask_WQGJ_SD)c).winTrigger = WinTrigger((AT_IssueTask)c, 3),
+        ["AT_Task_11_TuDui_SY"] = c => Content("顶", c.transform, Vector3.zero),
+        ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),
+        ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
+        ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
+        ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),
+        ["TC_Game_4LJ_SY"] = c => PillarRunButtons((TC_Game_4LJ_SY)c),
+        // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
+        ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
+        ["SZ_AT02"] = c => ((SZ_AT02)c).ChooseValuePanel.itemVlaue = "23468",
+        ["SZ_AT_01"] = c => SzAt01Bubbles((SZ_AT_01)c),
+        // the photo task's mother turns every two seconds
+        ["SZ_AT04"] = c => ((SZ_AT04)c)._timespace = 2,
+        // the treasure dig plays its frames once
+        ["SZ_AT06"] = c => { ((SZ_AT06)c).UvPlaySprite.loops = 1; ((SZ_AT06)c).UvPlaySprite.isAwakePlay = false; },
+        // three linked dials of six steps of 60°, from 0,0,0 to 1,2,1
+        ["SZ_TC_05"] = c => { ((SZ_TC_05)c).perRotateVlaue = 60; ((SZ_TC_05)c).startIndex = new[] { 0, 0, 0 }; ((SZ_TC_05)c).currectIndex = new[] { 1, 2, 1 }; },
         ["AT_IssueTask_HD_NMG"] = c =>
         {
             foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements)

@@ -49,6 +49,7 @@ public class SucTellTC : MonoBehaviour
 
 	public void CloseWindow()
 	{
+		// Only an AT_IssueTask shows a reward panel; other tasks show their reward where they end.
 		for (int i = 0; i < souIDList.Count; i++)
 		{
 			(MonoSingleton<LevelSceneMananger>.Instance.BaseIDGetAT(souIDList[i]) as AT_IssueTask)?.AfterTellFinishShowRewardPanel();
