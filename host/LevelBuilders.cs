@@ -818,7 +818,7 @@ public static partial class Builders
                 .FirstOrDefault(f => f.Name.IndexOf("skip", StringComparison.OrdinalIgnoreCase) >= 0 && f.GetValue(panel) == null
                     && (f.FieldType == typeof(GameObject) || f.FieldType == typeof(Transform) || f.FieldType == typeof(Button)));
             Button skipButton = Btn("btn_Skip", panel.main.transform);
-            skipButton.onClick.AddListener(() => skip.Invoke(panel, null));
+            if (type != typeof(TC_Game1_SHRX_SH)) skipButton.onClick.AddListener(() => skip.Invoke(panel, null));  // SHRX wires its own
             field?.SetValue(panel, field.FieldType == typeof(GameObject) ? skipButton.gameObject : field.FieldType == typeof(Transform) ? skipButton.transform : skipButton);
         }
         SetFields(panel, typeof(BaseGamePanel), GamePanelListLength, panel.main.transform, new Placer(Vector3.zero), engineParts: true);
