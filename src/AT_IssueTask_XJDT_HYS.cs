@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AT_IssueTask_XJDT_HYS : AT_IssueTask
+{
+}
