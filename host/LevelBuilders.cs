@@ -59,6 +59,12 @@ public static partial class Builders
         ["DALSAVEX"] = new[] { 10, 11 },
     };
 
+    /// <summary>Game ids of pop-ups whose tasks open them under another number than the one in their name.</summary>
+    static readonly Dictionary<string, int> GamePanelIds = new Dictionary<string, int>
+    {
+        ["TC_Game2_ZSH_LN"] = 1, ["TC_Game3_JCB_LN"] = 2, ["TC_Game4_ZXMN_LN"] = 3, ["TC_Game5_ZCFM_LN"] = 4,
+    };
+
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
     static readonly Dictionary<string, int> TaskListLengths = new Dictionary<string, int>
     {
@@ -80,6 +86,8 @@ public static partial class Builders
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
+        ["TC_Game3_LP_HZ.hulu"] = 5,
+        ["TC_Game3_GuiCui_HGSPB.sprites"] = 10,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
         ["SZ_TC_03._fontSprite"] = 16,
@@ -124,6 +132,8 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
+        ["TC_Game3_LP_HZ"] = LP_HZ,
+        ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
         ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
         ["SZ_TC_03"] = c => ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)),
@@ -517,7 +527,7 @@ public static partial class Builders
         foreach (Type t in types)
         {
             Match m = Regex.Match(t.Name, @"^(?:TC_Game_?|[A-Z]+_TC_)(\d+)");
-            int id = m.Success ? int.Parse(m.Groups[1].Value) : -1;
+            int id = GamePanelIds.TryGetValue(t.Name, out int own) ? own : m.Success ? int.Parse(m.Groups[1].Value) : -1;
             if (id < 0) { later.Add(t); continue; }
             while (games.Count <= id) games.Add(null);
             if (games[id] == null) games[id] = GamePanel(t, parent);

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>HGSPB's scene parts beyond what LevelBuilders gives every level.</summary>
+public static partial class Builders
+{
+    /// <summary>The incense merge pop-up: 16 tiles (a 4×4 board) with their image, button and item, all of the first kind.</summary>
+    static void XiangShui_HGSPB(Component c)
+    {
+        var panel = (TC_Game0_XiangShui_HGSPB)c;
+        Kids(panel.content, 16, typeof(Image), typeof(Button), typeof(Game0_XiangShui_Item));
+        for (int i = 0; i < 16; i++)
+        {
+            Game0_XiangShui_Item item = panel.content.GetChild(i).GetComponent<Game0_XiangShui_Item>();
+            item.sprites = Sprites("xiangshui", 4).ToList();
+            item.PicType = 0;
+        }
+    }
+
+    /// <summary>
+    /// The sorting pop-up: six pieces and their six holes, two for each target; the phone, hidden, whose button
+    /// completes the task.
+    /// </summary>
+    static void AnShunLaRan_HGSPB(Component c)
+    {
+        var panel = (TC_Game2_AnShunLaRan_HGSPB)c;
+        Kids(panel.content, 6, typeof(Image));
+        Kids(panel.content1, 6, typeof(Image));
+        panel.targets1 = new List<int> { 0, 1 };
+        panel.targets2 = new List<int> { 2, 3 };
+        panel.targets3 = new List<int> { 4, 5 };
+        Have(panel.phone, typeof(Image), typeof(Button));
+        panel.phone.GetComponent<Button>().onClick.AddListener(() => Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>().CompleteTask());
+        panel.phone.gameObject.SetActive(false);
+    }
+}

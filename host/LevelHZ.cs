@@ -1,0 +1,42 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>HZ's scene parts beyond what LevelBuilders gives every level.</summary>
+public static partial class Builders
+{
+    /// <summary>
+    /// The tile-painting pop-up: 32 tiles (4 rows of 8, each joined to its neighbours) in four colour bands two
+    /// columns wide, the four colour buttons wired to their colour, the tips with their text, the trigger image
+    /// opening the second window, five gourds.
+    /// </summary>
+    static void LP_HZ(Component c)
+    {
+        var panel = (TC_Game3_LP_HZ)c;
+        Transform board = Ui("board", panel.main.transform).transform;
+        var parts = new TC_PartsColorServices_LP_HZ[32];
+        panel.images = new Image[32];
+        for (int i = 0; i < 32; i++)
+        {
+            GameObject tile = Ui("tile" + i, board, typeof(IrregularShapeImage), typeof(Button), typeof(TC_PartsColorServices_LP_HZ));
+            panel.images[i] = tile.GetComponent<IrregularShapeImage>();
+            parts[i] = tile.GetComponent<TC_PartsColorServices_LP_HZ>();
+            parts[i].colorType = (ColorType)(i % 8 / 2);
+        }
+        for (int i = 0; i < 32; i++)
+        {
+            int row = i / 8, col = i % 8;
+            parts[i].adjacentELe = new[] { (row - 1, col), (row + 1, col), (row, col - 1), (row, col + 1) }
+                .Where(p => p.Item1 >= 0 && p.Item1 < 4 && p.Item2 >= 0 && p.Item2 < 8).Select(p => parts[p.Item1 * 8 + p.Item2]).ToArray();
+        }
+        for (int i = 0; i < panel.colorButtonImgs.Length; i++)
+        {
+            int index = i;
+            Have(panel.colorButtonImgs[i], typeof(Button));
+            panel.colorButtonImgs[i].GetComponent<Button>().onClick.AddListener(() => panel.Z_ClickColorButton(index));
+        }
+        Txt("txt", panel.tips);
+        Have(panel.chufaImg, typeof(Button));
+        panel.chufaImg.GetComponent<Button>().onClick.AddListener(panel.OpenSecondTC);
+    }
+}
