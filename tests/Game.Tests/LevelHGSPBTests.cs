@@ -1,0 +1,200 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>HGSPB's own tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelHGSPBTests : GameTest
+{
+    const int City = 3;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.1f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
+
+    // ---------------------------------------------------------------- the incense merge (panel 0)
+
+    static readonly (int, int)[] MergeAll = { (0, 1), (2, 6), (3, 8), (4, 5), (1, 5), (11, 10), (12, 7), (7, 6), (6, 5), (13, 9), (8, 9), (15, 14), (14, 10), (9, 10), (5, 10) };
+    static readonly (int, int)[] MergeStuck = { (0, 1), (2, 6), (3, 4), (7, 12), (9, 10), (14, 15) };
+
+    static void Merge(TC_Game0_XiangShui_HGSPB panel, (int, int)[] moves)
+    {
+        foreach ((int a, int b) in moves)
+        {
+            Press(panel.content.GetChild(a), 0);
+            Press(panel.content.GetChild(b), 0);
+        }
+        StandIn.Run(0.5f);
+    }
+
+    [Fact]
+    public void TheIncenseBoardMergedToTheEndCompletesItsTaskAndItsSouvenirIsCollected()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_BaseTask_XS_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game0_XiangShui_HGSPB>();
+        Tap(task.entry_button);
+        Assert.True(panel.main.activeInHierarchy);
+        Merge(panel, MergeAll);
+        Assert.Equal(0, Enumerable.Range(0, 16).Count(i => panel.content.GetChild(i).gameObject.activeSelf));
+        Press(panel.obj_Close.transform, 1.5f);
+        Tap(task.finishElement);
+        Assert.True(Got(2));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AStuckIncenseBoardFailsIsRetriedByAdAndThenGivenUp()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_BaseTask_XS_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game0_XiangShui_HGSPB>();
+        Tap(task.entry_button);
+        Merge(panel, MergeStuck);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.Equal(16, Enumerable.Range(0, 16).Count(i => panel.content.GetChild(i).gameObject.activeSelf));
+
+        Merge(panel, MergeStuck);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Press(panel.obj_Close.transform, 1);
+        Tap(task.entry_button);
+        Assert.False(panel.main.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheIncenseBoardIsSkippedByAWatchedAd()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_BaseTask_XS_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game0_XiangShui_HGSPB>();
+        Tap(task.entry_button);
+        Click("TC_Game0_XiangShui_HGSPB/main/btn_Skip", 5);
+        Press(panel.obj_Close.transform, 1.5f);
+        Tap(task.finishElement);
+        Assert.True(Got(2));
+        NoErrors();
+    }
+
+    // ---------------------------------------------------------------- the dial lock (panel 3)
+
+    [Fact]
+    public void TheDialLockOpensOnItsCodeAndItsSouvenirIsCollected()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_BaseTask_GC_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game3_GuiCui_HGSPB>();
+        Tap(task.entry_button);
+        Assert.True(panel.main.activeInHierarchy);
+        int[] code = { 5, 1, 3, 7 };
+        for (int i = 0; i < 4; i++)
+            for (int k = 0; k < code[i]; k++) Press(panel.buttons[i], 0);
+        StandIn.Run(4);
+        Assert.False(panel.main.activeInHierarchy);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheDialLockIsSkippedByAWatchedAd()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_BaseTask_GC_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game3_GuiCui_HGSPB>();
+        Tap(task.entry_button);
+        Click("TC_Game3_GuiCui_HGSPB/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    // ---------------------------------------------------------------- the sorting game (panel 2)
+
+    static void Place(TC_Game2_AnShunLaRan_HGSPB panel, params int[] targets)
+    {
+        Button[] target = { null, panel.target_btn1, panel.target_btn2, panel.target_btn3 };
+        foreach (int t in targets)
+        {
+            Press(panel.selete_btn, 0);
+            Press(target[t], 0);
+        }
+        StandIn.Run(0.5f);
+    }
+
+    [Fact]
+    public void TheSortingGameIsOpenedOnlyOnceTakenAndItsPhoneCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game2_AnShunLaRan_HGSPB>();
+        Tap(task.entry_button);
+        Assert.False(panel.main.activeInHierarchy);
+        Tap(task.triggerEle, 3);
+        Tap(task.entry_button);
+        Assert.True(panel.main.activeInHierarchy);
+        Place(panel, 3, 3, 2, 2, 1, 1);
+        Assert.True(panel.phone.gameObject.activeInHierarchy);
+        Press(panel.phone, 1);
+        Press(panel.obj_Close.transform, 4);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongPlaceFailsTheSortingGameRetriedByAdThenGivenUp()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game2_AnShunLaRan_HGSPB>();
+        Tap(task.triggerEle, 3);
+        Tap(task.entry_button);
+        Place(panel, 3, 1);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.True(panel.content1.GetChild(5).gameObject.activeSelf);
+
+        Place(panel, 1);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Press(panel.obj_Close.transform, 1);
+        Tap(task.entry_button);
+        Assert.False(panel.main.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheSortingGameIsSkippedByAWatchedAd()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>();
+        Tap(task.triggerEle, 3);
+        Tap(task.entry_button);
+        Click("TC_Game2_AnShunLaRan_HGSPB/main/btn_Skip", 5);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+}
