@@ -77,7 +77,8 @@ public static partial class Builders
     {
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
-        ["AT_IssueTask_TBE_HYS.ATelements"] = 7,
+        ["AT_IssueTask_TBE_HYS.ATelements"] = 7, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
+        ["AT_IssueTask_SMYP_HYS.ATelements"] = 6,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
@@ -132,7 +133,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
         ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },

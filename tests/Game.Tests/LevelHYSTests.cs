@@ -1,0 +1,104 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>HYS's own tasks, played from the level entered from the hall.</summary>
+public class LevelHYSTests : GameTest
+{
+    const int City = 9;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
+
+    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
+
+    static void Collect(AT_IssueTask task)
+    {
+        StandIn.Run(2);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+    }
+
+    [Fact]
+    public void TheHornOwnerCountsOnlyOnceHerHornIsFoundAndHerSouvenirIsCollected()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_BJSMX_HYS>();
+        Tap(task.triggerEle, 3);
+        Assert.Equal("0/4", SlotCount);
+        Tap(task.ATelements[0]);
+        Assert.Equal("0/4", SlotCount);
+        Tap(task.NJ);
+        Assert.False(task.NJ.gameObject.activeSelf);
+        Tap(task.ATelements[0]);
+        Assert.Equal("1/4", SlotCount);
+        for (int i = 1; i < 4; i++) Tap(task.ATelements[i]);
+        Collect(task);
+        NoErrors();
+    }
+
+    static int SeedFor(int value) => Enumerable.Range(0, 100).First(s => new System.Random(s).Next(0, 2) == value);
+
+    static void Shake(AT_IssueTask_HTMY_HYS task, int drop)
+    {
+        Tap(task.xrz);
+        Tap(task.xrz);
+        Random.InitState(SeedFor(drop));
+        Tap(task.xrz, 2.5f);
+    }
+
+    [Fact]
+    public void TheShakenTreeDropsTheKeyThatLetsTheOwnerCountAndTheTaskComplete()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_HTMY_HYS>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        Assert.Equal("0/6", SlotCount);
+        for (int i = 1; i < 6; i++) Tap(task.ATelements[i]);
+        Assert.Equal("5/6", SlotCount);
+        Shake(task, 1);
+        Assert.True(task.yaoshi.activeSelf);
+        Tap(task.ATelements[0]);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheShakenTreeDroppingTheOtherThingFailsTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_HTMY_HYS>();
+        Tap(task.triggerEle, 3);
+        Shake(task, 0);
+        Assert.False(task.yaoshi.activeSelf);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Assert.False(task.isClick);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheInstrumentsAreCountedByKindInTheBubbleAndTheSixthCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_SMYP_HYS>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        Tap(task.ATelements[4]);
+        string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
+        Assert.Contains("文本1113<color=#8C1111>1/2</color>文本1114<color=#8C1111>0/2</color>文本1115<color=#8C1111>1/2</color>", bubble);
+        Assert.Equal("2/6", SlotCount);
+        foreach (int i in new[] { 1, 2, 3, 5 }) Tap(task.ATelements[i]);
+        Collect(task);
+        NoErrors();
+    }
+}
