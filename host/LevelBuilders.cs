@@ -133,7 +133,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ, ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
         ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },

@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>LN's own tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelLNTests : GameTest
+{
+    const int City = 15;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.1f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
+
+    (AT_IssueTask_ZSH_LN, TC_Game2_ZSH_LN) OpenZSH()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ZSH_LN>();
+        var panel = Object.FindObjectOfType<TC_Game2_ZSH_LN>();
+        Tap(task.triggerEle, 3.5f);
+        Assert.True(panel.main.activeInHierarchy);
+        return (task, panel);
+    }
+
+    /// <summary>Swaps pieces until each sits in its own place.</summary>
+    static void Order(TC_Game2_ZSH_LN panel)
+    {
+        AT_TaskItem_ZSH_LN[] pieces = panel.aT_TaskItem_ZSH_LN;
+        for (int i = 0; i < pieces.Length; i++)
+        {
+            AT_TaskItem_ZSH_LN misplaced = pieces.FirstOrDefault(p => p.index != System.Array.IndexOf(pieces, p) && p.index == i);
+            if (misplaced == null || pieces[i].index == i) continue;
+            Press(misplaced, 0);
+            Press(pieces[i], 0);
+        }
+        Assert.All(pieces, p => Assert.Equal(System.Array.IndexOf(pieces, p), p.index));
+    }
+
+    [Fact]
+    public void TheOrderingGameOpensFromItsTaskAndItsRightOrderCompletesIt()
+    {
+        var (task, panel) = OpenZSH();
+        Order(panel);
+        Click("TC_Game2_ZSH_LN/main/btn_Sure", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongOrderFailsTheOrderingGameKeptOnRetryAndGivenUp()
+    {
+        var (task, panel) = OpenZSH();
+        Click("TC_Game2_ZSH_LN/main/btn_Sure", 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.True(panel.main.activeInHierarchy);
+        Click("TC_Game2_ZSH_LN/main/btn_Sure", 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheOrderingGameIsSkippedByAWatchedAd()
+    {
+        var (task, panel) = OpenZSH();
+        Click("TC_Game2_ZSH_LN/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+}
