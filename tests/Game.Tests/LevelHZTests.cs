@@ -1,0 +1,94 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>HZ's own tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
+public class LevelHZTests : GameTest
+{
+    const int City = 11;
+
+    static void Tap(Component c, float seconds = 1)
+    {
+        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
+        StandIn.Run(seconds);
+    }
+
+    static void Press(Component c, float seconds = 0.1f)
+    {
+        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
+        StandIn.Run(seconds);
+    }
+
+    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
+
+    (AT_IssueTask_LP_HZ, TC_Game3_LP_HZ) OpenLP()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_LP_HZ>();
+        var panel = Object.FindObjectOfType<TC_Game3_LP_HZ>();
+        Tap(task.triggerEle, 3);
+        Tap(task.elementContent);
+        Assert.True(panel.main.activeInHierarchy);
+        Press(panel.chufaImg, 1);
+        return (task, panel);
+    }
+
+    /// <summary>Picks a colour, then paints from the first tile.</summary>
+    static void Paint(TC_Game3_LP_HZ panel, params int[] colours)
+    {
+        foreach (int colour in colours)
+        {
+            Press(panel.colorButtonImgs[colour], 0);
+            Press(panel.images[0], 0);
+        }
+        StandIn.Run(0.5f);
+    }
+
+    [Fact]
+    public void TheBoardPaintedOneColourInThreeStrokesCompletesThePaintingTask()
+    {
+        var (task, panel) = OpenLP();
+        Paint(panel, 1, 2, 3);
+        Assert.All(panel.tC_PartsColorServices_LP_HZs, p => Assert.Equal(ColorType.yellow, p.colorType));
+        StandIn.Run(3.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void FiveStrokesWithoutOneColourFailThePaintingRetriedThenGivenUp()
+    {
+        var (task, panel) = OpenLP();
+        Paint(panel, 1, 2, 1, 2, 1);
+        Assert.All(panel.hulu, h => Assert.False(h.activeSelf));
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.All(panel.hulu, h => Assert.True(h.activeSelf));
+        Assert.Equal(ColorType.white, panel.tC_PartsColorServices_LP_HZs[0].colorType);
+
+        Paint(panel, 1, 2, 1, 2, 1);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePaintingIsSkippedByAWatchedAd()
+    {
+        var (task, panel) = OpenLP();
+        Click("TC_Game3_LP_HZ/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+}
