@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -19,5 +21,30 @@ public static partial class Builders
             piece.GetComponent<Button>().onClick.AddListener(() => panel.Z_ClickBtn(piece));
         }
         Btn("btn_Sure", panel.main.transform).onClick.AddListener(panel.IsGameOver);
+    }
+
+    /// <summary>
+    /// The shooting pop-up: three birds, each hovering about its own spot on the crosshair's path (from the first
+    /// spot to the third, 10 units apart), the four shot icons, and the fire button.
+    /// </summary>
+    static void JCB_LN(Component c)
+    {
+        var panel = (TC_Game3_JCB_LN)c;
+        Transform main = panel.main.transform;
+        panel.paths = Enumerable.Range(0, 3).Select(i => Child("path" + i, main, new Vector3(10 * i, 0, 0)).transform).ToArray();
+        panel.bird = new List<BirdMove_LN>();
+        for (int i = 0; i < 3; i++)
+        {
+            BirdMove_LN bird = Ui<BirdMove_LN>("bird" + i, main);
+            bird.index = i;
+            bird.tC_Game3_JCB_LN = panel;
+            bird.crosshair = panel.crosshair.transform;
+            bird.bird = bird.gameObject.AddComponent<Image>();
+            bird.paths = new[] { -0.2f, 0.2f }.Select(dx => Child("birdPath" + i, main, new Vector3(10 * i + dx, 0, 0)).transform).ToArray();
+            bird.birdHit = Resources.Load<Sprite>("birdHit");
+            bird.birdstart = Resources.Load<Sprite>("birdstart");
+            panel.bird.Add(bird);
+        }
+        Btn("btn_Fire", main).onClick.AddListener(panel.ClickFrie);
     }
 }

@@ -197,4 +197,16 @@ public class LevelHGSPBTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    [Fact]
+    public void TheHidingItemsOfTheWaterTaskStopWhenTheLevelIsLeft()
+    {
+        EnterCity(City);
+        StandIn.Run(1);
+        Click("btn_Back");
+        Click("SureBackTC/main/btn_Sure", 3);
+        Assert.Equal("Hall", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        StandIn.Run(12);
+        NoErrors();
+    }
 }

@@ -86,4 +86,68 @@ public class LevelLNTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    (AT_IssueTask_JCB_LN, TC_Game3_JCB_LN) OpenJCB()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_JCB_LN>();
+        var panel = Object.FindObjectOfType<TC_Game3_JCB_LN>();
+        Tap(task.triggerEle, 3.5f);
+        Assert.True(panel.main.activeInHierarchy);
+        return (task, panel);
+    }
+
+    /// <summary>Fires three times, each when the crosshair is (or is not) on a bird.</summary>
+    static void Shoot(TC_Game3_JCB_LN panel, bool onBird)
+    {
+        for (int shot = 0; shot < 3; shot++)
+        {
+            for (int frame = 0; frame < 400 && (panel.crosshair.sprite == panel.yesHit) != onBird; frame++) StandIn.Tick(1 / 30f);
+            Assert.Equal(onBird, panel.crosshair.sprite == panel.yesHit);
+            Click("TC_Game3_JCB_LN/main/btn_Fire", 0.5f);
+        }
+    }
+
+    [Fact]
+    public void ThreeBirdsShotWithThreeShotsCompleteTheShootingTask()
+    {
+        var (task, panel) = OpenJCB();
+        Shoot(panel, true);
+        StandIn.Run(4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ShotsThatMissFailTheShootingGameRetriedThenGivenUp()
+    {
+        var (task, panel) = OpenJCB();
+        Shoot(panel, false);
+        StandIn.Run(2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.All(panel.blood, b => Assert.True(b.activeSelf));
+        Shoot(panel, false);
+        StandIn.Run(2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheShootingGameIsSkippedByAWatchedAd()
+    {
+        var (task, panel) = OpenJCB();
+        Click("TC_Game3_JCB_LN/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
