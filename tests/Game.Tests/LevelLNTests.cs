@@ -150,4 +150,56 @@ public class LevelLNTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    static readonly int[][] ColourAnswers = { new[] { 0, 1, 5 }, new[] { 3, 1, 4 }, new[] { 1, 4, 3 } };
+
+    (AT_IssueTask_ZXMN_LN, TC_Game4_ZXMN_LN, int[]) OpenZXMN()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ZXMN_LN>();
+        var panel = Object.FindObjectOfType<TC_Game4_ZXMN_LN>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        Assert.True(panel.main.activeInHierarchy);
+        int shown = System.Array.FindIndex(panel.bird, b => b.activeSelf);
+        return (task, panel, ColourAnswers[shown]);
+    }
+
+    [Fact]
+    public void TheBirdColouredInItsOwnColoursCompletesTheColouringTask()
+    {
+        var (task, panel, answer) = OpenZXMN();
+        foreach (int colour in answer) Press(panel.btns[colour], 0);
+        StandIn.Run(4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongColourFailsTheColouringTaskAtOnce()
+    {
+        var (task, panel, answer) = OpenZXMN();
+        Press(panel.btns[answer[0]], 0);
+        Press(panel.btns[answer[1]], 0);
+        Press(panel.btns[2], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheColouringIsSkippedByAWatchedAd()
+    {
+        var (task, panel, _) = OpenZXMN();
+        Click("TC_Game4_ZXMN_LN/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
