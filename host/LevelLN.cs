@@ -47,4 +47,43 @@ public static partial class Builders
         }
         Btn("btn_Fire", main).onClick.AddListener(panel.ClickFrie);
     }
+
+    /// <summary>
+    /// The balance pop-up: six props, each on its own start place and weighing its rank (the third and fifth
+    /// start swapped), picked by their button; six slots, each a button that takes or gives back a prop; the
+    /// two pans as buttons.
+    /// </summary>
+    static void ZCFM_LN(Component c)
+    {
+        var panel = (TC_Game5_ZCFM_LN)c;
+        Transform main = panel.main.transform;
+        int[] ranks = { 1, 2, 5, 4, 3, 6 };
+        AT_TaskItem_ZCFM_LN Piece(string name, Transform parent, int index)
+        {
+            AT_TaskItem_ZCFM_LN piece = Ui("", parent, typeof(Image), typeof(Button), typeof(AT_TaskItem_ZCFM_LN)).GetComponent<AT_TaskItem_ZCFM_LN>();
+            piece.name = name;
+            piece.index = index;
+            piece.weight = index;
+            piece.parent = parent;
+            piece.ima = piece.GetComponent<Image>();
+            piece.kuang = Ui("kuang", piece.transform);
+            piece.kuang.SetActive(false);
+            return piece;
+        }
+        panel.againPropStartPaent = Enumerable.Range(0, 6).Select(i => Ui("start" + i, main).transform).ToArray();
+        panel.againProp = Enumerable.Range(0, 6).Select(i => Piece("prop" + i, panel.againPropStartPaent[i], ranks[i])).ToArray();
+        foreach (AT_TaskItem_ZCFM_LN prop in panel.againProp)
+            prop.GetComponent<Button>().onClick.AddListener(() => panel.Z_SelectObj(prop));
+        panel.btnPos = Enumerable.Range(0, 6).Select(i => Piece("slot" + i, main, 0)).ToArray();
+        for (int i = 0; i < 6; i++)
+        {
+            int slot = i;
+            panel.btnPos[i].GetComponent<Button>().onClick.AddListener(() => panel.Z_ClickBtn(slot));
+        }
+        for (int i = 0; i < 2; i++)
+        {
+            int pan = i;
+            Btn("pan" + i, main).onClick.AddListener(() => panel.ClickTianPin(pan));
+        }
+    }
 }

@@ -202,4 +202,77 @@ public class LevelLNTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    (AT_IssueTask_ZCFM_LN, TC_Game5_ZCFM_LN) OpenZCFM()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ZCFM_LN>();
+        var panel = Object.FindObjectOfType<TC_Game5_ZCFM_LN>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        Assert.True(panel.main.activeInHierarchy);
+        return (task, panel);
+    }
+
+    /// <summary>Puts the props (by their start place) into the slots in turn.</summary>
+    static void Fill(TC_Game5_ZCFM_LN panel, params int[] props)
+    {
+        for (int slot = 0; slot < props.Length; slot++)
+        {
+            Press(panel.againProp[props[slot]], 0);
+            Press(panel.btnPos[slot], 0);
+        }
+        StandIn.Run(0.5f);
+    }
+
+    [Fact]
+    public void ThePropsWeighedAndSlottedLightestFirstCompleteTheBalanceTask()
+    {
+        var (task, panel) = OpenZCFM();
+        Press(panel.againProp[2], 0);
+        Click("TC_Game5_ZCFM_LN/main/pan0", 0);
+        Press(panel.againProp[4], 0);
+        Click("TC_Game5_ZCFM_LN/main/pan1", 1);
+        Assert.Equal(10, panel.tianpin.localEulerAngles.z, 1);
+        Click("TC_Game5_ZCFM_LN/main/pan0", 0);
+        Click("TC_Game5_ZCFM_LN/main/pan1", 1);
+
+        Fill(panel, 0, 1, 4, 3, 2, 5);
+        StandIn.Run(3.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void PropsSlottedOutOfOrderFailTheBalanceGameRetriedThenGivenUp()
+    {
+        var (task, panel) = OpenZCFM();
+        Fill(panel, 0, 1, 2, 3, 4, 5);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.All(panel.againProp, p => Assert.Equal(p.parent, p.transform.parent));
+        Fill(panel, 0, 1, 2, 3, 4, 5);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheBalanceGameIsSkippedByAWatchedAd()
+    {
+        var (task, panel) = OpenZCFM();
+        Click("TC_Game5_ZCFM_LN/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
