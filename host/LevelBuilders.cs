@@ -80,7 +80,7 @@ public static partial class Builders
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
         ["AT_IssueTask_SMYP_HYS.ATelements"] = 6,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
-        ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
+        ["TC_Game0_FNTK_HZ.lineImgs"] = 8, ["TC_Game0_FNTK_HZ.breakLineSprites"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
@@ -134,7 +134,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,

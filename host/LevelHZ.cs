@@ -39,4 +39,19 @@ public static partial class Builders
         Have(panel.chufaImg, typeof(Button));
         panel.chufaImg.GetComponent<Button>().onClick.AddListener(panel.OpenSecondTC);
     }
+
+    /// <summary>The line-cutting pop-up: each line a button that cuts it, the box a button that lifts it.</summary>
+    static void FNTK_HZ(Component c)
+    {
+        var panel = (TC_Game0_FNTK_HZ)c;
+        for (int i = 0; i < panel.lineImgs.Length; i++)
+        {
+            int index = i;
+            Have(panel.lineImgs[i], typeof(Button));
+            panel.lineImgs[i].raycastTarget = false;
+            panel.lineImgs[i].GetComponent<Button>().onClick.AddListener(() => panel.ClickLines(index));
+        }
+        Have(panel.coverBox, typeof(Image), typeof(Button));
+        panel.coverBox.GetComponent<Button>().onClick.AddListener(panel.Z_ClickBox);
+    }
 }

@@ -91,4 +91,66 @@ public class LevelHZTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    (AT_IssueTask_FBTK_HZ, TC_Game0_FNTK_HZ) OpenFNTK()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_FBTK_HZ>();
+        var panel = Object.FindObjectOfType<TC_Game0_FNTK_HZ>();
+        Tap(task.triggerEle, 3);
+        Tap(task.elementContent);
+        Assert.True(panel.main.activeInHierarchy);
+        Press(panel.coverBox, 1);
+        return (task, panel);
+    }
+
+    static void Cut(TC_Game0_FNTK_HZ panel, params int[] lines)
+    {
+        foreach (int line in lines) Press(panel.lineImgs[line], 0.7f);
+    }
+
+    [Fact]
+    public void TheLinesCutInTheirOrderCompleteTheCuttingTask()
+    {
+        var (task, panel) = OpenFNTK();
+        Cut(panel, 0, 5, 6, 1, 3, 7, 2, 4);
+        Assert.All(panel.lineImgs, l => Assert.StartsWith("breakLineSprites", l.sprite.name));
+        StandIn.Run(3.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ALineCutOutOfOrderFailsTheCuttingRetriedThenGivenUp()
+    {
+        var (task, panel) = OpenFNTK();
+        Cut(panel, 0, 1);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.Empty(panel.alreadyClick);
+        Assert.All(panel.lineImgs, l => Assert.True(l.raycastTarget));
+        Cut(panel, 5);
+        StandIn.Run(2);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheCuttingIsSkippedByAWatchedAd()
+    {
+        var (task, panel) = OpenFNTK();
+        Click("TC_Game0_FNTK_HZ/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
