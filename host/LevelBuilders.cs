@@ -134,7 +134,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,

@@ -54,4 +54,17 @@ public static partial class Builders
         Have(panel.coverBox, typeof(Image), typeof(Button));
         panel.coverBox.GetComponent<Button>().onClick.AddListener(panel.Z_ClickBox);
     }
+
+    /// <summary>The electric lock: five dials, each a button turning its digit, with the first digit shown.</summary>
+    static void DJJ_HZ(Component c)
+    {
+        var panel = (TC_Game1_DJJ_HZ)c;
+        panel.di_Img = Enumerable.Range(0, 5).Select(i => Btn("dial" + i, panel.main.transform).GetComponent<Image>()).ToArray();
+        for (int i = 0; i < 5; i++)
+        {
+            int dial = i;
+            panel.di_Img[i].GetComponent<Button>().onClick.AddListener(() => panel.Z_ClickNums(dial));
+        }
+        for (int i = 0; i < panel.nums.Length; i++) panel.nums[i].SetActive(i % 10 == 0);
+    }
 }

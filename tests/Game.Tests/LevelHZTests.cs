@@ -153,4 +153,30 @@ public class LevelHZTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    [Fact]
+    public void AFoundItemPlaysTheLockHintAndTheLockOpenedOnItsCodeCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_DJJ_HZ>();
+        var panel = Object.FindObjectOfType<TC_Game1_DJJ_HZ>();
+        Assert.False(task.elementContent.gameObject.activeSelf);
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0], 3);
+        Assert.Equal("1/3", Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text);
+        Assert.Contains("文本1806", StandIn.Screen());
+        Tap(task.elementContent);
+        Assert.True(panel.main.activeInHierarchy);
+        int[] code = { 1, 3, 1, 2, 1 };
+        for (int dial = 0; dial < 5; dial++)
+            for (int k = 0; k < code[dial]; k++) Press(panel.di_Img[dial], 0);
+        Assert.True(panel.nums[13].activeSelf);
+        StandIn.Run(4);
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.False(task.elementContent.gameObject.activeSelf);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
