@@ -87,7 +87,7 @@ public static partial class Builders
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
-        ["TC_Game3_LP_HZ.hulu"] = 5, ["TC_Game3_JCB_LN.blood"] = 4,
+        ["TC_Game3_LP_HZ.hulu"] = 5, ["TC_Game2_BQLJS_HZ.sprites"] = 6, ["TC_Game2_BQLJS_HZ.yuancailiao_Tiantong"] = 6, ["TC_Game3_JCB_LN.blood"] = 4,
         ["TC_Game4_ZXMN_LN.btns"] = 6, ["TC_Game4_ZXMN_LN.colors"] = 6,
         ["TC_Game3_GuiCui_HGSPB.sprites"] = 10,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10,
@@ -134,7 +134,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,

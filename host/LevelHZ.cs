@@ -67,4 +67,32 @@ public static partial class Builders
         }
         for (int i = 0; i < panel.nums.Length; i++) panel.nums[i].SetActive(i % 10 == 0);
     }
+
+    /// <summary>
+    /// The ice-cream catch: four columns, each dropping a food every second (a quarter second apart), its four
+    /// foods hidden at its top; the cone with its four places and the left and right buttons; the six layers
+    /// on the cone hidden.
+    /// </summary>
+    static void BQLJS_HZ(Component c)
+    {
+        var panel = (TC_Game2_BQLJS_HZ)c;
+        panel.tC_DropMgr_BQLJS_HZs = Enumerable.Range(0, 4).Select(i => Ui<TC_DropMgr_BQLJS_HZ>("column" + i, panel.main.transform)).ToArray();
+        for (int i = 0; i < panel.tC_DropMgr_BQLJS_HZs.Length; i++)
+        {
+            TC_DropMgr_BQLJS_HZ column = panel.tC_DropMgr_BQLJS_HZs[i];
+            column.tC_Game2_BQLJS_HZ = panel;
+            column.posIndex = i;
+            column.timer = 1;
+            column.dealyTime = 0.25f * i;
+            for (int k = 0; k < 4; k++)
+            {
+                GameObject food = Ui("food" + k, column.transform, typeof(Image), typeof(TC_Drop_BQLJS_HZ));
+                food.GetComponent<TC_Drop_BQLJS_HZ>().speed = 600;
+                food.SetActive(false);
+            }
+        }
+        foreach (GameObject layer in panel.yuancailiao_Tiantong) layer.SetActive(false);
+        Btn("btn_Left", panel.main.transform).onClick.AddListener(panel.Z_ClickLeft);
+        Btn("btn_Right", panel.main.transform).onClick.AddListener(panel.Z_ClickRight);
+    }
 }

@@ -179,4 +179,84 @@ public class LevelHZTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    (AT_TaskBase_BQLJS_HZ, TC_Game2_BQLJS_HZ) OpenBQLJS()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_TaskBase_BQLJS_HZ>();
+        var panel = Object.FindObjectOfType<TC_Game2_BQLJS_HZ>();
+        Tap(task.elementContent, 6);
+        Assert.True(panel.main.activeInHierarchy);
+        Assert.True(panel.isStartGame);
+        Random.InitState(1);
+        return (task, panel);
+    }
+
+    /// <summary>Moves the cone under the given column.</summary>
+    static void MoveCone(TC_Game2_BQLJS_HZ panel, int column)
+    {
+        while (panel.currentIndex != column)
+            Click(panel.currentIndex < 0 ? (column < 2 ? "btn_Left" : "btn_Right") : panel.currentIndex > column ? "btn_Left" : "btn_Right", 0);
+    }
+
+    /// <summary>The lowest falling food of each column (null where none falls).</summary>
+    static TC_Drop_BQLJS_HZ[] Lowest(TC_Game2_BQLJS_HZ panel) => panel.tC_DropMgr_BQLJS_HZs
+        .Select(m => m.GetComponentsInChildren<TC_Drop_BQLJS_HZ>().Where(d => d.isOnlyOne && d.transform.localPosition.y < 0)
+            .OrderBy(d => d.transform.localPosition.y).FirstOrDefault()).ToArray();
+
+    [Fact]
+    public void TheFoodsCaughtInTheirOrderMakeTheIceCreamAndShowItsReward()
+    {
+        var (task, panel) = OpenBQLJS();
+        for (int frame = 0; frame < 3000 && panel.progressIndex < 6; frame++)
+        {
+            int p = panel.progressIndex;
+            bool Needed(TC_Drop_BQLJS_HZ d) => d != null && (p < 4 ? d.foodType == p : p == 4 ? d.foodType >= 4 : d.foodType == 9 - panel.fourthlyIndex);
+            TC_Drop_BQLJS_HZ[] lowest = Lowest(panel);
+            int target = Enumerable.Range(0, 4).Where(i => Needed(lowest[i])).OrderBy(i => lowest[i].transform.localPosition.y).DefaultIfEmpty(-1).First();
+            if (target < 0) target = Enumerable.Range(0, 4).OrderBy(i => lowest[i] == null ? 0 : -lowest[i].transform.localPosition.y).First();
+            MoveCone(panel, target);
+            StandIn.Tick(1 / 30f);
+        }
+        Assert.All(panel.yuancailiao_Tiantong, layer => Assert.True(layer.activeSelf));
+        StandIn.Run(4.5f);
+        Assert.False(panel.main.activeInHierarchy);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongFoodCaughtFailsTheIceCreamRetriedThenGivenUp()
+    {
+        var (task, panel) = OpenBQLJS();
+        for (int round = 0; round < 2; round++)
+        {
+            TC_Drop_BQLJS_HZ wrong = null;
+            for (int frame = 0; frame < 300 && wrong == null; frame++)
+            {
+                wrong = Lowest(panel).FirstOrDefault(d => d != null && d.foodType != 0);
+                StandIn.Tick(1 / 30f);
+            }
+            MoveCone(panel, wrong.transform.parent.GetComponent<TC_DropMgr_BQLJS_HZ>().posIndex);
+            StandIn.Run(4.5f);
+            Assert.False(panel.isStartGame);
+            Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+            Click(round == 0 ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 2);
+        }
+        Assert.False(panel.main.activeInHierarchy);
+        Assert.False(task.elementContent.gameObject.activeSelf);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheIceCreamIsSkippedByAWatchedAd()
+    {
+        var (task, panel) = OpenBQLJS();
+        Click("TC_Game2_BQLJS_HZ/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
