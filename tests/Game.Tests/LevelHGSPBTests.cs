@@ -198,6 +198,44 @@ public class LevelHGSPBTests : GameTest
         NoErrors();
     }
 
+    // ---------------------------------------------------------------- the stove (panel 1)
+
+    [Fact]
+    public void TheStoveHeatedToExactly38DegreesCompletesItsTaskAndTheWindowClosesOnlyOnceItsSouvenirIsTaken()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_YH_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game1_YinHua_HGSPB>();
+        Tap(task.triggerEle, 3);
+        Tap(task.entry_button);
+        Assert.True(panel.main.activeInHierarchy);
+        foreach (int flame in new[] { 0, 0, 1, 2, 3 }) Press(panel.fire_button[flame]);
+        Assert.Equal(80 + 170f * 38 / 60, panel.degrees.sizeDelta.y, 1);
+        Press(panel.obj_Close.transform, 1);
+        Assert.True(panel.main.activeInHierarchy);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(3));
+        Press(panel.obj_Close.transform, 1);
+        Assert.False(panel.main.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheStoveIsSkippedByAWatchedAd()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_YH_HGSPB>();
+        var panel = Object.FindObjectOfType<TC_Game1_YinHua_HGSPB>();
+        Tap(task.triggerEle, 3);
+        Tap(task.entry_button);
+        Click("TC_Game1_YinHua_HGSPB/main/btn_Skip", 4);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(3));
+        NoErrors();
+    }
+
     [Fact]
     public void TheHidingItemsOfTheWaterTaskStopWhenTheLevelIsLeft()
     {
