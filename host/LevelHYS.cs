@@ -11,4 +11,14 @@ public static partial class Builders
         task.xrz.clickEvent = new UnityEngine.Events.UnityEvent();
         task.xrz.clickEvent.AddListener(task.ClickXRZ);
     }
+
+    /// <summary>The picture task's pieces (items 2 to 6) lie on layers 2 to 6, the reverse of their solved order.</summary>
+    static void TBE_HYS(Component c)
+    {
+        var task = (AT_IssueTask_TBE_HYS)c;
+        for (int i = 2; i < 7; i++) task.ATelements[i].ElementContent.SprteR.sortingOrder = i;
+    }
+
+    /// <summary>The picture task's skip button stands on the level's screen, outside the pop-up it belongs to.</summary>
+    static void TBEPanel_HYS(Component c) => ((TC_Game4_TBE_HYS)c).skipButton.transform.SetParent(c.transform, false);
 }

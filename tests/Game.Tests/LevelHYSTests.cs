@@ -101,4 +101,58 @@ public class LevelHYSTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    /// <summary>Takes the picture task and swaps its pieces back into order; returns the right door.</summary>
+    static int SolvePicture(AT_IssueTask_TBE_HYS task)
+    {
+        Tap(task.triggerEle, 3);
+        foreach ((int a, int b) in new[] { (2, 6), (3, 5) })
+        {
+            Tap(task.ATelements[a], 0.2f);
+            Tap(task.ATelements[b], 0.7f);
+        }
+        StandIn.Run(1.5f);
+        return (int)typeof(AT_IssueTask_TBE_HYS).GetField("menLianIndex", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(task);
+    }
+
+    [Fact]
+    public void ThePictureSwappedBackOpensTheDoorsAWrongDoorIsRetriedAndTheRightOneCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_TBE_HYS>();
+        int right = SolvePicture(task);
+        Assert.Equal(new[] { 6, 5, 4, 3, 2 }, task.ATelements.Skip(2).Select(e => e.ElementContent.SprteR.sortingOrder));
+        Tap(task.ATelements[1 - right], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Tap(task.ATelements[right]);
+        Assert.True(task.objs[right].activeSelf);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void AWrongDoorGivenUpFailsThePictureTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_TBE_HYS>();
+        int right = SolvePicture(task);
+        Tap(task.ATelements[1 - right], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Assert.False(task.isTrigger);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ThePictureTaskIsSkippedByAWatchedAd()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_TBE_HYS>();
+        Tap(task.triggerEle, 3);
+        Click("TC_Game4_TBE_HYS/btn_Skip", 1);
+        Collect(task);
+        NoErrors();
+    }
 }
