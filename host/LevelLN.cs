@@ -86,4 +86,16 @@ public static partial class Builders
             Btn("pan" + i, main).onClick.AddListener(() => panel.ClickTianPin(pan));
         }
     }
+
+    /// <summary>The water task: its people have a line; beside it, the tree, a clickable that shakes it (the scene's click event).</summary>
+    static void SMGS_LN(Component c)
+    {
+        var task = (AT_IssueTask_SMGS_LN)c;
+        foreach (ChatElement person in task.ren) person.chatStr = NpcLine;
+        task.shu = Add("shu", task.transform, typeof(BoxCollider2D), typeof(SpriteRenderer), typeof(ElementContent)).GetComponent<BoxCollider2D>();
+        task.shu.transform.localPosition = new Vector3(1.5f, -6, 0);
+        ElementContent tree = task.shu.GetComponent<ElementContent>();
+        tree.clickEvent = new UnityEngine.Events.UnityEvent();
+        tree.clickEvent.AddListener(task.Z_ClickShu);
+    }
 }

@@ -275,4 +275,75 @@ public class LevelLNTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
+
+    static string Bubble => string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
+
+    void Collect(AT_IssueTask task)
+    {
+        StandIn.Run(2);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+    }
+
+    [Fact]
+    public void TheHerbsAreCountedByKindInTheBubbleAndTheTwelfthCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_XYYD_LN>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[1]);
+        Tap(task.ATelements[10]);
+        Assert.Contains("文本2500<color=#8C1111>1/2</color>文本2501<color=#8C1111>0/2</color>", Bubble);
+        Assert.EndsWith("文本2504<color=#8C1111>0/2</color>文本2505<color=#8C1111>1/2</color>", Bubble);
+        Assert.Equal("2/12", SlotCount);
+        foreach (int i in new[] { 0, 2, 3, 4, 5, 6, 7, 8, 9, 11 }) Tap(task.ATelements[i], 0.5f);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheDogTalksOnAtEachTapUpToItsLastLineAndItsFoundItemsShowTheBone()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_ZCSC_LN>();
+        Assert.Equal(task.dong.localPosition, task.triggerEle.transform.localPosition);
+        Tap(task.triggerEle, 3);
+        Assert.Contains("文本2516", Bubble);
+        for (int i = 0; i < 6; i++) Tap(task.triggerEle, 3);
+        Assert.Equal("文本2521", Bubble);
+        Assert.False(task.guTou.activeSelf);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
+        Assert.True(task.guTou.activeSelf);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheWaterTaskComesOnlyAfterTheTreeRootAndItsItemsOpenToThePeopleAndTheShakenTree()
+    {
+        EnterCity(City);
+        Tap(Object.FindObjectOfType<AT_IssueTask_SMGS_LN>().triggerEle, 3);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(City, save => save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[13] = true);
+        var task = Object.FindObjectOfType<AT_IssueTask_SMGS_LN>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[6]);
+        Tap(task.ATelements[0]);
+        Assert.Equal("1/7", SlotCount);
+        foreach (ChatElement person in task.ren) Tap(person, 0.5f);
+        Assert.All(task.shui, w => Assert.True(w.activeSelf));
+        Tap(task.ATelements[0]);
+        Tap(task.ATelements[1]);
+        Assert.Equal("3/7", SlotCount);
+        for (int i = 0; i < 3; i++) Tap(task.shu, 1.2f);
+        StandIn.Run(2.5f);
+        Assert.False(task.shu.gameObject.activeSelf);
+        for (int i = 2; i < 6; i++) Tap(task.ATelements[i], 0.5f);
+        Collect(task);
+        NoErrors();
+    }
 }
