@@ -98,4 +98,16 @@ public static partial class Builders
         tree.clickEvent = new UnityEngine.Events.UnityEvent();
         tree.clickEvent.AddListener(task.Z_ClickShu);
     }
+
+    /// <summary>The shopping task: its goods priced 10.5, 21 and 15; its ad-skip button, hidden, wired to its skip.</summary>
+    static void LSDLB_LN(Component c)
+    {
+        var task = (AT_IsuueTask_LSDLB_LN)c;
+        float[] prices = { 10.5f, 21, 15 };
+        for (int i = 0; i < task.ATelements.Count; i++) ((AT_TaskItem_LSDLB_LN)task.ATelements[i]).price = prices[i % 3];
+        Button skip = Btn("skipBtn", task.transform);
+        skip.onClick.AddListener(task.OnClickSkipButton);
+        skip.gameObject.SetActive(false);
+        task.skipBtn = skip.gameObject;
+    }
 }

@@ -346,4 +346,53 @@ public class LevelLNTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    AT_IsuueTask_LSDLB_LN StartShopping()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IsuueTask_LSDLB_LN>();
+        Tap(task.triggerEle, 8);
+        Assert.True(task.skipBtn.activeInHierarchy);
+        return task;
+    }
+
+    [Fact]
+    public void GoodsBoughtForBetween31And32WithinTheTimeCompleteTheShoppingTask()
+    {
+        var task = StartShopping();
+        Tap(task.ATelements[0], 0.5f);
+        Tap(task.ATelements[1], 0.5f);
+        Assert.Equal("", task.timer.text);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheShoppingTimeRunningOutFailsTheTaskRetriedThenGivenUp()
+    {
+        var task = StartShopping();
+        Tap(task.ATelements[2], 0.5f);
+        Tap(task.ATelements[1], 0.5f);
+        Assert.Equal("36", task.sum.text);
+        StandIn.Run(33);
+        Assert.Equal("0", task.timer.text);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1.5f);
+        Assert.True(task.ATelements[1].ElementContent.Box2D.enabled);
+        StandIn.Run(33);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheShoppingIsSkippedByAWatchedAd()
+    {
+        var task = StartShopping();
+        Press(task.skipBtn.transform, 1);
+        Assert.False(task.skipBtn.activeSelf);
+        Collect(task);
+        NoErrors();
+    }
 }
