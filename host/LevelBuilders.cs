@@ -135,6 +135,7 @@ public static partial class Builders
             }
         },
         ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN, ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
+        ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["AT_IssueTask_TBE_HYS"] = TBE_HYS, ["TC_Game4_TBE_HYS"] = TBEPanel_HYS,
