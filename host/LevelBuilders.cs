@@ -78,7 +78,8 @@ public static partial class Builders
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
         ["AT_IssueTask_FC_DALSAVEX.nineTran"] = 9,
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7, ["AT_IssueTask_TBE_HYS.selectedSpr"] = 5, ["AT_IssueTask_TBE_HYS.startSpr"] = 5, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
-        ["AT_IssueTask_SMYP_HYS.ATelements"] = 6, ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
+        ["AT_IssueTask_SMYP_HYS.ATelements"] = 6, ["AT_IssueTask_JC_HGSPB.ATelements"] = 6, ["AT_IssueTask_JC_HGSPB.sprites1"] = 6,
+        ["AT_IssueTask_JC_HGSPB.sprites2"] = 6, ["AT_IssueTask_JC_HGSPB.chats"] = 6, ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8, ["TC_Game0_FNTK_HZ.breakLineSprites"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
@@ -135,7 +136,7 @@ public static partial class Builders
             }
         },
         ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN, ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
-        ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR,
+        ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_JC_HGSPB"] = JC_HGSPB,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS,
         ["AT_IssueTask_TBE_HYS"] = TBE_HYS, ["TC_Game4_TBE_HYS"] = TBEPanel_HYS,

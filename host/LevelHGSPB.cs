@@ -35,4 +35,10 @@ public static partial class Builders
         panel.phone.GetComponent<Button>().onClick.AddListener(() => Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>().CompleteTask());
         panel.phone.gameObject.SetActive(false);
     }
+
+    /// <summary>The frog task: the call bubbles of its six frogs, hidden.</summary>
+    static void JC_HGSPB(Component c)
+    {
+        foreach (Transform chat in ((AT_IssueTask_JC_HGSPB)c).chats) chat.gameObject.SetActive(false);
+    }
 }

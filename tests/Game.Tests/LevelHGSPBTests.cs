@@ -236,6 +236,39 @@ public class LevelHGSPBTests : GameTest
         NoErrors();
     }
 
+    // ---------------------------------------------------------------- the frog calls
+
+    static AT_TaskItem Croaking(AT_IssueTask_JC_HGSPB task) => task.ATelements[task.chats.FindIndex(c => c.gameObject.activeSelf)];
+
+    [Fact]
+    public void TheFrogCroakingAtTheFourthCallTappedCompletesTheFrogTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_JC_HGSPB>();
+        Tap(task.triggerEle, 1);
+        StandIn.Run(12.5f);
+        Tap(Croaking(task));
+        Assert.DoesNotContain(task.chats, c => c.gameObject.activeSelf);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void AFrogTappedBeforeTheFourthCallFailsTheFrogTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_JC_HGSPB>();
+        Tap(task.triggerEle, 1);
+        StandIn.Run(3.5f);
+        Tap(Croaking(task), 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        Assert.True(task.triggerEle.WMark.activeSelf);
+        NoErrors();
+    }
+
     [Fact]
     public void TheHidingItemsOfTheWaterTaskStopWhenTheLevelIsLeft()
     {
