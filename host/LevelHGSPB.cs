@@ -41,4 +41,20 @@ public static partial class Builders
     {
         foreach (Transform chat in ((AT_IssueTask_JC_HGSPB)c).chats) chat.gameObject.SetActive(false);
     }
+
+    /// <summary>The peanut task: its seventh item is the one that talks until the peanut is grown; the three stages hidden.</summary>
+    static void YPXD_HGSPB(Component c)
+    {
+        var task = (AT_IssueTask_YPXD_HGSPB)c;
+        task.itemComp = (AT_TaskItem_HGSPB)task.ATelements[6];
+        task.itemComp.chatStr = NpcLine;
+        foreach (Transform stage in task.peanut6) stage.gameObject.SetActive(false);
+    }
+
+    /// <summary>The feather task: its eighth item is the hidden feather.</summary>
+    static void KLNL_HGSPB(Component c)
+    {
+        var task = (AT_IssueTask_KLNL_HGSPB)c;
+        task.at_taskItem = task.ATelements[7];
+    }
 }

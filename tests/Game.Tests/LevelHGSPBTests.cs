@@ -269,6 +269,49 @@ public class LevelHGSPBTests : GameTest
         NoErrors();
     }
 
+    // ---------------------------------------------------------------- the peanut and the feather
+
+    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
+
+    [Fact]
+    public void ThePeanutGrowsAStageEachVisitAndOnlyTheGrownOneCountsToCompleteItsTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_YPXD_HGSPB>();
+        Assert.True(task.peanut6[0].gameObject.activeSelf);
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[6]);
+        Assert.Equal("0/7", SlotCount);
+        Assert.Contains("\"gametimes\":1", Save.LevelDataAsset._AllLevelDatas[0].LevelInfo);
+
+        EnterCity(City, save => save.LevelDataAsset._AllLevelDatas[0].LevelInfo = "{\"gametimes\":2}");
+        task = Object.FindObjectOfType<AT_IssueTask_YPXD_HGSPB>();
+        Assert.True(task.peanut6[2].gameObject.activeSelf);
+        Tap(task.triggerEle, 3);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheHiddenFeatherIsRevealedByItsFirstTapAndCountedByTheNext()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_KLNL_HGSPB>();
+        Tap(task.triggerEle, 3);
+        for (int i = 0; i < 7; i++) Tap(task.ATelements[i], 0.5f);
+        Tap(task.ATelements[7]);
+        Assert.Equal("7/8", SlotCount);
+        Assert.Equal(new Vector3(5f, 5.6f, 0), task.ATelements[7].transform.localPosition);
+        Tap(task.ATelements[7]);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
+
     [Fact]
     public void TheHidingItemsOfTheWaterTaskStopWhenTheLevelIsLeft()
     {
