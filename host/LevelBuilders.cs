@@ -80,7 +80,7 @@ public static partial class Builders
         ["AT_IssueTask_TBE_HYS.ATelements"] = 7, ["AT_IssueTask_TBE_HYS.selectedSpr"] = 5, ["AT_IssueTask_TBE_HYS.startSpr"] = 5, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
         ["AT_IssueTask_SMYP_HYS.ATelements"] = 6, ["AT_IssueTask_JC_HGSPB.ATelements"] = 6, ["AT_IssueTask_JC_HGSPB.sprites1"] = 6,
         ["AT_IssueTask_JC_HGSPB.sprites2"] = 6, ["AT_IssueTask_JC_HGSPB.chats"] = 6, ["AT_IssueTask_YPXD_HGSPB.ATelements"] = 7,
-        ["AT_IssueTask_KLNL_HGSPB.ATelements"] = 8, ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
+        ["AT_IssueTask_KLNL_HGSPB.ATelements"] = 8, ["AT_IssueTask_WNZL_HZ.ATelements"] = 4, ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8, ["TC_Game0_FNTK_HZ.breakLineSprites"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
@@ -136,7 +136,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN, ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN, ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_JC_HGSPB"] = JC_HGSPB,
         ["AT_IssueTask_YPXD_HGSPB"] = YPXD_HGSPB, ["AT_IssueTask_KLNL_HGSPB"] = KLNL_HGSPB,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },

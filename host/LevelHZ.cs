@@ -95,4 +95,12 @@ public static partial class Builders
         Btn("btn_Left", panel.main.transform).onClick.AddListener(panel.Z_ClickLeft);
         Btn("btn_Right", panel.main.transform).onClick.AddListener(panel.Z_ClickRight);
     }
+
+    /// <summary>The fish-dish task: the fisherman's line; the hint effect of its first item (the fish).</summary>
+    static void WNZL_HZ(Component c)
+    {
+        var task = (AT_IssueTask_WNZL_HZ)c;
+        task.chatElement.chatStr = NpcLine;
+        task.effectObjs = new[] { new EffectObj { obj = task.ATelements[0].gameObject } };
+    }
 }

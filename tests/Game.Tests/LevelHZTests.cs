@@ -259,4 +259,25 @@ public class LevelHZTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    [Fact]
+    public void TheFishermanTalksTwiceThenShowsTheFishAndTheIngredientsCountedByKindCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_WNZL_HZ>();
+        Tap(task.triggerEle, 3);
+        for (int i = 0; i < 2; i++) Tap(task.chatElement, 3.5f);
+        Assert.Equal(Vector3.one, task.ATelements[0].transform.localScale);
+        Tap(task.chatElement, 3.5f);
+        Assert.Equal(Vector3.one * 0.2f, task.ATelements[0].transform.localScale);
+        Tap(task.ATelements[2]);
+        string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
+        Assert.EndsWith("文本1811<color=#8C1111>0/1</color>文本1812<color=#8C1111>1/1</color>文本1813", bubble);
+        foreach (int i in new[] { 0, 1, 3 }) Tap(task.ATelements[i], 0.5f);
+        StandIn.Run(2);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
