@@ -136,7 +136,7 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
-        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN, ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
+        ["TC_Game3_LP_HZ"] = LP_HZ, ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["AT_TaskBase_SCBGL_HZ"] = c => ((AT_TaskBase_SCBGL_HZ)c).tcIndex = 4, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN, ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["AT_Issue_LJJLH_MELSATOR"] = LJJLH_MELSATOR, ["AT_IssueTask_JC_HGSPB"] = JC_HGSPB,
         ["AT_IssueTask_YPXD_HGSPB"] = YPXD_HGSPB, ["AT_IssueTask_KLNL_HGSPB"] = KLNL_HGSPB,
         ["TC_Game4_ZXMN_LN"] = c => { foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false); },

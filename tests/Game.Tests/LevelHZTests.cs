@@ -280,4 +280,14 @@ public class LevelHZTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    [Fact]
+    public void TheTowerEntryOpensItsFirstFloor()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_TaskBase_SCBGL_HZ>();
+        Tap(task.elementContent);
+        Assert.True(Object.FindObjectOfType<TC_Game4_1_SCBGL_HZ>().main.activeInHierarchy);
+        NoErrors();
+    }
 }
