@@ -155,4 +155,64 @@ public class LevelHYSTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    static void LightAll(AT_IssueTask_KSTT_HYS task)
+    {
+        foreach (int lamp in new[] { 4, 0, 2, 1, 3 })
+        {
+            Assert.True(StandIn.Tap(task.ATelements[lamp].gameObject));
+            StandIn.Run(0.1f);
+        }
+    }
+
+    [Fact]
+    public void TheFiveLampsLitTogetherPassTheCheckAndCompleteTheLampTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_KSTT_HYS>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[5], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        LightAll(task);
+        Assert.All(task.lightIma, l => Assert.True(l.activeSelf));
+        Tap(task.ATelements[5]);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void ALampGoneOutBeforeTheCheckFailsTheLampTaskWhenGivenUp()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_KSTT_HYS>();
+        Tap(task.triggerEle, 3);
+        LightAll(task);
+        StandIn.Run(1);
+        Assert.False(task.lightIma[1].activeSelf);
+        Tap(task.ATelements[5], 2.5f);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void OnlyTheFifthPickCompletesThePickTaskAndAnyOtherFailsIt()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_MZLT_HYS>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[1], 2.5f);
+        Assert.False(task.ATelements[4].ElementContent.Box2D.enabled);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(City);
+        task = Object.FindObjectOfType<AT_IssueTask_MZLT_HYS>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[4]);
+        Collect(task);
+        NoErrors();
+    }
 }
