@@ -395,4 +395,50 @@ public class LevelLNTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    /// <summary>A seed whose first draws of Random.Range(0, 4) are (or are not) the slip that fails the fishing task.</summary>
+    static int SeedFor(bool slipFirst) => Enumerable.Range(0, 1000).First(seed =>
+    {
+        var r = new System.Random(seed);
+        int[] draws = { r.Next(0, 4), r.Next(0, 4), r.Next(0, 4) };
+        return slipFirst ? draws[0] == 2 : !draws.Contains(2);
+    });
+
+    [Fact]
+    public void TheFishingTaskCompletesWhenNoPickSlipsAndFailsAtASlip()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_JHQ_LN>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(SeedFor(true));
+        Tap(task.ATelements[0], 2.5f);
+        Assert.All(task.ATelements, e => Assert.False(e.ElementContent.Box2D.enabled));
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(City);
+        task = Object.FindObjectOfType<AT_IssueTask_JHQ_LN>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(SeedFor(false));
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.3f);
+        Collect(task);
+        NoErrors();
+    }
+
+    [Fact]
+    public void EachDuckItemFoundRevealsTheNextEgg()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_YW_LN>();
+        Assert.DoesNotContain(task.egg, e => e.activeSelf);
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[2]);
+        Assert.True(task.egg[0].activeSelf);
+        Assert.False(task.egg[1].activeSelf);
+        Tap(task.ATelements[0]);
+        Tap(task.ATelements[1]);
+        Assert.All(task.egg, e => Assert.True(e.activeSelf));
+        Collect(task);
+        NoErrors();
+    }
 }
