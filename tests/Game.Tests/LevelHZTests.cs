@@ -290,4 +290,20 @@ public class LevelHZTests : GameTest
         Assert.True(Object.FindObjectOfType<TC_Game4_1_SCBGL_HZ>().main.activeInHierarchy);
         NoErrors();
     }
+
+    [Fact]
+    public void TheLotusItemsFoundGoToTheirPlacesAndCompleteTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_HHYK_HZ>();
+        Tap(task.triggerEle, 3);
+        for (int i = 0; i < 5; i++) Tap(task.ATelements[i], 0.5f);
+        StandIn.Run(1);
+        Assert.Equal(Vector3.one * 1.5f, task.ATelements[4].ElementContent.transform.localScale);
+        Assert.Equal(15, task.ATelements[4].ElementContent.SprteR.sortingOrder);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
