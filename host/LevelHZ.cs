@@ -103,4 +103,7 @@ public static partial class Builders
         task.chatElement.chatStr = NpcLine;
         task.effectObjs = new[] { new EffectObj { obj = task.ATelements[0].gameObject } };
     }
+
+    /// <summary>The tower task's entry opens the tower's first floor (pop-up 4).</summary>
+    static void SCBGL_HZ(Component c) => ((AT_TaskBase_SCBGL_HZ)c).tcIndex = 4;
 }

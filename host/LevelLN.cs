@@ -110,4 +110,10 @@ public static partial class Builders
         skip.gameObject.SetActive(false);
         task.skipBtn = skip.gameObject;
     }
+
+    /// <summary>The colouring pop-up: its three birds hidden until one is drawn.</summary>
+    static void ZXMN_LN(Component c)
+    {
+        foreach (GameObject bird in ((TC_Game4_ZXMN_LN)c).bird) bird.SetActive(false);
+    }
 }
