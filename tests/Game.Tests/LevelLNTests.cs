@@ -441,4 +441,22 @@ public class LevelLNTests : GameTest
         Collect(task);
         NoErrors();
     }
+
+    [Fact]
+    public void TheNetTaskComesAfterSouvenirNineAndCountsTheBirdCatcherAsItsLastItem()
+    {
+        EnterCity(City);
+        Tap(Object.FindObjectOfType<AT_IssueTask_JNB_LN>().triggerEle, 3);
+        Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+
+        EnterCity(City, save => save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[9] = true);
+        var task = Object.FindObjectOfType<AT_IssueTask_JNB_LN>();
+        Assert.Equal(4, task.ATelements.Count);
+        Assert.True(task.jcb_TriggerElement == null);
+        Tap(task.triggerEle, 3);
+        Assert.Equal("0/4", SlotCount);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
+        Collect(task);
+        NoErrors();
+    }
 }
