@@ -306,4 +306,21 @@ public class LevelHZTests : GameTest
         Assert.True(Got(task.achievementID));
         NoErrors();
     }
+
+    [Fact]
+    public void ThePropsAreCountedByKindInTheDirectorsBubbleAndTheLastCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Object.FindObjectOfType<AT_IssueTask_DJJS_HZ>();
+        Tap(task.triggerEle, 3);
+        Tap(task.ATelements[0]);
+        string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
+        Assert.Contains("文本1802<color=#8C1111>1/1</color>文本1803<color=#8C1111>0/1</color>", bubble);
+        for (int i = 1; i < 4; i++) Tap(task.ATelements[i], 0.5f);
+        StandIn.Run(2);
+        Click("SucTellTC(Clone)/zhezhao", 2);
+        Tap(task.finishElement);
+        Assert.True(Got(task.achievementID));
+        NoErrors();
+    }
 }
