@@ -83,7 +83,7 @@ public static partial class Builders
         ["AT_IssueTask_YPXD_HGSPB.ATelements"] = 7, ["AT_IssueTask_KLNL_HGSPB.ATelements"] = 8,
         ["AT_IssueTask_TBE_HYS.selectedSpr"] = 5, ["AT_IssueTask_TBE_HYS.startSpr"] = 5, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
         ["AT_IssueTask_SMYP_HYS.ATelements"] = 6, ["AT_IssueTask_KSTT_HYS.ATelements"] = 6, ["AT_IssueTask_KSTT_HYS.lightIma"] = 5, ["AT_IssueTask_KSTT_HYS.unLightIma"] = 5,
-        ["AT_IssueTask_MZLT_HYS.ATelements"] = 5,
+        ["AT_IssueTask_MZLT_HYS.ATelements"] = 5, ["AT_IssueTask_ADLSC_HYS.ATelements"] = 11,
         ["AT_IssueTask_WNZL_HZ.ATelements"] = 4, ["AT_IssueTask_DJJS_HZ.ATelements"] = 4, ["AT_IssueTask_HHYK_HZ.ATelements"] = 5, ["AT_IssueTask_HHYK_HZ.pos"] = 5,
         ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,

@@ -86,18 +86,21 @@ public class LevelHYSTests : GameTest
         NoErrors();
     }
 
-    [Fact]
-    public void TheInstrumentsAreCountedByKindInTheBubbleAndTheSixthCompletesTheTask()
+    [Theory]
+    [InlineData(typeof(AT_IssueTask_SMYP_HYS), 6, 4, "文本1113<color=#8C1111>1/2</color>文本1114<color=#8C1111>0/2</color>文本1115<color=#8C1111>1/2</color>")]
+    [InlineData(typeof(AT_IssueTask_ADLSC_HYS), 11, 5, "文本1100<color=#8C1111>1/2</color>文本1101<color=#8C1111>0/3</color>文本1102<color=#8C1111>1/1</color>")]
+    public void TheItemsAreCountedByKindInTheBubbleAndTheLastCompletesTheTask(System.Type type, int count, int second, string counts)
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_SMYP_HYS>();
+        var task = (AT_IssueTask)Object.FindObjectOfType(type);
         Tap(task.triggerEle, 3);
         Tap(task.ATelements[0]);
-        Tap(task.ATelements[4]);
+        Tap(task.ATelements[second]);
         string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
-        Assert.Contains("文本1113<color=#8C1111>1/2</color>文本1114<color=#8C1111>0/2</color>文本1115<color=#8C1111>1/2</color>", bubble);
-        Assert.Equal("2/6", SlotCount);
-        foreach (int i in new[] { 1, 2, 3, 5 }) Tap(task.ATelements[i]);
+        Assert.Contains(counts, bubble);
+        Assert.Equal("2/" + count, SlotCount);
+        for (int i = 1; i < count; i++)
+            if (i != second) Tap(task.ATelements[i], 0.3f);
         Collect(task);
         NoErrors();
     }
