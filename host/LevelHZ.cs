@@ -106,4 +106,12 @@ public static partial class Builders
 
     /// <summary>The tower task's entry opens the tower's first floor (pop-up 4).</summary>
     static void SCBGL_HZ(Component c) => ((AT_TaskBase_SCBGL_HZ)c).tcIndex = 4;
+
+    /// <summary>The whack task: its thirteen holes in a row below it, its items hidden (scale 0) until they pop up from them.</summary>
+    static void LFTMX_HZ(Component c)
+    {
+        var task = (AT_IssueTask_LFTMX_HZ)c;
+        for (int i = 0; i < task.pos.Length; i++) task.pos[i].localPosition = new Vector3(1.2f * (i - 6), -8, 0);
+        foreach (AT_TaskItem item in task.ATelements) item.transform.localScale = Vector3.zero;
+    }
 }
