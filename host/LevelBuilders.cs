@@ -40,6 +40,7 @@ public static partial class Builders
         ["AT_IssueTask_JJLP_BJ"] = 0, ["AT_IssueTask_SHHH_BJ"] = 2, ["AT_IssueTask_LYBB_BJ"] = 9, ["AT_IssueTask_GD_BJ"] = 10, ["AT_IssueTask_ZLYYY_BJ"] = 12,
         ["AT_IssueTask_YH_HGSPB"] = 3, ["AT_IssueTask_YPXD_HGSPB"] = 11,
         ["AT_IssueTask_HGQ_EMS"] = 1, ["AT_IssueTask_ZQY_EMS"] = 14, ["AT_IssueTask_XJJZ_EMS"] = 6,
+        ["AT_BaseTask_XS_HGSPB"] = 2,
         ["AT_IssueTask_MGWW_NMG"] = 3, ["AT_IssueTask_BYH_NMG"] = 7, ["AT_IssueTask_BLS_NMG"] = 10,
         ["AT_BaseTask_LSHY_TT"] = 2, ["AT_BaseTask_GHS_TT"] = 6, ["AT_IssueTask_ZZBX_TT"] = 13, ["AT_IssueTask_RCZB_TWG"] = 13, ["AT_IssueTask_LWY_TWG"] = 14,
         ["AT_IssueTask_FC_DALSAVEX"] = 10, ["AT_TaskBase_QCXY_DALSAVEX"] = 14,
@@ -64,6 +65,7 @@ public static partial class Builders
     static readonly Dictionary<string, int> PanelIds = new Dictionary<string, int>
     {
         ["TC_Game5_NMB_NX"] = 4,
+        ["TC_Game2_ZSH_LN"] = 1, ["TC_Game3_JCB_LN"] = 2, ["TC_Game4_ZXMN_LN"] = 3, ["TC_Game5_ZCFM_LN"] = 4,
     };
 
     /// <summary>Entries of each of a task's lists (items included) where its code indexes beyond TaskListLength - 1.</summary>
@@ -99,8 +101,17 @@ public static partial class Builders
         ["TC_Game3_HeTu_MELSATOR.sprites"] = 12, ["TC_Game4_LongJiao_MELSATOR.tips_sps"] = 5,
         ["AT_Base_XiZangBiYanHu.windowSprites"] = 4, ["AT_Base_XiZangBiYanHu.positions"] = 4,
         ["TC_Game2_TaoTieTuHai_NMG.buttons"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drugBottleSPs"] = 5, ["TC_Game2_TaoTieTuHai_NMG.drug_waterSps"] = 5, ["TC_Game2_TaoTieTuHai_NMG.waterSps"] = 6,
+        // HGSPB, HYS, HZ, LN
+        ["AT_IssueTask_JC_HGSPB.ATelements"] = 6, ["AT_IssueTask_JC_HGSPB.sprites1"] = 6, ["AT_IssueTask_JC_HGSPB.sprites2"] = 6, ["AT_IssueTask_JC_HGSPB.chats"] = 6,
+        ["AT_IssueTask_YPXD_HGSPB.ATelements"] = 7, ["AT_IssueTask_KLNL_HGSPB.ATelements"] = 8,
+        ["AT_IssueTask_TBE_HYS.selectedSpr"] = 5, ["AT_IssueTask_TBE_HYS.startSpr"] = 5, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
+        ["AT_IssueTask_SMYP_HYS.ATelements"] = 6, ["AT_IssueTask_KSTT_HYS.ATelements"] = 6, ["AT_IssueTask_KSTT_HYS.lightIma"] = 5, ["AT_IssueTask_KSTT_HYS.unLightIma"] = 5,
+        ["AT_IssueTask_MZLT_HYS.ATelements"] = 5, ["AT_IssueTask_ADLSC_HYS.ATelements"] = 11,
+        ["AT_IssueTask_WNZL_HZ.ATelements"] = 4, ["AT_IssueTask_DJJS_HZ.ATelements"] = 4,
+        ["AT_IssueTask_LFTMX_HZ.ATelements"] = 8, ["AT_IssueTask_LFTMX_HZ.pos"] = 13, ["AT_IssueTask_HHYK_HZ.ATelements"] = 5, ["AT_IssueTask_HHYK_HZ.pos"] = 5,
+        ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
-        ["TC_Game0_FNTK_HZ.lineImgs"] = 8,
+        ["TC_Game0_FNTK_HZ.lineImgs"] = 8, ["TC_Game0_FNTK_HZ.breakLineSprites"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
         ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
@@ -113,6 +124,7 @@ public static partial class Builders
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
+        ["TC_Game3_LP_HZ.hulu"] = 5, ["TC_Game2_BQLJS_HZ.sprites"] = 6, ["TC_Game2_BQLJS_HZ.yuancailiao_Tiantong"] = 6, ["TC_Game3_JCB_LN.blood"] = 4, ["TC_Game4_ZXMN_LN.btns"] = 6, ["TC_Game4_ZXMN_LN.colors"] = 6, ["TC_Game3_GuiCui_HGSPB.sprites"] = 10,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
         ["SZ_TC_03._fontSprite"] = 16,
         ["TC_Game4_5_SCBGL_HZ.fivePersonImgs"] = 5,
@@ -184,6 +196,14 @@ public static partial class Builders
                 Have(item.MainObj.transform.GetChild(3), typeof(Spine.Unity.SkeletonAnimation));
             }
         },
+        // HGSPB, HYS, HZ, LN (host/Level<CODE>.cs)
+        ["TC_Game0_XiangShui_HGSPB"] = XiangShui_HGSPB, ["TC_Game2_AnShunLaRan_HGSPB"] = AnShunLaRan_HGSPB,
+        ["AT_IssueTask_JC_HGSPB"] = JC_HGSPB, ["AT_IssueTask_YPXD_HGSPB"] = YPXD_HGSPB, ["AT_IssueTask_KLNL_HGSPB"] = KLNL_HGSPB,
+        ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS, ["AT_IssueTask_TBE_HYS"] = TBE_HYS, ["TC_Game4_TBE_HYS"] = TBEPanel_HYS,
+        ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game3_LP_HZ"] = LP_HZ,
+        ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["AT_TaskBase_SCBGL_HZ"] = SCBGL_HZ, ["AT_IssueTask_LFTMX_HZ"] = LFTMX_HZ,
+        ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game4_ZXMN_LN"] = ZXMN_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
+        ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
         ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
         ["SZ_TC_03"] = c => ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)),
