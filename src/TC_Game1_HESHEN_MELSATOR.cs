@@ -81,7 +81,7 @@ public class TC_Game1_HESHEN_MELSATOR : BaseGamePanel
     }
 
     /// <summary>
-    /// The skip path closes the panel without calling CompleteTask, unlike the correct-answer path.
+    /// A watched ad solves the panel as the correct answer does.
     /// </summary>
     private void SeeAdCallBack(bool f)
     {
@@ -90,6 +90,7 @@ public class TC_Game1_HESHEN_MELSATOR : BaseGamePanel
             HCUtils.Hide(skip_btn.gameObject);
             MonoSingleton<LevelCommonEffectMgr>.Instance.GetChallangeSucTC_YJTc().OpenWindow(new TweenCallback(() => 
             {
+                taskcomp.CompleteTask(Vector3.zero);
                 CloseWindow();
             }), taskcomp.achievementID);
         }

@@ -64,6 +64,7 @@ public class LevelMELSATORTests : GameTest
             case AT_Issue_QL_MELSATOR ql: Tap(ql.entry_btn); return ql.tc_comp;
             case AT_Issue_HT_MELSATOR ht: Tap(ht.HT_Entry); return ht.tc_comp;
             case AT_Issue_LJ_MELSATOR lj: Tap(lj.triggerEle.ElementContent); return lj.tc_comp;
+            case AT_Issue_PHTMX_MELSATOR: return Of<TC_Game1_HESHEN_MELSATOR>();
             default: Tap(task.triggerEle.ElementContent); return Of<TC_Game2_ZhanQi_MELSATOR>();
         }
     }
@@ -73,6 +74,7 @@ public class LevelMELSATORTests : GameTest
     [InlineData("AT_Issue_ZQ_MELSATOR")]
     [InlineData("AT_Issue_HT_MELSATOR")]
     [InlineData("AT_Issue_LJ_MELSATOR")]
+    [InlineData("AT_Issue_PHTMX_MELSATOR")]
     public void APopUpSkippedByAWatchedAdCompletesItsTask(string taskName)
     {
         EnterCity(City);
