@@ -4,62 +4,24 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>BJ (city 6): the tasks that play a mini-game pop-up, each taken from its character.</summary>
-public class LevelBJTests : GameTest
+public class LevelBJTests : LevelPlayTest
 {
     const int City = 6;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    /// <summary>Takes the task from its character.</summary>
-    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
-
-    /// <summary>
-    /// After a task is done: the success pop-up ends, the "done" window closes (as its button does; not wired on
-    /// this branch), the reward waits beside the character and is tapped; its souvenir is then got in the save.
-    /// </summary>
-    static void CollectReward(AT_IssueTask task)
-    {
-        StandIn.Run(4);
-        Of<SucTellTC>().CloseWindow();
-        StandIn.Run(1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
-    }
-
-    /// <summary>Closes the fail pop-up as its close prompt does (not wired on this branch).</summary>
-    static void CloseFail(float seconds = 0.6f)
-    {
-        Of<ChallangeFailTC>().CloseWindw();
-        StandIn.Run(seconds);
-    }
-
     [Fact]
     public void TheDivingBubblesAllPoppedCompleteTheTaskAndThePopUpCannotCloseUntilTheRewardIsTaken()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_ZLYYY_BJ>();
+        var task = Get<AT_IssueTask_ZLYYY_BJ>();
         var nc = task.tC_Game1_NC_BJ;
         Take(task);
         Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>());
         Assert.True(nc.main.activeInHierarchy);
         Assert.True(nc.skipButton.gameObject.activeInHierarchy);
-        foreach (Button b in nc.paopao) Press(b);
+        foreach (Button b in nc.paopao) Press(b, 0.05f);
         StandIn.Run(3.5f);
         Assert.False(nc.obj_Close.GetComponent<Button>().interactable);
         Assert.False(nc.skipButton.gameObject.activeSelf);
-        CollectReward(task);
+        CollectReward(task, City);
         Assert.True(nc.obj_Close.GetComponent<Button>().interactable);
         NoErrors();
     }
@@ -68,12 +30,12 @@ public class LevelBJTests : GameTest
     public void TheDivingGameSkippedByAnAdCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_ZLYYY_BJ>();
+        var task = Get<AT_IssueTask_ZLYYY_BJ>();
         Take(task);
         Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>());
         Press(task.tC_Game1_NC_BJ.skipButton, 1);
         Assert.False(task.isTriggerTask);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -81,17 +43,17 @@ public class LevelBJTests : GameTest
     public void TheCloisonneIsDrawnWiredAndColouredInThreeVisitsToTheShopAndCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_JTL_BJ>();
+        var task = Get<AT_IssueTask_JTL_BJ>();
         Take(task);
         Tap(task.elementContent_JTL);
         Assert.True(task.tC_Game2_JTLHZ_BJ.main.activeInHierarchy);
-        foreach (Button b in task.tC_Game2_JTLHZ_BJ.btn_Lines) Press(b);
+        foreach (Button b in task.tC_Game2_JTLHZ_BJ.btn_Lines) Press(b, 0.05f);
         StandIn.Run(1);
         Assert.False(task.tC_Game2_JTLHZ_BJ.main.activeInHierarchy);
         Assert.StartsWith("文本705", Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text);
 
         Tap(task.elementContent_JTL);
-        foreach (Button b in task.tC_Game2_JTLPT_BJ.btn_Wires) Press(b);
+        foreach (Button b in task.tC_Game2_JTLPT_BJ.btn_Wires) Press(b, 0.05f);
         StandIn.Run(1);
         Assert.Equal(new[] { true, true }, task.tcOver);
 
@@ -100,10 +62,10 @@ public class LevelBJTests : GameTest
         Assert.True(dl.main.activeInHierarchy);
         for (int i = 0; i < dl.btn_Cells.Length; i++)
         {
-            Press(dl.btn_Colors[dl.cellColors[i]]);
-            Press(dl.btn_Cells[i]);
+            Press(dl.btn_Colors[dl.cellColors[i]], 0.05f);
+            Press(dl.btn_Cells[i], 0.05f);
         }
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -111,10 +73,10 @@ public class LevelBJTests : GameTest
     static void DrawAndWire(AT_IssueTask_JTL_BJ task)
     {
         Tap(task.elementContent_JTL);
-        foreach (Button b in task.tC_Game2_JTLHZ_BJ.btn_Lines) Press(b);
+        foreach (Button b in task.tC_Game2_JTLHZ_BJ.btn_Lines) Press(b, 0.05f);
         StandIn.Run(0.5f);
         Tap(task.elementContent_JTL);
-        foreach (Button b in task.tC_Game2_JTLPT_BJ.btn_Wires) Press(b);
+        foreach (Button b in task.tC_Game2_JTLPT_BJ.btn_Wires) Press(b, 0.05f);
         StandIn.Run(0.5f);
     }
 
@@ -122,16 +84,16 @@ public class LevelBJTests : GameTest
     public void AWrongColourFailsTheCloisonneTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_JTL_BJ>();
+        var task = Get<AT_IssueTask_JTL_BJ>();
         Take(task);
         DrawAndWire(task);
         Tap(task.elementContent_JTL);
         var dl = task.tC_Game2_JTLDL_BJ;
-        Press(dl.btn_Colors[1]);
+        Press(dl.btn_Colors[1], 0.05f);
         Press(dl.btn_Cells[0], 2.5f);
         CloseFail();
         Assert.False(dl.main.activeInHierarchy);
-        Assert.False(Souvenirs[task.achievementID]);
+        Assert.False(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -139,13 +101,13 @@ public class LevelBJTests : GameTest
     public void TheSYRTGPiecesAllPlacedCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_SYRTG_BJ>();
+        var task = Get<AT_IssueTask_SYRTG_BJ>();
         Take(task);
         Tap(task.elementContent_SYRTG);
         var game = task.tC_Game4_SYRTG_BJ;
         Assert.True(game.main.activeInHierarchy);
-        foreach (Button b in game.btn_Items) Press(b);
-        CollectReward(task);
+        foreach (Button b in game.btn_Items) Press(b, 0.05f);
+        CollectReward(task, City);
         Assert.False(game.main.activeInHierarchy);
         NoErrors();
     }
@@ -154,12 +116,12 @@ public class LevelBJTests : GameTest
     public void WhenTheSYRTGTimeRunsOutThePopUpClosesAndItsEntryGoes()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_SYRTG_BJ>();
+        var task = Get<AT_IssueTask_SYRTG_BJ>();
         task.finishTime = 1;
         Take(task);
         Tap(task.elementContent_SYRTG, 2);
         Assert.True(task.tC_Game4_SYRTG_BJ.isInOpen);
-        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
         StandIn.Run(1);
         Assert.False(task.tC_Game4_SYRTG_BJ.isInOpen);
         Assert.False(task.elementContent_SYRTG.gameObject.activeSelf);
@@ -170,7 +132,7 @@ public class LevelBJTests : GameTest
     public void DivesHighButTheThirdLowScoreTheWinningTotalAndCompleteThePoolTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_LYBB_BJ>();
+        var task = Get<AT_IssueTask_LYBB_BJ>();
         var tst = task.tC_Game0_TST_BJ;
         Take(task);
         Tap(task.elementContent_lybb);
@@ -183,7 +145,7 @@ public class LevelBJTests : GameTest
         StandIn.Run(1.5f);
         Assert.Equal("scoreSprites4", tst.scoreImage[0].sprite.name);
         Assert.Equal("scoreSprites5", tst.scoreImage[4].sprite.name);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -191,7 +153,7 @@ public class LevelBJTests : GameTest
     public void AnyLowDiveMissesTheTotalAndARetryBoughtWithAnAdStartsAgain()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_LYBB_BJ>();
+        var task = Get<AT_IssueTask_LYBB_BJ>();
         var tst = task.tC_Game0_TST_BJ;
         Take(task);
         Tap(task.elementContent_lybb);
@@ -202,7 +164,7 @@ public class LevelBJTests : GameTest
         }
         StandIn.Run(3.5f);
         CloseFail();
-        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        Get<GameAgainTC>().Z_Btnclick_ClickAD();
         StandIn.Run(1);
         Assert.True(tst.paopaoBtn_high[0].interactable);
         Assert.Equal("scoreSprites0", tst.scoreImage[1].sprite.name);
@@ -213,7 +175,7 @@ public class LevelBJTests : GameTest
     public void TheSixFiresAreLitOneByOneInTheirShuffledOrderAndTheBigFireShowsAtTheEnd()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_SHHH_BJ>();
+        var task = Get<AT_IssueTask_SHHH_BJ>();
         Take(task);
         for (int n = 0; n < 6; n++)
         {
@@ -222,7 +184,7 @@ public class LevelBJTests : GameTest
             Tap(task.ATelements[lit].ElementContent, 0.4f);
         }
         Assert.True(task.huo_big.activeSelf);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -230,11 +192,11 @@ public class LevelBJTests : GameTest
     public void AFakeScissorFailsAndGivingUpEndsTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_WMZJD_BJ>();
+        var task = Get<AT_IssueTask_WMZJD_BJ>();
         Take(task);
         Tap(task.fadeScissor[0].ElementContent, 2.5f);
         CloseFail();
-        Of<GameAgainTC>().Z_BtnClick_CLoseWindow();
+        Get<GameAgainTC>().Z_BtnClick_CLoseWindow();
         StandIn.Run(0.5f);
         Tap(task.ATelements[0].ElementContent);
         Assert.Equal("0/" + task.ATelements.Count, task.GetTaskCountInfo());
@@ -253,7 +215,7 @@ public class LevelBJTests : GameTest
         var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
         Take(task);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -261,14 +223,14 @@ public class LevelBJTests : GameTest
     public void ThePoolSkippedByAnAdShowsTheWinningTotalAndCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_LYBB_BJ>();
+        var task = Get<AT_IssueTask_LYBB_BJ>();
         var tst = task.tC_Game0_TST_BJ;
         Take(task);
         Tap(task.elementContent_lybb);
         Press(tst.skipButton, 0.5f);
         Assert.Equal("scoreSprites8", tst.scoreImage[2].sprite.name);
         Assert.False(tst.tiaotaichufa[0].interactable);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -276,12 +238,12 @@ public class LevelBJTests : GameTest
     public void WhenTheDivingTimeRunsOutTheBubblesLockAndSkipGoes()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_ZLYYY_BJ>();
+        var task = Get<AT_IssueTask_ZLYYY_BJ>();
         var nc = task.tC_Game1_NC_BJ;
         task.finishTime = 1;
         Take(task);
         Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>(), 1.5f);
-        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
         StandIn.Run(1);
         Assert.All(nc.paopao, b => Assert.False(b.interactable));
         Assert.False(nc.skipButton.gameObject.activeSelf);
@@ -292,13 +254,13 @@ public class LevelBJTests : GameTest
     public void WhenTheCloisonneTimeRunsOutDuringTheColouringTheStepFailsAndTheShopCloses()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_JTL_BJ>();
+        var task = Get<AT_IssueTask_JTL_BJ>();
         task.finishTime = 2;
         Take(task);
         DrawAndWire(task);
         Tap(task.elementContent_JTL, 2f);
         Assert.True(task.tC_Game2_JTLDL_BJ.isInOpen);
-        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
         StandIn.Run(2.5f);
         CloseFail();
         Assert.True(task.taskIsFail);

@@ -4,41 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>DALSAVEX (city 7): the chest code, the plates and the two alternating tasks of slots 10 and 11.</summary>
-public class LevelDALSAVEXTests : GameTest
+public class LevelDALSAVEXTests : LevelPlayTest
 {
     const int City = 7;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
-
-    /// <summary>The success pop-up ends, the "done" window closes (as its button does), and the reward beside the character is tapped.</summary>
-    static void CollectReward(AT_IssueTask task)
-    {
-        StandIn.Run(4);
-        Of<SucTellTC>().CloseWindow();
-        StandIn.Run(1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
-    }
-
     [Fact]
     public void TheBannerShowsTheCodeAndTheCodeOpensTheChestWhichCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        var task = Get<AT_IssueTask_TSC_DALSAVEX>();
         Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
         Take(task);
         Tap(task.elementContent_mima);
@@ -48,12 +21,12 @@ public class LevelDALSAVEXTests : GameTest
         var game = task.tC_Game2_TSC_DALSAVEX;
         Assert.True(game.isInOpen);
         for (int i = 0; i < game.numButtons.Length; i++)
-            for (int n = 0; n < game.password[i]; n++) Press(game.numButtons[i]);
+            for (int n = 0; n < game.password[i]; n++) Press(game.numButtons[i], 0.05f);
         Assert.Equal("3", game.numTexts[3].text);
         StandIn.Run(4);
         Assert.False(game.isInOpen);
         Assert.True(task.baoxiang[1].activeSelf);
-        CollectReward(task);
+        CollectReward(task, City);
         Assert.False(task.baoxiang[2].activeSelf);
         NoErrors();
     }
@@ -62,7 +35,7 @@ public class LevelDALSAVEXTests : GameTest
     public void TheChestSkippedByAnAdOpensIt()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        var task = Get<AT_IssueTask_TSC_DALSAVEX>();
         Take(task);
         Tap(task.elementContent_baoxiang);
         Press(task.tC_Game2_TSC_DALSAVEX.skipButton, 4.5f);
@@ -74,11 +47,11 @@ public class LevelDALSAVEXTests : GameTest
     public void WhenTheChestTimeRunsOutThePopUpClosesAndTheChestCanNoLongerBeOpened()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_TSC_DALSAVEX>();
+        var task = Get<AT_IssueTask_TSC_DALSAVEX>();
         task.finishTime = 1;
         Take(task);
         Tap(task.elementContent_baoxiang, 1.5f);
-        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
         StandIn.Run(1);
         Assert.False(task.tC_Game2_TSC_DALSAVEX.isInOpen);
         Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
@@ -90,7 +63,7 @@ public class LevelDALSAVEXTests : GameTest
     public void ThePlatesSkippedByAnAdAreSetRightAndCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_MDC_DALSAVEX>();
+        var task = Get<AT_IssueTask_MDC_DALSAVEX>();
         var game = task.tC_Game0_GJT_DALSAVEX;
         Assert.False(game.sixButtons[0].interactable);
         Tap(game.elementContent_guanjingtai);
@@ -102,7 +75,7 @@ public class LevelDALSAVEXTests : GameTest
         Press(game.skipButton, 3.5f);
         Assert.False(game.sixButtons[0].interactable);
         Assert.False(game.obj_Close.GetComponent<Button>().interactable);
-        CollectReward(task);
+        CollectReward(task, City);
         Assert.True(game.obj_Close.GetComponent<Button>().interactable);
         NoErrors();
     }
@@ -113,16 +86,9 @@ public class LevelDALSAVEXTests : GameTest
     public void OfSlots10And11OnlyTheOneWhoseSouvenirIsMissingIsInTheLevel(bool got10, bool got11)
     {
         EnterCity(City, s => { s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = got10; s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[11] = got11; });
-        Assert.Equal(!got10, Of<AT_IssueTask_FC_DALSAVEX>() != null);
-        Assert.Equal(!got11, Of<AT_IssueTask_BX_DALSAVEX>() != null);
+        Assert.Equal(!got10, Get<AT_IssueTask_FC_DALSAVEX>() != null);
+        Assert.Equal(!got11, Get<AT_IssueTask_BX_DALSAVEX>() != null);
         NoErrors();
-    }
-
-    /// <summary>Closes the fail pop-up as its close prompt does (not wired on this branch).</summary>
-    static void CloseFail(float seconds = 0.6f)
-    {
-        Of<ChallangeFailTC>().CloseWindw();
-        StandIn.Run(seconds);
     }
 
     static void Paint(AT_IssueTask_BX_DALSAVEX task, params int[] buckets)
@@ -134,7 +100,7 @@ public class LevelDALSAVEXTests : GameTest
     public void TheTaijiIsPaintedGreenThenPurpleThenBackToBlackAndCompletesTheTask()
     {
         EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = true);
-        var task = Of<AT_IssueTask_BX_DALSAVEX>();
+        var task = Get<AT_IssueTask_BX_DALSAVEX>();
         Take(task);
         Paint(task, 1, 2);
         Assert.True(task.taijitu[0].activeSelf);
@@ -144,7 +110,7 @@ public class LevelDALSAVEXTests : GameTest
         Tap(task.ele_Reset);
         Paint(task, 0, 1, 2);
         Assert.True(task.taijitu[3].activeSelf);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -152,12 +118,12 @@ public class LevelDALSAVEXTests : GameTest
     public void AWrongPairOfPaintsFailsTheRoundAndARetryBoughtWithAnAdStartsAgain()
     {
         EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[10] = true);
-        var task = Of<AT_IssueTask_BX_DALSAVEX>();
+        var task = Get<AT_IssueTask_BX_DALSAVEX>();
         Take(task);
         Paint(task, 0, 1);
         StandIn.Run(2.5f);
         CloseFail();
-        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        Get<GameAgainTC>().Z_Btnclick_ClickAD();
         StandIn.Run(1);
         Assert.False(task.taijitu[2].activeSelf);
         Paint(task, 1, 2);
@@ -169,11 +135,11 @@ public class LevelDALSAVEXTests : GameTest
     public void EachPersonFoundStandsUpAndTheFourCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_NGG_DALSAVEX>();
+        var task = Get<AT_IssueTask_NGG_DALSAVEX>();
         Take(task);
         foreach (AT_TaskItem person in task.ATelements) Tap(person.ElementContent, 0.4f);
         Assert.All(task.fourPersons_stand, p => Assert.True(p.activeSelf));
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -181,9 +147,9 @@ public class LevelDALSAVEXTests : GameTest
     public void TheDriftingCloudTappedGivesItsSouvenir()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_QCXY_DALSAVEX>();
+        var task = Get<AT_TaskBase_QCXY_DALSAVEX>();
         Tap(task.elementContent, 1);
-        Assert.True(Souvenirs[14]);
+        Assert.True(SouvenirsOf(City)[14]);
         Assert.False(task.caiyun.gameObject.activeSelf);
         NoErrors();
     }
@@ -198,7 +164,7 @@ public class LevelDALSAVEXTests : GameTest
         var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
         Take(task);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -206,7 +172,7 @@ public class LevelDALSAVEXTests : GameTest
     public void TheNineTilesSwappedBackInOrderCompleteTheTask()
     {
         EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[11] = true);
-        var task = Of<AT_IssueTask_FC_DALSAVEX>();
+        var task = Get<AT_IssueTask_FC_DALSAVEX>();
         Take(task);
         // the tiles were placed one above the other in order before the shuffle
         float[] home = task.nineTran.Select(t => t.localPosition.y).OrderBy(y => y).ToArray();
@@ -217,7 +183,7 @@ public class LevelDALSAVEXTests : GameTest
             Tap(task.nineTran[i], 0.05f);
             Tap(task.nineTran[j], 0.05f);
         }
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -225,7 +191,7 @@ public class LevelDALSAVEXTests : GameTest
     public void ThePlatesSwappedBackInOrderCompleteThePlateTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_MDC_DALSAVEX>();
+        var task = Get<AT_IssueTask_MDC_DALSAVEX>();
         var game = task.tC_Game0_GJT_DALSAVEX;
         Take(task);
         Tap(game.elementContent_guanjingtai);
@@ -234,12 +200,12 @@ public class LevelDALSAVEXTests : GameTest
         {
             if (game.sixTran[i].localPosition.y == home[i]) continue;
             int j = System.Array.FindIndex(game.sixTran, t => t.localPosition.y == home[i]);
-            Press(game.sixButtons[i]);
-            Press(game.sixButtons[j]);
+            Press(game.sixButtons[i], 0.05f);
+            Press(game.sixButtons[j], 0.05f);
         }
         Assert.False(game.sixButtons[0].interactable);
         Assert.False(game.skipButton.gameObject.activeSelf);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 }

@@ -4,39 +4,24 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>DH (city 0): the chest code, and the tower chain (tile puzzle, tower, underground palace) whose progress is saved in the level's data.</summary>
-public class LevelDHTests : GameTest
+public class LevelDHTests : LevelPlayTest
 {
     const int City = 0;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
     [Fact]
     public void TheChestsCodeTurnedRightOpensItAndItsSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_SFGX_DH>();
-        var game = Of<TC_Game5_ShenFanGouXiang_DH>();
+        var task = Get<AT_TaskBase_SFGX_DH>();
+        var game = Get<TC_Game5_ShenFanGouXiang_DH>();
         Tap(task.elementContent_baoxiang[0]);
         Assert.True(game.main.activeInHierarchy);
-        for (int n = 0; n < 9; n++) Press(game.mima_buttons[0]);
+        for (int n = 0; n < 9; n++) Press(game.mima_buttons[0], 0.05f);
         Assert.True(game.nums1[9].activeSelf);
         Press(game.mima_buttons[0], 4);
         Assert.False(game.main.activeInHierarchy);
         Assert.True(task.baoxiang[2].activeSelf);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[12]);
+        Assert.True(SouvenirsOf(City)[12]);
         NoErrors();
     }
 
@@ -44,9 +29,9 @@ public class LevelDHTests : GameTest
     public void TheChestSkippedByAnAdOpensIt()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_SFGX_DH>();
+        var task = Get<AT_TaskBase_SFGX_DH>();
         Tap(task.elementContent_baoxiang[0]);
-        Press(Of<TC_Game5_ShenFanGouXiang_DH>().skipButton, 4);
+        Press(Get<TC_Game5_ShenFanGouXiang_DH>().skipButton, 4);
         Assert.True(task.finishElement.MainObj.activeSelf);
         NoErrors();
     }
@@ -55,7 +40,7 @@ public class LevelDHTests : GameTest
     public void TheTilesSetUprightOpenTheTowerWhoseFloorLeadsToThePalaceWhereSixScripturesShowTheHiddenTasksReward()
     {
         EnterCity(City);
-        var pintu = Of<TC_Game4_1_PinTu_DH>();
+        var pintu = Get<TC_Game4_1_PinTu_DH>();
         Tap(Find("entry_PinTu").GetComponent<ElementContent>());
         Assert.True(pintu.main.activeInHierarchy);
         for (int i = 0; i < pintu.pintu.Length; i++)
@@ -70,14 +55,14 @@ public class LevelDHTests : GameTest
 
         Tap(pintu.fengshata_elementContent);
         Tap(pintu.fengshata_elementContent);
-        var ta = Of<TC_Game4_2_FengShaTa_DH>();
+        var ta = Get<TC_Game4_2_FengShaTa_DH>();
         Assert.True(ta.main.activeInHierarchy);
-        Press(ta.dizhuan[0].GetComponent<Button>());
+        Press(ta.dizhuan[0].GetComponent<Button>(), 0.05f);
         Assert.True(ta.dizhuan[1].activeSelf);
         Press(ta.tongdao_button, 1.5f);
-        var gong = Of<TC_Game4_3_DiGong_DH>();
+        var gong = Get<TC_Game4_3_DiGong_DH>();
         Assert.True(gong.main.activeInHierarchy);
-        foreach (Button b in gong.jingwen_buttons) Press(b);
+        foreach (Button b in gong.jingwen_buttons) Press(b, 0.05f);
         StandIn.Run(4);
         Assert.True(gong.aT_TaskBase_jgsl.finishElement.MainObj.activeSelf);
         Assert.Equal("{\"isAlreadyOpenFengShaTa\":\"true\",\"isAlreadOpenDiGong\":\"true\"}", Save.LevelDataAsset.GetLevelDataForID(City).LevelInfo);
@@ -88,24 +73,12 @@ public class LevelDHTests : GameTest
     public void OnALaterVisitTheSavedTowerDoorIsOpenAndTheFirstTapEntersTheTower()
     {
         EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).LevelInfo = "{\"isAlreadyOpenFengShaTa\":\"true\"}");
-        var pintu = Of<TC_Game4_1_PinTu_DH>();
+        var pintu = Get<TC_Game4_1_PinTu_DH>();
         Assert.True(pintu.fengshata_door[0].activeSelf);
         Tap(pintu.fengshata_elementContent);
-        Assert.True(Of<TC_Game4_2_FengShaTa_DH>().main.activeInHierarchy);
+        Assert.True(Get<TC_Game4_2_FengShaTa_DH>().main.activeInHierarchy);
         NoErrors();
     }
-    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
-
-    /// <summary>The success pop-up ends, the "done" window closes (as its button does; not wired on this branch) and the reward beside the character is tapped.</summary>
-    static void CollectReward(AT_IssueTask task)
-    {
-        StandIn.Run(4);
-        Of<SucTellTC>().CloseWindow();
-        StandIn.Run(1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
-    }
-
     /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
     [Theory]
     [InlineData("AT_IssueTask_FSS_DH")]
@@ -115,7 +88,7 @@ public class LevelDHTests : GameTest
         var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
         Take(task);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task);
+        CollectReward(task, City);
         NoErrors();
     }
 
@@ -125,7 +98,7 @@ public class LevelDHTests : GameTest
     public void TheLampGodsThreeQuestionsAnsweredRightCompleteTheTaskAndAWrongAnswerFailsIt(int first, int second, int third, bool right)
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_PB_DH>();
+        var task = Get<AT_IssueTask_PB_DH>();
         var ds = task.tc_DengShen;
         Take(task);
         StandIn.Run(1.5f);
@@ -137,14 +110,14 @@ public class LevelDHTests : GameTest
         if (right)
         {
             Assert.False(ds.skipButton.gameObject.activeSelf);
-            CollectReward(task);
+            CollectReward(task, City);
         }
         else
         {
             Assert.Equal("文本7", ds.text_failTC.text);
             StandIn.Run(3.5f);
             Assert.False(ds.main.activeInHierarchy);
-            Assert.False(Souvenirs[task.achievementID]);
+            Assert.False(SouvenirsOf(City)[task.achievementID]);
         }
         NoErrors();
     }
@@ -153,10 +126,10 @@ public class LevelDHTests : GameTest
     public void ThePassingBirdTappedGivesItsSouvenir()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_QL_DH>();
+        var task = Get<AT_TaskBase_QL_DH>();
         Tap(task._eleContent, 1);
         Assert.False(task._eleContent.gameObject.activeSelf);
-        Assert.True(Souvenirs[5]);
+        Assert.True(SouvenirsOf(City)[5]);
         NoErrors();
     }
 
@@ -164,7 +137,7 @@ public class LevelDHTests : GameTest
     public void BothClimbersBroughtUpTheWallOpenTheCaveAndItsSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_DFZ_DH>();
+        var task = Get<AT_TaskBase_DFZ_DH>();
         for (int n = 0; n < 4; n++)
         {
             Tap(task._eleContents[0], 0.05f);
@@ -173,7 +146,7 @@ public class LevelDHTests : GameTest
         Assert.False(task.dongkou.activeSelf);
         Assert.Equal(task.pathL[2].position, task.bihuL.position);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[14]);
+        Assert.True(SouvenirsOf(City)[14]);
         NoErrors();
     }
 
@@ -181,7 +154,7 @@ public class LevelDHTests : GameTest
     public void TheTentsCandleLightsOnlyOnceTheTaskIsTakenAndItsPopUpCannotCloseUntilTheRewardIsTaken()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_YGB_DH>();
+        var task = Get<AT_IssueTask_YGB_DH>();
         var tent = task.tC_Game1_ZhangPeng2_DH;
         Tap(task.eleContent_zhangpang2);
         Assert.True(tent.main.activeInHierarchy);
@@ -189,13 +162,13 @@ public class LevelDHTests : GameTest
         Click(tent.obj_Close.name, 0.5f);
         Take(task);
         Tap(task.eleContent_zhangpang2);
-        Press(tent.lazhuButton);
+        Press(tent.lazhuButton, 0.05f);
         Assert.True(tent.ygb.activeSelf);
         Assert.False(tent.zhuhuo.activeSelf);
         Click(tent.obj_Close.name, 0.5f);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
         Assert.False(tent.obj_Close.GetComponent<Button>().interactable);
-        CollectReward(task);
+        CollectReward(task, City);
         Assert.True(tent.obj_Close.GetComponent<Button>().interactable);
         NoErrors();
     }

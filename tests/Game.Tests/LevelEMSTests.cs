@@ -4,55 +4,28 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>EMS (city 8): the ring and the amulet pop-ups, opened from their places in the level once their tasks are taken.</summary>
-public class LevelEMSTests : GameTest
+public class LevelEMSTests : LevelPlayTest
 {
     const int City = 8;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
-
-    /// <summary>The "done" window closes (as its button does), and the reward beside the character is tapped.</summary>
-    static void CollectReward(AT_IssueTask task)
-    {
-        StandIn.Run(1);
-        Of<SucTellTC>().CloseWindow();
-        StandIn.Run(1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID], task.name + "'s souvenir is not got");
-    }
-
     [Fact]
     public void TheRingsPartsAllSetCompleteItsTaskAndItsPopUpStaysOpenUntilTheRewardIsTaken()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_XJJZ_EMS>();
+        var task = Get<AT_IssueTask_XJJZ_EMS>();
         var game = task.xinjinComp;
-        var places = Of<Game_EMS>();
+        var places = Get<Game_EMS>();
         Take(task);
         Tap(places.buttons[0]);
         Assert.True(places.AT_6_Gameobjects[1].activeSelf);
         Assert.False(game.main.activeInHierarchy);
         Tap(places.buttons[0]);
         Assert.True(game.main.activeInHierarchy);
-        foreach (Button b in game.btn_Parts) Press(b);
+        foreach (Button b in game.btn_Parts) Press(b, 0.05f);
         Assert.False(game.isCanCloseWindow);
         game.CloseWindow();
         StandIn.Run(0.5f);
         Assert.True(game.main.activeInHierarchy);
-        CollectReward(task);
+        CollectReward(task, City, 1);
         Press(game.obj_Close.GetComponent<Button>(), 0.5f);
         Assert.False(game.main.activeInHierarchy);
         NoErrors();
@@ -62,14 +35,14 @@ public class LevelEMSTests : GameTest
     public void TheAmuletsCharmsAllHungCompleteItsTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_PAF_EMS>();
+        var task = Get<AT_IssueTask_PAF_EMS>();
         var game = task.pinganfuComps;
         Take(task);
-        Tap(Of<Game_EMS>().buttons[1]);
+        Tap(Get<Game_EMS>().buttons[1]);
         Assert.True(game.main.activeInHierarchy);
-        foreach (Button b in game.btn_Parts) Press(b);
+        foreach (Button b in game.btn_Parts) Press(b, 0.05f);
         Assert.False(game.isCanCloseWindow);
-        CollectReward(task);
+        CollectReward(task, City, 1);
         Assert.True(game.isCanCloseWindow);
         NoErrors();
     }
@@ -78,7 +51,7 @@ public class LevelEMSTests : GameTest
     public void TheFourAnimalsTappedInTheHintedOrderAndToldToTheKeeperCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_XMM_EMS>();
+        var task = Get<AT_IssueTask_XMM_EMS>();
         Take(task);
         for (int i = 0; i < 4; i++)
         {
@@ -86,7 +59,7 @@ public class LevelEMSTests : GameTest
             Tap(task.ATelements[i].ElementContent, 0.3f);
         }
         Take(task);
-        CollectReward(task);
+        CollectReward(task, City, 1);
         NoErrors();
     }
 
@@ -96,7 +69,7 @@ public class LevelEMSTests : GameTest
     public void AnAnimalOutOfOrderOrTellingTheKeeperTooEarlyFailsTheTask(bool early)
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_XMM_EMS>();
+        var task = Get<AT_IssueTask_XMM_EMS>();
         Take(task);
         Tap(task.ATelements[0].ElementContent, 0.3f);
         if (early) Take(task);
@@ -115,7 +88,7 @@ public class LevelEMSTests : GameTest
         var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
         Take(task);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task);
+        CollectReward(task, City, 1);
         NoErrors();
     }
 
@@ -123,13 +96,13 @@ public class LevelEMSTests : GameTest
     public void TheBuddhaLightTappedWhileItShowsGivesItsSouvenir()
     {
         EnterCity(City);
-        var task = Of<AT_BaseTask_SFPX_EMS>();
+        var task = Get<AT_BaseTask_SFPX_EMS>();
         Assert.False(task.button.gameObject.activeSelf);
         for (int s = 0; s < 60 && !task.button.gameObject.activeSelf; s++) StandIn.Run(1);
         Assert.True(task.buddhaLight.activeSelf);
         Tap(task.button, 1);
         Assert.False(task.buddhaLight.activeSelf);
-        Assert.True(Souvenirs[task.achievementID]);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -142,7 +115,7 @@ public class LevelEMSTests : GameTest
     public void TeaPouredForEachGuestWhoAsksForTeaAndNotForDishesCompletesTheTaskAndAMissedTeaFailsIt(bool pourAll)
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_CZTH_EMS>();
+        var task = Get<AT_IssueTask_CZTH_EMS>();
         Take(task);
         bool missed = false;
         for (int round = 0; round < 6 && !missed; round++)
@@ -158,16 +131,16 @@ public class LevelEMSTests : GameTest
         if (pourAll)
         {
             StandIn.Run(1);
-            Of<SucTellTC>().CloseWindow();
+            Get<SucTellTC>().CloseWindow();
             StandIn.Run(1);
             Tap(task.finishElement.ElementContent, 1);
-            Assert.True(Souvenirs[task.achievementID]);
+            Assert.True(SouvenirsOf(City)[task.achievementID]);
         }
         else
         {
             StandIn.Run(1);
             Assert.NotEqual("……", task.triggerEle.chatStr);
-            Assert.False(Souvenirs[task.achievementID]);
+            Assert.False(SouvenirsOf(City)[task.achievementID]);
         }
         NoErrors();
     }
@@ -176,13 +149,13 @@ public class LevelEMSTests : GameTest
     public void EachItemTurnsItsNeighboursLampsAndAllLampsLitCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_LHD_EMS>();
+        var task = Get<AT_IssueTask_LHD_EMS>();
         Take(task);
         Assert.All(task.lights.Cast<Transform>(), l => Assert.False(l.GetChild(1).gameObject.activeSelf));
         Tap(task.ATelements[1].ElementContent, 1.2f);
         Assert.Equal(new[] { true, false, true }, task.lights.Cast<Transform>().Select(l => l.GetChild(1).gameObject.activeSelf));
         Tap(task.ATelements[0].ElementContent, 1.2f);
-        CollectReward(task);
+        CollectReward(task, City, 1);
         NoErrors();
     }
 
@@ -190,7 +163,7 @@ public class LevelEMSTests : GameTest
     public void ACatShakenThreeTimesLeavesItsHidingPlaceWhichThenCountsAndAllFourCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_JGJ_EMS>();
+        var task = Get<AT_IssueTask_JGJ_EMS>();
         Take(task);
         int[] hides = { 0, 2, 3 };
         for (int n = 0; n < 3; n++)
@@ -202,7 +175,7 @@ public class LevelEMSTests : GameTest
         Assert.All(hides, i => Assert.False(task.ATelements[i].MainObj.transform.GetChild(2).gameObject.activeSelf));
         Assert.Equal("0/4", task.GetTaskCountInfo());
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task);
+        CollectReward(task, City, 1);
         NoErrors();
     }
 
@@ -210,12 +183,12 @@ public class LevelEMSTests : GameTest
     public void OnceTheDarkLatticesSouvenirIsCollectedItsSwitchSlidesTheLatticeUpAndDown()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_FJQB_EMS>();
+        var task = Get<AT_IssueTask_FJQB_EMS>();
         Assert.False(task.lattice.parent.gameObject.activeSelf);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
         StandIn.Run(1);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         Tap(task.latticeSwitch, 0.5f);
         Assert.Equal(0.6f, task.lattice.localPosition.y, 3);
         Tap(task.latticeSwitch, 0.5f);

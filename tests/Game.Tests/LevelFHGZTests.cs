@@ -4,34 +4,23 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>FHGZ (city 20): the blood-duck dish, where a wrong duck fails the task.</summary>
-public class LevelFHGZTests : GameTest
+public class LevelFHGZTests : LevelPlayTest
 {
     const int City = 20;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Take(AT_IssueTask task) => Tap(task.triggerEle.ElementContent, 1);
-
     [Fact]
     public void TheRightDuckRiceAndChiliCompleteTheDishAndItsSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_XBY_FHGZ>();
+        var task = Get<AT_IssueTask_XBY_FHGZ>();
         Take(task);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
         Tap(task.yazi[0].ElementContent);
         Assert.True(task.yazi[0].gameObject.activeSelf);
         StandIn.Run(1);
-        Of<SucTellTC>().CloseWindow();
+        Get<SucTellTC>().CloseWindow();
         StandIn.Run(1);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -39,16 +28,16 @@ public class LevelFHGZTests : GameTest
     public void AWrongDuckTakenFirstFailsTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_XBY_FHGZ>();
+        var task = Get<AT_IssueTask_XBY_FHGZ>();
         Take(task);
         Tap(task.yazi[1].ElementContent, 2.7f);
         Assert.False(task.yazi[1].gameObject.activeSelf);
         Assert.False(task.ATelements[1].gameObject.activeSelf);
-        Of<ChallangeFailTC>().CloseWindw();
+        Get<ChallangeFailTC>().CloseWindw();
         StandIn.Run(1);
         Tap(task.ATelements[0].ElementContent);
         Assert.Equal("0/3", task.GetTaskCountInfo());
-        Assert.False(Souvenirs[task.achievementID]);
+        Assert.False(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -56,7 +45,7 @@ public class LevelFHGZTests : GameTest
     public void TheThreeArrowsTurnedHomeOpenTheBoxAndItsSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_LFHP_FHGZ>();
+        var task = Get<AT_TaskBase_LFHP_FHGZ>();
         // the left arrow turns itself and the middle one, the middle all three, the right the middle and itself
         int[] taps = { 4, 2, 3 };
         for (int a = 0; a < 3; a++)
@@ -65,7 +54,7 @@ public class LevelFHGZTests : GameTest
         StandIn.Run(1.2f);
         Assert.True(task.box[1].gameObject.activeSelf);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[11]);
+        Assert.True(SouvenirsOf(City)[11]);
         NoErrors();
     }
 
@@ -73,13 +62,13 @@ public class LevelFHGZTests : GameTest
     public void ThreeJumpsTimedWhileTheNeedleIsLeftOfTheMarkCrossTheRiverAndShowTheReward()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_FHD_FHGZ>();
+        var task = Get<AT_TaskBase_FHD_FHGZ>();
         Tap(task.triggerEle.ElementContent, 3.1f);
         Assert.True(task.zhizhen.parent.gameObject.activeSelf);
         for (int i = 0; i < 3; i++) Tap(task.triggerEle.ElementContent, 0.45f);
         Assert.True(task.finishElement.MainObj.activeSelf);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[2]);
+        Assert.True(SouvenirsOf(City)[2]);
         NoErrors();
     }
 
@@ -87,14 +76,14 @@ public class LevelFHGZTests : GameTest
     public void AJumpTimedLateFallsIntoTheRiverAndGivingUpFailsTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_TaskBase_FHD_FHGZ>();
+        var task = Get<AT_TaskBase_FHD_FHGZ>();
         Tap(task.triggerEle.ElementContent, 4.5f);
         Tap(task.triggerEle.ElementContent, 2.5f);
         Assert.True(task.zhedang_zhuzi[0].activeSelf);
         Assert.False(task.zhizhen.parent.gameObject.activeSelf);
-        Of<ChallangeFailTC>().CloseWindw();
+        Get<ChallangeFailTC>().CloseWindw();
         StandIn.Run(0.5f);
-        Of<GameAgainTC>().Z_BtnClick_CLoseWindow();
+        Get<GameAgainTC>().Z_BtnClick_CLoseWindow();
         StandIn.Run(0.5f);
         Assert.False(task.triggerEle.gameObject.activeSelf);
         NoErrors();
@@ -116,16 +105,16 @@ public class LevelFHGZTests : GameTest
     public void TheTouristsPosedAndTheCatInPlaceMakeThePhotoThatCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_YKZ_FHGZ>();
+        var task = Get<AT_IssueTask_YKZ_FHGZ>();
         Take(task);
         Pose(task);
         Tap(task.paopao.GetComponent<ElementContent>());
         Assert.False(task.elementContents[0].gameObject.activeSelf);
         StandIn.Run(1);
-        Of<SucTellTC>().CloseWindow();
+        Get<SucTellTC>().CloseWindow();
         StandIn.Run(1);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -133,14 +122,14 @@ public class LevelFHGZTests : GameTest
     public void APhotoWithTheCatElsewhereFailsAndARetryLetsThePhotoBeTakenAgain()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_YKZ_FHGZ>();
+        var task = Get<AT_IssueTask_YKZ_FHGZ>();
         Take(task);
         Pose(task);
         Tap(task.maomao.GetComponent<ChatElement>().ElementContent, 0.05f);
         Tap(task.paopao.GetComponent<ElementContent>(), 2.5f);
-        Of<ChallangeFailTC>().CloseWindw();
+        Get<ChallangeFailTC>().CloseWindw();
         StandIn.Run(0.5f);
-        Of<GameAgainTC>().Z_Btnclick_ClickAD();
+        Get<GameAgainTC>().Z_Btnclick_ClickAD();
         StandIn.Run(1);
         Assert.True(task.paopao.gameObject.activeSelf);
         for (int n = 0; n < 4; n++) Tap(task.maomao.GetComponent<ChatElement>().ElementContent, 0.05f);

@@ -4,36 +4,14 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>GD (city 21): the dial lock, the route on the dot grid and the orb collection, each from its task's element.</summary>
-public class LevelGDTests : GameTest
+public class LevelGDTests : LevelPlayTest
 {
     const int City = 21;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    /// <summary>Closes the fail pop-up as its close prompt does (the prompt is not wired on this branch).</summary>
-    static void CloseFail(float seconds = 0.6f)
-    {
-        Of<ChallangeFailTC>().CloseWindw();
-        StandIn.Run(seconds);
-    }
-
     [Fact]
     public void TheDialLockOpensFromItsElementAndTheRightCodeCompletesTheTaskWhoseSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_Task00_JQMD_GD>();
+        var task = Get<AT_Task00_JQMD_GD>();
         Tap(task.ele_TC);
         Assert.True(task.game.main.activeInHierarchy);
         int[] code = { 1, 7, 5, 8, 7, 1 };
@@ -44,7 +22,7 @@ public class LevelGDTests : GameTest
         Assert.False(task.game.main.activeInHierarchy);
         Assert.True(task.finishElement.MainObj.activeInHierarchy);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[0]);
+        Assert.True(SouvenirsOf(City)[0]);
         NoErrors();
     }
 
@@ -52,7 +30,7 @@ public class LevelGDTests : GameTest
     public void TheDialLockSkippedByAnAdCompletes()
     {
         EnterCity(City);
-        var task = Of<AT_Task00_JQMD_GD>();
+        var task = Get<AT_Task00_JQMD_GD>();
         Tap(task.ele_TC);
         Press(task.game.obj_Skip.GetComponent<Button>(), 4.6f);
         Assert.False(task.game.obj_Skip.activeSelf);
@@ -66,10 +44,10 @@ public class LevelGDTests : GameTest
     public void WhenTheDialLocksTimeRunsOutAndNoTimeIsAddedTheTaskFailsAndThePopUpClosesLocked()
     {
         EnterCity(City);
-        var task = Of<AT_Task00_JQMD_GD>();
+        var task = Get<AT_Task00_JQMD_GD>();
         task.finishTime = 1;
         Tap(task.ele_TC, 2.5f);
-        Of<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
         StandIn.Run(2.5f);
         CloseFail();
         Assert.False(task.game.main.activeInHierarchy);
@@ -82,14 +60,14 @@ public class LevelGDTests : GameTest
     /// <summary>Dots by grid column and row (x = 4 per column, y = 3 per row), in the order the pop-up makes them.</summary>
     static void Route(Game1_DWQJD_GD game, params int[] dots)
     {
-        foreach (int d in dots) Press(game.trans_PointParent.GetChild(d).GetComponent<Game1_Point_DWQJD_GD>().btn_Click);
+        foreach (int d in dots) Press(game.trans_PointParent.GetChild(d).GetComponent<Game1_Point_DWQJD_GD>().btn_Click, 0.05f);
     }
 
     [Fact]
     public void ARouteEndingShortOfTheTargetLengthFailsTheRouteTask()
     {
         EnterCity(City);
-        var task = Of<AT_Task01_DWQJD_GD>();
+        var task = Get<AT_Task01_DWQJD_GD>();
         Tap(task.ele_TC);
         Route(task.game, 21, 26, 32);
         StandIn.Run(2.5f);
@@ -105,14 +83,14 @@ public class LevelGDTests : GameTest
     public void ARouteOfTheTargetLengthCompletesTheRouteTaskWhoseSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_Task01_DWQJD_GD>();
+        var task = Get<AT_Task01_DWQJD_GD>();
         Tap(task.ele_TC);
         Route(task.game, 9, 2, 1, 0, 6, 7, 8, 13, 14, 20, 26, 32);
         Assert.Equal("文本2108" + 46, task.game.txt_DisTance.text);
         StandIn.Run(4.6f);
         Assert.False(task.game.main.activeInHierarchy);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[1]);
+        Assert.True(SouvenirsOf(City)[1]);
         NoErrors();
     }
 
@@ -120,16 +98,16 @@ public class LevelGDTests : GameTest
     public void OrbsCollectedAreSavedAndTheLastOfTheEightShowsTheOrbTasksReward()
     {
         EnterCity(City, s => s.LevelDataAsset.GetLevelDataForID(City).LevelInfo = "{\"clickList\":\"0,1,2,3,4,5\"}");
-        var task = Of<AT_Task03_WYJMX_GD>();
-        var game = Of<Game2_WYJMX_GD>();
+        var task = Get<AT_Task03_WYJMX_GD>();
+        var game = Get<Game2_WYJMX_GD>();
         Tap(task.ele_TC);
-        Press(game.balls[0].btn_Ball);
+        Press(game.balls[0].btn_Ball, 0.05f);
         Press(game.balls[1].btn_Ball, 0.5f);
         Assert.Equal(8, Save.LevelDataAsset.GetLevelDataForID(City).LevelInfo.Split(',').Length);
         Assert.True(task.finishElement.MainObj.activeInHierarchy);
         Click(game.obj_Close.name, 0.5f);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[3]);
+        Assert.True(SouvenirsOf(City)[3]);
         Assert.Equal(new[] { "Error: 6", "Error: 7" }, StandIn.Errors.OrderBy(e => e));
     }
 }

@@ -4,46 +4,15 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>LS (city 17): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
-public class LevelLSTests : GameTest
+public class LevelLSTests : LevelPlayTest
 {
     const int City = 17;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
-
-    static void Collect(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao", 1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
-    }
-
-    static void FailThen(bool retry)
-    {
-        StandIn.Run(2.1f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
-        Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 1.5f);
-    }
-
     [Fact]
     public void FXSB_TheCodeOpensTheLockAndCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_FoXiangShouBan>();
-        Take(task);
+        var task = Get<AT_Issue_FoXiangShouBan>();
+        Take(task, 1.5f);
         Tap(task.entry);
         TC_Game0_FXSB_LS tc = task.tc_comp;
         Assert.True(tc.main.activeInHierarchy);
@@ -53,7 +22,7 @@ public class LevelLSTests : GameTest
         Assert.Equal("8", tc.pwd_btns[3].transform.GetChild(0).GetComponent<Text>().text);
         StandIn.Run(4);
         Assert.False(tc.main.activeInHierarchy);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -61,8 +30,8 @@ public class LevelLSTests : GameTest
     public void FXSB_TheSkipOpensTheLockAfterAWatchedAdOnly()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_FoXiangShouBan>();
-        Take(task);
+        var task = Get<AT_Issue_FoXiangShouBan>();
+        Take(task, 1.5f);
         Tap(task.entry);
         TC_Game0_FXSB_LS tc = task.tc_comp;
         AdSdk.AdNetwork.CloseEarly = true;
@@ -71,7 +40,7 @@ public class LevelLSTests : GameTest
         AdSdk.AdNetwork.CloseEarly = false;
         Click("TC_Game0_FXSB_LS/main/btn_Skip", 4);
         Assert.Equal("5418", string.Concat(tc.pwd_btns.Select(b => b.transform.GetChild(0).GetComponent<Text>().text)));
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -79,25 +48,25 @@ public class LevelLSTests : GameTest
     public void YST_ThingsOfTheirWeightMakeAHundredAndCompleteTheTaskATooHeavyOneFailsToRetry()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_YouSuTong>();
-        Take(task);
+        var task = Get<AT_Issue_YouSuTong>();
+        Take(task, 1.5f);
         Tap(task.entry);
         TC_Game2_YST_LS tc = task.tc_comp;
         Assert.True(tc.main.activeInHierarchy);
-        Press(tc.content.GetChild(8));
-        Press(tc.electronicScale);
+        Press(tc.content.GetChild(8), 0.05f);
+        Press(tc.electronicScale, 0.05f);
         Assert.Equal("30", tc.electronicScale.transform.GetChild(0).GetComponent<Text>().text);
         Press(tc.bucket, 0.7f);
-        FailThen(retry: true);
+        FailThenByButtons(retry: true);
         for (int i = 0; i < 8; i++)
         {
-            Press(tc.content.GetChild(i));
+            Press(tc.content.GetChild(i), 0.05f);
             Press(tc.bucket, 0.7f);
         }
         StandIn.Run(1);
         Press(tc.obj_Close.GetComponent<Button>(), 0.5f);
         Assert.True(tc.main.activeInHierarchy);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -105,18 +74,18 @@ public class LevelLSTests : GameTest
     public void ZX_AStopOffTheMarkFailsToRetryOrGiveUp()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_ZangXiang>();
-        Take(task);
+        var task = Get<AT_Issue_ZangXiang>();
+        Take(task, 1.5f);
         Tap(task.entrys[0]);
         TC_Game1_ZX_LS tc = task.tc_comp;
         Assert.True(tc.main.activeInHierarchy);
         Press(tc.start_btn, 0.3f);
         Assert.Equal("文本1708" + 1 + "文本1709", tc.text.text);
-        Press(tc.stop_btn);
-        FailThen(retry: true);
+        Press(tc.stop_btn, 0.05f);
+        FailThenByButtons(retry: true);
         Assert.True(tc.stop_btn.gameObject.activeSelf);
-        Press(tc.stop_btn);
-        FailThen(retry: false);
+        Press(tc.stop_btn, 0.05f);
+        FailThenByButtons(retry: false);
         Assert.False(tc.main.activeInHierarchy);
         Assert.True(task.triggerEle.WMark.activeInHierarchy);
         NoErrors();
@@ -126,12 +95,12 @@ public class LevelLSTests : GameTest
     public void ZX_TheSkipByAdCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_ZangXiang>();
-        Take(task);
+        var task = Get<AT_Issue_ZangXiang>();
+        Take(task, 1.5f);
         Tap(task.entrys[0]);
         Click("TC_Game1_ZX_LS/main/btn_Skip", 6);
         Assert.False(task.tc_comp.main.activeInHierarchy);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -139,24 +108,24 @@ public class LevelLSTests : GameTest
     public void WZJQ_TheTwoRightAnswersTheMoneyAndTheLaughsEndTheStoryAndThePoliceGiveTheReward()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_WuZeiJinQi>();
+        var task = Get<AT_Issue_WuZeiJinQi>();
         TC_Game3_WZJQ_LS tc = task.tc_comp;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.entry);
         Assert.True(tc.main.activeInHierarchy);
         Tap(tc.nishu.ElementContent);
         var first = tc.tcs[0].GetComponent<Game3_TC1_LS>();
-        Press(first.select_btns[0]);
+        Press(first.select_btns[0], 0.05f);
         Assert.False(first.gameObject.activeSelf);
-        FailThen(retry: true);
+        FailThenByButtons(retry: true);
         Tap(tc.nishu.ElementContent);
         Press(first.select_btns[3], 3.5f);
         var second = tc.tcs[1].GetComponent<Game3_TC2_LS>();
         Assert.True(second.gameObject.activeSelf);
-        Press(second.select_btns[2]);
+        Press(second.select_btns[2], 0.05f);
         for (int n = 0; n < 80 && !tc.jiefei2.transform.GetChild(1).gameObject.activeSelf; n++) StandIn.Run(1);
         Assert.True(tc.jiefei2.transform.GetChild(1).gameObject.activeSelf, StandIn.Screen());
-        Press(tc.money);
+        Press(tc.money, 0.05f);
         // the three last lines, then everyone laughs (a bubble each)
         for (int n = 0; n < 40 && System.Text.RegularExpressions.Regex.Matches(StandIn.Screen(), "NormalChatModel").Count < tc.allPeopel.Length; n++) StandIn.Run(0.5f);
         for (int i = 0; i < tc.allPeopel.Length; i++) Tap(tc.allPeopel[i].ElementContent, 0.1f);
@@ -164,7 +133,7 @@ public class LevelLSTests : GameTest
         StandIn.Run(1);
         Assert.Same(tc.police, task.triggerEle);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -172,8 +141,8 @@ public class LevelLSTests : GameTest
     public void GaWuHe_WordsSwappedBackToTheirPlacesCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_GaWuHe>();
-        Take(task);
+        var task = Get<AT_Issue_GaWuHe>();
+        Take(task, 1.5f);
         // the scene lays the words out in order, going up
         float[] places = task.words.Select(w => w.transform.localPosition.y).OrderBy(y => y).ToArray();
         for (int i = 0; i < task.words.Count; i++)
@@ -185,7 +154,7 @@ public class LevelLSTests : GameTest
             Tap(there, 0.1f);
         }
         StandIn.Run(1);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -193,15 +162,15 @@ public class LevelLSTests : GameTest
     public void SheXiang_TheBubbleCountsBothKindsAndAllEightCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_SheXiang>();
-        Take(task);
+        var task = Get<AT_Issue_SheXiang>();
+        Take(task, 1.5f);
         for (int i = 0; i < 6; i++) Tap(task.ATelements[i].ElementContent, 0.1f);
         string bubble = Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Replace("\n", "");
         Assert.Contains("5/5", bubble);
         Assert.Contains("1/3", bubble);
         for (int i = 6; i < 8; i++) Tap(task.ATelements[i].ElementContent, 0.1f);
         StandIn.Run(1);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -209,10 +178,10 @@ public class LevelLSTests : GameTest
     public void TianZhu_EachLightTappedShowsTheNextAndTheLastCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_TianZhu>();
+        var task = Get<AT_Issue_TianZhu>();
         ElementContent[] lights = task.lights.ToArray();
         Assert.All(lights, l => Assert.False(l.gameObject.activeSelf));
-        Take(task);
+        Take(task, 1.5f);
         for (int n = 0; n < lights.Length; n++)
         {
             Assert.Single(lights, l => l.gameObject.activeSelf);
@@ -220,7 +189,7 @@ public class LevelLSTests : GameTest
         }
         Assert.Empty(task.lights);
         StandIn.Run(1);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -228,8 +197,8 @@ public class LevelLSTests : GameTest
     public void ZhuoMaDao_OnlyTheNextVerseCountsAndAllInOrderCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_ZhuoMaDao>();
-        Take(task);
+        var task = Get<AT_Issue_ZhuoMaDao>();
+        Take(task, 1.5f);
         Tap(task.ATelements[1].ElementContent, 0.2f);
         Assert.Equal("0/3", Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text);
         Tap(task.ATelements[0].ElementContent, 0.2f);
@@ -237,7 +206,7 @@ public class LevelLSTests : GameTest
         Assert.Equal("1/3", Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text);
         Tap(task.ATelements[1].ElementContent, 0.2f);
         Tap(task.ATelements[2].ElementContent, 4);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -245,15 +214,15 @@ public class LevelLSTests : GameTest
     public void ZhaNangPuLu_FoundThingsVanishWhereTheyAreAndAllCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_ZhaNangPuLu>();
-        Take(task);
+        var task = Get<AT_Issue_ZhaNangPuLu>();
+        Take(task, 1.5f);
         foreach (AT_TaskItem item in task.ATelements)
         {
             Tap(item.ElementContent, 0.1f);
             Assert.False(item.gameObject.activeSelf);
         }
         StandIn.Run(1);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 }

@@ -4,53 +4,29 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>MELSATOR (city 16): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
-public class LevelMELSATORTests : GameTest
+public class LevelMELSATORTests : LevelPlayTest
 {
     const int City = 16;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
-
-    static void Collect(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao", 1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
-    }
-
     [Fact]
     public void HT_EachWallPatternTurnedToItsFirstPictureCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_HT_MELSATOR>();
+        var task = Get<AT_Issue_HT_MELSATOR>();
         TC_Game3_HeTu_MELSATOR tc = task.tc_comp;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.HT_Entry);
         Assert.True(tc.main.activeInHierarchy);
         Assert.NotEqual(tc.blocks_list[0].Count + tc.blocks_list[3].Count, 0);
         for (int i = 0; i < 4; i++)
         {
             Image pattern = tc.wall_patterns.GetChild(i).GetComponent<Image>();
-            for (int n = 0; n < 3 && pattern.sprite != tc.sprites[i * 3]; n++) Press(pattern.GetComponent<Button>());
+            for (int n = 0; n < 3 && pattern.sprite != tc.sprites[i * 3]; n++) Press(pattern.GetComponent<Button>(), 0.05f);
         }
         // the solved picture: the cells of each pattern's first state are lit, the others dark
         var lit = Enumerable.Range(0, 4).SelectMany(i => tc.blocks_list[i * 3]).ToHashSet();
         Assert.All(Enumerable.Range(0, 81), k => Assert.Equal(lit.Contains(k), tc.content.GetChild(k).gameObject.activeSelf));
         StandIn.Run(4);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -64,7 +40,7 @@ public class LevelMELSATORTests : GameTest
             case AT_Issue_QL_MELSATOR ql: Tap(ql.entry_btn); return ql.tc_comp;
             case AT_Issue_HT_MELSATOR ht: Tap(ht.HT_Entry); return ht.tc_comp;
             case AT_Issue_LJ_MELSATOR lj: Tap(lj.triggerEle.ElementContent); return lj.tc_comp;
-            default: Tap(task.triggerEle.ElementContent); return Of<TC_Game2_ZhanQi_MELSATOR>();
+            default: Tap(task.triggerEle.ElementContent); return Get<TC_Game2_ZhanQi_MELSATOR>();
         }
     }
 
@@ -83,7 +59,7 @@ public class LevelMELSATORTests : GameTest
         Assert.Null(StandIn.Find("ChallangeSucTC(Clone)/mainObj"));
         AdSdk.AdNetwork.CloseEarly = false;
         Click(tc.name + "/main/btn_Skip", 4);
-        Collect(Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName));
+        CollectSouvenir(Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName), City);
         NoErrors();
     }
 
@@ -96,10 +72,10 @@ public class LevelMELSATORTests : GameTest
     {
         EnterCity(City);
         var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
-        Take(task);
+        Take(task, 1.5f);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
         StandIn.Run(3);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -107,8 +83,8 @@ public class LevelMELSATORTests : GameTest
     public void BS_ThingsDropIntoTheStoneAndTheFirstSlidesOutToCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_BS_MELSATOR>();
-        Take(task);
+        var task = Get<AT_Issue_BS_MELSATOR>();
+        Take(task, 1.5f);
         float mask = task.mask.localPosition.y;
         Tap(task.items[1].ElementContent, 0.1f);
         Assert.Equal(new Vector3(3.16f, 4.16f, 0), task.items[1].transform.localPosition);
@@ -117,7 +93,7 @@ public class LevelMELSATORTests : GameTest
         Assert.False(task.items[0].gameObject.activeSelf);
         Assert.True(task.glassJars[1].gameObject.activeSelf);
         StandIn.Run(3);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -125,7 +101,7 @@ public class LevelMELSATORTests : GameTest
     public void RZZS_TheFiveInTheWrongOrderFailToRetryAndByHeightCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_RZZS_MELSATOR>();
+        var task = Get<AT_Issue_RZZS_MELSATOR>();
         Take(task, 2.5f);
         void Place(params int[] order)
         {
@@ -144,7 +120,7 @@ public class LevelMELSATORTests : GameTest
         Place(task.right_poss);
         Assert.False(task.locationP.gameObject.activeSelf);
         StandIn.Run(4);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -157,8 +133,8 @@ public class LevelMELSATORTests : GameTest
     public void ZQ_ThreeRoundsWonMoreThanLostCompleteTheTaskFewerFailToGiveUp(bool wins)
     {
         EnterCity(City);
-        var task = Of<AT_Issue_ZQ_MELSATOR>();
-        var tc = Of<TC_Game2_ZhanQi_MELSATOR>();
+        var task = Get<AT_Issue_ZQ_MELSATOR>();
+        var tc = Get<TC_Game2_ZhanQi_MELSATOR>();
         Take(task, 5.5f);
         Random.InitState(0); // the pieces each side draws
         Tap(task.triggerEle.ElementContent);
@@ -169,13 +145,13 @@ public class LevelMELSATORTests : GameTest
             var mine = Enumerable.Range(0, 5).Where(i => tc.ranks_A[i].gameObject.activeSelf).ToList();
             // the piece that beats theirs, else one of the same type; playing badly, the reverse
             int pick = mine.OrderBy(i => (Beats[i].Contains(theirs) ? 0 : i == theirs ? 1 : 2) * (wins ? 1 : -1)).First();
-            Press(tc.ranks_A[pick]);
+            Press(tc.ranks_A[pick], 0.05f);
             Press(tc.A_button, 1.2f);
         }
         if (wins)
         {
             StandIn.Run(3);
-            Collect(task);
+            CollectSouvenir(task, City);
         }
         else
         {
@@ -192,9 +168,9 @@ public class LevelMELSATORTests : GameTest
     public void QL_EachNoteSungByTheSingerOfItsColourWinsTheSongAndCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_Issue_QL_MELSATOR>();
+        var task = Get<AT_Issue_QL_MELSATOR>();
         TC_Game0_QuLuo_MELSATOR tc = task.tc_comp;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.entry_btn);
         Assert.True(tc.main.activeInHierarchy);
         for (int note = 0; note < 25; note++)
@@ -202,12 +178,12 @@ public class LevelMELSATORTests : GameTest
             for (int f = 0; f < 200 && !tc.mussel_btn.gameObject.activeSelf; f++) StandIn.Run(0.05f);
             // the mussel sings the red notes, the crocodile the green ones
             bool red = tc.song_parent.GetChild(note).GetComponent<Image>().color.g < 0.5f;
-            Press(red ? tc.mussel_btn : tc.crocodile_btn);
+            Press(red ? tc.mussel_btn : tc.crocodile_btn, 0.05f);
         }
         Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
         StandIn.Run(8);
         Assert.False(tc.crocodile_btn.gameObject.activeSelf);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 }

@@ -5,41 +5,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>NMG (city 2): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
-public class LevelNMGTests : GameTest
+public class LevelNMGTests : LevelPlayTest
 {
     const int City = 2;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
-
-    static void Collect(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao", 1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
-    }
-
-    /// <summary>Closes the fail pop-up and answers the try-again one: by ad (retry) or by closing (give up).</summary>
-    static void FailThen(bool retry)
-    {
-        StandIn.Run(2.1f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
-        Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 1.5f);
-    }
-
     /// <summary>Runs frames until a fish is cooked and presses its fire pit.</summary>
     static void TakeACookedFish(TC_Game3_XiaoMengGuBao_NMG tc)
     {
@@ -56,18 +24,18 @@ public class LevelNMGTests : GameTest
     public void XMGB_FourFishBaggedAfterTenTurnsCompleteTheTaskAndARawOneFailsToRetryOrGiveUp()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_XMGB_NMG>();
+        var task = Get<AT_IssueTask_XMGB_NMG>();
         var tc = task.tc_comp;
         Take(task, 2.1f);
         Tap(task.door.ElementContent);
         Assert.True(tc.main.activeInHierarchy);
-        Press(tc.firePits[0]);
-        FailThen(retry: true);
+        Press(tc.firePits[0], 0.05f);
+        FailThenByButtons(retry: true);
         StandIn.Run(2);
         for (int n = 0; n < 14; n++) TakeACookedFish(tc);
         Assert.Equal("bagPics1", tc.bag.sprite.name);
         StandIn.Run(4);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -75,19 +43,19 @@ public class LevelNMGTests : GameTest
     public void TTTH_EachPotionPouredItsTimesCompletesTheTaskAndAPourTooManyFailsToGiveUp()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_TTTH_NMG>();
+        var task = Get<AT_IssueTask_TTTH_NMG>();
         var tc = task.tc_comp;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.button);
         Assert.True(tc.main.activeInHierarchy);
         int[] times = { 4, 2, 3, 1, 3 };
         for (int p = 0; p < 5; p++)
         {
-            Press(tc.buttons[p]);
+            Press(tc.buttons[p], 0.05f);
             for (int n = 0; n < times[p]; n++) Press(tc.entryButton, 0.4f);
         }
         StandIn.Run(4);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -95,14 +63,14 @@ public class LevelNMGTests : GameTest
     public void TTTH_APourTooManyFailsAndGivingUpFailsTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_TTTH_NMG>();
+        var task = Get<AT_IssueTask_TTTH_NMG>();
         var tc = task.tc_comp;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.button);
-        Press(tc.buttons[3]);
+        Press(tc.buttons[3], 0.05f);
         Press(tc.entryButton, 0.4f);
         Press(tc.entryButton, 0.4f);
-        FailThen(retry: false);
+        FailThenByButtons(retry: false);
         Assert.True(task.triggerEle.WMark.activeInHierarchy);
         NoErrors();
     }
@@ -113,18 +81,18 @@ public class LevelNMGTests : GameTest
     public void BLS_WrongHolesFailToRetryAndTheRightOneCompletesTheTaskWhoseLayoutIsSaved()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_BLS_NMG>();
-        Take(task);
+        var task = Get<AT_IssueTask_BLS_NMG>();
+        Take(task, 1.5f);
         int right = -1;
         for (int i = 0; i < task.ATelements.Count && right < 0; i++)
         {
             Tap(task.ATelements[i].ElementContent, 0.5f);
-            if (StandIn.Find("ChallangeFailTC(Clone)/mainObj") != null) FailThen(retry: true);
+            if (StandIn.Find("ChallangeFailTC(Clone)/mainObj") != null) FailThenByButtons(retry: true);
             else right = i;
         }
         Assert.True(right >= 0);
         StandIn.Run(4);
-        Collect(task);
+        CollectSouvenir(task, City);
         string layout = string.Join("/", Enumerable.Range(0, 7).Select(i => i == right ? 1 : 0));
         Assert.Contains("\"nmg_bls_data\":\"" + layout + "\"", SharedLevelInfo);
         NoErrors();
@@ -135,27 +103,27 @@ public class LevelNMGTests : GameTest
     {
         EnterCity(City);
         Assert.Contains("\"entry_nmg_third\":\"2\"", SharedLevelInfo);
-        var task = Of<AT_IssueTask_HD_NMG>();
+        var task = Get<AT_IssueTask_HD_NMG>();
         Assert.False(task.wolf.activeSelf);
         for (int visit = 3; visit <= 4; visit++)
         {
             SceneManager.LoadScene("NMG");
             StandIn.Run(0.2f);
-            Assert.False(Of<AT_IssueTask_HD_NMG>().wolf.activeSelf);
+            Assert.False(Get<AT_IssueTask_HD_NMG>().wolf.activeSelf);
         }
-        for (int n = 0; n < 20 && !Of<AT_IssueTask_HD_NMG>().wolf.activeSelf; n++)
+        for (int n = 0; n < 20 && !Get<AT_IssueTask_HD_NMG>().wolf.activeSelf; n++)
         {
             SceneManager.LoadScene("NMG");
             StandIn.Run(0.2f);
         }
         Assert.Contains("\"entry_nmg_third\":\"4\"", SharedLevelInfo);
-        task = Of<AT_IssueTask_HD_NMG>();
+        task = Get<AT_IssueTask_HD_NMG>();
         Assert.True(task.wolf.activeSelf);
         StandIn.Run(1);
-        Take(task);
+        Take(task, 1.5f);
         foreach (AT_TaskItem horn in task.ATelements) Tap(horn.ElementContent, 0.05f);
         StandIn.Run(5);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -171,10 +139,10 @@ public class LevelNMGTests : GameTest
     {
         EnterCity(City);
         var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
-        Take(task);
+        Take(task, 1.5f);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
         StandIn.Run(3);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -182,20 +150,20 @@ public class LevelNMGTests : GameTest
     public void ALSTR_TheWrongCamelFailsTheTaskAndTheRightOneOnTheNextVisitCompletesIt()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_ALSTR_NMG>();
+        var task = Get<AT_IssueTask_ALSTR_NMG>();
         Random.InitState(0); // the camel the task draws is the third
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.ATelements[0].ElementContent, 2.5f);
         Find("ChallangeFailTC(Clone)/mainObj");
         Assert.True(task.triggerEle.WMark.activeInHierarchy);
 
         SceneManager.LoadScene("NMG");
         StandIn.Run(1.5f);
-        task = Of<AT_IssueTask_ALSTR_NMG>();
+        task = Get<AT_IssueTask_ALSTR_NMG>();
         Random.InitState(1); // the first
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.ATelements[0].ElementContent, 4);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -203,23 +171,23 @@ public class LevelNMGTests : GameTest
     public void BTJZ_AnotherAnimalFirstFailsTheTaskAndTheEagleThenTheFrogTwiceComplete()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_BTJZ_NMG>();
-        Take(task);
+        var task = Get<AT_IssueTask_BTJZ_NMG>();
+        Take(task, 1.5f);
         Tap(task.taskItems[0].ElementContent, 2.5f);
         Find("ChallangeFailTC(Clone)/mainObj");
         Assert.True(task.triggerEle.WMark.activeInHierarchy);
 
         SceneManager.LoadScene("NMG");
         StandIn.Run(1.5f);
-        task = Of<AT_IssueTask_BTJZ_NMG>();
-        Take(task);
+        task = Get<AT_IssueTask_BTJZ_NMG>();
+        Take(task, 1.5f);
         Tap(task.ATelements[0].ElementContent, 2.5f);
         Tap(task.ATelements[1].ElementContent, 2.5f);
         Assert.True(task.redPaper.activeSelf);
         Tap(task.ATelements[1].ElementContent, 2.5f);
         Assert.False(task.redPaper.activeSelf);
         StandIn.Run(2);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -227,7 +195,7 @@ public class LevelNMGTests : GameTest
     public void MGD_KnivesSwappedToThreeOfEachSideInEveryLineCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_BaseTask_MGD_NMG>();
+        var task = Get<AT_BaseTask_MGD_NMG>();
         TC_Game1_MengGuDao_NMG tc = task.panelComp;
         Tap(task.button);
         Assert.True(tc.main.activeInHierarchy);
@@ -238,14 +206,14 @@ public class LevelNMGTests : GameTest
             if (Knife(k).KnifeType == answer[k]) continue;
             int j = Enumerable.Range(k + 1, 35 - k).First(x => Knife(x).KnifeType == answer[k] && Knife(x).KnifeType != answer[x]);
             // the first column's knives only take a swap, they do not start one
-            Press(Knife(k % 6 == 0 ? j : k).GetComponent<Button>());
-            Press(Knife(k % 6 == 0 ? k : j).GetComponent<Button>());
+            Press(Knife(k % 6 == 0 ? j : k).GetComponent<Button>(), 0.05f);
+            Press(Knife(k % 6 == 0 ? k : j).GetComponent<Button>(), 0.05f);
         }
         Assert.All(Enumerable.Range(0, 12), i => Assert.Equal("pointsSP1", tc.points.GetChild(i).GetComponent<Image>().sprite.name));
         StandIn.Run(4);
         Assert.False(tc.main.activeInHierarchy);
         Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -253,10 +221,10 @@ public class LevelNMGTests : GameTest
     public void KLD_TheEggSkippedByAWatchedAdOnlyCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_KLD_NMG>();
-        Take(task);
+        var task = Get<AT_IssueTask_KLD_NMG>();
+        Take(task, 1.5f);
         Tap(task.entryButton);
-        var tc = Of<TC_Game0_KongLongDan_NMG>();
+        var tc = Get<TC_Game0_KongLongDan_NMG>();
         Assert.True(tc.main.activeInHierarchy);
         AdSdk.AdNetwork.CloseEarly = true;
         Click("TC_Game0_KongLongDan_NMG/main/btn_Skip", 1);
@@ -264,7 +232,7 @@ public class LevelNMGTests : GameTest
         AdSdk.AdNetwork.CloseEarly = false;
         Click("TC_Game0_KongLongDan_NMG/main/btn_Skip", 4.5f);
         Assert.False(tc.main.activeInHierarchy);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 }

@@ -4,41 +4,15 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>NX (city 5): its achievement tasks and mini-game pop-ups, each from its task in the level.</summary>
-public class LevelNXTests : GameTest
+public class LevelNXTests : LevelPlayTest
 {
     const int City = 5;
-    static T Of<T>() where T : Object => Object.FindObjectOfType<T>();
-    static bool[] Souvenirs => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet.ToArray();
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.05f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    /// <summary>Takes the task from its character.</summary>
-    static void Take(AT_IssueTask task, float seconds = 1.5f) => Tap(task.triggerEle.ElementContent, seconds);
-
-    /// <summary>Closes the task-complete notice and takes the reward beside the character.</summary>
-    static void Collect(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao", 1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(Souvenirs[task.achievementID]);
-    }
-
     [Fact]
     public void KZYHQ_EachItemOnItsOwnDeskCompletesTheTaskAndTheSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_KZYHQ_NX>();
-        Take(task);
+        var task = Get<AT_IssueTask_KZYHQ_NX>();
+        Take(task, 1.5f);
         Tap(task.elementContent);
         Assert.True(task.tC_Game2_KZYHQ_NX.main.activeInHierarchy);
         for (int i = 0; i < 6; i++)
@@ -49,7 +23,7 @@ public class LevelNXTests : GameTest
         }
         StandIn.Run(4);
         Assert.False(task.tC_Game2_KZYHQ_NX.obj_Close.activeSelf);
-        Collect(task);
+        CollectSouvenir(task, City);
         Assert.True(task.tC_Game2_KZYHQ_NX.obj_Close.activeSelf);
         NoErrors();
     }
@@ -58,8 +32,8 @@ public class LevelNXTests : GameTest
     public void KZYHQ_TwoItemsOnEachOthersDesksFailTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_KZYHQ_NX>();
-        Take(task);
+        var task = Get<AT_IssueTask_KZYHQ_NX>();
+        Take(task, 1.5f);
         Tap(task.elementContent);
         for (int i = 0; i < 6; i++)
         {
@@ -69,7 +43,7 @@ public class LevelNXTests : GameTest
         StandIn.Run(2.1f);
         Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
         Assert.True(task.triggerEle.WMark.activeInHierarchy);
-        Assert.False(Souvenirs[task.achievementID]);
+        Assert.False(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -77,9 +51,9 @@ public class LevelNXTests : GameTest
     public void ZXSL_TheHoopFromThePopUpAndTheBoxCompleteTheTaskWhosePopUpStaysUntilTheSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_ZXSL_NX>();
+        var task = Get<AT_IssueTask_ZXSL_NX>();
         TC_Game0_ZXSL_NX panel = task.tC_Game0_ZXSL_NX;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.elementContent);
         Assert.True(panel.main.activeInHierarchy);
         Tap(task.ATelements[0].ElementContent, 1);
@@ -89,7 +63,7 @@ public class LevelNXTests : GameTest
         Tap(task.ATelements[1].ElementContent, 4);
         Assert.True(panel.main.activeInHierarchy);
         Assert.False(panel.obj_Close.activeSelf);
-        Collect(task);
+        CollectSouvenir(task, City);
         Assert.True(panel.obj_Close.activeSelf);
         NoErrors();
     }
@@ -108,10 +82,10 @@ public class LevelNXTests : GameTest
     {
         EnterCity(City);
         var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
-        Take(task);
+        Take(task, 1.5f);
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
         StandIn.Run(3);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -126,9 +100,9 @@ public class LevelNXTests : GameTest
     public void YGZ_TheClubSetRightInEachOfTheFiveRoundsWinsAndAMissedRoundFailsToRetry()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_YGZ_NX>();
+        var task = Get<AT_IssueTask_YGZ_NX>();
         TC_Game5_NMB_NX tc = task.tC_Game5_NMB_NX;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.elementContent);
         Assert.True(tc.main.activeInHierarchy);
         Button big = tc.fourButtonImage[0].GetComponent<Button>(), small = tc.fourButtonImage[1].GetComponent<Button>(),
@@ -142,14 +116,14 @@ public class LevelNXTests : GameTest
         Until(() => big.gameObject.activeSelf, 8);
         StandIn.Run(0.1f);
 
-        Press(big); Press(left);                                          // round 1: big, left
-        Until(() => tc.nums[1].gameObject.activeSelf, 7); Press(right); Press(right);   // 2: big, right
-        Until(() => tc.nums[2].gameObject.activeSelf, 7); Press(small); Press(left);    // 3: small, middle
-        Until(() => tc.nums[3].gameObject.activeSelf, 7); Press(left);                  // 4: small, left
-        Until(() => tc.nums[4].gameObject.activeSelf, 7); Press(right); Press(right, 1); // 5: small, right
+        Press(big, 0.05f); Press(left, 0.05f);                                          // round 1: big, left
+        Until(() => tc.nums[1].gameObject.activeSelf, 7); Press(right, 0.05f); Press(right, 0.05f);   // 2: big, right
+        Until(() => tc.nums[2].gameObject.activeSelf, 7); Press(small, 0.05f); Press(left, 0.05f);    // 3: small, middle
+        Until(() => tc.nums[3].gameObject.activeSelf, 7); Press(left, 0.05f);                  // 4: small, left
+        Until(() => tc.nums[4].gameObject.activeSelf, 7); Press(right, 0.05f); Press(right, 1); // 5: small, right
         Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
         StandIn.Run(1);
-        Collect(task);
+        CollectSouvenir(task, City);
         Assert.True(tc.obj_Close.activeSelf);
         NoErrors();
     }
@@ -158,9 +132,9 @@ public class LevelNXTests : GameTest
     public void JMMO_PullingTheLeftBlueGreenAndRedStringsCompletesTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_JMMO_NX>();
+        var task = Get<AT_IssueTask_JMMO_NX>();
         TC_Game6_JMMO_NX tc = task.tC_Game6_JMMO_NX;
-        Take(task);
+        Take(task, 1.5f);
         Tap(task.elementContent);
         Assert.True(tc.isInOpen);
         Press(tc.xiantouImg[2], 0.3f);
@@ -170,7 +144,7 @@ public class LevelNXTests : GameTest
         Assert.False(tc.xiantouImg[4].GetComponent<Button>().enabled);
         StandIn.Run(4);
         Assert.False(tc.isInOpen);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -178,8 +152,8 @@ public class LevelNXTests : GameTest
     public void LMKZT_AWrongPairFailsTheTaskAndTheFourPairsOnTheNextVisitCompleteIt()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_LMKZT_NX>();
-        Take(task);
+        var task = Get<AT_IssueTask_LMKZT_NX>();
+        Take(task, 1.5f);
         Tap(task.ATelements[0].ElementContent, 0.1f);
         Tap(task.ATelements[1].ElementContent, 2.1f);
         Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1.5f);
@@ -187,15 +161,15 @@ public class LevelNXTests : GameTest
 
         UnityEngine.SceneManagement.SceneManager.LoadScene("NX");
         StandIn.Run(1.5f);
-        task = Of<AT_IssueTask_LMKZT_NX>();
-        Take(task);
+        task = Get<AT_IssueTask_LMKZT_NX>();
+        Take(task, 1.5f);
         for (int i = 0; i < 4; i++)
         {
             Tap(task.ATelements[i + 4].ElementContent, 0.1f);
             Tap(task.ATelements[i].ElementContent, 0.1f);
         }
         StandIn.Run(3);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -203,8 +177,8 @@ public class LevelNXTests : GameTest
     public void TYQP_GroundCornPutInBothBucketsThenTheSixFindsAndTheLastCompleteTheTask()
     {
         EnterCity(City);
-        var task = Of<AT_IssueTask_TYQP_NX>();
-        Take(task);
+        var task = Get<AT_IssueTask_TYQP_NX>();
+        Take(task, 1.5f);
         Tap(task.elementContent, 0.5f);
         Assert.True(task.mo[1].activeSelf);
         Tap(task.elementContent, 1);
@@ -216,7 +190,7 @@ public class LevelNXTests : GameTest
         for (int i = 2; i < 9; i++) Tap(task.ATelements[i].ElementContent, 0.5f);
         StandIn.Run(3);
         Assert.False(task.audioSign.activeSelf);
-        Collect(task);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Playing a level: entering, collecting, chat, hints, finishing, the timed slot, the handbook, ads and decorations.</summary>
-public class LevelPlayTests : GameTest
+public class LevelPlayTests : LevelPlayTest
 {
     static LocalSaveStruct Save => MonoSingleton<DataManager>.Instance.localSaveStruct;
     static string TextOf(string path) => Find(path).GetComponent<Text>().text;

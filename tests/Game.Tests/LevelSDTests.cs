@@ -4,25 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>SD's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelSDTests : GameTest
+public class LevelSDTests : LevelPlayTest
 {
     const int SD = 12;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
-
-    /// <summary>Closes the success notice and takes the reward: the souvenir is in the save.</summary>
-    static void CollectSouvenir(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao");
-        Tap(task.finishElement);
-        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID]);
-    }
 
     static void Press(string button, int times = 1)
     {
@@ -39,7 +23,7 @@ public class LevelSDTests : GameTest
         StandIn.Run(1);
         Assert.False(maze.main.activeInHierarchy);
         Tap(task.triggerEle, 3);
-        Tap(task.elementContent);
+        Tap(task.elementContent, 1);
         Assert.True(maze.main.activeInHierarchy);
 
         Vector2 start = maze.player.anchoredPosition;
@@ -59,7 +43,7 @@ public class LevelSDTests : GameTest
         StandIn.Run(4);
         Assert.False(maze.main.activeInHierarchy);
         Assert.True(task.yuhe.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -72,12 +56,12 @@ public class LevelSDTests : GameTest
         AT_IssueTask task = panel is TC_Game2_YYHS_SD ? Get<AT_IssueTask_YYHS_SD>() : panel is TC_Game0_JDJZ_SD ? Get<AT_IssueTask_JDJZ_SD>() : (AT_IssueTask)Get<AT_IssueTask_FLTT_SD>();
         Component opener = task is AT_IssueTask_YYHS_SD yyhs ? yyhs.elementContent : task is AT_IssueTask_JDJZ_SD jdjz ? jdjz.elementContent : ((AT_IssueTask_FLTT_SD)task).winTrigger;
         Tap(task.triggerEle, 3);
-        Tap(opener);
+        Tap(opener, 1);
         Assert.True(panel.main.activeInHierarchy);
         Click(panelName + "/main/btn_Skip", 4);
         Assert.False(panel.main.activeInHierarchy);
         if (panel is TC_Game2_YYHS_SD maze) Assert.Equal(maze.yuhe.anchoredPosition, maze.player.anchoredPosition);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -88,7 +72,7 @@ public class LevelSDTests : GameTest
         AT_IssueTask_JDJZ_SD task = Get<AT_IssueTask_JDJZ_SD>();
         TC_Game0_JDJZ_SD puzzle = Get<TC_Game0_JDJZ_SD>();
         Tap(task.triggerEle, 3);
-        Tap(task.elementContent);
+        Tap(task.elementContent, 1);
         Assert.True(puzzle.main.activeInHierarchy);
         AT_TaskBox_JDJZ_SD[] tiles = puzzle.box;
         for (int place = 0; place < tiles.Length; place++)
@@ -101,7 +85,7 @@ public class LevelSDTests : GameTest
         }
         StandIn.Run(4);
         Assert.False(puzzle.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -113,7 +97,7 @@ public class LevelSDTests : GameTest
         TC_Game5_FLTT_SD pails = Get<TC_Game5_FLTT_SD>();
         pails.lastClick = null;  // empty in the scene (the pail held up); the stand-in's fill step gives every public Transform a placeholder
         Tap(task.triggerEle, 3);
-        Tap(task.winTrigger);
+        Tap(task.winTrigger, 1);
         Assert.True(pails.main.activeInHierarchy);
         // (5, 0, 6) in pails of 10, 5 and 6 → (8, 0, 3)
         foreach (var (from, to) in new[] { (3, 1), (3, 2), (1, 3), (3, 2), (2, 1), (3, 2), (1, 3), (3, 2) })
@@ -126,7 +110,7 @@ public class LevelSDTests : GameTest
         Tap(pails.tong[0], 6);
         Assert.False(pails.main.activeInHierarchy);
         Assert.False(task.winTrigger.enabled);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -141,7 +125,7 @@ public class LevelSDTests : GameTest
         Assert.True(run.main.activeInHierarchy);
         StandIn.Run(9);
         Assert.False(run.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
 
         EnterCity(SD, s => s.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_WQGJ_SD>();
@@ -163,7 +147,7 @@ public class LevelSDTests : GameTest
         if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         StandIn.Run(4);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -183,7 +167,7 @@ public class LevelSDTests : GameTest
         StandIn.Run(2);
         Assert.Equal(task.eJiao, task.ATelements[0].ElementContent.SprteR.sprite);
         Tap(task.ATelements[0], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -208,7 +192,7 @@ public class LevelSDTests : GameTest
         AT_IssueTask_SDQSP_SD task = Get<AT_IssueTask_SDQSP_SD>();
         Tap(task.triggerEle, 103);
         Tap(task.ATelements[1], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -233,7 +217,7 @@ public class LevelSDTests : GameTest
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.woMan[2], 0.6f);
         Tap(task.woMan[3], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -242,7 +226,7 @@ public class LevelSDTests : GameTest
     {
         EnterCity(SD);
         TC_Game1_CHDHL_SD dial = Get<TC_Game1_CHDHL_SD>();
-        Tap(Find("CHDHL").transform);
+        Tap(Find("CHDHL").transform, 1);
         Assert.True(dial.main.activeInHierarchy);
         // 10, 11, 0, 1, 0, 1, 2, 1, 0, 11 (a step left adds one, a step right takes one): a wrong first mark lights nothing
         Tap(dial.leftBtn, 1.2f);
@@ -275,7 +259,7 @@ public class LevelSDTests : GameTest
             Tap(task.ATelements[asker], 1);
         }
         StandIn.Run(1);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SD, 0.5f, task.finishElement);
 
         EnterCity(SD, s => s.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_SHLCB_SD>();

@@ -4,24 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>SH's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelSHTests : GameTest
+public class LevelSHTests : LevelPlayTest
 {
     const int SH = 13;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
-
-    static void CollectSouvenir(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao");
-        Tap(task.finishElement);
-        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID]);
-    }
 
     /// <summary>The fail pop-up closed: the task is given up and its slot is free, with no souvenir.</summary>
     static void Failed(AT_IssueTask task)
@@ -38,18 +23,18 @@ public class LevelSHTests : GameTest
         EnterCity(SH);
         AT_IssueTask_LCP_SH task = Get<AT_IssueTask_LCP_SH>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Assert.True(task.CJ.activeInHierarchy);
         Tap(task.triggerBox, 3);
         foreach (int note in new[] { 2, 3, 1, 4 }) Tap(task.ATelements[note], 0.2f);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.ATelements[5], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_LCP_SH>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Tap(task.triggerBox, 3);
         Tap(task.ATelements[2], 0.2f);
         Tap(task.ATelements[1], 0.2f);
@@ -85,7 +70,7 @@ public class LevelSHTests : GameTest
         Dial("12345678");
         Assert.Equal("12345678", phone.txt.text);
         Assert.False(phone.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -106,7 +91,7 @@ public class LevelSHTests : GameTest
         Assert.Equal(panel.figureSpr[2], panel.btns[5].image.sprite);
         StandIn.Run(1);
         Assert.False(panel.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -120,7 +105,7 @@ public class LevelSHTests : GameTest
         Tap(task.ATelements[0], 0.3f);
         Tap(task.ATelements[1], 2);
         Assert.Equal(task.doubleperson, task.sprRender[1].sprite);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_HB_SH>();
@@ -147,7 +132,7 @@ public class LevelSHTests : GameTest
         Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
         Tap(task.ATelements[4], 2);
         Assert.False(task.tc.obj_Close.activeSelf);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         Assert.True(task.tc.obj_Close.activeSelf);
         NoErrors();
     }
@@ -166,7 +151,7 @@ public class LevelSHTests : GameTest
         Click("yesBtn");
         Tap(task.ATelements[2], 0.3f);
         Tap(task.ATelements[4], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -185,7 +170,7 @@ public class LevelSHTests : GameTest
         }
         StandIn.Run(1);
         Assert.False(task.tc.obj_Close.activeSelf);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         Assert.True(task.tc.obj_Close.activeSelf);
         NoErrors();
     }
@@ -203,7 +188,7 @@ public class LevelSHTests : GameTest
         Assert.Equal(task.pos[0].localPosition, task.triggerEle.transform.localPosition);
         foreach (int pane in Panes) Tap(task.ATelements[pane], 1);
         StandIn.Run(1);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -215,7 +200,7 @@ public class LevelSHTests : GameTest
         Tap(task.triggerEle, 2);
         foreach (AT_TaskItem person in task.ATelements) Tap(((AT_TaskItem_JDHCB_SH)person).btns[0], 0.5f);
         StandIn.Run(2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_JDHCB_SH>();
@@ -238,7 +223,7 @@ public class LevelSHTests : GameTest
             Tap(task.ATelements[request], 1);
         }
         StandIn.Run(1);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_OBLEVIO_SH>();
@@ -263,7 +248,7 @@ public class LevelSHTests : GameTest
         if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         StandIn.Run(4);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -293,7 +278,7 @@ public class LevelSHTests : GameTest
         Assert.Equal("0", panel.countText.text);
         StandIn.Run(4);
         Assert.False(panel.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_SHYD_SH>();
@@ -320,7 +305,7 @@ public class LevelSHTests : GameTest
         Assert.Equal("12345678", phone.txt.text);
         Assert.False(phone.main.activeInHierarchy);
         Assert.False(phone.skipBtn.gameObject.activeSelf);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 }

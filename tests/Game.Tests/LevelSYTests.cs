@@ -4,24 +4,9 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>SY's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelSYTests : GameTest
+public class LevelSYTests : LevelPlayTest
 {
     const int SY = 1;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
-
-    static void CollectSouvenir(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao");
-        Tap(task.finishElement);
-        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
-    }
 
     /// <summary>SY's tasks 4 and 14 are out only once souvenir 12 is got.</summary>
     static void Souvenir12(LocalSaveStruct save) => save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[12] = true;
@@ -38,7 +23,7 @@ public class LevelSYTests : GameTest
         Assert.True(task.tudui[3].transform.Find("顶").gameObject.activeSelf);
         Assert.True(task.gutouItem.gameObject.activeInHierarchy);
         Tap(task.gutouItem, 3);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -72,7 +57,7 @@ public class LevelSYTests : GameTest
         Tap(task.triggerEle, 5);
         Click("TC_Game_4LJ_SY/main/btn_Skip", 4);
         Assert.False(run.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -85,20 +70,20 @@ public class LevelSYTests : GameTest
         AT_Task_1_HHLFZ_SY task = Get<AT_Task_1_HHLFZ_SY>();
         TC_Game_1HHLFZ_SY panel = Get<TC_Game_1HHLFZ_SY>();
         Tap(task.triggerEle, 3);
-        Tap(task.elementGame);
+        Tap(task.elementGame, 1);
         Assert.True(panel.main.activeInHierarchy);
         foreach (TC_Game_1HHLFZ_Xiang_SY stick in task.xiang) Light(stick);
         StandIn.Run(2);
         Click("TC_Game_1HHLFZ_SY/main/btn_Close");
         Assert.True(panel.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         Click("TC_Game_1HHLFZ_SY/main/btn_Close");
         Assert.False(panel.main.activeInHierarchy);
 
         EnterCity(SY, s => s.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_Task_1_HHLFZ_SY>();
         Tap(task.triggerEle, 3);
-        Tap(task.elementGame);
+        Tap(task.elementGame, 1);
         Light(task.xiang[0]);
         StandIn.Run(2.5f);
         foreach (TC_Game_1HHLFZ_Xiang_SY stick in task.xiang.Skip(1)) Light(stick);
@@ -114,7 +99,7 @@ public class LevelSYTests : GameTest
         EnterCity(SY, Souvenir12);
         AT_Task_14Bolt_SY task = Get<AT_Task_14Bolt_SY>();
         TC_Game_14PLP_SY puzzle = Get<TC_Game_14PLP_SY>();
-        Tap(task.elemtGame);
+        Tap(task.elemtGame, 1);
         Assert.True(puzzle.main.activeInHierarchy);
         Assert.Equal(4, puzzle.yuanhuan.Select(d => d.num).Distinct().Count());
         Click("TC_Game_14PLP_SY/main/btn_Adv", 4);
@@ -122,7 +107,7 @@ public class LevelSYTests : GameTest
         Assert.Equal(new[] { 1, 2, 3, 4 }, puzzle.yuanhuan.Select(d => d.num));
         StandIn.Run(5);
         Assert.Equal(task.trans_TargetPos.position, task.obj_Chaun.transform.position);
-        Tap(task.finishElement);
+        Tap(task.finishElement, 1);
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
         NoErrors();
     }
@@ -136,7 +121,7 @@ public class LevelSYTests : GameTest
         if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         StandIn.Run(4);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -153,7 +138,7 @@ public class LevelSYTests : GameTest
             if (tap == 2) Assert.Equal(task.sprite_Sleep, task.sp_Nvren.sprite);
             if (tap == 10) Assert.Equal(task.sprite_Normal, task.sp_Nvren.sprite);
         }
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -167,7 +152,7 @@ public class LevelSYTests : GameTest
         Tap(task.triggerEle, 3);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.triggerEle, 3);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -188,7 +173,7 @@ public class LevelSYTests : GameTest
         Tap(task.triggerEle, 3);
         Random.InitState(2);
         Tap(task.ATelements[0], 12);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -203,7 +188,7 @@ public class LevelSYTests : GameTest
         Assert.NotEqual(start, task.ATelements[0].transform.position);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.ATelements[1], 3);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -226,7 +211,7 @@ public class LevelSYTests : GameTest
             Tap(task.ATelements[balloon], 0.3f);
         }
         StandIn.Run(2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -242,7 +227,7 @@ public class LevelSYTests : GameTest
             if (!task.finishElement.gameObject.activeSelf) Assert.Contains(task.obj_item.Take(2), item => item.activeSelf);
         }
         Assert.True(task.finishElement.gameObject.activeSelf && prize.Box2D.enabled);
-        Tap(task.finishElement);
+        Tap(task.finishElement, 1);
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[task.achievementID]);
         NoErrors();
     }
@@ -273,7 +258,7 @@ public class LevelSYTests : GameTest
         Assert.True(pillars.isGameEnd);
         StandIn.Run(4);
         Assert.False(run.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SY, 0.5f, task.finishElement);
         NoErrors();
     }
 }

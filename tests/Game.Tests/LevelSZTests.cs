@@ -4,31 +4,16 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>SZ's own achievement tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelSZTests : GameTest
+public class LevelSZTests : LevelPlayTest
 {
     const int SZ = 24;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static T Get<T>() where T : Object => Object.FindObjectOfType<T>();
-
-    static void CollectSouvenir(AT_TaskBase task)
-    {
-        Click("SucTellTC(Clone)/zhezhao");
-        Tap(task.finishElement);
-        Assert.True(Save.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[task.achievementID]);
-    }
 
     SZ_TC_07_ChooseNumberPanel OpenTheLock(out SZ_AT07 task)
     {
         EnterCity(SZ);
         task = Get<SZ_AT07>();
         Tap(task.triggerEle, 3);
-        Tap(task.DoorCliclElementContent);
+        Tap(task.DoorCliclElementContent, 1);
         Click("SZ_TC_07/main/boxButton");
         SZ_TC_07_ChooseNumberPanel lockPanel = Get<SZ_TC_07>().Tc07ChooseNumberPanel;
         Assert.True(lockPanel.mainObj.activeInHierarchy);
@@ -52,7 +37,7 @@ public class LevelSZTests : GameTest
         Press(lockPanel.buttonComfirm, 4);
         Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
         Assert.False(lockPanel.mainObj.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -62,14 +47,8 @@ public class LevelSZTests : GameTest
         SZ_TC_07_ChooseNumberPanel lockPanel = OpenTheLock(out SZ_AT07 task);
         Press(lockPanel.jumpGameButton, 4);
         Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
-    }
-
-    static void Press(Button button, float seconds)
-    {
-        Assert.True(StandIn.Click(button.gameObject), button.name + " took no click");
-        StandIn.Run(seconds);
     }
 
     [Fact]
@@ -78,10 +57,10 @@ public class LevelSZTests : GameTest
         EnterCity(SZ);
         SZ_AT05 task = Get<SZ_AT05>();
         SZ_TC_05 dials = Get<SZ_TC_05>();
-        Tap(task.doorElment);
+        Tap(task.doorElment, 1);
         Assert.False(dials.main.activeInHierarchy);
         Tap(task.triggerEle, 3);
-        Tap(task.doorElment);
+        Tap(task.doorElment, 1);
         Assert.True(dials.main.activeInHierarchy);
         Press(dials.RotateModules[0].GetComponent<Button>(), 0.5f);
         Assert.False(dials.isGameOver);
@@ -89,13 +68,13 @@ public class LevelSZTests : GameTest
         Assert.True(dials.isGameOver);
         Assert.False(dials.main.activeInHierarchy);
         Assert.True(task.fountain.activeSelf);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
 
         EnterCity(SZ, s => s.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[5] = false);
         task = Get<SZ_AT05>();
         dials = Get<SZ_TC_05>();
         Tap(task.triggerEle, 3);
-        Tap(task.doorElment);
+        Tap(task.doorElment, 1);
         Press(dials.jumpGameButton, 4);
         Assert.False(dials.main.activeInHierarchy);
         Assert.True(task.fountain.activeSelf);
@@ -132,7 +111,7 @@ public class LevelSZTests : GameTest
             for (int i = 0; i < price[d]; i++) Assert.True(StandIn.Click(first.addVlaueButtons[d].gameObject));
         Press(first.comfirmButton, 4);
         Assert.False(guess.mainObj.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -157,7 +136,7 @@ public class LevelSZTests : GameTest
         Press(river.comfirmButton, 5);
         Assert.Equal(river.endTransform.position, river.liBai.position);
         Assert.False(river.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -170,7 +149,7 @@ public class LevelSZTests : GameTest
         Tap(task.triggerEle, 4);
         Press(river.jumpGameButton, 5);
         Assert.False(river.main.activeInHierarchy);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -183,7 +162,7 @@ public class LevelSZTests : GameTest
         if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         StandIn.Run(4);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -209,7 +188,7 @@ public class LevelSZTests : GameTest
         Assert.True(task._elementContent.gameObject.activeSelf);
         UntilMotherShows(task, 1);
         Tap(task._elementContent, 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -231,7 +210,7 @@ public class LevelSZTests : GameTest
         Random.InitState(0);
         Tap(task.triggerEle, 5);
         Assert.True(task._treasures[2].activeSelf);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         Assert.False(task._treasures[2].activeSelf);
         NoErrors();
     }
@@ -257,7 +236,7 @@ public class LevelSZTests : GameTest
         Tap(task.triggerEle, 3);
         Tap(task.triggerEle, 1);
         Tap(task._threeclcik[0], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 
@@ -278,7 +257,7 @@ public class LevelSZTests : GameTest
         Tap(task.ATelements[0], 0.3f);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.ATelements[13], 2);
-        CollectSouvenir(task);
+        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
     }
 }

@@ -3,15 +3,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>XZ (city 23): its achievement task, from its character in the level.</summary>
-public class LevelXZTests : GameTest
+public class LevelXZTests : LevelPlayTest
 {
     const int City = 23;
-
-    static void Tap(Component c, float seconds = 0.5f)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
 
     [Fact]
     public void XiZangBiYanHu_AWrongWindowStartsOverAndTheWindowOfEachStepInTurnCompleteTheTask()
