@@ -209,15 +209,7 @@ public class LevelBJTests : LevelPlayTest
     [InlineData("AT_IssueTask_YYNN_BJ")]
     [InlineData("AT_IssueTask_LBJBX_BJ")]
     [InlineData("AT_IssueTask_GD_BJ")]
-    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
-    {
-        EnterCity(City);
-        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
-        Take(task);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task, City);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass) => FindAllToSouvenir(City, taskClass, 1, 0.3f, doneWindowAfter: 4);
 
     [Fact]
     public void ThePoolSkippedByAnAdShowsTheWinningTotalAndCompletesTheTask()

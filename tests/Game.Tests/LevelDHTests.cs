@@ -82,15 +82,7 @@ public class LevelDHTests : LevelPlayTest
     /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
     [Theory]
     [InlineData("AT_IssueTask_FSS_DH")]
-    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
-    {
-        EnterCity(City);
-        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
-        Take(task);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task, City);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass) => FindAllToSouvenir(City, taskClass, 1, 0.3f, doneWindowAfter: 4);
 
     [Theory]
     [InlineData(2, 1, 0, true)]

@@ -82,15 +82,7 @@ public class LevelEMSTests : LevelPlayTest
     [Theory]
     [InlineData("AT_IssueTask_HGQ_EMS")]
     [InlineData("AT_IssueTask_CBFX_EMS")]
-    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass)
-    {
-        EnterCity(City);
-        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
-        Take(task);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
-        CollectReward(task, City, 1);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass) => FindAllToSouvenir(City, taskClass, 1, 0.3f, doneWindowAfter: 1);
 
     [Fact]
     public void TheBuddhaLightTappedWhileItShowsGivesItsSouvenir()

@@ -16,11 +16,7 @@ public class LevelFHGZTests : LevelPlayTest
         foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 0.3f);
         Tap(task.yazi[0].ElementContent);
         Assert.True(task.yazi[0].gameObject.activeSelf);
-        StandIn.Run(1);
-        Get<SucTellTC>().CloseWindow();
-        StandIn.Run(1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(SouvenirsOf(City)[task.achievementID]);
+        CollectReward(task, City, 1);
         NoErrors();
     }
 
@@ -110,11 +106,7 @@ public class LevelFHGZTests : LevelPlayTest
         Pose(task);
         Tap(task.paopao.GetComponent<ElementContent>());
         Assert.False(task.elementContents[0].gameObject.activeSelf);
-        StandIn.Run(1);
-        Get<SucTellTC>().CloseWindow();
-        StandIn.Run(1);
-        Tap(task.finishElement.ElementContent, 1);
-        Assert.True(SouvenirsOf(City)[task.achievementID]);
+        CollectReward(task, City, 1);
         NoErrors();
     }
 

@@ -68,16 +68,7 @@ public class LevelMELSATORTests : LevelPlayTest
     [InlineData("AT_Issue_CLXP_MELSATOR")]
     [InlineData("AT_Issue_HYSQ_MELSATOR")]
     [InlineData("AT_Issue_SGXR_MELSATOR")]
-    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName)
-    {
-        EnterCity(City);
-        var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
-        Take(task, 1.5f);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
-        StandIn.Run(3);
-        CollectSouvenir(task, City);
-        NoErrors();
-    }
+    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
     [Fact]
     public void BS_ThingsDropIntoTheStoneAndTheFirstSlidesOutToCompleteTheTask()

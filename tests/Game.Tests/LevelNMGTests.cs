@@ -135,16 +135,7 @@ public class LevelNMGTests : LevelPlayTest
     [InlineData("AT_IssueTask_MGHP_NMG")]
     [InlineData("AT_IssueTask_MTQ_NMG")]
     [InlineData("AT_IssueTask_MGWW_NMG")]
-    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName)
-    {
-        EnterCity(City);
-        var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
-        Take(task, 1.5f);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
-        StandIn.Run(3);
-        CollectSouvenir(task, City);
-        NoErrors();
-    }
+    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
     [Fact]
     public void ALSTR_TheWrongCamelFailsTheTaskAndTheRightOneOnTheNextVisitCompletesIt()

@@ -78,16 +78,7 @@ public class LevelNXTests : LevelPlayTest
     [InlineData("AT_IssueTask_MXDB_NX")]
     [InlineData("AT_IssueTask_YXLP_NX")]
     [InlineData("AT_IssueTask_YZGQJ_NX")]
-    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName)
-    {
-        EnterCity(City);
-        var task = Object.FindObjectsOfType<AT_IssueTask>().First(t => t.GetType().Name == taskName);
-        Take(task, 1.5f);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
-        StandIn.Run(3);
-        CollectSouvenir(task, City);
-        NoErrors();
-    }
+    public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
     /// <summary>Runs until the condition holds (at most the given seconds).</summary>
     static void Until(System.Func<bool> done, float seconds)

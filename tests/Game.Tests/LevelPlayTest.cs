@@ -84,6 +84,37 @@ public abstract class LevelPlayTest : GameTest
         NoErrors();
     }
 
+    /// <summary>
+    /// Enters the city, takes the named task from its character, taps each of its items' content (waiting findSeconds after each)
+    /// and collects the souvenir: by the "done" window after the given wait (CollectReward), or with none given by the notice's backdrop (CollectSouvenir).
+    /// </summary>
+    protected void FindAllToSouvenir(int city, string taskClass, float takeSeconds, float findSeconds, float? doneWindowAfter)
+    {
+        EnterCity(city);
+        var task = Object.FindObjectsOfType<AT_IssueTask>().Single(t => t.GetType().Name == taskClass);
+        Take(task, takeSeconds);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, findSeconds);
+        if (doneWindowAfter is float wait) CollectReward(task, city, wait);
+        else
+        {
+            StandIn.Run(3);
+            CollectSouvenir(task, city);
+        }
+        NoErrors();
+    }
+
+    /// <summary>Enters the city, taps the named task's character (if it has one) and each of its items, and takes the reward: the souvenir is in the save.</summary>
+    protected void ItemsFoundToSouvenir(int city, string name)
+    {
+        EnterCity(city);
+        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
+        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
+        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
+        StandIn.Run(4);
+        CollectSouvenir(task, city, 0.5f, task.finishElement);
+        NoErrors();
+    }
+
     /// <summary>The fail notice closes (after its 2 s), then the retry prompt: retry by ad or give up.</summary>
     protected static void FailThen(bool retry)
     {

@@ -140,16 +140,7 @@ public class LevelSDTests : LevelPlayTest
 
     /// <summary>Tasks whose own code changes how found items count (a delayed count, own lines, a changed chat).</summary>
     [Theory, InlineData("AT_IssueTask_LFYZS_SD"), InlineData("AT_IssueTask_LZZY_SD"), InlineData("AT_IssueTask_SGSCL_SD")]
-    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
-    {
-        EnterCity(SD);
-        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
-        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
-        StandIn.Run(4);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name) => ItemsFoundToSouvenir(SD, name);
 
     static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
 

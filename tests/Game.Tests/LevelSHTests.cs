@@ -241,16 +241,7 @@ public class LevelSHTests : LevelPlayTest
 
     /// <summary>Tasks that show a person for each item found.</summary>
     [Theory, InlineData("AT_IssueTask_DFMZ_SH"), InlineData("AT_IssueTask_QP_SH")]
-    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
-    {
-        EnterCity(SH);
-        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
-        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
-        StandIn.Run(4);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name) => ItemsFoundToSouvenir(SH, name);
 
     /// <summary>The bubbles' states as the pop-up's random draw would leave them.</summary>
     static void SetBubbles(TC_Game3_SHYD_SH panel, params int[] states)

@@ -114,16 +114,7 @@ public class LevelSYTests : LevelPlayTest
 
     /// <summary>The shovel (one item completes the task at once) and the bird task (a task without a character: its success notice closes).</summary>
     [Theory, InlineData("AT_Task_8Castle_SY"), InlineData("AT_Task_7DPL_SY")]
-    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
-    {
-        EnterCity(SY);
-        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
-        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
-        StandIn.Run(4);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name) => ItemsFoundToSouvenir(SY, name);
 
     [Fact]
     public void TheSleeperIsTalkedToUntilSheWakesAndGivesTheNecklace()

@@ -155,16 +155,7 @@ public class LevelSZTests : LevelPlayTest
 
     /// <summary>Tasks whose own code changes the count (item 0 counting twice, a target of two) or what shows around their items.</summary>
     [Theory, InlineData("SZ_AT08"), InlineData("SZ_AT10"), InlineData("SZ_AT11"), InlineData("SZ_AT13")]
-    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name)
-    {
-        EnterCity(SZ);
-        AT_TaskBase task = Object.FindObjectsOfType<AT_TaskBase>().Single(t => t.GetType().Name == name);
-        if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
-        foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
-        StandIn.Run(4);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
-        NoErrors();
-    }
+    public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name) => ItemsFoundToSouvenir(SZ, name);
 
     /// <summary>Runs until the photo task's mother shows the given state (she turns at random every two seconds).</summary>
     static void UntilMotherShows(SZ_AT04 task, int state)
