@@ -1,51 +1,11 @@
-using UnityEngine;
-
 /// <summary>
 /// Dial-lock task: its element takes the task and opens game panel 0; the panel completes or fails it.
 /// </summary>
-public class AT_Task00_JQMD_GD : AT_TaskBase
+public class AT_Task00_JQMD_GD : AT_TaskBase_TC_GD
 {
-    public ElementContent ele_TC;
     public Game0_JQMD_GD game;
 
-    public override void Awake()
-    {
-        base.Awake();
-        ele_TC.SetL_ClickAction(OpenTC);
-    }
+    protected override int PanelIndex => 0;
 
-    void OpenTC()
-    {
-        // A got souvenir, or a task that failed or timed out, opens nothing.
-        if (MonoSingleton<LevelSceneMananger>.Instance.GetATAchieveIsCompleteInfo()[achievementID] || isTaskEnd)
-            return;
-
-        if (!isTaskTrigger)
-        {
-            if (!MonoSingleton<LevelSceneMananger>.Instance.CollectBox.ClickATTask(this, GetTaskCountInfo()))
-            {
-                FailToCLick();
-                return;
-            }
-            TriggerTask();
-        }
-        MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(0);
-    }
-
-    public override void CompleteTask(Vector3 completePos)
-    {
-        base.CompleteTask(ele_TC.transform.position);
-    }
-
-    public override void TaskTimeOut()
-    {
-        base.TaskTimeOut();
-        CloseTcElement();
-        game.TaskTimeOutFail();
-    }
-
-    public void CloseTcElement()
-    {
-        ele_TC.SetBoxState(false);
-    }
+    protected override void GameTimeOut() => game.TaskTimeOutFail();
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 /// 景泰蓝 第三步 点蓝: each cell is filled with its colour, picked first; a wrong colour fails the
 /// task, the last right one completes it.
 /// </summary>
-public class TC_Game2_JTLDL_BJ : BaseGamePanel
+public class TC_Game2_JTLDL_BJ : TC_GameBase_BJ
 {
     [Space(20)]
     [Header("颜色")]
@@ -16,8 +16,6 @@ public class TC_Game2_JTLDL_BJ : BaseGamePanel
     [Header("每个格子的颜色")]
     public int[] cellColors;
     public AT_IssueTask_JTL_BJ aT_IssueTask_JTL_BJ;
-    [HideInInspector]
-    public bool isInOpen;
     int nowColor = -1;
     int clickCount = 0;
     bool isGameOver;
@@ -76,17 +74,5 @@ public class TC_Game2_JTLDL_BJ : BaseGamePanel
                 CloseWindow();
             }
         }, "", aT_IssueTask_JTL_BJ.achievementID);
-    }
-
-    public override void OpenGameWindow(System.Action action)
-    {
-        isInOpen = true;
-        base.OpenGameWindow(action);
-    }
-
-    public override void CloseWindow()
-    {
-        base.CloseWindow();
-        isInOpen = false;
     }
 }

@@ -5,50 +5,22 @@ using UnityEngine.UI;
 /// SYRTG 玩法: opened from the task's element once the task is taken; every piece tapped into
 /// place wins, the last one completes the task.
 /// </summary>
-public class TC_Game4_SYRTG_BJ : BaseGamePanel
+public class TC_Game4_SYRTG_BJ : TC_GameBase_TapAll_BJ
 {
     [Space(20)]
     public Button[] btn_Items;
     public GameObject[] obj_Done;
     public AT_IssueTask_SYRTG_BJ aT_IssueTask_SYRTG_BJ;
-    [HideInInspector]
-    public bool isInOpen;
-    int clickCount = 0;
 
-    void Start()
+    protected override Button[] Buttons => btn_Items;
+    protected override GameObject[] Shown => obj_Done;
+
+    protected override void AllTapped()
     {
-        for (int i = 0; i < btn_Items.Length; i++)
+        MonoSingleton<LevelCommonEffectMgr>.Instance.GetChallangeSucTC_YJTc().OpenWindow(() =>
         {
-            int index = i;
-            obj_Done[i].Hide();
-            btn_Items[i].onClick.AddListener(() => { ClickItem(index); });
-        }
-    }
-
-    void ClickItem(int index)
-    {
-        btn_Items[index].interactable = false;
-        obj_Done[index].Show();
-        clickCount++;
-        if (clickCount == btn_Items.Length)
-        {
-            MonoSingleton<LevelCommonEffectMgr>.Instance.GetChallangeSucTC_YJTc().OpenWindow(() =>
-            {
-                aT_IssueTask_SYRTG_BJ.CompleteTask(Vector3.zero);
-                CloseWindow();
-            }, aT_IssueTask_SYRTG_BJ.achievementID);
-        }
-    }
-
-    public override void OpenGameWindow(System.Action action)
-    {
-        isInOpen = true;
-        base.OpenGameWindow(action);
-    }
-
-    public override void CloseWindow()
-    {
-        base.CloseWindow();
-        isInOpen = false;
+            aT_IssueTask_SYRTG_BJ.CompleteTask(Vector3.zero);
+            CloseWindow();
+        }, aT_IssueTask_SYRTG_BJ.achievementID);
     }
 }
