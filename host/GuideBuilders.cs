@@ -109,16 +109,11 @@ public static partial class Builders
         WorldCanvases();
         LevelMananger_NewGuide level = Add("LevelSceneMananger", null, typeof(LevelMananger_NewGuide), typeof(ChatMananger), typeof(ChatElementMananger))
             .GetComponent<LevelMananger_NewGuide>();
-        AudioDataSource audio = Add("AudioDataSource", null, typeof(AudioDataSource)).GetComponent<AudioDataSource>();
-        foreach (var f in audio.GetType().GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-            f.SetValue(audio, Resources.Load<AudioClip>(f.Name));
+        AudioWithClips(typeof(AudioDataSource));
 
-        GameObject gameCanvas = Ui("Canvas_Game", null, typeof(Canvas), typeof(GraphicRaycaster));
-        ((RectTransform)gameCanvas.transform).sizeDelta = new Vector2(1080, 1920);
-        SceneGamePanelMananger panels = Ui<SceneGamePanelMananger_NewGuide>("SceneGamePanelMananger", gameCanvas.transform);
-        panels.gameZheZhao = Ui("gameZheZhao", panels.transform, typeof(Image));
+        SceneGamePanelMananger panels = GameCanvas<SceneGamePanelMananger_NewGuide>();
         panels.games = new List<BaseGamePanel> { GamePanel(typeof(Game0_JiNian1_TC), panels.transform), GamePanel(typeof(Game1_JiNian2_TC), panels.transform) };
-        level.go_DH_btn = Btn("go_DH_btn", gameCanvas.transform, "前往店铺").transform;
+        level.go_DH_btn = Btn("go_DH_btn", panels.transform.parent, "前往店铺").transform;
         Node(level.go_DH_btn, GuideNavNodeName.NEWSCENE_GO_DH, NewGuideType.UiGuide);
         level.go_DH_btn.gameObject.SetActive(false);
 

@@ -640,15 +640,10 @@ public static partial class Builders
         Type levelType = LevelType(typeof(LevelSceneMananger), code, "LevelSceneMananger_", "LevelSceneMgr_");
         Add("LevelSceneMananger", null, levelType, typeof(ChatMananger), typeof(ChatElementMananger));
 
-        AudioDataSource audio = Add("AudioDataSource", null, LevelType(typeof(AudioDataSource), code, "AudioDataSource_")).GetComponent<AudioDataSource>();
-        foreach (FieldInfo f in audio.GetType().GetFields().Where(f => f.FieldType == typeof(AudioClip)))
-            f.SetValue(audio, Resources.Load<AudioClip>(f.Name));
+        AudioWithClips(LevelType(typeof(AudioDataSource), code, "AudioDataSource_"));
 
         // mini-game panels of the level, by game id
-        GameObject gameCanvas = Ui("Canvas_Game", null, typeof(Canvas), typeof(GraphicRaycaster));
-        ((RectTransform)gameCanvas.transform).sizeDelta = new Vector2(1080, 1920);
-        SceneGamePanelMananger panels = Ui<SceneGamePanelMananger>("SceneGamePanelMananger", gameCanvas.transform);
-        panels.gameZheZhao = Ui("gameZheZhao", panels.transform, typeof(Image));
+        SceneGamePanelMananger panels = GameCanvas<SceneGamePanelMananger>();
         panels.games = GamePanels(code, panels.transform);
         LevelPanelOrder(code, panels.games);
 
@@ -773,6 +768,24 @@ public static partial class Builders
             if (slots[id] == null) { slots[id] = rest[0]; rest.RemoveAt(0); }
         if (rest.Count > 0) Debug.LogWarning($"[Builders] {code}: no souvenir slot left for {string.Join(", ", rest.Select(t => t.Name))}");
         return slots;
+    }
+
+    /// <summary>The scene's AudioDataSource (of the given class), each clip loaded by its field's name.</summary>
+    static void AudioWithClips(Type type)
+    {
+        AudioDataSource audio = Add("AudioDataSource", null, type).GetComponent<AudioDataSource>();
+        foreach (FieldInfo f in audio.GetType().GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+            f.SetValue(audio, Resources.Load<AudioClip>(f.Name));
+    }
+
+    /// <summary>The mini-game canvas with its panel manager (of the given class) and the manager's backdrop.</summary>
+    static T GameCanvas<T>() where T : SceneGamePanelMananger
+    {
+        GameObject gameCanvas = Ui("Canvas_Game", null, typeof(Canvas), typeof(GraphicRaycaster));
+        ((RectTransform)gameCanvas.transform).sizeDelta = new Vector2(1080, 1920);
+        T panels = Ui<T>("SceneGamePanelMananger", gameCanvas.transform);
+        panels.gameZheZhao = Ui("gameZheZhao", panels.transform, typeof(Image));
+        return panels;
     }
 
     /// <summary>
