@@ -121,8 +121,7 @@ public class LevelBJTests : LevelPlayTest
         Take(task);
         Tap(task.elementContent_SYRTG, 2);
         Assert.True(task.tC_Game4_SYRTG_BJ.isInOpen);
-        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
-        StandIn.Run(1);
+        TimeOutGivenUp();
         Assert.False(task.tC_Game4_SYRTG_BJ.isInOpen);
         Assert.False(task.elementContent_SYRTG.gameObject.activeSelf);
         NoErrors();
@@ -235,8 +234,7 @@ public class LevelBJTests : LevelPlayTest
         task.finishTime = 1;
         Take(task);
         Tap(task.transform.Find("entry_NC").GetComponent<ElementContent>(), 1.5f);
-        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
-        StandIn.Run(1);
+        TimeOutGivenUp();
         Assert.All(nc.paopao, b => Assert.False(b.interactable));
         Assert.False(nc.skipButton.gameObject.activeSelf);
         NoErrors();
@@ -252,8 +250,7 @@ public class LevelBJTests : LevelPlayTest
         DrawAndWire(task);
         Tap(task.elementContent_JTL, 2f);
         Assert.True(task.tC_Game2_JTLDL_BJ.isInOpen);
-        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
-        StandIn.Run(2.5f);
+        TimeOutGivenUp(2.5f);
         CloseFail();
         Assert.True(task.taskIsFail);
         Assert.False(task.tC_Game2_JTLDL_BJ.isInOpen);

@@ -51,8 +51,7 @@ public class LevelDALSAVEXTests : LevelPlayTest
         task.finishTime = 1;
         Take(task);
         Tap(task.elementContent_baoxiang, 1.5f);
-        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
-        StandIn.Run(1);
+        TimeOutGivenUp();
         Assert.False(task.tC_Game2_TSC_DALSAVEX.isInOpen);
         Assert.False(task.elementContent_baoxiang.gameObject.activeSelf);
         Assert.False(task.tC_Game2_TSC_DALSAVEX.skipButton.gameObject.activeSelf);

@@ -47,8 +47,7 @@ public class LevelGDTests : LevelPlayTest
         var task = Get<AT_Task00_JQMD_GD>();
         task.finishTime = 1;
         Tap(task.ele_TC, 2.5f);
-        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
-        StandIn.Run(2.5f);
+        TimeOutGivenUp(2.5f);
         CloseFail();
         Assert.False(task.game.main.activeInHierarchy);
         Assert.False(task.game.answer[0].btn_Click.interactable);

@@ -134,6 +134,13 @@ public abstract class LevelPlayTest : GameTest
         Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 1.5f);
     }
 
+    /// <summary>The time-out pop-up's offer of more time is turned down (closed).</summary>
+    protected static void TimeOutGivenUp(float seconds = 1)
+    {
+        Get<FailIsAddTimeTC>().Z_BtnClick_CloseWindow();
+        StandIn.Run(seconds);
+    }
+
     /// <summary>Closes the fail pop-up as its close prompt does.</summary>
     protected static void CloseFail(float seconds = 0.6f)
     {
