@@ -33,6 +33,7 @@ public abstract class GameTest : IDisposable
     {
         StandIn.Reset();
         StandIn.Quiet = true;
+        UnityEngine.Random.InitState(1);  // the same draws on every run, so a test never depends on luck
         ResetStatics();
         Builders.Register();
     }

@@ -161,7 +161,7 @@ public class LevelPlayTests : LevelPlayTest
     /// <summary>Taps the first specialties on show, one after another, and lets them land in the tray.</summary>
     static CollectElement[] Collect(int count)
     {
-        CollectElement[] got = Specialties().Take(count).ToArray();
+        CollectElement[] got = Specialties().GroupBy(e => e.collectItemSpecialID).Select(g => g.First()).Take(count).ToArray();
         foreach (CollectElement e in got) Tap(e.ElementContent.gameObject, 0.05f);
         StandIn.Run(1.2f);
         return got;
