@@ -4,23 +4,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>HGSPB's own tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelHGSPBTests : GameTest
+public class LevelHGSPBTests : LevelPlayTest
 {
     const int City = 3;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.1f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
 
     // ---------------------------------------------------------------- the incense merge (panel 0)
 
@@ -41,15 +27,15 @@ public class LevelHGSPBTests : GameTest
     public void TheIncenseBoardMergedToTheEndCompletesItsTaskAndItsSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_BaseTask_XS_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game0_XiangShui_HGSPB>();
-        Tap(task.entry_button);
+        var task = Get<AT_BaseTask_XS_HGSPB>();
+        var panel = Get<TC_Game0_XiangShui_HGSPB>();
+        Tap(task.entry_button, 1);
         Assert.True(panel.main.activeInHierarchy);
         Merge(panel, MergeAll);
         Assert.Equal(0, Enumerable.Range(0, 16).Count(i => panel.content.GetChild(i).gameObject.activeSelf));
         Press(panel.obj_Close.transform, 1.5f);
-        Tap(task.finishElement);
-        Assert.True(Got(2));
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[2]);
         NoErrors();
     }
 
@@ -57,22 +43,20 @@ public class LevelHGSPBTests : GameTest
     public void AStuckIncenseBoardFailsIsRetriedByAdAndThenGivenUp()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_BaseTask_XS_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game0_XiangShui_HGSPB>();
-        Tap(task.entry_button);
+        var task = Get<AT_BaseTask_XS_HGSPB>();
+        var panel = Get<TC_Game0_XiangShui_HGSPB>();
+        Tap(task.entry_button, 1);
         Merge(panel, MergeStuck);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.Equal(16, Enumerable.Range(0, 16).Count(i => panel.content.GetChild(i).gameObject.activeSelf));
 
         Merge(panel, MergeStuck);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         Press(panel.obj_Close.transform, 1);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Assert.False(panel.main.activeInHierarchy);
         NoErrors();
     }
@@ -81,13 +65,13 @@ public class LevelHGSPBTests : GameTest
     public void TheIncenseBoardIsSkippedByAWatchedAd()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_BaseTask_XS_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game0_XiangShui_HGSPB>();
-        Tap(task.entry_button);
+        var task = Get<AT_BaseTask_XS_HGSPB>();
+        var panel = Get<TC_Game0_XiangShui_HGSPB>();
+        Tap(task.entry_button, 1);
         Click("TC_Game0_XiangShui_HGSPB/main/btn_Skip", 5);
         Press(panel.obj_Close.transform, 1.5f);
-        Tap(task.finishElement);
-        Assert.True(Got(2));
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[2]);
         NoErrors();
     }
 
@@ -97,17 +81,17 @@ public class LevelHGSPBTests : GameTest
     public void TheDialLockOpensOnItsCodeAndItsSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_BaseTask_GC_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game3_GuiCui_HGSPB>();
-        Tap(task.entry_button);
+        var task = Get<AT_BaseTask_GC_HGSPB>();
+        var panel = Get<TC_Game3_GuiCui_HGSPB>();
+        Tap(task.entry_button, 1);
         Assert.True(panel.main.activeInHierarchy);
         int[] code = { 5, 1, 3, 7 };
         for (int i = 0; i < 4; i++)
             for (int k = 0; k < code[i]; k++) Press(panel.buttons[i], 0);
         StandIn.Run(4);
         Assert.False(panel.main.activeInHierarchy);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -115,13 +99,12 @@ public class LevelHGSPBTests : GameTest
     public void TheDialLockIsSkippedByAWatchedAd()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_BaseTask_GC_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game3_GuiCui_HGSPB>();
-        Tap(task.entry_button);
-        Click("TC_Game3_GuiCui_HGSPB/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        var task = Get<AT_BaseTask_GC_HGSPB>();
+        var panel = Get<TC_Game3_GuiCui_HGSPB>();
+        Tap(task.entry_button, 1);
+        SkipByAd(panel);
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -142,20 +125,18 @@ public class LevelHGSPBTests : GameTest
     public void TheSortingGameIsOpenedOnlyOnceTakenAndItsPhoneCompletesTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game2_AnShunLaRan_HGSPB>();
-        Tap(task.entry_button);
+        var task = Get<AT_IssueTask_ASLR_HGSPB>();
+        var panel = Get<TC_Game2_AnShunLaRan_HGSPB>();
+        Tap(task.entry_button, 1);
         Assert.False(panel.main.activeInHierarchy);
         Tap(task.triggerEle, 3);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Assert.True(panel.main.activeInHierarchy);
         Place(panel, 3, 3, 2, 2, 1, 1);
         Assert.True(panel.phone.gameObject.activeInHierarchy);
         Press(panel.phone, 1);
         Press(panel.obj_Close.transform, 4);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -163,23 +144,21 @@ public class LevelHGSPBTests : GameTest
     public void AWrongPlaceFailsTheSortingGameRetriedByAdThenGivenUp()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game2_AnShunLaRan_HGSPB>();
+        var task = Get<AT_IssueTask_ASLR_HGSPB>();
+        var panel = Get<TC_Game2_AnShunLaRan_HGSPB>();
         Tap(task.triggerEle, 3);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Place(panel, 3, 1);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.True(panel.content1.GetChild(5).gameObject.activeSelf);
 
         Place(panel, 1);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         Press(panel.obj_Close.transform, 1);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Assert.False(panel.main.activeInHierarchy);
         NoErrors();
     }
@@ -188,13 +167,11 @@ public class LevelHGSPBTests : GameTest
     public void TheSortingGameIsSkippedByAWatchedAd()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ASLR_HGSPB>();
+        var task = Get<AT_IssueTask_ASLR_HGSPB>();
         Tap(task.triggerEle, 3);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Click("TC_Game2_AnShunLaRan_HGSPB/main/btn_Skip", 5);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -204,18 +181,18 @@ public class LevelHGSPBTests : GameTest
     public void TheStoveHeatedToExactly38DegreesCompletesItsTaskAndTheWindowClosesOnlyOnceItsSouvenirIsTaken()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_YH_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game1_YinHua_HGSPB>();
+        var task = Get<AT_IssueTask_YH_HGSPB>();
+        var panel = Get<TC_Game1_YinHua_HGSPB>();
         Tap(task.triggerEle, 3);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Assert.True(panel.main.activeInHierarchy);
-        foreach (int flame in new[] { 0, 0, 1, 2, 3 }) Press(panel.fire_button[flame]);
+        foreach (int flame in new[] { 0, 0, 1, 2, 3 }) Press(panel.fire_button[flame], 0.1f);
         Assert.Equal(80 + 170f * 38 / 60, panel.degrees.sizeDelta.y, 1);
         Press(panel.obj_Close.transform, 1);
         Assert.True(panel.main.activeInHierarchy);
         Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(3));
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[3]);
         Press(panel.obj_Close.transform, 1);
         Assert.False(panel.main.activeInHierarchy);
         NoErrors();
@@ -225,14 +202,14 @@ public class LevelHGSPBTests : GameTest
     public void TheStoveIsSkippedByAWatchedAd()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_YH_HGSPB>();
-        var panel = Object.FindObjectOfType<TC_Game1_YinHua_HGSPB>();
+        var task = Get<AT_IssueTask_YH_HGSPB>();
+        var panel = Get<TC_Game1_YinHua_HGSPB>();
         Tap(task.triggerEle, 3);
-        Tap(task.entry_button);
+        Tap(task.entry_button, 1);
         Click("TC_Game1_YinHua_HGSPB/main/btn_Skip", 4);
         Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(3));
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[3]);
         NoErrors();
     }
 
@@ -244,14 +221,12 @@ public class LevelHGSPBTests : GameTest
     public void TheFrogCroakingAtTheFourthCallTappedCompletesTheFrogTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_JC_HGSPB>();
+        var task = Get<AT_IssueTask_JC_HGSPB>();
         Tap(task.triggerEle, 1);
         StandIn.Run(12.5f);
-        Tap(Croaking(task));
+        Tap(Croaking(task), 1);
         Assert.DoesNotContain(task.chats, c => c.gameObject.activeSelf);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -259,7 +234,7 @@ public class LevelHGSPBTests : GameTest
     public void AFrogTappedBeforeTheFourthCallFailsTheFrogTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_JC_HGSPB>();
+        var task = Get<AT_IssueTask_JC_HGSPB>();
         Tap(task.triggerEle, 1);
         StandIn.Run(3.5f);
         Tap(Croaking(task), 2.5f);
@@ -271,27 +246,23 @@ public class LevelHGSPBTests : GameTest
 
     // ---------------------------------------------------------------- the peanut and the feather
 
-    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
-
     [Fact]
     public void ThePeanutGrowsAStageEachVisitAndOnlyTheGrownOneCountsToCompleteItsTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_YPXD_HGSPB>();
+        var task = Get<AT_IssueTask_YPXD_HGSPB>();
         Assert.True(task.peanut6[0].gameObject.activeSelf);
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[6]);
+        Tap(task.ATelements[6], 1);
         Assert.Equal("0/7", SlotCount);
         Assert.Contains("\"gametimes\":1", Save.LevelDataAsset._AllLevelDatas[0].LevelInfo);
 
         EnterCity(City, save => save.LevelDataAsset._AllLevelDatas[0].LevelInfo = "{\"gametimes\":2}");
-        task = Object.FindObjectOfType<AT_IssueTask_YPXD_HGSPB>();
+        task = Get<AT_IssueTask_YPXD_HGSPB>();
         Assert.True(task.peanut6[2].gameObject.activeSelf);
         Tap(task.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -299,16 +270,14 @@ public class LevelHGSPBTests : GameTest
     public void TheHiddenFeatherIsRevealedByItsFirstTapAndCountedByTheNext()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_KLNL_HGSPB>();
+        var task = Get<AT_IssueTask_KLNL_HGSPB>();
         Tap(task.triggerEle, 3);
         for (int i = 0; i < 7; i++) Tap(task.ATelements[i], 0.5f);
-        Tap(task.ATelements[7]);
+        Tap(task.ATelements[7], 1);
         Assert.Equal("7/8", SlotCount);
         Assert.Equal(new Vector3(5f, 5.6f, 0), task.ATelements[7].transform.localPosition);
-        Tap(task.ATelements[7]);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        Tap(task.ATelements[7], 1);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 

@@ -1,46 +1,27 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>HYS's own tasks, played from the level entered from the hall.</summary>
-public class LevelHYSTests : GameTest
+public class LevelHYSTests : LevelPlayTest
 {
     const int City = 9;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
-
-    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
-
-    static void Collect(AT_IssueTask task)
-    {
-        StandIn.Run(2);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
-    }
 
     [Fact]
     public void TheHornOwnerCountsOnlyOnceHerHornIsFoundAndHerSouvenirIsCollected()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_BJSMX_HYS>();
+        var task = Get<AT_IssueTask_BJSMX_HYS>();
         Tap(task.triggerEle, 3);
         Assert.Equal("0/4", SlotCount);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Assert.Equal("0/4", SlotCount);
-        Tap(task.NJ);
+        Tap(task.NJ, 1);
         Assert.False(task.NJ.gameObject.activeSelf);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Assert.Equal("1/4", SlotCount);
-        for (int i = 1; i < 4; i++) Tap(task.ATelements[i]);
-        Collect(task);
+        for (int i = 1; i < 4; i++) Tap(task.ATelements[i], 1);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -48,8 +29,8 @@ public class LevelHYSTests : GameTest
 
     static void Shake(AT_IssueTask_HTMY_HYS task, int drop)
     {
-        Tap(task.xrz);
-        Tap(task.xrz);
+        Tap(task.xrz, 1);
+        Tap(task.xrz, 1);
         Random.InitState(SeedFor(drop));
         Tap(task.xrz, 2.5f);
     }
@@ -58,16 +39,16 @@ public class LevelHYSTests : GameTest
     public void TheShakenTreeDropsTheKeyThatLetsTheOwnerCountAndTheTaskComplete()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_HTMY_HYS>();
+        var task = Get<AT_IssueTask_HTMY_HYS>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Assert.Equal("0/6", SlotCount);
-        for (int i = 1; i < 6; i++) Tap(task.ATelements[i]);
+        for (int i = 1; i < 6; i++) Tap(task.ATelements[i], 1);
         Assert.Equal("5/6", SlotCount);
         Shake(task, 1);
         Assert.True(task.yaoshi.activeSelf);
-        Tap(task.ATelements[0]);
-        Collect(task);
+        Tap(task.ATelements[0], 1);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -75,7 +56,7 @@ public class LevelHYSTests : GameTest
     public void TheShakenTreeDroppingTheOtherThingFailsTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_HTMY_HYS>();
+        var task = Get<AT_IssueTask_HTMY_HYS>();
         Tap(task.triggerEle, 3);
         Shake(task, 0);
         Assert.False(task.yaoshi.activeSelf);
@@ -94,14 +75,13 @@ public class LevelHYSTests : GameTest
         EnterCity(City);
         var task = (AT_IssueTask)Object.FindObjectOfType(type);
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
-        Tap(task.ATelements[second]);
-        string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
-        Assert.Contains(counts, bubble);
+        Tap(task.ATelements[0], 1);
+        Tap(task.ATelements[second], 1);
+        Assert.Contains(counts, Bubble);
         Assert.Equal("2/" + count, SlotCount);
         for (int i = 1; i < count; i++)
             if (i != second) Tap(task.ATelements[i], 0.3f);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -122,15 +102,14 @@ public class LevelHYSTests : GameTest
     public void ThePictureSwappedBackOpensTheDoorsAWrongDoorIsRetriedAndTheRightOneCompletesTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_TBE_HYS>();
+        var task = Get<AT_IssueTask_TBE_HYS>();
         int right = SolvePicture(task);
         Assert.Equal(new[] { 6, 5, 4, 3, 2 }, task.ATelements.Skip(2).Select(e => e.ElementContent.SprteR.sortingOrder));
         Tap(task.ATelements[1 - right], 2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
-        Tap(task.ATelements[right]);
+        CloseFailThen(retry: true);
+        Tap(task.ATelements[right], 1);
         Assert.True(task.objs[right].activeSelf);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -138,11 +117,10 @@ public class LevelHYSTests : GameTest
     public void AWrongDoorGivenUpFailsThePictureTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_TBE_HYS>();
+        var task = Get<AT_IssueTask_TBE_HYS>();
         int right = SolvePicture(task);
         Tap(task.ATelements[1 - right], 2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         Assert.False(task.isTrigger);
         NoErrors();
@@ -152,10 +130,10 @@ public class LevelHYSTests : GameTest
     public void ThePictureTaskIsSkippedByAWatchedAd()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_TBE_HYS>();
+        var task = Get<AT_IssueTask_TBE_HYS>();
         Tap(task.triggerEle, 3);
         Click("TC_Game4_TBE_HYS/btn_Skip", 1);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -172,15 +150,14 @@ public class LevelHYSTests : GameTest
     public void TheFiveLampsLitTogetherPassTheCheckAndCompleteTheLampTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_KSTT_HYS>();
+        var task = Get<AT_IssueTask_KSTT_HYS>();
         Tap(task.triggerEle, 3);
         Tap(task.ATelements[5], 2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         LightAll(task);
         Assert.All(task.lightIma, l => Assert.True(l.activeSelf));
-        Tap(task.ATelements[5]);
-        Collect(task);
+        Tap(task.ATelements[5], 1);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -188,14 +165,13 @@ public class LevelHYSTests : GameTest
     public void ALampGoneOutBeforeTheCheckFailsTheLampTaskWhenGivenUp()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_KSTT_HYS>();
+        var task = Get<AT_IssueTask_KSTT_HYS>();
         Tap(task.triggerEle, 3);
         LightAll(task);
         StandIn.Run(1);
         Assert.False(task.lightIma[1].activeSelf);
         Tap(task.ATelements[5], 2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
     }
@@ -204,7 +180,7 @@ public class LevelHYSTests : GameTest
     public void OnlyTheFifthPickCompletesThePickTaskAndAnyOtherFailsIt()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_MZLT_HYS>();
+        var task = Get<AT_IssueTask_MZLT_HYS>();
         Tap(task.triggerEle, 3);
         Tap(task.ATelements[1], 2.5f);
         Assert.False(task.ATelements[4].ElementContent.Box2D.enabled);
@@ -212,10 +188,10 @@ public class LevelHYSTests : GameTest
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
 
         EnterCity(City);
-        task = Object.FindObjectOfType<AT_IssueTask_MZLT_HYS>();
+        task = Get<AT_IssueTask_MZLT_HYS>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[4]);
-        Collect(task);
+        Tap(task.ATelements[4], 1);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 }

@@ -1,34 +1,19 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>HZ's own tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelHZTests : GameTest
+public class LevelHZTests : LevelPlayTest
 {
     const int City = 11;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.1f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
 
     (AT_IssueTask_LP_HZ, TC_Game3_LP_HZ) OpenLP()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_LP_HZ>();
-        var panel = Object.FindObjectOfType<TC_Game3_LP_HZ>();
+        var task = Get<AT_IssueTask_LP_HZ>();
+        var panel = Get<TC_Game3_LP_HZ>();
         Tap(task.triggerEle, 3);
-        Tap(task.elementContent);
+        Tap(task.elementContent, 1);
         Assert.True(panel.main.activeInHierarchy);
         Press(panel.chufaImg, 1);
         return (task, panel);
@@ -53,9 +38,7 @@ public class LevelHZTests : GameTest
         Assert.All(panel.tC_PartsColorServices_LP_HZs, p => Assert.Equal(ColorType.yellow, p.colorType));
         StandIn.Run(3.5f);
         Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -66,15 +49,13 @@ public class LevelHZTests : GameTest
         Paint(panel, 1, 2, 1, 2, 1);
         Assert.All(panel.hulu, h => Assert.False(h.activeSelf));
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.All(panel.hulu, h => Assert.True(h.activeSelf));
         Assert.Equal(ColorType.white, panel.tC_PartsColorServices_LP_HZs[0].colorType);
 
         Paint(panel, 1, 2, 1, 2, 1);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.False(panel.main.activeInHierarchy);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
@@ -84,21 +65,18 @@ public class LevelHZTests : GameTest
     public void ThePaintingIsSkippedByAWatchedAd()
     {
         var (task, panel) = OpenLP();
-        Click("TC_Game3_LP_HZ/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
     (AT_IssueTask_FBTK_HZ, TC_Game0_FNTK_HZ) OpenFNTK()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_FBTK_HZ>();
-        var panel = Object.FindObjectOfType<TC_Game0_FNTK_HZ>();
+        var task = Get<AT_IssueTask_FBTK_HZ>();
+        var panel = Get<TC_Game0_FNTK_HZ>();
         Tap(task.triggerEle, 3);
-        Tap(task.elementContent);
+        Tap(task.elementContent, 1);
         Assert.True(panel.main.activeInHierarchy);
         Press(panel.coverBox, 1);
         return (task, panel);
@@ -117,9 +95,7 @@ public class LevelHZTests : GameTest
         Assert.All(panel.lineImgs, l => Assert.StartsWith("breakLineSprites", l.sprite.name));
         StandIn.Run(3.5f);
         Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -129,14 +105,12 @@ public class LevelHZTests : GameTest
         var (task, panel) = OpenFNTK();
         Cut(panel, 0, 1);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.Empty(panel.alreadyClick);
         Assert.All(panel.lineImgs, l => Assert.True(l.raycastTarget));
         Cut(panel, 5);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.False(panel.main.activeInHierarchy);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
@@ -146,11 +120,8 @@ public class LevelHZTests : GameTest
     public void TheCuttingIsSkippedByAWatchedAd()
     {
         var (task, panel) = OpenFNTK();
-        Click("TC_Game0_FNTK_HZ/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -158,14 +129,14 @@ public class LevelHZTests : GameTest
     public void AFoundItemPlaysTheLockHintAndTheLockOpenedOnItsCodeCompletesTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_DJJ_HZ>();
-        var panel = Object.FindObjectOfType<TC_Game1_DJJ_HZ>();
+        var task = Get<AT_IssueTask_DJJ_HZ>();
+        var panel = Get<TC_Game1_DJJ_HZ>();
         Assert.False(task.elementContent.gameObject.activeSelf);
         Tap(task.triggerEle, 3);
         Tap(task.ATelements[0], 3);
-        Assert.Equal("1/3", Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text);
+        Assert.Equal("1/3", SlotCount);
         Assert.Contains("文本1806", StandIn.Screen());
-        Tap(task.elementContent);
+        Tap(task.elementContent, 1);
         Assert.True(panel.main.activeInHierarchy);
         int[] code = { 1, 3, 1, 2, 1 };
         for (int dial = 0; dial < 5; dial++)
@@ -174,17 +145,15 @@ public class LevelHZTests : GameTest
         StandIn.Run(4);
         Assert.False(panel.main.activeInHierarchy);
         Assert.False(task.elementContent.gameObject.activeSelf);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
     (AT_TaskBase_BQLJS_HZ, TC_Game2_BQLJS_HZ) OpenBQLJS()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_TaskBase_BQLJS_HZ>();
-        var panel = Object.FindObjectOfType<TC_Game2_BQLJS_HZ>();
+        var task = Get<AT_TaskBase_BQLJS_HZ>();
+        var panel = Get<TC_Game2_BQLJS_HZ>();
         Tap(task.elementContent, 6);
         Assert.True(panel.main.activeInHierarchy);
         Assert.True(panel.isStartGame);
@@ -221,8 +190,8 @@ public class LevelHZTests : GameTest
         Assert.All(panel.yuancailiao_Tiantong, layer => Assert.True(layer.activeSelf));
         StandIn.Run(4.5f);
         Assert.False(panel.main.activeInHierarchy);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -253,10 +222,9 @@ public class LevelHZTests : GameTest
     public void TheIceCreamIsSkippedByAWatchedAd()
     {
         var (task, panel) = OpenBQLJS();
-        Click("TC_Game2_BQLJS_HZ/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
@@ -264,20 +232,16 @@ public class LevelHZTests : GameTest
     public void TheFishermanTalksTwiceThenShowsTheFishAndTheIngredientsCountedByKindCompleteTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_WNZL_HZ>();
+        var task = Get<AT_IssueTask_WNZL_HZ>();
         Tap(task.triggerEle, 3);
         for (int i = 0; i < 2; i++) Tap(task.chatElement, 3.5f);
         Assert.Equal(Vector3.one, task.ATelements[0].transform.localScale);
         Tap(task.chatElement, 3.5f);
         Assert.Equal(Vector3.one * 0.2f, task.ATelements[0].transform.localScale);
-        Tap(task.ATelements[2]);
-        string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
-        Assert.EndsWith("文本1811<color=#8C1111>0/1</color>文本1812<color=#8C1111>1/1</color>文本1813", bubble);
+        Tap(task.ATelements[2], 1);
+        Assert.EndsWith("文本1811<color=#8C1111>0/1</color>文本1812<color=#8C1111>1/1</color>文本1813", Bubble);
         foreach (int i in new[] { 0, 1, 3 }) Tap(task.ATelements[i], 0.5f);
-        StandIn.Run(2);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -285,9 +249,9 @@ public class LevelHZTests : GameTest
     public void TheTowerEntryOpensItsFirstFloor()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_TaskBase_SCBGL_HZ>();
-        Tap(task.elementContent);
-        Assert.True(Object.FindObjectOfType<TC_Game4_1_SCBGL_HZ>().main.activeInHierarchy);
+        var task = Get<AT_TaskBase_SCBGL_HZ>();
+        Tap(task.elementContent, 1);
+        Assert.True(Get<TC_Game4_1_SCBGL_HZ>().main.activeInHierarchy);
         NoErrors();
     }
 
@@ -295,15 +259,13 @@ public class LevelHZTests : GameTest
     public void TheLotusItemsFoundGoToTheirPlacesAndCompleteTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_HHYK_HZ>();
+        var task = Get<AT_IssueTask_HHYK_HZ>();
         Tap(task.triggerEle, 3);
         for (int i = 0; i < 5; i++) Tap(task.ATelements[i], 0.5f);
         StandIn.Run(1);
         Assert.Equal(Vector3.one * 1.5f, task.ATelements[4].ElementContent.transform.localScale);
         Assert.Equal(15, task.ATelements[4].ElementContent.SprteR.sortingOrder);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -311,16 +273,12 @@ public class LevelHZTests : GameTest
     public void ThePropsAreCountedByKindInTheDirectorsBubbleAndTheLastCompletesTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_DJJS_HZ>();
+        var task = Get<AT_IssueTask_DJJS_HZ>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
-        string bubble = string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
-        Assert.Contains("文本1802<color=#8C1111>1/1</color>文本1803<color=#8C1111>0/1</color>", bubble);
+        Tap(task.ATelements[0], 1);
+        Assert.Contains("文本1802<color=#8C1111>1/1</color>文本1803<color=#8C1111>0/1</color>", Bubble);
         for (int i = 1; i < 4; i++) Tap(task.ATelements[i], 0.5f);
-        StandIn.Run(2);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectFromNotice(task, City);
         NoErrors();
     }
 }

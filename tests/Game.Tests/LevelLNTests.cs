@@ -1,32 +1,17 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>LN's own tasks and mini-game pop-ups, played from the level entered from the hall.</summary>
-public class LevelLNTests : GameTest
+public class LevelLNTests : LevelPlayTest
 {
     const int City = 15;
-
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Component c, float seconds = 0.1f)
-    {
-        Assert.True(StandIn.Click(c.gameObject), c.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static bool Got(int id) => Save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[id];
 
     (AT_IssueTask_ZSH_LN, TC_Game2_ZSH_LN) OpenZSH()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ZSH_LN>();
-        var panel = Object.FindObjectOfType<TC_Game2_ZSH_LN>();
+        var task = Get<AT_IssueTask_ZSH_LN>();
+        var panel = Get<TC_Game2_ZSH_LN>();
         Tap(task.triggerEle, 3.5f);
         Assert.True(panel.main.activeInHierarchy);
         return (task, panel);
@@ -53,9 +38,7 @@ public class LevelLNTests : GameTest
         Order(panel);
         Click("TC_Game2_ZSH_LN/main/btn_Sure", 4);
         Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -64,12 +47,10 @@ public class LevelLNTests : GameTest
     {
         var (task, panel) = OpenZSH();
         Click("TC_Game2_ZSH_LN/main/btn_Sure", 2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.True(panel.main.activeInHierarchy);
         Click("TC_Game2_ZSH_LN/main/btn_Sure", 2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.False(panel.main.activeInHierarchy);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
@@ -79,19 +60,16 @@ public class LevelLNTests : GameTest
     public void TheOrderingGameIsSkippedByAWatchedAd()
     {
         var (task, panel) = OpenZSH();
-        Click("TC_Game2_ZSH_LN/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
     (AT_IssueTask_JCB_LN, TC_Game3_JCB_LN) OpenJCB()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_JCB_LN>();
-        var panel = Object.FindObjectOfType<TC_Game3_JCB_LN>();
+        var task = Get<AT_IssueTask_JCB_LN>();
+        var panel = Get<TC_Game3_JCB_LN>();
         Tap(task.triggerEle, 3.5f);
         Assert.True(panel.main.activeInHierarchy);
         return (task, panel);
@@ -115,9 +93,7 @@ public class LevelLNTests : GameTest
         Shoot(panel, true);
         StandIn.Run(4);
         Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -127,13 +103,11 @@ public class LevelLNTests : GameTest
         var (task, panel) = OpenJCB();
         Shoot(panel, false);
         StandIn.Run(2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.All(panel.blood, b => Assert.True(b.activeSelf));
         Shoot(panel, false);
         StandIn.Run(2.5f);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.False(panel.main.activeInHierarchy);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
@@ -143,11 +117,8 @@ public class LevelLNTests : GameTest
     public void TheShootingGameIsSkippedByAWatchedAd()
     {
         var (task, panel) = OpenJCB();
-        Click("TC_Game3_JCB_LN/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -156,10 +127,10 @@ public class LevelLNTests : GameTest
     (AT_IssueTask_ZXMN_LN, TC_Game4_ZXMN_LN, int[]) OpenZXMN()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ZXMN_LN>();
-        var panel = Object.FindObjectOfType<TC_Game4_ZXMN_LN>();
+        var task = Get<AT_IssueTask_ZXMN_LN>();
+        var panel = Get<TC_Game4_ZXMN_LN>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Assert.True(panel.main.activeInHierarchy);
         int shown = System.Array.FindIndex(panel.bird, b => b.activeSelf);
         return (task, panel, ColourAnswers[shown]);
@@ -172,9 +143,7 @@ public class LevelLNTests : GameTest
         foreach (int colour in answer) Press(panel.btns[colour], 0);
         StandIn.Run(4);
         Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -195,21 +164,18 @@ public class LevelLNTests : GameTest
     public void TheColouringIsSkippedByAWatchedAd()
     {
         var (task, panel, _) = OpenZXMN();
-        Click("TC_Game4_ZXMN_LN/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
     (AT_IssueTask_ZCFM_LN, TC_Game5_ZCFM_LN) OpenZCFM()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ZCFM_LN>();
-        var panel = Object.FindObjectOfType<TC_Game5_ZCFM_LN>();
+        var task = Get<AT_IssueTask_ZCFM_LN>();
+        var panel = Get<TC_Game5_ZCFM_LN>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
         Assert.True(panel.main.activeInHierarchy);
         return (task, panel);
     }
@@ -240,9 +206,7 @@ public class LevelLNTests : GameTest
         Fill(panel, 0, 1, 4, 3, 2, 5);
         StandIn.Run(3.5f);
         Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
@@ -252,13 +216,11 @@ public class LevelLNTests : GameTest
         var (task, panel) = OpenZCFM();
         Fill(panel, 0, 1, 2, 3, 4, 5);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        CloseFailThen(retry: true);
         Assert.All(panel.againProp, p => Assert.Equal(p.parent, p.transform.parent));
         Fill(panel, 0, 1, 2, 3, 4, 5);
         StandIn.Run(2);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.False(panel.main.activeInHierarchy);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
@@ -268,39 +230,24 @@ public class LevelLNTests : GameTest
     public void TheBalanceGameIsSkippedByAWatchedAd()
     {
         var (task, panel) = OpenZCFM();
-        Click("TC_Game5_ZCFM_LN/main/btn_Skip", 4);
-        Assert.False(panel.main.activeInHierarchy);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
+        SkipByAd(panel);
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
-    }
-
-    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
-
-    static string Bubble => string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<Text>().text.Split('\n'));
-
-    void Collect(AT_IssueTask task)
-    {
-        StandIn.Run(2);
-        Click("SucTellTC(Clone)/zhezhao", 2);
-        Tap(task.finishElement);
-        Assert.True(Got(task.achievementID));
     }
 
     [Fact]
     public void TheHerbsAreCountedByKindInTheBubbleAndTheTwelfthCompletesTheTask()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_XYYD_LN>();
+        var task = Get<AT_IssueTask_XYYD_LN>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[1]);
-        Tap(task.ATelements[10]);
+        Tap(task.ATelements[1], 1);
+        Tap(task.ATelements[10], 1);
         Assert.Contains("文本2500<color=#8C1111>1/2</color>文本2501<color=#8C1111>0/2</color>", Bubble);
         Assert.EndsWith("文本2504<color=#8C1111>0/2</color>文本2505<color=#8C1111>1/2</color>", Bubble);
         Assert.Equal("2/12", SlotCount);
         foreach (int i in new[] { 0, 2, 3, 4, 5, 6, 7, 8, 9, 11 }) Tap(task.ATelements[i], 0.5f);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -308,7 +255,7 @@ public class LevelLNTests : GameTest
     public void TheDogTalksOnAtEachTapUpToItsLastLineAndItsFoundItemsShowTheBone()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_ZCSC_LN>();
+        var task = Get<AT_IssueTask_ZCSC_LN>();
         Assert.Equal(task.dong.localPosition, task.triggerEle.transform.localPosition);
         Tap(task.triggerEle, 3);
         Assert.Contains("文本2516", Bubble);
@@ -317,7 +264,7 @@ public class LevelLNTests : GameTest
         Assert.False(task.guTou.activeSelf);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         Assert.True(task.guTou.activeSelf);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -325,32 +272,32 @@ public class LevelLNTests : GameTest
     public void TheWaterTaskComesOnlyAfterTheTreeRootAndItsItemsOpenToThePeopleAndTheShakenTree()
     {
         EnterCity(City);
-        Tap(Object.FindObjectOfType<AT_IssueTask_SMGS_LN>().triggerEle, 3);
+        Tap(Get<AT_IssueTask_SMGS_LN>().triggerEle, 3);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
 
         EnterCity(City, save => save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[13] = true);
-        var task = Object.FindObjectOfType<AT_IssueTask_SMGS_LN>();
+        var task = Get<AT_IssueTask_SMGS_LN>();
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[6]);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[6], 1);
+        Tap(task.ATelements[0], 1);
         Assert.Equal("1/7", SlotCount);
         foreach (ChatElement person in task.ren) Tap(person, 0.5f);
         Assert.All(task.shui, w => Assert.True(w.activeSelf));
-        Tap(task.ATelements[0]);
-        Tap(task.ATelements[1]);
+        Tap(task.ATelements[0], 1);
+        Tap(task.ATelements[1], 1);
         Assert.Equal("3/7", SlotCount);
         for (int i = 0; i < 3; i++) Tap(task.shu, 1.2f);
         StandIn.Run(2.5f);
         Assert.False(task.shu.gameObject.activeSelf);
         for (int i = 2; i < 6; i++) Tap(task.ATelements[i], 0.5f);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
     AT_IsuueTask_LSDLB_LN StartShopping()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IsuueTask_LSDLB_LN>();
+        var task = Get<AT_IsuueTask_LSDLB_LN>();
         Tap(task.triggerEle, 8);
         Assert.True(task.skipBtn.activeInHierarchy);
         return task;
@@ -363,7 +310,7 @@ public class LevelLNTests : GameTest
         Tap(task.ATelements[0], 0.5f);
         Tap(task.ATelements[1], 0.5f);
         Assert.Equal("", task.timer.text);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -380,8 +327,7 @@ public class LevelLNTests : GameTest
         Click("GameAgainTC(Clone)/main/obj_Ad", 1.5f);
         Assert.True(task.ATelements[1].ElementContent.Box2D.enabled);
         StandIn.Run(33);
-        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
-        Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
+        CloseFailThen(retry: false);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
         NoErrors();
     }
@@ -392,7 +338,7 @@ public class LevelLNTests : GameTest
         var task = StartShopping();
         Press(task.skipBtn.transform, 1);
         Assert.False(task.skipBtn.activeSelf);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -408,7 +354,7 @@ public class LevelLNTests : GameTest
     public void TheFishingTaskCompletesWhenNoPickSlipsAndFailsAtASlip()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_JHQ_LN>();
+        var task = Get<AT_IssueTask_JHQ_LN>();
         Tap(task.triggerEle, 3);
         Random.InitState(SeedFor(true));
         Tap(task.ATelements[0], 2.5f);
@@ -417,11 +363,11 @@ public class LevelLNTests : GameTest
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
 
         EnterCity(City);
-        task = Object.FindObjectOfType<AT_IssueTask_JHQ_LN>();
+        task = Get<AT_IssueTask_JHQ_LN>();
         Tap(task.triggerEle, 3);
         Random.InitState(SeedFor(false));
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.3f);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -429,16 +375,16 @@ public class LevelLNTests : GameTest
     public void EachDuckItemFoundRevealsTheNextEgg()
     {
         EnterCity(City);
-        var task = Object.FindObjectOfType<AT_IssueTask_YW_LN>();
+        var task = Get<AT_IssueTask_YW_LN>();
         Assert.DoesNotContain(task.egg, e => e.activeSelf);
         Tap(task.triggerEle, 3);
-        Tap(task.ATelements[2]);
+        Tap(task.ATelements[2], 1);
         Assert.True(task.egg[0].activeSelf);
         Assert.False(task.egg[1].activeSelf);
-        Tap(task.ATelements[0]);
-        Tap(task.ATelements[1]);
+        Tap(task.ATelements[0], 1);
+        Tap(task.ATelements[1], 1);
         Assert.All(task.egg, e => Assert.True(e.activeSelf));
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 
@@ -446,17 +392,17 @@ public class LevelLNTests : GameTest
     public void TheNetTaskComesAfterSouvenirNineAndCountsTheBirdCatcherAsItsLastItem()
     {
         EnterCity(City);
-        Tap(Object.FindObjectOfType<AT_IssueTask_JNB_LN>().triggerEle, 3);
+        Tap(Get<AT_IssueTask_JNB_LN>().triggerEle, 3);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
 
         EnterCity(City, save => save.LevelDataAsset.GetLevelDataForID(City).SouvenirIsGet[9] = true);
-        var task = Object.FindObjectOfType<AT_IssueTask_JNB_LN>();
+        var task = Get<AT_IssueTask_JNB_LN>();
         Assert.Equal(4, task.ATelements.Count);
         Assert.True(task.jcb_TriggerElement == null);
         Tap(task.triggerEle, 3);
         Assert.Equal("0/4", SlotCount);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
-        Collect(task);
+        CollectFromNotice(task, City);
         NoErrors();
     }
 }

@@ -14,6 +14,12 @@ public abstract class LevelPlayTest : GameTest
     /// <summary>The city's souvenirs as got in the save.</summary>
     protected static bool[] SouvenirsOf(int city) => Save.LevelDataAsset.GetLevelDataForID(city).SouvenirIsGet.ToArray();
 
+    /// <summary>The task slot's count of items found ("found/all").</summary>
+    protected static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<UnityEngine.UI.Text>().text;
+
+    /// <summary>The character's chat bubble, its lines joined.</summary>
+    protected static string Bubble => string.Concat(Find("ATTriggerChatModel(Clone)/main/img_di/txt_content").GetComponent<UnityEngine.UI.Text>().text.Split('\n'));
+
     protected static void Tap(Component c, float seconds = 0.5f)
     {
         Assert.True(StandIn.Tap(c.gameObject), c.name + " could not be tapped");
@@ -70,6 +76,13 @@ public abstract class LevelPlayTest : GameTest
         Click("SucTellTC(Clone)/zhezhao", seconds);
         Tap(reward ?? task.finishElement.ElementContent, 1);
         Assert.True(SouvenirsOf(city)[task.achievementID]);
+    }
+
+    /// <summary>After the task's last step: the success notice comes up (2 s), closes by its backdrop and the reward element is tapped.</summary>
+    protected static void CollectFromNotice(AT_TaskBase task, int city)
+    {
+        StandIn.Run(2);
+        CollectSouvenir(task, city, 2, task.finishElement);
     }
 
     /// <summary>Takes the task (if it has a character), finds all its items and collects the souvenir.</summary>
@@ -132,6 +145,20 @@ public abstract class LevelPlayTest : GameTest
         StandIn.Run(2.1f);
         Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose", 1);
         Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", 1.5f);
+    }
+
+    /// <summary>With the fail pop-up up: closes it by its button and answers the try-again one by ad (retry, 1 s on) or by closing (give up, 1.5 s on).</summary>
+    protected static void CloseFailThen(bool retry)
+    {
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click(retry ? "GameAgainTC(Clone)/main/obj_Ad" : "GameAgainTC(Clone)/main/obj_Close", retry ? 1 : 1.5f);
+    }
+
+    /// <summary>The open pop-up's skip button, the ad watched: the pop-up closes as solved (4 s on).</summary>
+    protected static void SkipByAd(BaseGamePanel panel)
+    {
+        Click(panel.name + "/main/btn_Skip", 4);
+        Assert.False(panel.main.activeInHierarchy);
     }
 
     /// <summary>The time-out pop-up's offer of more time is turned down (closed).</summary>
