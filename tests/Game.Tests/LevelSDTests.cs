@@ -142,8 +142,6 @@ public class LevelSDTests : LevelPlayTest
     [Theory, InlineData("AT_IssueTask_LFYZS_SD"), InlineData("AT_IssueTask_LZZY_SD"), InlineData("AT_IssueTask_SGSCL_SD")]
     public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name) => ItemsFoundToSouvenir(SD, name);
 
-    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
-
     [Fact]
     public void TheGelatinIsMadeOnceTheDonkeyHasWalkedOffAndItsHideIsReady()
     {

@@ -5,40 +5,26 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The shared flow of achievement tasks and mini-game pop-ups, on tasks and panels of the levels.</summary>
-public class TaskFlowTests : GameTest
+public class TaskFlowTests : LevelPlayTest
 {
-    static void Tap(Component c, float seconds = 1)
-    {
-        Assert.True(StandIn.Tap(c.gameObject), c.name + " took no tap");
-        StandIn.Run(seconds);
-    }
-
-    static void Press(Button button, float seconds = 1)
-    {
-        Assert.True(StandIn.Click(button.gameObject), button.name + " took no click");
-        StandIn.Run(seconds);
-    }
-
-    static string SlotCount => Find("PassCollectBox/items/item0/main/obj_JMModel/txt_Count").GetComponent<Text>().text;
-
     [Fact]
     public void ATaskIsTakenCountsItsItemsAndItsSouvenirIsCollectedWithItsGold()
     {
         EnterCity(24);
         SZ_AT14 task = Object.FindObjectOfType<SZ_AT14>();
-        Tap(task.ATelements[0]);
-        Tap(task.triggerEle);
+        Tap(task.ATelements[0], 1);
+        Tap(task.triggerEle, 1);
         Assert.Equal("0/3", SlotCount);
-        Tap(task.ATelements[0]);
-        Tap(task.ATelements[0]);
+        Tap(task.ATelements[0], 1);
+        Tap(task.ATelements[0], 1);
         Assert.Equal("1/3", SlotCount);
-        Tap(task.ATelements[1]);
+        Tap(task.ATelements[1], 1);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
-        Tap(task.ATelements[2]);
+        Tap(task.ATelements[2], 1);
 
         int gold = Save.PlayerDataAsset.GoldCount;
         Click("SucTellTC(Clone)/zhezhao");
-        Tap(task.finishElement);
+        Tap(task.finishElement, 1);
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(24).SouvenirIsGet[14]);
         Assert.Equal(gold + MonoSingleton<LevelSceneMananger>.Instance.BaseIDGetAchieveMoney(14), Save.PlayerDataAsset.GoldCount);
         NoErrors();
@@ -68,7 +54,7 @@ public class TaskFlowTests : GameTest
         EnterCity(16);
         AT_Issue_PHTMX_MELSATOR task = Object.FindObjectOfType<AT_Issue_PHTMX_MELSATOR>();
         TC_Game1_HESHEN_MELSATOR panel = Object.FindObjectOfType<TC_Game1_HESHEN_MELSATOR>();
-        Tap(task.triggerEle);
+        Tap(task.triggerEle, 1);
         Assert.True(panel.main.activeInHierarchy);
 
         Press(panel.choose_btns[0], 3);
@@ -81,7 +67,7 @@ public class TaskFlowTests : GameTest
         EnterCity(16);
         task = Object.FindObjectOfType<AT_Issue_PHTMX_MELSATOR>();
         panel = Object.FindObjectOfType<TC_Game1_HESHEN_MELSATOR>();
-        Tap(task.triggerEle);
+        Tap(task.triggerEle, 1);
         Press(panel.choose_btns[0], 3);
         Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
         Click("GameAgainTC(Clone)/main/obj_Ad");
