@@ -45,11 +45,13 @@ public class BaseGamePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Scales out over 0.35 s, then hides, runs the open action's callback and tells the level.
+    /// Tells the level at once (a panel opened during the close shows the top chat layer again),
+    /// then scales out over 0.35 s, hides and runs the open action's callback.
     /// </summary>
     public virtual void CloseWindow()
     {
         if (obj_Close != null) HCUtils.Hide(obj_Close);
+        MonoSingleton<LevelSceneMananger>.Instance.CloseGamePanel();
         main.transform.DOKill();
         main.transform.DOScale(0, 0.35f).SetEase(Ease.InBack).OnComplete(() =>
         {
@@ -58,7 +60,6 @@ public class BaseGamePanel : MonoBehaviour
             Action ac = closeAc;
             closeAc = null;
             ac?.Invoke();
-            MonoSingleton<LevelSceneMananger>.Instance.CloseGamePanel();
         });
     }
 

@@ -52,15 +52,15 @@ public class GuideTests : GameTest
         Click("Game0_JiNian1_TC/main/pro_btns0");
         Click("Game0_JiNian1_TC/main/pro_btns2");
         Assert.Equal("座位都换好了，这是给你的金币。", GuideText());
-        Click("guideUI");
+        Click("guideUI", 0.1f);
         Assert.Equal(100, Save.PlayerDataAsset.GoldCount);
-        Assert.Null(StandIn.Find("Game0_JiNian1_TC/main"));
         Assert.Equal("还有一个人需要帮忙，点击他。", GuideText());
-        Click("guideUI");
+        Click("guideUI", 0.1f);
 
-        Tap("right_entry");
+        Tap("right_entry", 0.1f);  // while the first game still closes
         Assert.Equal("点击开始，在每个路口选对方向，跟上阿飞。", GuideText());
         Click("guideUI");
+        Assert.Null(StandIn.Find("Game0_JiNian1_TC/main"));
         Click("Game1_JiNian2_TC/main/trigger_btn", 4.5f);
         Click("Game1_JiNian2_TC/main/turn_btns0", 4.5f);
         Click("Game1_JiNian2_TC/main/turn_btns1", 3.5f);
