@@ -181,7 +181,6 @@ public class AT_IssueTask : AT_TaskBase
         {
             return;
         }
-        triggerEle.ElementContent.SetBoxState(false);
         rewardModel = MonoSingleton<LevelSceneMananger>.Instance.ShowATaskRewardPanel(this, triggerEle.ChatPos.position, finishElement, triggerEle.isTopElement, () =>
         {
             rewardModel = null;
