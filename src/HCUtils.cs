@@ -42,7 +42,7 @@ public static class HCUtils
         return "<color=#" + hex + ">" + str + "</color>";
     }
 
-    public static int ConvertToAbsoluteID(this int relativeID, int cityID, bool isSouvenir = false)
+    public static int ConvertToAbsoluteID(this int relativeID, int cityID, bool isSouvenir = true)
     {
         return relativeID + cityID * (isSouvenir ? SouvenirCountPerCity : SpecialtyCountPerCity);
     }

@@ -110,7 +110,7 @@ public class LevelChooseWindow : HallWindowBase
         // entries. Items already collected are passed false, the rest true.
         for (int i = 0; i < 8; i++)
         {
-            var specialAdd=HCUtils.ConvertToAbsoluteID(i,nowShowLevelID);
+            var specialAdd=HCUtils.ConvertToAbsoluteID(i,nowShowLevelID,false);
             if (specialGetID.Contains(specialAdd))
                 specialItem[i].Init(MonoSingleton<HallRoomSprite>.Instance._specialtySprites[specialAdd],false,specialAdd);
             else

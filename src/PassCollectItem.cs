@@ -329,7 +329,7 @@ public class PassCollectItem : MonoBehaviour
         {
             txt_NormalCount.transform.DOScale(1, 0.3f).SetEase(Ease.OutBack);
             txt_Title.font = MonoSingleton<CFGMananger>.Instance.GetCurrentLanguageFont();
-            txt_Title.text = MonoSingleton<CFGMananger>.Instance.GetGameCFG<SpecialtyCFGDataAsset>().GetSpeicialtyInfo(HCUtils.ConvertToAbsoluteID(element.collectItemSpecialID, MonoSingleton<LevelSceneMananger>.Instance.levelID)).specialtyName;
+            txt_Title.text = MonoSingleton<CFGMananger>.Instance.GetGameCFG<SpecialtyCFGDataAsset>().GetSpeicialtyInfo(HCUtils.ConvertToAbsoluteID(element.collectItemSpecialID, MonoSingleton<LevelSceneMananger>.Instance.levelID, false)).specialtyName;
             img_TitleDi.transform.DOScale(1, 0.15f);
         });
         // The slot counts as fully occupied only once the whole sequence, flight included, has

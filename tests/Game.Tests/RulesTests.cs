@@ -9,8 +9,8 @@ public class RulesTests : GameTest
     [Fact]
     public void SpecialtyAndSouvenirIdsAreNumberedPerCity()
     {
-        Assert.Equal(2 + 8 * 3, 2.ConvertToAbsoluteID(3));
-        Assert.Equal(4 + 15 * 3, HCUtils.ConvertToAbsoluteID(4, 3, isSouvenir: true));
+        Assert.Equal(2 + 8 * 3, 2.ConvertToAbsoluteID(3, false));
+        Assert.Equal(4 + 15 * 3, HCUtils.ConvertToAbsoluteID(4, 3));
         Assert.Equal(4, HCUtils.ConvertToRelativeID(49, 3));
         Assert.Equal(3, HCUtils.BaseRelativeIDGetCityID(49));
         var ids = new List<int> { 0, 7 };

@@ -26,7 +26,7 @@ public class TaskFlowTests : LevelPlayTest
         Click("SucTellTC(Clone)/zhezhao");
         Tap(task.finishElement, 1);
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(24).SouvenirIsGet[14]);
-        Assert.Equal(gold + MonoSingleton<LevelSceneMananger>.Instance.BaseIDGetAchieveMoney(14), Save.PlayerDataAsset.GoldCount);
+        Assert.Equal(gold + MonoSingleton<CFGMananger>.Instance.GetGameCFG<SouvenirCFGDataAsset>()._SouvenirCfgs[24 * 15 + 14].souvenirCost, Save.PlayerDataAsset.GoldCount);
         NoErrors();
     }
 
