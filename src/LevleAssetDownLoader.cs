@@ -19,8 +19,6 @@ public class LevleAssetDownLoader : MonoBehaviour
 
     public LevleModuelService _module;
 
-    private Action _afterDownLoad;
-
     void Awake()
     {
         _downLoadButton?.onClick.RemoveAllListeners();
@@ -99,8 +97,8 @@ public class LevleAssetDownLoader : MonoBehaviour
                     OnHaveUpdate(hanle);
 
 
-                    // The caller's action runs once the download succeeds.
-                    _afterDownLoad = _action;
+                    // On this path _action is not invoked. Only the progress bar and the download
+                    // start.
                     StartCoroutine(DownLoadLevleAsset(_key));
                     // 需要更新，不进入！
                 }
@@ -155,7 +153,6 @@ public class LevleAssetDownLoader : MonoBehaviour
             Debug.Log("下载成功" + _operation.GetDownloadStatus().DownloadedBytes.GetFileSize());
             // 释放句柄：在下面的函数执行完毕后 自动会释放掉句柄，如果外套一层Handle 则句柄数为负数，导致后续加载有点问题
             Addressables.Release(_operation);
-            _afterDownLoad?.Invoke();
         }
         else
         {

@@ -67,7 +67,7 @@ public class CityTests : GameTest
     }
 
     [Fact]
-    public void CityContentNotYetLocalIsDownloadedWithItsBarThenThePreviewOpens()
+    public void CityContentNotYetLocalIsDownloadedWithItsBarAndTheNextTapOpensThePreview()
     {
         Directory.CreateDirectory(Path.Combine(ContentDir, "SY"));
         for (int i = 0; i < 4; i++) File.WriteAllBytes(Path.Combine(ContentDir, "SY", $"part{i}"), new byte[500]);
@@ -77,6 +77,8 @@ public class CityTests : GameTest
         StandIn.Run(1);
         Assert.True(File.Exists(Path.Combine(SaveDir, "cache", "SY", "part3")));
         Assert.False(Card(1)._DownLoader._downLoadSliderObj.activeInHierarchy);
+        Assert.Null(StandIn.Find("LevelChooseWindow(Clone)/main"));
+        Press(Card(1)._clickButton, 0.2f);
         Assert.Equal("SY", TextOf(Find("LevelChooseWindow(Clone)/main/_titleName")));
 
         Click("LevelChooseWindow(Clone)/main/btn_Back");
