@@ -516,9 +516,9 @@ public class OrderWindow : HallWindowBase
             _pronility[0] = 0;
         }
 
-        // Level 0 has no previous level, so its weight is folded in at once. Otherwise the
-        // previous-level weight is folded in once that level reaches its quota.
-        if (curlevel == 0 || GetNextLevleOrderCountIsFull(curlevel - 1, _pronility[2], _nowIDs))
+        // A weight at level 0 has no previous level. Otherwise the previous-level weight is folded
+        // in once that level reaches its quota.
+        if (curlevel > 0 && GetNextLevleOrderCountIsFull(curlevel - 1, _pronility[2], _nowIDs))
         {
             _pronility[1] += _pronility[2];
             _pronility[2] = 0;
@@ -614,7 +614,7 @@ public class OrderWindow : HallWindowBase
                         }
                         break;
                 }
-            } while (_removeIDs.Contains(orderid) && (_ordertype == 1 && _orderCfg._allLevelOrder[_level]._mixOrders.Count > 0 ? _orderCfg._allLevelOrder[_level]._mixOrders : _orderCfg._allLevelOrder[_level]._singleOrders).Exists(o => !_removeIDs.Contains(o._orderID) && GetOrderCountForID(o._orderID) < _singleMaxCount));
+            } while (_removeIDs.Contains(orderid));
         }
         else
         {

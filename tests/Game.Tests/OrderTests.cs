@@ -167,12 +167,20 @@ public class OrderTests : GameTest
     // ---------- rules the jobs rest on ----------
 
     [Fact]
-    public void ARefreshEndsWhenTheBoardHoldsEverySingleOrderOfTheLevel()
+    public void ARefreshOfTheLargestBoardAllDifferentSinglesDrawsNoneOfThemAndKeepsThePerIdCap()
     {
-        OpenWith(s => s.OrderDataAsset.OrdersIDs = new List<int> { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 });
+        List<int> old = null;
+        OpenWith(s =>
+        {
+            old = MonoSingleton<CFGMananger>.Instance.GetGameCFG<OrderCFGDataAsset>()._allLevelOrder[0]._singleOrders.Take(16).Select(o => o._orderID).ToList();
+            s.OrderDataAsset.OrdersIDs = old;
+            s.OrderDataAsset.OrdersHeadIDs = new List<int>(new int[16]);
+            s.OrderDataAsset.GETCurFingerCountLevle = 3;  // the last thumbs-up level: sixteen slots
+        });
         Click("btn_AddOrders");
         Click("TipsWindow(Clone)/main/btn_Confirm", 2.5f);
-        Assert.Equal(10, Ids.Count);
+        Assert.Equal(16, Ids.Count);
+        Assert.Empty(Ids.Intersect(old));
         Assert.All(Ids.GroupBy(id => id), g => Assert.True(g.Count() <= Board._singleMaxCount));
         NoErrors();
     }
