@@ -322,9 +322,9 @@ public class AT_IssueTask_HPJB_YCL : AT_IssueTask
     {
         // Rebuilds the level's saved JSON so other keys are kept and only "Pos" is replaced.
         Dictionary<string, IList> keyValuePairs = new Dictionary<string, IList>();
-        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo))
+        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo))
         {
-            IDictionary dictionary = Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo) as IDictionary;
+            IDictionary dictionary = Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo) as IDictionary;
             foreach (string key in dictionary.Keys)
             {
                 keyValuePairs.Add(key, HCUtils.DicToList(dictionary, key));
@@ -338,14 +338,14 @@ public class AT_IssueTask_HPJB_YCL : AT_IssueTask
         {
             keyValuePairs.Add("Pos",index);
         }
-        MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo = Json.Serialize(keyValuePairs);
+        MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo = Json.Serialize(keyValuePairs);
     }
 
     private IList GetJson()
     {
-        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo))
+        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo))
         {
-            IDictionary idic = Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo) as IDictionary;
+            IDictionary idic = Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo) as IDictionary;
             // Returns the "Pos" list, or null when nothing is saved for this level.
             return HCUtils.DicToList( idic,"Pos");
         }

@@ -197,9 +197,9 @@ public class AT_IssueTask_RCZB_TWG : AT_IssueTask
     {
         Dictionary<string, string> dic = new Dictionary<string, string>();
 
-        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo))
+        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo))
         {
-            System.Collections.IDictionary tempDic = MiniJSON.Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo) as System.Collections.IDictionary;
+            System.Collections.IDictionary tempDic = MiniJSON.Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo) as System.Collections.IDictionary;
             foreach (string key in tempDic.Keys)
             {
                 dic.Add(key, HCUtils.DicToString(tempDic, key));

@@ -205,9 +205,9 @@ public class TC_Game2_L1_TWG : BaseGamePanel
         Dictionary<string, IList> keyValues = new Dictionary<string, IList>();
         List<string> strings = new List<string>();
 
-        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo))
+        if (!string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo))
         {
-            IDictionary dictionary = MiniJSON.Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo) as IDictionary;
+            IDictionary dictionary = MiniJSON.Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo) as IDictionary;
 
             foreach (string key in dictionary.Keys)
             {
@@ -240,7 +240,7 @@ public class TC_Game2_L1_TWG : BaseGamePanel
             keyValues.Add("Lotus", (IList)strings);
         }
 
-        MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo =
+        MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo =
 
             MiniJSON.Json.Serialize(keyValues);
     }
@@ -249,8 +249,8 @@ public class TC_Game2_L1_TWG : BaseGamePanel
     {
         // Returns null for a null or empty LevelInfo, which OpenGameWindow treats as nothing
         // saved.
-        if (string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo)) return null;
-        return HCUtils.DicToList(MiniJSON.Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(MonoSingleton<LevelSceneMananger>.Instance.levelID).LevelInfo) as IDictionary, "Lotus");
+        if (string.IsNullOrEmpty(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo)) return null;
+        return HCUtils.DicToList(MiniJSON.Json.Deserialize(MonoSingleton<DataManager>.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[MonoSingleton<LevelSceneMananger>.Instance.levelID].LevelInfo) as IDictionary, "Lotus");
     }
     public void Z_MoveLevel(int index)
     {

@@ -103,9 +103,9 @@ public class TC_Game3_LWY_TWG : BaseGamePanel
     {
         Dictionary<string, IList> config = new Dictionary<string, IList>();
         List<string> tempStr = new List<string>();
-        if (!string.IsNullOrEmpty(DataManager.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(LevelSceneMananger.Instance.levelID).LevelInfo))
+        if (!string.IsNullOrEmpty(DataManager.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[LevelSceneMananger.Instance.levelID].LevelInfo))
         {
-            var tempDataJson = MiniJSON.Json.Deserialize(DataManager.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(LevelSceneMananger.Instance.levelID).LevelInfo) as IDictionary;
+            var tempDataJson = MiniJSON.Json.Deserialize(DataManager.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[LevelSceneMananger.Instance.levelID].LevelInfo) as IDictionary;
             // Copy every existing key so that rewriting "Grid" does not drop other data stored for
             // the level.
             foreach (string i in tempDataJson.Keys)
@@ -135,7 +135,7 @@ public class TC_Game3_LWY_TWG : BaseGamePanel
         }
         // Writing the serialized text back is what makes the hole show again the next time Awake
         // runs.
-        DataManager.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(LevelSceneMananger.Instance.levelID).LevelInfo = MiniJSON.Json.Serialize(config);
+        DataManager.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[LevelSceneMananger.Instance.levelID].LevelInfo = MiniJSON.Json.Serialize(config);
     }
 
     /// <summary>
@@ -143,9 +143,9 @@ public class TC_Game3_LWY_TWG : BaseGamePanel
     /// </summary>
     IList GetJson()
     {
-        if (string.IsNullOrEmpty(DataManager.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(LevelSceneMananger.Instance.levelID).LevelInfo))
+        if (string.IsNullOrEmpty(DataManager.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[LevelSceneMananger.Instance.levelID].LevelInfo))
             return null;
-        var tempDataJson = MiniJSON.Json.Deserialize(DataManager.Instance.localSaveStruct.LevelDataAsset.GetLevelDataForID(LevelSceneMananger.Instance.levelID).LevelInfo) as IDictionary;
+        var tempDataJson = MiniJSON.Json.Deserialize(DataManager.Instance.localSaveStruct.LevelDataAsset._AllLevelDatas[LevelSceneMananger.Instance.levelID].LevelInfo) as IDictionary;
         return HCUtils.DicToList(tempDataJson, "Grid");
     }
 
