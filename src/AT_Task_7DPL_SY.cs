@@ -95,9 +95,4 @@ public class AT_Task_7DPL_SY : AT_TaskBase
 
 
     }
-
-    private void OnDestroy()
-    {
-        seq.Kill();
-    }
 }

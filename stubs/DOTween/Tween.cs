@@ -86,7 +86,8 @@ namespace DG.Tweening
         /// <summary>Length on a parent sequence's timeline: delay plus all loops.</summary>
         internal float NestedLength => delay + duration * LoopCount;
 
-        internal bool TargetDead() => target is UnityEngine.Object o && !UnityEngine.Object.Alive(o);
+        /// <summary>Safe mode: a tween whose target was destroyed is killed silently when it next updates.</summary>
+        internal virtual bool TargetDead() => target is UnityEngine.Object o && !UnityEngine.Object.Alive(o);
 
         internal virtual void Startup() { }
         /// <summary>Shows the tween at time lt of one loop (p = lt / duration, already mirrored for a Yoyo loop).</summary>
@@ -259,6 +260,9 @@ namespace DG.Tweening
             lastInsert = time;
             duration = Math.Max(duration, time + (t?.NestedLength ?? 0));
         }
+
+        /// <summary>A sequence holding a tween whose target was destroyed goes with it.</summary>
+        internal override bool TargetDead() => base.TargetDead() || entries.Any(e => e.tween != null && e.tween.TargetDead());
 
         bool Accepts(Tween t) => t != null && t != this && t.active && t.owner == null && !t.started && !started;
 
