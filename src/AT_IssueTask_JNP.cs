@@ -92,7 +92,7 @@ public class AT_IssueTask_JNP0 : AT_IssueTask
     /// </summary>
     public void TriggerGame(Game0_JiNian1_TC comp)
     {
-        triggerEle.ElementContent.Click(false);
+        triggerEle.ElementContent.Click();
         tc_comp = comp;
     }
 }
@@ -171,7 +171,7 @@ public class AT_IssueTask_JNP1 : AT_IssueTask
 
     public void TriggerGame(Game1_JiNian2_TC comp)
     {
-        triggerEle.ElementContent.Click(false);
+        triggerEle.ElementContent.Click();
         tc_comp = comp;
     }
 }
