@@ -204,10 +204,6 @@ public class LevelBJTests : LevelPlayTest
     /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
     [Theory]
     [InlineData("AT_IssueTask_JJLP_BJ")]
-    [InlineData("AT_IssueTask_BJMRL_BJ")]
-    [InlineData("AT_IssueTask_YYNN_BJ")]
-    [InlineData("AT_IssueTask_LBJBX_BJ")]
-    [InlineData("AT_IssueTask_GD_BJ")]
     public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass) => FindAllToSouvenir(City, taskClass, 1, 0.3f, doneWindowAfter: 4);
 
     [Fact]

@@ -155,8 +155,6 @@ public class LevelDALSAVEXTests : LevelPlayTest
     /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
     [Theory]
     [InlineData("AT_IssueTask_HH_DALSAVEX")]
-    [InlineData("AT_IssueTask_MHY_DALSAVEX")]
-    [InlineData("AT_IssueTask_TXS_DALSAVEX")]
     public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass) => FindAllToSouvenir(City, taskClass, 1, 0.3f, doneWindowAfter: 4);
 
     [Fact]

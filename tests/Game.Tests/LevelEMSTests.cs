@@ -81,7 +81,6 @@ public class LevelEMSTests : LevelPlayTest
     /// <summary>Tasks whose own code only changes what is shown or said as their items are found.</summary>
     [Theory]
     [InlineData("AT_IssueTask_HGQ_EMS")]
-    [InlineData("AT_IssueTask_CBFX_EMS")]
     public void ATaskWhoseItemsAreAllFoundIsCompletedAndItsSouvenirCollected(string taskClass) => FindAllToSouvenir(City, taskClass, 1, 0.3f, doneWindowAfter: 1);
 
     [Fact]

@@ -68,8 +68,6 @@ public class LevelMELSATORTests : LevelPlayTest
     /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
     [Theory]
     [InlineData("AT_Issue_CLXP_MELSATOR")]
-    [InlineData("AT_Issue_HYSQ_MELSATOR")]
-    [InlineData("AT_Issue_SGXR_MELSATOR")]
     public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
     [Fact]

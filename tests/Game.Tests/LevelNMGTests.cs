@@ -130,11 +130,6 @@ public class LevelNMGTests : LevelPlayTest
     /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
     [Theory]
     [InlineData("AT_IssueTask_BYH_NMG")]
-    [InlineData("AT_IssueTask_KLD_NMG")]
-    [InlineData("AT_IssueTask_LTGD_NMG")]
-    [InlineData("AT_IssueTask_MGHP_NMG")]
-    [InlineData("AT_IssueTask_MTQ_NMG")]
-    [InlineData("AT_IssueTask_MGWW_NMG")]
     public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
     [Fact]

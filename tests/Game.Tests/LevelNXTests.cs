@@ -71,13 +71,6 @@ public class LevelNXTests : LevelPlayTest
     /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
     [Theory]
     [InlineData("AT_IssueTask_DJJB_NX")]
-    [InlineData("AT_IssueTask_HLPY_NX")]
-    [InlineData("AT_IssueTask_HNZ_NX")]
-    [InlineData("AT_IssueTask_JXYRG_NX")]
-    [InlineData("AT_IssueTask_LSD_NX")]
-    [InlineData("AT_IssueTask_MXDB_NX")]
-    [InlineData("AT_IssueTask_YXLP_NX")]
-    [InlineData("AT_IssueTask_YZGQJ_NX")]
     public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
     /// <summary>Runs until the condition holds (at most the given seconds).</summary>

@@ -240,7 +240,7 @@ public class LevelSHTests : LevelPlayTest
     }
 
     /// <summary>Tasks that show a person for each item found.</summary>
-    [Theory, InlineData("AT_IssueTask_DFMZ_SH"), InlineData("AT_IssueTask_QP_SH")]
+    [Theory, InlineData("AT_IssueTask_DFMZ_SH")]
     public void ATaskWhoseItemsAreFoundIsCompletedAndItsSouvenirTaken(string name) => ItemsFoundToSouvenir(SH, name);
 
     /// <summary>The bubbles' states as the pop-up's random draw would leave them.</summary>

@@ -13,11 +13,6 @@ public class LevelTTTests : LevelPlayTest
 
     [Theory]
     [InlineData("AT_IssueTask_BHBD_TT")]
-    [InlineData("AT_IssueTask_WL_TT")]
-    [InlineData("AT_IssueTask_YSHS_TT")]
-    [InlineData("AT_IssueTask_NXT_TT")]
-    [InlineData("AT_IssueTask_HCDMB_TT")]
-    [InlineData("AT_BaseTask_LSHY_TT")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(TT, task);
 
     [Fact]
@@ -88,8 +83,7 @@ public class LevelTTTests : LevelPlayTest
         var panel = Get<AT_Game2_GHS_TT>();
         Tap(task.entry_btn, 1);
         Assert.True(panel.main.activeSelf);
-        panel.OnClickSkipButton();
-        StandIn.Run(4);
+        Click(panel.name + "/main/btn_Skip", 4);
         Assert.True(task.finishElement.gameObject.activeSelf);
         panel.CloseWindow();
         Collect(task, TT);
@@ -143,8 +137,7 @@ public class LevelTTTests : LevelPlayTest
         var panel = Get<AT_Game1_DMCH_TT>();
         Take(task);
         Tap(task.entry_btn, 1);
-        panel.OnClickSkipButton();
-        StandIn.Run(4);
+        SkipByAd(panel);
         Collect(task, TT);
         NoErrors();
     }

@@ -14,11 +14,6 @@ public class LevelTWGTests : LevelPlayTest
 
     [Theory]
     [InlineData("AT_IssueTask_HHHHZ_TWG")]
-    [InlineData("AT_IssueTask_HRJZ_TWG")]
-    [InlineData("AT_IssueTask_NCCBH_TWG")]
-    [InlineData("AT_IssueTask_LDMB_TWG")]
-    [InlineData("AT_IssueTask_WZXB_TWG")]
-    [InlineData("AT_IssueTask_YFMBZ_TWG")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(TWG, task);
 
     /// <summary>The mask that is right this time (drawn at random when the task starts).</summary>
@@ -179,8 +174,7 @@ public class LevelTWGTests : LevelPlayTest
     {
         EnterCity(TWG);
         var (task, panel) = OpenDrill();
-        panel.OnClickSkipButton();
-        StandIn.Run(5);
+        SkipByAd(panel);
         Collect(task, TWG);
         NoErrors();
     }

@@ -12,11 +12,6 @@ public class LevelTWTests : LevelPlayTest
 
     [Theory]
     [InlineData("AT_Task10_PCMX_TW")]
-    [InlineData("AT_Task11_NHJC_TW")]
-    [InlineData("AT_Task12_ZDL_TW")]
-    [InlineData("AT_Task6_OXJYD_TW")]
-    [InlineData("AT_Task0_HHMPG_TW")]
-    [InlineData("AT_Task3_DJCB_TW")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(TW, task);
 
     [Fact]

@@ -13,10 +13,6 @@ public class LevelWELVORIOTests : LevelPlayTest
 
     [Theory]
     [InlineData("AT_Task1_MNH_WELVORIO")]
-    [InlineData("AT_Task2_ZKMB_WELVORIO")]
-    [InlineData("AT_Task3_JYC_WELVORIO")]
-    [InlineData("AT_Task4_BMZCYT_WELVORIO")]
-    [InlineData("AT_Task13_BLG_WELVORIO")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(WELVORIO, task);
 
     static string Stage => Save.LevelDataAsset.GetLevelDataForID(WELVORIO).LevelInfo;

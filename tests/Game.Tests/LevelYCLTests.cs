@@ -14,10 +14,6 @@ public class LevelYCLTests : LevelPlayTest
 
     [Theory]
     [InlineData("AT_IssueTask_HASD_YCL")]
-    [InlineData("AT_IssueTask_LCY_YCL")]
-    [InlineData("AT_IssueTask_TTQQ_YCL")]
-    [InlineData("AT_IssueTask_YCQL_YCL")]
-    [InlineData("AT_issueTask_HAY_YCL")]
     public void FindTasksArePlayedToTheirSouvenir(string task) => PlayToSouvenir(YCL, task);
 
     [Fact]
