@@ -3,6 +3,7 @@
 // placeholder that carries only its name.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -109,20 +110,71 @@ namespace UnityEngine
         public void Clear() { }
     }
 
-    public class AnimationClip : Object { public float length => 1; }
+    /// <summary>A call a clip makes at its time: SendMessage(functionName) to its Animation's object.</summary>
+    public class AnimationEvent
+    {
+        public float time { get; set; }
+        public string functionName { get; set; }
+    }
 
-    /// <summary>Legacy animation: keeps the clip name and play state; a clip lasts one second.</summary>
+    /// <summary>A clip has no curves: it lasts one second, or until its last event.</summary>
+    public class AnimationClip : Object
+    {
+        [NonSerialized] internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        public float length => Math.Max(1, events.Count == 0 ? 0 : events.Max(e => e.time));
+        public void AddEvent(AnimationEvent evt) => events.Add(evt);
+    }
+
+    /// <summary>
+    /// Legacy animation: keeps the clip name and play state for the clip's length. The clip of the name played (its
+    /// default clip, by its name) makes its events' calls as the frames reach their times, until stopped.
+    /// </summary>
     public class Animation : Behaviour
     {
+        static readonly List<Animation> running = new List<Animation>();
+        static Animation()
+        {
+            Engine.OnUpdate += () =>
+            {
+                foreach (var a in running.ToArray()) a.Advance();
+                running.RemoveAll(a => a.playing == null || !Object.Alive(a));
+            };
+            Engine.OnReset += running.Clear;
+        }
+
         [NonSerialized] string playing;
-        [NonSerialized] float end;
+        [NonSerialized] float start, end, reached;
+        [NonSerialized] AnimationClip played;
         public AnimationClip clip { get; set; }
         public bool isPlaying => playing != null && Time.time < end;
         public bool Play() => Play(clip?.name ?? "default");
-        public bool Play(string animation) { playing = animation; end = Time.time + 1; return true; }
+        public bool Play(string animation)
+        {
+            played = clip != null && clip.name == animation ? clip : null;
+            playing = animation; start = Time.time; reached = -1; end = start + (played?.length ?? 1);
+            if (!running.Contains(this)) running.Add(this);
+            return true;
+        }
         public void Stop() => playing = null;
         public void Stop(string animation) { if (playing == animation) playing = null; }
         public bool IsPlaying(string animation) => isPlaying && playing == animation;
+
+        /// <summary>On an active, enabled Animation: the events between the last frame's time and this one's; the end.</summary>
+        void Advance()
+        {
+            if (!isActiveAndEnabled) return;
+            float now = Math.Min(Time.time, end) - start;
+            if (played != null)
+                foreach (var e in played.events.Where(e => e.time > reached && e.time <= now).OrderBy(e => e.time).ToList())
+                {
+                    if (playing == null) return;
+                    var receivers = gameObject.GetComponents<MonoBehaviour>().Where(m => Engine.FindMessage(m.GetType(), e.functionName, 0) != null).ToList();
+                    if (receivers.Count == 0) Debug.LogError($"AnimationEvent '{e.functionName}' on animation '{playing}' has no receiver! Are you missing a component?");
+                    foreach (var m in receivers) Engine.Call(m, e.functionName);
+                }
+            reached = now;
+            if (Time.time >= end) playing = null;
+        }
     }
 
     [Serializable]
