@@ -99,6 +99,7 @@ namespace UnityEngine
         {
             if (c is MonoBehaviour mb) behaviours.Add(mb);
             if (c.gameObject.isAsset) return;
+            Triggers.Added(c);
             if (building > 0) pendingAwake.Add(c);
             else Awake(c);
         }
@@ -542,6 +543,7 @@ namespace UnityEngine
             {
                 foreach (var mb in behaviours.ToList())
                     if (Live(mb) && mb.awoken && !mb.started && mb.isActiveAndEnabled) { mb.started = true; Call(mb, "Start"); }
+                Guard(Triggers.Step);
                 foreach (var mb in behaviours.ToList())
                     if (Live(mb) && mb.started && mb.isActiveAndEnabled) Call(mb, "Update");
                 Guard(() => OnUpdate?.Invoke());
