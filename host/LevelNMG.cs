@@ -34,10 +34,26 @@ public static partial class Builders
     /// <summary>MGWW: a piece shows for each find.</summary>
     static void MGWW_NMG(Component c) => ((AT_IssueTask_MGWW_NMG)c).items = Holder(c, "items", ((AT_TaskBase)c).ATelements.Count);
 
-    /// <summary>MGW: each sled slides off by its own animation.</summary>
+    /// <summary>MGW: its four sleds (it counts four crossings), each sliding off by its own clip, which crosses the end line at its end (CheckResult).</summary>
     static void MGW_NMG(Component c)
     {
-        foreach (AT_TaskItem item in ((AT_TaskBase)c).ATelements) Have(item, typeof(Animation));
+        var task = (AT_TaskBase)c;
+        while (task.ATelements.Count < 4) task.ATelements.Add(Element<AT_TaskItem>("item" + task.ATelements.Count, c.transform, new Vector3(0, 3 * (task.ATelements.Count + 1), 0)));
+        foreach (AT_TaskItem item in task.ATelements) Clip(item, "slide", (1, "CheckResult"));
+    }
+
+    /// <summary>
+    /// The object's Animation with its clip (of that name), whose events call the object's methods at their times, as the
+    /// clip asset holds them (NMG's sleds, HGSPB's fish, LS's train).
+    /// </summary>
+    static Animation Clip(Component c, string name, params (float time, string method)[] events)
+    {
+        Have(c, typeof(Animation));
+        var clip = new AnimationClip { name = name };
+        foreach ((float time, string method) in events) clip.AddEvent(new AnimationEvent { time = time, functionName = method });
+        Animation animation = c.GetComponent<Animation>();
+        animation.clip = clip;
+        return animation;
     }
 
     /// <summary>BTJZ: the eagle, the frog and the other animals talk when tapped.</summary>
