@@ -57,4 +57,25 @@ public static partial class Builders
         var task = (AT_IssueTask_KLNL_HGSPB)c;
         task.at_taskItem = task.ATelements[7];
     }
+
+    /// <summary>
+    /// The fish task: its nine items are the eight fish, hidden until one jumps, and the fishing gear. A fish's jump clip
+    /// ends in the splash (AnimationEvent); the gear's armature is the first child of its content.
+    /// </summary>
+    static void MZJZ_HGSPB(Component c)
+    {
+        var task = (AT_IssueTask_MZJZ_HGSPB)c;
+        foreach (AT_TaskItem item in task.ATelements) Object.DestroyImmediate(item.gameObject);
+        while (task.fishs.Count < 8) task.fishs.Add(Element<AT_TaskItem_HGSPB>("fishs" + task.fishs.Count, c.transform, new Vector3(0, 18 + 3 * task.fishs.Count, 0)));
+        foreach (AT_TaskItem_HGSPB fish in task.fishs)
+        {
+            Clip(fish, "jump", (1, "AnimationEvent"));
+            fish.gameObject.SetActive(false);
+        }
+        Kids(task.clickYuFu.ElementContent.transform, 1, typeof(DragonBones.UnityArmatureComponent));
+        task.ATelements = task.fishs.Append<AT_TaskItem>(task.clickYuFu).ToList();
+    }
+
+    /// <summary>JMJZ: p66 is wired by the task itself (its first click reveals the two chats), not by the chat manager.</summary>
+    static void JMJZ_HGSPB(Component c) => ((AT_IssueTask_JMJZ_HGSPB)c).p66.isAutoInitChat = false;
 }
