@@ -53,4 +53,37 @@ public static partial class Builders
     {
         foreach (ElementContent light in ((AT_Issue_TianZhu)c).lights) light.gameObject.SetActive(false);
     }
+
+    /// <summary>
+    /// ZX: the target (next_obj) on a dial of its own, which the pop-up turns, as far out as the pointer's tip, where the
+    /// trigger that judges a stop (collider_comp) rides on a kinematic body: a stop counts while the two boxes overlap.
+    /// </summary>
+    static void ZX_LS(Component c)
+    {
+        var tc = (TC_Game1_ZX_LS)c;
+        Transform dial = Ui("dial", tc.pointer.parent).transform;
+        dial.localPosition = tc.pointer.localPosition;
+        tc.next_obj.SetParent(dial, false);
+        tc.next_obj.localPosition = new Vector3(0, 2, 0);
+        tc.next_obj.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 1);
+        tc.collider_comp.transform.SetParent(tc.pointer, false);
+        tc.collider_comp.transform.localPosition = new Vector3(0, 2, 0);
+        BoxCollider tip = tc.collider_comp.gameObject.AddComponent<BoxCollider>();
+        tip.size = new Vector3(0.4f, 0.4f, 1);
+        tip.isTrigger = true;
+        tc.collider_comp.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+    }
+
+    /// <summary>
+    /// WZJQ: the train (train_anim), whose clip stops it at the entry (ShowContent, its box on) and takes it away five
+    /// seconds later (HideContent); the entry takes no tap until the train is there.
+    /// </summary>
+    static void WZJQTrain_LS(Component c)
+    {
+        var task = (AT_Issue_WuZeiJinQi)c;
+        GameObject train = Child("train", c.transform, new Vector3(-1.5f, 0, 0));
+        task.train_anim = Clip(train.transform, "train", (1, "ShowContent"), (6, "HideContent"));
+        train.AddComponent<Trian_AnimationCtrol_LS>().click_content = task.entry;
+        task.entry.GetComponent<BoxCollider2D>().enabled = false;
+    }
 }

@@ -71,7 +71,7 @@ public class LevelLSTests : LevelPlayTest
     }
 
     [Fact]
-    public void ZX_AStopOffTheMarkFailsToRetryOrGiveUp()
+    public void ZX_AStopOffTheMarkFailsToRetryAndAStopOnItOnEachFloorCompletesTheTask()
     {
         EnterCity(City);
         var task = Get<AT_Issue_ZangXiang>();
@@ -81,13 +81,20 @@ public class LevelLSTests : LevelPlayTest
         Assert.True(tc.main.activeInHierarchy);
         Press(tc.start_btn, 0.3f);
         Assert.Equal("文本1708" + 1 + "文本1709", tc.text.text);
+        while (tc.collider_comp.isShow) StandIn.Run(1 / 30f);
         Press(tc.stop_btn, 0.05f);
         FailThenByButtons(retry: true);
         Assert.True(tc.stop_btn.gameObject.activeSelf);
-        Press(tc.stop_btn, 0.05f);
-        FailThenByButtons(retry: false);
+        for (int floor = 0; floor < 3; floor++)
+        {
+            // the pointer's tip over the mark
+            for (int f = 0; f < 150 && !tc.collider_comp.isShow; f++) StandIn.Run(1 / 30f);
+            Press(tc.stop_btn, 0.05f);
+            Press(tc.next_btn, 0.05f);
+        }
+        StandIn.Run(6);  // the success notice, then the goods shown for two seconds
         Assert.False(tc.main.activeInHierarchy);
-        Assert.True(task.triggerEle.WMark.activeInHierarchy);
+        CollectSouvenir(task, City);
         NoErrors();
     }
 
@@ -111,6 +118,8 @@ public class LevelLSTests : LevelPlayTest
         var task = Get<AT_Issue_WuZeiJinQi>();
         TC_Game3_WZJQ_LS tc = task.tc_comp;
         Take(task, 1.5f);
+        // the entry takes a tap once the train has stopped at it
+        for (int n = 0; n < 40 && !task.entry.Box2D.enabled; n++) StandIn.Run(1);
         Tap(task.entry);
         Assert.True(tc.main.activeInHierarchy);
         Tap(tc.nishu.ElementContent);
