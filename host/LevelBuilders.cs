@@ -176,7 +176,7 @@ public static partial class Builders
         ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),
         // clips with events, triggers (host/Level<CODE>.cs)
         ["AT_IssueTask_MZJZ_HGSPB"] = MZJZ_HGSPB, ["AT_IssueTask_JMJZ_HGSPB"] = JMJZ_HGSPB, ["AT_Issue_WuZeiJinQi"] = WZJQTrain_LS,
-        ["TC_Game1_ZX_LS"] = ZX_LS,
+        ["TC_Game1_ZX_LS"] = ZX_LS, ["TC_Game3_SHYD_SH"] = c => ShydWater((TC_Game3_SHYD_SH)c),
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
         ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),

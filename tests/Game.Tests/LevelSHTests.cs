@@ -267,7 +267,7 @@ public class LevelSHTests : LevelPlayTest
         Assert.True(panel.main.activeInHierarchy);
         BurstAll(panel);
         Assert.Equal("0", panel.countText.text);
-        StandIn.Run(4);
+        StandIn.Run(5);  // the last water reaches the wall, the win is judged
         Assert.False(panel.main.activeInHierarchy);
         CollectSouvenir(task, SH, 0.5f, task.finishElement);
 
@@ -282,6 +282,20 @@ public class LevelSHTests : LevelPlayTest
         Click("GameAgainTC(Clone)/main/obj_Close", 1.5f);
         Assert.False(panel.main.activeInHierarchy);
         Assert.Null(StandIn.Find("PassCollectBox/items/item0/main/obj_JMModel"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheBubblesAreSkippedByAWatchedAdAndTheirWaterWins()
+    {
+        EnterCity(SH);
+        AT_IssueTask_SHYD_SH task = Get<AT_IssueTask_SHYD_SH>();
+        TC_Game3_SHYD_SH panel = Get<TC_Game3_SHYD_SH>();
+        SetBubbles(panel, 1, 1, 2, 4);
+        Tap(task.triggerEle, 4);
+        Click("TC_Game3_SHYD_SH/main/btn_Skip", 6);
+        Assert.False(panel.main.activeInHierarchy);
+        CollectSouvenir(task, SH, 0.5f, task.finishElement);
         NoErrors();
     }
 
