@@ -118,16 +118,18 @@ namespace UnityEngine
         {
             get
             {
-                // inverse of Euler(): rotation = Ry * Rx * Rz
-                float sinx = 2 * (w * x - y * z);
-                float ex = Math.Abs(sinx) >= 1 ? 90 * Math.Sign(sinx) : (float)Math.Asin(sinx) * Mathf.Rad2Deg;
-                float ey = (float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
-                float ez = (float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
+                // inverse of Euler(): rotation = Ry * Rx * Rz; in double, rounded to float once at the end, so that an
+                // angle a float holds (two -90° turns: 180) reads back as that float, as Unity's conversion gives
+                double qx = x, qy = y, qz = z, qw = w, deg = 180 / Math.PI;
+                double sinx = 2 * (qw * qx - qy * qz);
+                double ex = Math.Abs(sinx) >= 1 ? 90 * Math.Sign(sinx) : Math.Asin(sinx) * deg;
+                double ey = Math.Atan2(2 * (qw * qy + qx * qz), 1 - 2 * (qx * qx + qy * qy)) * deg;
+                double ez = Math.Atan2(2 * (qw * qz + qx * qy), 1 - 2 * (qx * qx + qz * qz)) * deg;
                 return new Vector3(Wrap(ex), Wrap(ey), Wrap(ez));
             }
             set => this = Euler(value);
         }
-        static float Wrap(float a) { a %= 360; if (a < 0) a += 360; return Math.Abs(a - 360) < 1e-3f || Math.Abs(a) < 1e-4f ? 0 : a; }
+        static float Wrap(double a) { a %= 360; if (a < 0) a += 360; return Math.Abs(a - 360) < 1e-3 || Math.Abs(a) < 1e-4 ? 0 : (float)a; }
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
             a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
             a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,

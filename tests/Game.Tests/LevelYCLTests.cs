@@ -116,6 +116,18 @@ public class LevelYCLTests : LevelPlayTest
         NoErrors();
     }
 
+    [Fact]
+    public void ZZMOT_EachPieceTurnedTwiceToUpsideDownCompletesTheTask()
+    {
+        EnterCity(YCL);
+        var task = Task<AT_IssueTask_ZZMOT_YCL>();
+        Take(task);
+        for (int turn = 0; turn < 2; turn++)
+            foreach (AT_TaskItem item in task.ATelements) Tap(item.ElementContent, 1.2f);
+        Collect(task, YCL);
+        NoErrors();
+    }
+
     /// <summary>Serves the dishes one by one: each, once shown, goes to the table its buttons come back for (by its place among the dishes: 3, 3, 2), or to the given wrong one.</summary>
     static void ServeDishes(AT_IssueTask_HPJB_YCL task, int count, int wrongTable = -1)
     {
