@@ -143,6 +143,8 @@ public static partial class Builders
         ["Game0_JQMD_GD.answer"] = 6, ["Game0_JQMD_GD.sprites"] = 10, ["Game1_DWQJD_GD.xPos"] = 6, ["Game1_DWQJD_GD.yPos"] = 6,
         ["Game2_WYJMX_GD.image_Items"] = 8, ["Game2_WYJMX_GD.sprite_Qiu"] = 8, ["Game2_WYJMX_GD.balls"] = 2,
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
+        // lists of what the player has done, empty in the scene (a line already cut, the platforms' lighting order)
+        ["TC_Game0_FNTK_HZ.alreadyClick"] = 0, ["TC_Game3_BZX_YN.orderList"] = 0,
     };
 
     /// <summary>What a class finds by child index or path (transform.GetChild / Find) beyond its fields, set as its scene would.</summary>

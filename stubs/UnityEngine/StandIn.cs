@@ -70,7 +70,14 @@ namespace UnityEngine
             if (!Object.Alive(go) || !go.activeInHierarchy) return false;
             for (var t = go.transform; t != null; t = t.parent)
                 if (t.gameObject.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts)) return false;
-            return !OffScreen(go.transform);
+            return TakesRaycast(go) && !OffScreen(go.transform);
+        }
+
+        /// <summary>The pointer passes through an object whose graphics are all set not to take it (raycastTarget false).</summary>
+        static bool TakesRaycast(GameObject go)
+        {
+            var graphics = go.GetComponents<Graphic>();
+            return graphics.Length == 0 || graphics.Any(g => g.raycastTarget);
         }
 
         /// <summary>A disabled Canvas draws nothing and takes no input below it.</summary>
@@ -141,7 +148,7 @@ namespace UnityEngine
             if (Object.Alive(sprite)) sb.Append(" <").Append(sprite.name).Append('>');
             bool clicks = go.GetComponents<Selectable>().Any(s => s.enabled && s.IsInteractable())
                 || go.GetComponents<IPointerClickHandler>().Any(h => !(h is Selectable) && (!(h is Behaviour b) || b.enabled));
-            if (clicks) sb.Append(" [click]");
+            if (clicks && TakesRaycast(go)) sb.Append(" [click]");
             sb.AppendLine();
             foreach (Transform c in t.children.ToList()) if (c.gameObject.activeSelf && !Hidden(c)) Describe(c, depth + 1, sb);
         }

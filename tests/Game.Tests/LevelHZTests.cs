@@ -78,6 +78,7 @@ public class LevelHZTests : LevelPlayTest
         Tap(task.triggerEle, 3);
         Tap(task.elementContent, 1);
         Assert.True(panel.main.activeInHierarchy);
+        Assert.False(StandIn.Click(panel.lineImgs[0].gameObject));  // no cut before the box is lifted
         Press(panel.coverBox, 1);
         return (task, panel);
     }

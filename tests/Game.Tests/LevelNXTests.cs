@@ -18,6 +18,7 @@ public class LevelNXTests : LevelPlayTest
         for (int i = 0; i < 6; i++)
         {
             Tap(task.ATelements[i].ElementContent, 0.1f);
+            if (i > 0) Assert.False(StandIn.Click(task.desks[i - 1].gameObject));  // a used desk takes no second item
             Press(task.desks[i], 0.1f);
             Assert.True(task.ATItemObj_Down[i * 6 + i].activeSelf);
         }

@@ -44,14 +44,14 @@ public class LevelYNTests : LevelPlayTest
         var task = Get<AT_IssueTask_BZX_YN>();
         var panel = Get<TC_Game3_BZX_YN>();
         TakeAndOpen(task, task.trigger);
-        Click("TC_Game3_BZX_YN/main/btn_Start", 12);
+        Click("TC_Game3_BZX_YN/main/btn_Start", 13);
         int wrong = Enumerable.Range(0, 16).First(i => !panel.orderList.Contains(i));
         Press(panel.lights[wrong]);
         StandIn.Run(1.5f);
         Assert.True(panel.falls[wrong].gameObject.activeSelf);
         FailThen(retry: true);
         Assert.False(panel.falls[wrong].gameObject.activeSelf);
-        StandIn.Run(12);
+        StandIn.Run(13);
         Assert.Equal(7, panel.orderList.Count);
         while (panel.orderList.Count > 0)
         {
@@ -71,7 +71,7 @@ public class LevelYNTests : LevelPlayTest
         var task = Get<AT_IssueTask_BZX_YN>();
         var panel = Get<TC_Game3_BZX_YN>();
         TakeAndOpen(task, task.trigger);
-        Click("TC_Game3_BZX_YN/main/btn_Start", 12);
+        Click("TC_Game3_BZX_YN/main/btn_Start", 13);
         Press(panel.lights[Enumerable.Range(0, 16).First(i => !panel.orderList.Contains(i))]);
         StandIn.Run(1.5f);
         FailThen(retry: false);
