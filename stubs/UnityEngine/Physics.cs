@@ -14,10 +14,9 @@ namespace UnityEngine
         /// <summary>The point in the collider's own space; false where a zero scale flattens the collider, which then holds no point.</summary>
         protected bool Local(Vector2 point, out Vector2 local)
         {
-            local = (Vector2)transform.InverseTransformPoint(point);
-            Vector3 back = transform.TransformPoint(local);
-            local -= offset;
-            return Math.Abs(back.x - point.x) < 1e-3f && Math.Abs(back.y - point.y) < 1e-3f;
+            local = (Vector2)transform.InverseTransformPoint(point) - offset;
+            Vector3 scale = transform.lossyScale;
+            return scale.x != 0 && scale.y != 0;
         }
     }
 

@@ -80,8 +80,9 @@ namespace UnityEngine
             return graphics.Length == 0 || graphics.Any(g => g.raycastTarget);
         }
 
-        /// <summary>A disabled Canvas draws nothing and takes no input below it.</summary>
-        static bool Hidden(Transform t) => t.gameObject.GetComponents<Canvas>().Any(c => !c.enabled);
+        /// <summary>A disabled Canvas draws nothing and takes no input below it; nor does an object scaled to zero (in x or y), nor its children.</summary>
+        static bool Hidden(Transform t) =>
+            t.localScale.x == 0 || t.localScale.y == 0 || t.gameObject.GetComponents<Canvas>().Any(c => !c.enabled);
 
         /// <summary>The prefab asset of that key, as a scene's reference to it would give (its builder runs once).</summary>
         public static GameObject Prefab(string key) => Engine.LoadPrefab(key) ?? throw new ArgumentException("no prefab builder for " + key);

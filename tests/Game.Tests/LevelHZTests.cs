@@ -257,6 +257,29 @@ public class LevelHZTests : LevelPlayTest
     }
 
     [Fact]
+    public void TheWhackItemsAreFoundOneByOneAsTheyPopUpAndTheSixthCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Get<AT_IssueTask_LFTMX_HZ>();
+        Take(task, 3);
+        Tap(task.ATelements[0].ElementContent, 0.1f);
+        Assert.Equal("0/6", SlotCount);
+        for (int n = 1; n <= 6; n++)
+        {
+            AT_TaskItem up = null;
+            for (int f = 0; f < 300 && up == null; f++)
+            {
+                StandIn.Tick(1 / 30f);
+                up = task.ATelements.Take(6).FirstOrDefault(i => i.transform.localScale.x > 0 && i.ElementContent.Box2D.enabled);
+            }
+            Tap(up.ElementContent, 0.1f);
+            if (n < 6) Assert.Equal(n + "/6", SlotCount);
+        }
+        CollectSouvenir(task, City, 2, task.finishElement);
+        NoErrors();
+    }
+
+    [Fact]
     public void TheLotusItemsFoundGoToTheirPlacesAndCompleteTheTask()
     {
         EnterCity(City);

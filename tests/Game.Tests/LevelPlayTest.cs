@@ -124,7 +124,7 @@ public abstract class LevelPlayTest : GameTest
         if (task is AT_IssueTask issue) Tap(issue.triggerEle, 3);
         foreach (AT_TaskItem item in task.ATelements) Tap(item, 0.5f);
         StandIn.Run(4);
-        CollectSouvenir(task, city, 0.5f, task.finishElement);
+        CollectSouvenir(task, city, 1, task.finishElement);
         NoErrors();
     }
 

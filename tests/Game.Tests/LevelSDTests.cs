@@ -43,7 +43,7 @@ public class LevelSDTests : LevelPlayTest
         StandIn.Run(4);
         Assert.False(maze.main.activeInHierarchy);
         Assert.True(task.yuhe.activeInHierarchy);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -61,7 +61,7 @@ public class LevelSDTests : LevelPlayTest
         Click(panelName + "/main/btn_Skip", 4);
         Assert.False(panel.main.activeInHierarchy);
         if (panel is TC_Game2_YYHS_SD maze) Assert.Equal(maze.yuhe.anchoredPosition, maze.player.anchoredPosition);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -85,7 +85,7 @@ public class LevelSDTests : LevelPlayTest
         }
         StandIn.Run(4);
         Assert.False(puzzle.main.activeInHierarchy);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -110,7 +110,7 @@ public class LevelSDTests : LevelPlayTest
         Tap(pails.tong[0], 6);
         Assert.False(pails.main.activeInHierarchy);
         Assert.False(task.winTrigger.enabled);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -125,7 +125,7 @@ public class LevelSDTests : LevelPlayTest
         Assert.True(run.main.activeInHierarchy);
         StandIn.Run(9);
         Assert.False(run.main.activeInHierarchy);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
 
         EnterCity(SD, s => s.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_WQGJ_SD>();
@@ -156,7 +156,7 @@ public class LevelSDTests : LevelPlayTest
         StandIn.Run(2);
         Assert.Equal(task.eJiao, task.ATelements[0].ElementContent.SprteR.sprite);
         Tap(task.ATelements[0], 2);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -181,7 +181,7 @@ public class LevelSDTests : LevelPlayTest
         AT_IssueTask_SDQSP_SD task = Get<AT_IssueTask_SDQSP_SD>();
         Tap(task.triggerEle, 103);
         Tap(task.ATelements[1], 2);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -206,7 +206,7 @@ public class LevelSDTests : LevelPlayTest
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.woMan[2], 0.6f);
         Tap(task.woMan[3], 2);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
         NoErrors();
     }
 
@@ -248,7 +248,7 @@ public class LevelSDTests : LevelPlayTest
             Tap(task.ATelements[asker], 1);
         }
         StandIn.Run(1);
-        CollectSouvenir(task, SD, 0.5f, task.finishElement);
+        CollectSouvenir(task, SD, 1, task.finishElement);
 
         EnterCity(SD, s => s.LevelDataAsset.GetLevelDataForID(SD).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_SHLCB_SD>();

@@ -29,7 +29,7 @@ public class LevelSHTests : LevelPlayTest
         foreach (int note in new[] { 2, 3, 1, 4 }) Tap(task.ATelements[note], 0.2f);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.ATelements[5], 2);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_LCP_SH>();
@@ -70,7 +70,7 @@ public class LevelSHTests : LevelPlayTest
         Dial("12345678");
         Assert.Equal("12345678", phone.txt.text);
         Assert.False(phone.main.activeInHierarchy);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         NoErrors();
     }
 
@@ -91,7 +91,7 @@ public class LevelSHTests : LevelPlayTest
         Assert.Equal(panel.figureSpr[2], panel.btns[5].image.sprite);
         StandIn.Run(1);
         Assert.False(panel.main.activeInHierarchy);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         NoErrors();
     }
 
@@ -105,7 +105,7 @@ public class LevelSHTests : LevelPlayTest
         Tap(task.ATelements[0], 0.3f);
         Tap(task.ATelements[1], 2);
         Assert.Equal(task.doubleperson, task.sprRender[1].sprite);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_HB_SH>();
@@ -132,7 +132,7 @@ public class LevelSHTests : LevelPlayTest
         Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
         Tap(task.ATelements[4], 2);
         Assert.False(task.tc.obj_Close.activeSelf);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         Assert.True(task.tc.obj_Close.activeSelf);
         NoErrors();
     }
@@ -151,7 +151,7 @@ public class LevelSHTests : LevelPlayTest
         Click("yesBtn");
         Tap(task.ATelements[2], 0.3f);
         Tap(task.ATelements[4], 2);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         NoErrors();
     }
 
@@ -170,7 +170,7 @@ public class LevelSHTests : LevelPlayTest
         }
         StandIn.Run(1);
         Assert.False(task.tc.obj_Close.activeSelf);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         Assert.True(task.tc.obj_Close.activeSelf);
         NoErrors();
     }
@@ -188,7 +188,7 @@ public class LevelSHTests : LevelPlayTest
         Assert.Equal(task.pos[0].localPosition, task.triggerEle.transform.localPosition);
         foreach (int pane in Panes) Tap(task.ATelements[pane], 1);
         StandIn.Run(1);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         NoErrors();
     }
 
@@ -200,7 +200,7 @@ public class LevelSHTests : LevelPlayTest
         Tap(task.triggerEle, 2);
         foreach (AT_TaskItem person in task.ATelements) Tap(((AT_TaskItem_JDHCB_SH)person).btns[0], 0.5f);
         StandIn.Run(2);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_JDHCB_SH>();
@@ -223,7 +223,7 @@ public class LevelSHTests : LevelPlayTest
             Tap(task.ATelements[request], 1);
         }
         StandIn.Run(1);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_OBLEVIO_SH>();
@@ -269,7 +269,7 @@ public class LevelSHTests : LevelPlayTest
         Assert.Equal("0", panel.countText.text);
         StandIn.Run(4);
         Assert.False(panel.main.activeInHierarchy);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_SHYD_SH>();
@@ -296,7 +296,7 @@ public class LevelSHTests : LevelPlayTest
         Assert.Equal("12345678", phone.txt.text);
         Assert.False(phone.main.activeInHierarchy);
         Assert.False(phone.skipBtn.gameObject.activeSelf);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         NoErrors();
     }
 }

@@ -23,7 +23,7 @@ public class LevelSYTests : LevelPlayTest
         Assert.True(task.tudui[3].transform.Find("顶").gameObject.activeSelf);
         Assert.True(task.gutouItem.gameObject.activeInHierarchy);
         Tap(task.gutouItem, 3);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -57,7 +57,7 @@ public class LevelSYTests : LevelPlayTest
         Tap(task.triggerEle, 5);
         Click("TC_Game_4LJ_SY/main/btn_Skip", 4);
         Assert.False(run.main.activeInHierarchy);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -76,7 +76,7 @@ public class LevelSYTests : LevelPlayTest
         StandIn.Run(2);
         Click("TC_Game_1HHLFZ_SY/main/btn_Close");
         Assert.True(panel.main.activeInHierarchy);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         Click("TC_Game_1HHLFZ_SY/main/btn_Close");
         Assert.False(panel.main.activeInHierarchy);
 
@@ -129,7 +129,7 @@ public class LevelSYTests : LevelPlayTest
             if (tap == 2) Assert.Equal(task.sprite_Sleep, task.sp_Nvren.sprite);
             if (tap == 10) Assert.Equal(task.sprite_Normal, task.sp_Nvren.sprite);
         }
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -143,7 +143,7 @@ public class LevelSYTests : LevelPlayTest
         Tap(task.triggerEle, 3);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.triggerEle, 3);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -164,7 +164,7 @@ public class LevelSYTests : LevelPlayTest
         Tap(task.triggerEle, 3);
         Random.InitState(2);
         Tap(task.ATelements[0], 12);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -179,7 +179,7 @@ public class LevelSYTests : LevelPlayTest
         Assert.NotEqual(start, task.ATelements[0].transform.position);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.ATelements[1], 3);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -202,7 +202,7 @@ public class LevelSYTests : LevelPlayTest
             Tap(task.ATelements[balloon], 0.3f);
         }
         StandIn.Run(2);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
@@ -249,7 +249,7 @@ public class LevelSYTests : LevelPlayTest
         Assert.True(pillars.isGameEnd);
         StandIn.Run(4);
         Assert.False(run.main.activeInHierarchy);
-        CollectSouvenir(task, SY, 0.5f, task.finishElement);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 }

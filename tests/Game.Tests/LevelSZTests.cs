@@ -37,7 +37,7 @@ public class LevelSZTests : LevelPlayTest
         Press(lockPanel.buttonComfirm, 4);
         Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
         Assert.False(lockPanel.mainObj.activeInHierarchy);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -47,7 +47,7 @@ public class LevelSZTests : LevelPlayTest
         SZ_TC_07_ChooseNumberPanel lockPanel = OpenTheLock(out SZ_AT07 task);
         Press(lockPanel.jumpGameButton, 4);
         Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -68,7 +68,7 @@ public class LevelSZTests : LevelPlayTest
         Assert.True(dials.isGameOver);
         Assert.False(dials.main.activeInHierarchy);
         Assert.True(task.fountain.activeSelf);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
 
         EnterCity(SZ, s => s.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[5] = false);
         task = Get<SZ_AT05>();
@@ -111,7 +111,7 @@ public class LevelSZTests : LevelPlayTest
             for (int i = 0; i < price[d]; i++) Assert.True(StandIn.Click(first.addVlaueButtons[d].gameObject));
         Press(first.comfirmButton, 4);
         Assert.False(guess.mainObj.activeInHierarchy);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -136,7 +136,7 @@ public class LevelSZTests : LevelPlayTest
         Press(river.comfirmButton, 5);
         Assert.Equal(river.endTransform.position, river.liBai.position);
         Assert.False(river.main.activeInHierarchy);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -149,7 +149,7 @@ public class LevelSZTests : LevelPlayTest
         Tap(task.triggerEle, 4);
         Press(river.jumpGameButton, 5);
         Assert.False(river.main.activeInHierarchy);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -179,7 +179,7 @@ public class LevelSZTests : LevelPlayTest
         Assert.True(task._elementContent.gameObject.activeSelf);
         UntilMotherShows(task, 1);
         Tap(task._elementContent, 2);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -201,7 +201,7 @@ public class LevelSZTests : LevelPlayTest
         Random.InitState(0);
         Tap(task.triggerEle, 5);
         Assert.True(task._treasures[2].activeSelf);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         Assert.False(task._treasures[2].activeSelf);
         NoErrors();
     }
@@ -227,7 +227,7 @@ public class LevelSZTests : LevelPlayTest
         Tap(task.triggerEle, 3);
         Tap(task.triggerEle, 1);
         Tap(task._threeclcik[0], 2);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 
@@ -248,7 +248,7 @@ public class LevelSZTests : LevelPlayTest
         Tap(task.ATelements[0], 0.3f);
         Assert.Null(StandIn.Find("SucTellTC(Clone)/main"));
         Tap(task.ATelements[13], 2);
-        CollectSouvenir(task, SZ, 0.5f, task.finishElement);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         NoErrors();
     }
 }

@@ -23,7 +23,7 @@ public class TaskFlowTests : LevelPlayTest
         Tap(task.ATelements[2], 1);
 
         int gold = Save.PlayerDataAsset.GoldCount;
-        Click("SucTellTC(Clone)/zhezhao");
+        Click("SucTellTC(Clone)/zhezhao", 1);
         Tap(task.finishElement, 1);
         Assert.True(Save.LevelDataAsset.GetLevelDataForID(24).SouvenirIsGet[14]);
         Assert.Equal(gold + MonoSingleton<LevelSceneMananger>.Instance.BaseIDGetAchieveMoney(14), Save.PlayerDataAsset.GoldCount);
