@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Plays the engine's part: registers the scene and prefab builders, loads the launch scene, then
-/// reads commands (show, click NAME, tap NAME, drag NAME DX DY, wait SECONDS, quit) from standard input.
+/// reads commands (show, click NAME, tap NAME, drag NAME DX DY, type NAME TEXT, wait SECONDS, quit) from standard input.
 /// </summary>
 public static class Program
 {
@@ -39,6 +39,12 @@ public static class Program
                     if (dragged == null || !StandIn.Drag(dragged, new Vector2(float.Parse(drag[1]), float.Parse(drag[2])))) Console.WriteLine($"can't drag '{arg}'");
                     StandIn.Run(0.1f);
                     break;
+                case "type":
+                    string[] typed = arg.Split(' ', 2);
+                    GameObject field = StandIn.Find(typed[0]);
+                    if (field == null || !StandIn.Type(field, typed.Length > 1 ? typed[1] : "")) Console.WriteLine($"can't type into '{typed[0]}'");
+                    StandIn.Run(0.1f);
+                    break;
                 case "wait":
                     StandIn.Run(float.TryParse(arg, out float s) ? s : 1);
                     break;
@@ -46,7 +52,7 @@ public static class Program
                     StandIn.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: show, click NAME, tap NAME, drag NAME DX DY, wait SECONDS, quit");
+                    Console.WriteLine("commands: show, click NAME, tap NAME, drag NAME DX DY, type NAME TEXT, wait SECONDS, quit");
                     break;
             }
         }

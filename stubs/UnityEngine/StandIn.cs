@@ -103,7 +103,7 @@ namespace UnityEngine
             return !(down is null && up is null && click is null);
         }
 
-        /// <summary>Drags a UI object by delta (screen pixels): begin, one drag step, end.</summary>
+        /// <summary>Drags a UI object by delta (screen pixels): begin, one drag step, end. False when nothing took it.</summary>
         public static bool Drag(GameObject go, Vector2 delta)
         {
             if (!Reachable(go)) return false;
@@ -111,9 +111,18 @@ namespace UnityEngine
             var begin = ExecuteEvents.Send<IBeginDragHandler>(go, h => h.OnBeginDrag(data));
             data.delta = delta;
             data.position += delta;
-            ExecuteEvents.Send<IDragHandler>(go, h => h.OnDrag(data));
+            var drag = ExecuteEvents.Send<IDragHandler>(go, h => h.OnDrag(data));
             ExecuteEvents.Send<IEndDragHandler>(go, h => h.OnEndDrag(data));
-            return !(begin is null);
+            return !(begin is null && drag is null);
+        }
+
+        /// <summary>Types into an InputField as a player does: the field takes the text in place of what it held (its onValueChanged fires). False when it takes no input.</summary>
+        public static bool Type(GameObject go, string text)
+        {
+            var field = go.GetComponent<InputField>();
+            if (field == null || !Reachable(go) || !field.IsActive() || !field.IsInteractable()) return false;
+            field.text = text;
+            return true;
         }
 
         /// <summary>Touches a world object through the scene's TouchInputController: its click event at the object's screen

@@ -119,7 +119,7 @@ namespace UnityEngine.UI
         public bool allowSwitchOff { get; set; }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IPointerDownHandler, IDragHandler
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
@@ -135,6 +135,18 @@ namespace UnityEngine.UI
             if (m_Value == v) return;
             m_Value = v;
             if (notify) onValueChanged.Invoke(v);
+        }
+        public virtual void OnPointerDown(PointerEventData eventData) => UpdateDrag(eventData);
+        public virtual void OnDrag(PointerEventData eventData) => UpdateDrag(eventData);
+        /// <summary>
+        /// The value from the pointer's place along the slider, left to right: the slider's own rect stands for the area
+        /// its handle moves in, and screen pixels count as the canvas's units (as ScrollRect takes a drag).
+        /// </summary>
+        void UpdateDrag(PointerEventData eventData)
+        {
+            if (!IsActive() || !IsInteractable() || !(transform is RectTransform rt) || rt.rect.width <= 0) return;
+            float x = eventData.position.x - Camera.main.WorldToScreenPoint(transform.position).x;
+            value = Mathf.Lerp(minValue, maxValue, (x - rt.rect.x) / rt.rect.width);
         }
     }
 
