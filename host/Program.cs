@@ -4,7 +4,8 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Plays the engine's part: registers the scene and prefab builders, loads the launch scene, then
-/// reads commands (show, click NAME, tap NAME, drag NAME DX DY, type NAME TEXT, wait SECONDS, quit) from standard input.
+/// reads commands (show, show NAME, click NAME, tap NAME, drag NAME DX DY, type NAME TEXT, wait SECONDS, quit) from
+/// standard input. A NAME is a name or a path, each part of it "NAME#N" for the N-th of same-named siblings on screen.
 /// </summary>
 public static class Program
 {
@@ -24,7 +25,8 @@ public static class Program
                 case "":
                     break;
                 case "show":
-                    Console.Write(StandIn.Screen());
+                    GameObject shown = arg == "" ? null : StandIn.Find(arg);
+                    Console.Write(arg == "" ? StandIn.Screen() : shown != null ? StandIn.Screen(shown) : $"no active object '{arg}'\n");
                     break;
                 case "click":
                 case "tap":
@@ -52,7 +54,7 @@ public static class Program
                     StandIn.Quit();
                     break;
                 default:
-                    Console.WriteLine("commands: show, click NAME, tap NAME, drag NAME DX DY, type NAME TEXT, wait SECONDS, quit");
+                    Console.WriteLine("commands: show, show NAME, click NAME, tap NAME, drag NAME DX DY, type NAME TEXT, wait SECONDS, quit (NAME#N: the N-th of that name)");
                     break;
             }
         }

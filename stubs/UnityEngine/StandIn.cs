@@ -46,18 +46,44 @@ namespace UnityEngine
         /// <summary>The host quitting (OnApplicationQuit).</summary>
         public static void Quit() => Engine.Quit();
 
-        /// <summary>The first object on screen (active, under no disabled Canvas) of that name, or of that path (its first part at any depth).</summary>
+        /// <summary>
+        /// The first object on screen (active, under no disabled Canvas) of that name, or of that path (its first part at any
+        /// depth). A part "NAME#N" names the N-th (from 1) of the same-named siblings on screen, as Screen prints them.
+        /// </summary>
         public static GameObject Find(string nameOrPath)
         {
-            string[] parts = nameOrPath.Split(new[] { '/' }, 2);
+            string[] parts = nameOrPath.Split('/');
+            var (first, n) = Numbered(parts[0]);
             foreach (var go in Engine.objects.ToList())
             {
-                if (go.isAsset || !Object.Alive(go) || !go.activeInHierarchy || go.name != parts[0]) continue;
-                var t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
+                if (go.isAsset || !Object.Alive(go) || !go.activeInHierarchy || go.name != first) continue;
+                if (n > 0 && (OffScreen(go.transform) || Ordinal(go.transform) != n)) continue;
+                var t = go.transform;
+                for (int i = 1; i < parts.Length && t != null; i++)
+                {
+                    var (name, k) = Numbered(parts[i]);
+                    t = k == 0 ? t.Find(name) : Shown(t.children).Where(c => c.name == name).Skip(k - 1).FirstOrDefault();
+                }
                 if (t != null && t.gameObject.activeInHierarchy && !OffScreen(t)) return t.gameObject;
             }
             return null;
         }
+
+        /// <summary>"NAME#N" as NAME and N; a plain name (or one whose '#' ends in no number) with N = 0.</summary>
+        static (string, int) Numbered(string part)
+        {
+            int i = part.LastIndexOf('#');
+            return i > 0 && int.TryParse(part.Substring(i + 1), out int n) && n > 0 ? (part.Substring(0, i), n) : (part, 0);
+        }
+
+        /// <summary>Which of the same-named siblings on screen the object is, from 1 (roots count among the roots).</summary>
+        static int Ordinal(Transform t) => Shown(Siblings(t)).Where(c => c.name == t.name).ToList().IndexOf(t) + 1;
+
+        static IEnumerable<Transform> Siblings(Transform t) => t.parent != null ? t.parent.children : Roots();
+
+        static IEnumerable<Transform> Roots() => Engine.objects.Where(go => !go.isAsset && Object.Alive(go) && go.transform.parent == null).Select(go => go.transform);
+
+        static IEnumerable<Transform> Shown(IEnumerable<Transform> ts) => ts.Where(c => Object.Alive(c) && c.gameObject.activeSelf && !Hidden(c)).ToList();
 
         static bool OffScreen(Transform t)
         {
@@ -139,19 +165,30 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The active hierarchy as indented text (what a disabled Canvas hides left out): name, text, sprite, and [click] where it takes clicks.</summary>
+        /// <summary>
+        /// The active hierarchy as indented text (what a disabled Canvas hides left out): name (with #N where siblings on
+        /// screen share it), text, sprite, and [click] where it takes clicks.
+        /// </summary>
         public static string Screen()
         {
             var sb = new StringBuilder();
-            foreach (var go in Engine.objects.ToList())
-                if (!go.isAsset && Object.Alive(go) && go.transform.parent == null && go.activeInHierarchy && !Hidden(go.transform)) Describe(go.transform, 0, sb);
+            foreach (var root in Shown(Roots())) Describe(root, 0, sb, false);
             return sb.ToString();
         }
 
-        static void Describe(Transform t, int depth, StringBuilder sb)
+        /// <summary>One object's part of the screen, each line also with the local position, rotation and scale, and the colour of its graphic.</summary>
+        public static string Screen(GameObject go)
+        {
+            var sb = new StringBuilder();
+            Describe(go.transform, 0, sb, true);
+            return sb.ToString();
+        }
+
+        static void Describe(Transform t, int depth, StringBuilder sb, bool detail)
         {
             var go = t.gameObject;
             sb.Append(' ', depth * 2).Append(go.name);
+            if (Shown(Siblings(t)).Count(c => c.name == go.name) > 1) sb.Append('#').Append(Ordinal(t));
             var text = go.GetComponent<Text>();
             if (text != null && text.enabled && text.text != "") sb.Append(": \"").Append(text.text.Replace("\n", "\\n")).Append('"');
             var sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
@@ -159,8 +196,14 @@ namespace UnityEngine
             bool clicks = go.GetComponents<Selectable>().Any(s => s.enabled && s.IsInteractable())
                 || go.GetComponents<IPointerClickHandler>().Any(h => !(h is Selectable) && (!(h is Behaviour b) || b.enabled));
             if (clicks && TakesRaycast(go)) sb.Append(" [click]");
+            if (detail)
+            {
+                sb.Append(" pos ").Append(t.localPosition).Append(" rot ").Append(t.localEulerAngles).Append(" scale ").Append(t.localScale);
+                Color? colour = go.GetComponent<Graphic>()?.color ?? go.GetComponent<SpriteRenderer>()?.color;
+                if (colour != null) sb.Append(' ').Append(colour);
+            }
             sb.AppendLine();
-            foreach (Transform c in t.children.ToList()) if (c.gameObject.activeSelf && !Hidden(c)) Describe(c, depth + 1, sb);
+            foreach (Transform c in Shown(t.children)) Describe(c, depth + 1, sb, detail);
         }
     }
 }
