@@ -78,6 +78,7 @@ public class LevelHZTests : LevelPlayTest
         Tap(task.triggerEle, 3);
         Tap(task.elementContent, 1);
         Assert.True(panel.main.activeInHierarchy);
+        Assert.False(StandIn.Click(panel.lineImgs[0].gameObject));  // no cut before the box is lifted
         Press(panel.coverBox, 1);
         return (task, panel);
     }
@@ -252,6 +253,29 @@ public class LevelHZTests : LevelPlayTest
         var task = Get<AT_TaskBase_SCBGL_HZ>();
         Tap(task.elementContent, 1);
         Assert.True(Get<TC_Game4_1_SCBGL_HZ>().main.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
+    public void TheWhackItemsAreFoundOneByOneAsTheyPopUpAndTheSixthCompletesTheTask()
+    {
+        EnterCity(City);
+        var task = Get<AT_IssueTask_LFTMX_HZ>();
+        Take(task, 3);
+        Tap(task.ATelements[0].ElementContent, 0.1f);
+        Assert.Equal("0/6", SlotCount);
+        for (int n = 1; n <= 6; n++)
+        {
+            AT_TaskItem up = null;
+            for (int f = 0; f < 300 && up == null; f++)
+            {
+                StandIn.Tick(1 / 30f);
+                up = task.ATelements.Take(6).FirstOrDefault(i => i.transform.localScale.x > 0 && i.ElementContent.Box2D.enabled);
+            }
+            Tap(up.ElementContent, 0.1f);
+            if (n < 6) Assert.Equal(n + "/6", SlotCount);
+        }
+        CollectSouvenir(task, City, 2, task.finishElement);
         NoErrors();
     }
 
