@@ -295,7 +295,7 @@ public class LevelSHTests : LevelPlayTest
         Tap(task.triggerEle, 4);
         Click("TC_Game3_SHYD_SH/main/btn_Skip", 6);
         Assert.False(panel.main.activeInHierarchy);
-        CollectSouvenir(task, SH, 0.5f, task.finishElement);
+        CollectSouvenir(task, SH, 1, task.finishElement);
         NoErrors();
     }
 
