@@ -355,7 +355,13 @@ public static partial class Builders
         };
 
         // the level pop-ups that LevelCommonEffectMgr makes on first use
-        StandIn.Prefabs["SouvenirGotTC"] = () => Popup<SouvenirGotTC>("SouvenirGotTC", null);
+        StandIn.Prefabs["SouvenirGotTC"] = () => Popup<SouvenirGotTC>("SouvenirGotTC", tc =>
+        {
+            tc.mainObj = Ui("mainObj", tc.transform);
+            tc.shadeObj = On("shadeObj", tc.mainObj.transform, tc.CloseWindw);
+            tc.closeButtonObj = On("closeButtonObj", tc.mainObj.transform, tc.CloseWindw);
+            SetFields(tc, typeof(MonoBehaviour), 1, tc.mainObj.transform, new Placer(Vector3.zero), engineParts: true);
+        });
         StandIn.Prefabs["CountTimeStartTC"] = () => Popup<CountTimeStartTC>("CountTimeStartTC", tc =>
         {
             Transform main = Ui("mainObj", tc.transform).transform;
@@ -456,7 +462,14 @@ public static partial class Builders
             tc.txt_Title = Txt("txt_Title", tc.main.transform);
             tc.obj_Close = On("obj_Close", tc.main.transform, tc.Z_BtnClick_CLoseWindow);
         });
-        StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);
+        StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform, typeof(CanvasGroup));
+            tc.canvansGroup = tc.main.GetComponent<CanvasGroup>();
+            tc.obj_Close = On("obj_Close", tc.main.transform, tc.Z_BtnClick_CLoseWindow);
+            SetFields(tc, typeof(MonoBehaviour), 1, tc.main.transform, new Placer(Vector3.zero), engineParts: true);
+        });
         StandIn.Prefabs["RecommCountIsAddTC"] = () => Popup<RecommCountIsAddTC>("RecommCountIsAddTC", tc =>
         {
             tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
