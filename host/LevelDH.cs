@@ -71,6 +71,26 @@ public static partial class Builders
         tent.baoxiang[2].SetActive(false);
     }
 
+    /// <summary>The cave's four lamps, each a button naming itself; they take no tap until the first flash ends.</summary>
+    static void ShiKuLamps(TC_Game3_ShiKu_DH shiku)
+    {
+        for (int i = 0; i < shiku.foxiang_Buttons.Length; i++)
+        {
+            int index = i;
+            shiku.foxiang_Buttons[i].onClick.AddListener(() => shiku.Z_ClickFoXiang(index));
+            shiku.foxiang_Buttons[i].interactable = false;
+        }
+    }
+
+    /// <summary>The first tent's button counts the TY task's one item, which lies on it as its first child.</summary>
+    static void TentItem(AT_IssueTask_TY_DH task)
+    {
+        TC_Game1_ZhangPeng1_DH tent = UnityEngine.Object.FindObjectOfType<TC_Game1_ZhangPeng1_DH>();
+        tent.clickBtn.onClick.AddListener(tent.ClickCollectItem);
+        task.ATelements[0].transform.SetParent(tent.clickBtn.transform, false);
+        task.ATelements[0].transform.SetSiblingIndex(0);
+    }
+
     /// <summary>The palace's six scripture buttons.</summary>
     static void DiGongScriptures(TC_Game4_3_DiGong_DH gong)
     {
