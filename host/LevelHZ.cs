@@ -1,4 +1,5 @@
 using System.Linq;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -106,6 +107,22 @@ public static partial class Builders
 
     /// <summary>The tower task's entry opens the tower's first floor (pop-up 4).</summary>
     static void SCBGL_HZ(Component c) => ((AT_TaskBase_SCBGL_HZ)c).tcIndex = 4;
+
+    /// <summary>The first floor's stairs, shown once its flying item is taken, climb to the next floor.</summary>
+    static void SCBGL1_HZ(Component c) => OnClick(((TC_Game4_1_SCBGL_HZ)c).stairs, ((TC_Game4_1_SCBGL_HZ)c).ClickStairs, hidden: true);
+
+    /// <summary>The two goose heads take no tap until each has walked in to its place (two seconds), whose end calls Z_OnComplete.</summary>
+    static void LZJB_HZ(Component c)
+    {
+        var task = (AT_TaskBase_LZJB_HZ)c;
+        foreach (AT_TaskItem goose in task.ATelements)
+        {
+            goose.ElementContent.SetBoxState(false);
+            Vector3 place = goose.transform.localPosition;
+            goose.transform.localPosition = place + new Vector3(-3, 0, 0);
+            goose.transform.DOLocalMove(place, 2).OnComplete(task.Z_OnComplete);
+        }
+    }
 
     /// <summary>The whack task: its thirteen holes in a row below it, its items hidden (scale 0) until they pop up from them.</summary>
     static void LFTMX_HZ(Component c)
