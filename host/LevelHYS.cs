@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>HYS's scene parts beyond what LevelBuilders gives every level.</summary>
 public static partial class Builders
@@ -19,6 +20,11 @@ public static partial class Builders
         for (int i = 2; i < 7; i++) task.ATelements[i].ElementContent.SprteR.sortingOrder = i;
     }
 
-    /// <summary>The picture task's skip button stands on the level's screen, outside the pop-up it belongs to.</summary>
-    static void TBEPanel_HYS(Component c) => ((TC_Game4_TBE_HYS)c).skipButton.transform.SetParent(c.transform, false);
+    /// <summary>The picture task's skip button stands on the level's screen, outside the pop-up it belongs to; hidden until the task is taken.</summary>
+    static void TBEPanel_HYS(Component c)
+    {
+        Button skip = ((TC_Game4_TBE_HYS)c).skipButton;
+        skip.transform.SetParent(c.transform, false);
+        skip.gameObject.SetActive(false);
+    }
 }
