@@ -111,6 +111,18 @@ public static partial class Builders
         task.skipBtn = skip.gameObject;
     }
 
+    /// <summary>
+    /// The door in the level: its click (Z_Door in the scene's event) opens pop-up 0, the first of the scene's list and the
+    /// one no task opens (the tasks open 1 to 4).
+    /// </summary>
+    static void Door_LN(Transform world)
+    {
+        ElementContent door = Content("door", world, new Vector3(32, 0, 0));
+        TriggerWin_LN win = door.gameObject.AddComponent<TriggerWin_LN>();
+        win.sceneindex = 0;
+        Clicked(door, win.Z_Door);
+    }
+
     /// <summary>The colouring pop-up: its three birds hidden until one is drawn.</summary>
     static void ZXMN_LN(Component c)
     {

@@ -41,5 +41,6 @@ public static partial class Builders
     {
         ["DH"] = DHHiddenTask,
         ["EMS"] = EMSPlaces,
+        ["LN"] = Door_LN,
     };
 }
