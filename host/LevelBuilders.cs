@@ -122,7 +122,7 @@ public static partial class Builders
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
         ["AT_TaskItem_JDHCB_SH.btns"] = 2,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
-        ["TC_Game3_LWY_TWG.grid"] = 42,
+        ["TC_Game3_LWY_TWG.grid"] = 42, ["TC_Game2_L2_TWG.btns"] = 5,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
         ["TC_Game3_LP_HZ.hulu"] = 5, ["TC_Game2_BQLJS_HZ.sprites"] = 6, ["TC_Game2_BQLJS_HZ.yuancailiao_Tiantong"] = 6, ["TC_Game3_JCB_LN.blood"] = 4, ["TC_Game4_ZXMN_LN.btns"] = 6, ["TC_Game4_ZXMN_LN.colors"] = 6, ["TC_Game3_GuiCui_HGSPB.sprites"] = 10,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,

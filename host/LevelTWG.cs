@@ -44,13 +44,42 @@ public static partial class Builders
         return door;
     }
 
-    /// <summary>RCZB's door opens the round under way (1 to 3, set by the rounds' pop-ups).</summary>
+    /// <summary>
+    /// RCZB's door opens the round under way (1 to 3, set by the rounds' pop-ups). A round's figure, tapped once its
+    /// round is won, opens the next round's pop-up in place of its own. The arrows between the rounds' pop-ups
+    /// (Z_MoveLevel) are the task's buttons, which it hides while it runs. The second round's five bells start off
+    /// until the round is taken.
+    /// </summary>
     static void RCZB_TWG(AT_IssueTask_RCZB_TWG task)
     {
         AT_ClickDoor13_TWG door = Door("door13", task, 1);
-        Object.FindObjectOfType<TC_Game2_L1_TWG>().aT_ClickDoor13_TWG = door;
-        Object.FindObjectOfType<TC_Game2_L2_TWG>().aT_ClickDoor13_TWG = door;
-        Object.FindObjectOfType<TC_Game2_L3_TWG>().aT_ClickDoor13_TWG = door;
+        var l1 = Object.FindObjectOfType<TC_Game2_L1_TWG>();
+        var l2 = Object.FindObjectOfType<TC_Game2_L2_TWG>();
+        var l3 = Object.FindObjectOfType<TC_Game2_L3_TWG>();
+        l1.aT_ClickDoor13_TWG = l2.aT_ClickDoor13_TWG = l3.aT_ClickDoor13_TWG = door;
+        GameObject[] rounds = { l1.gameObject, l2.gameObject };
+        for (int i = 0; i < rounds.Length; i++)
+        {
+            var figure = (AT_TriggerElement_RCZB_TWG)task.triggerEle_TWG[i];
+            figure.nextSceneIndex = i + 2;
+            figure.lastTC = rounds[i];
+        }
+        foreach (GameObject placeholder in task.btns) Object.Destroy(placeholder);
+        task.btns = new[] { Arrow(l1, l1.Z_MoveLevel, 1), Arrow(l2, l2.Z_MoveLevel, -1), Arrow(l2, l2.Z_MoveLevel, 1), Arrow(l3, l3.Z_MoveLevel, -1) };
+        for (int i = 0; i < l2.btns.Length; i++)
+        {
+            int bell = i;
+            l2.btns[i].onClick.AddListener(() => l2.ClickBtn(bell));
+            l2.btns[i].enabled = false;
+        }
+    }
+
+    /// <summary>An arrow of a round's pop-up to the round before (-1) or after (1).</summary>
+    static GameObject Arrow(BaseGamePanel round, System.Action<int> move, int step)
+    {
+        Button arrow = Btn(step > 0 ? "btn_Next" : "btn_Back", round.main.transform);
+        arrow.onClick.AddListener(() => move(step));
+        return arrow.gameObject;
     }
 
     /// <summary>CiZuan's pillar buttons, each raising its own pillar.</summary>
