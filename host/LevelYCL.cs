@@ -30,7 +30,8 @@ public static partial class Builders
 
     /// <summary>
     /// HPJB's restaurant: the eight dishes under one parent (the tables' lists name them by sibling index: three, three
-    /// and two a table), hidden until served; the three table buttons and the skip button.
+    /// and two a table), hidden until served; the three table buttons and the skip button. The restaurant's door in the
+    /// level opens (ClickDoor, once) and opens its pop-up (1), which shows the saved tables.
     /// </summary>
     static void HPJB_YCL(AT_IssueTask_HPJB_YCL task)
     {
@@ -43,5 +44,14 @@ public static partial class Builders
         task.skipButton = Btn("skipButton", Ui("Canvas_HPJB", task.transform, typeof(Canvas)).transform);
         task.skipButton.onClick.AddListener(task.OnClickSkipButton);
         task.skipButton.gameObject.SetActive(false);
+        TC_Game1_HPJB_YCL restaurant = Object.FindObjectOfType<TC_Game1_HPJB_YCL>();
+        ElementContent door = Content("restaurant", task.transform, new Vector3(-1.5f, 15, 0));
+        Object.Destroy(restaurant.closeDoor);
+        Object.Destroy(restaurant.openDoor);
+        restaurant.closeDoor = Child("closeDoor", door.transform, Vector3.zero);
+        restaurant.openDoor = Child("openDoor", door.transform, Vector3.zero);
+        restaurant.openDoor.SetActive(false);
+        Clicked(door, restaurant.ClickDoor);
+        Clicked(door, () => MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(1));
     }
 }

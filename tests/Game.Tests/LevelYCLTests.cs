@@ -60,8 +60,7 @@ public class LevelYCLTests : LevelPlayTest
         StandIn.Run(2);
         task = Task<AT_IssueTask_HPJB_YCL>();
         Assert.False(task.imaCai.Any(d => d.gameObject.activeSelf));
-        MonoSingleton<LevelSceneMananger>.Instance.Click_OpenGamePanel(1);
-        StandIn.Run(1);
+        Tap(Find("restaurant").transform, 1);
         Assert.True(task.imaCai.All(d => d.gameObject.activeSelf));
         NoErrors();
     }
