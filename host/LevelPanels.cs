@@ -42,5 +42,6 @@ public static partial class Builders
         ["DH"] = DHHiddenTask,
         ["EMS"] = EMSPlaces,
         ["LN"] = Door_LN,
+        ["WELVORIO"] = Doors_WELVORIO,
     };
 }
