@@ -43,5 +43,7 @@ public static partial class Builders
         ["EMS"] = EMSPlaces,
         ["LN"] = Door_LN,
         ["WELVORIO"] = Doors_WELVORIO,
+        ["SD"] = SDParts,
+        ["SY"] = SYTask12,
     };
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -24,6 +25,28 @@ public static partial class Builders
         OpenTC_SD open = opener.gameObject.AddComponent<OpenTC_SD>();
         opener.clickEvent = opener.clickEvent ?? new UnityEngine.Events.UnityEvent();
         opener.clickEvent.AddListener(() => open.Z_Open(gameId));
+    }
+
+    /// <summary>
+    /// Slot 12, which no SD class takes: a plain task whose reward is the dial pop-up's prize (shown while souvenir 12 is
+    /// not got). And the car cover of task 14, which fades when tapped (Z_ClickChePeng in its click event).
+    /// </summary>
+    static void SDParts(Transform world)
+    {
+        AT_CollectElement prize = UnityEngine.Object.FindObjectOfType<TC_Game1_CHDHL_SD>().prop;
+        AT_TaskBase task = Add("AT_TaskBase", world, typeof(AT_TaskBase)).GetComponent<AT_TaskBase>();
+        task.transform.localPosition = new Vector3(20, 0, 0);
+        task.achievementID = 12;
+        task.taskName = "AT_TaskBase";
+        task.ATelements = new List<AT_TaskItem>();
+        task.finishElement = prize;
+        Set(task, "ele_Trigger", prize.ElementContent);
+        UnityEngine.Object.FindObjectOfType<ATBaseMananger>().baseItems[12] = task;
+
+        ElementContent cover = Content("chepeng", world, new Vector3(28, 0, 0));
+        AT_Task_14_ShadePeng shade = cover.gameObject.AddComponent<AT_Task_14_ShadePeng>();
+        shade.elemnt_chepeng = cover;
+        Clicked(cover, shade.Z_ClickChePeng);
     }
 
     /// <summary>The JDJZ puzzle's four tiles, clickable, in a row.</summary>

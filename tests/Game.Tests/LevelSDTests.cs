@@ -211,7 +211,7 @@ public class LevelSDTests : LevelPlayTest
     }
 
     [Fact]
-    public void TheDialIsTurnedThroughItsTenMarksAndThePrizeAppears()
+    public void TheDialIsTurnedThroughItsTenMarksAndItsPrizeGivesSouvenir12()
     {
         EnterCity(SD);
         TC_Game1_CHDHL_SD dial = Get<TC_Game1_CHDHL_SD>();
@@ -229,6 +229,8 @@ public class LevelSDTests : LevelPlayTest
         Assert.True(dial.lights.All(l => l.activeSelf));
         Assert.True(dial.prop.gameObject.activeSelf);
         Assert.False(dial.leftBtn.Box2D.enabled);
+        Tap(dial.prop.ElementContent, 1);
+        Assert.True(SouvenirsOf(SD)[12]);
         NoErrors();
     }
 
