@@ -145,6 +145,9 @@ public static partial class Builders
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
     };
 
+    /// <summary>Fields (Class.field) that hold what the player has picked while playing: the scenes leave them empty.</summary>
+    static readonly string[] EmptyFields = { "TC_Game5_FLTT_SD.lastClick", "AT_IssueTask_PD_SD.lastItem" };
+
     /// <summary>What a class finds by child index or path (transform.GetChild / Find) beyond its fields, set as its scene would.</summary>
     static readonly Dictionary<string, Action<Component>> Needs = new Dictionary<string, Action<Component>>
     {
@@ -312,6 +315,7 @@ public static partial class Builders
             StandIn.Scenes[code] = () => Level(code);
         }
         StandIn.Prefabs["LevelCommonRes"] = LevelCommonRes;
+        StandIn.EmptyFields.UnionWith(EmptyFields);
 
         // pooled chat bubbles and effects
         StandIn.Prefabs["NormalChatModel"] = () =>
@@ -957,6 +961,7 @@ public static partial class Builders
     {
         foreach (FieldInfo f in SerializedFieldsOf(owner.GetType(), declaredBelow))
         {
+            if (StandIn.EmptyFields.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
             object value = f.GetValue(owner);
             Type t = f.FieldType;
             if (value is UnityEngine.Object uo ? uo != null : value != null)

@@ -28,6 +28,7 @@ namespace UnityEngine
         internal static string activeScene = "";
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
+        internal static readonly HashSet<string> emptyFields = new HashSet<string>();
         static readonly Dictionary<string, GameObject> prefabAssets = new Dictionary<string, GameObject>();
 
         /// <summary>Stand-in libraries (tweens, animation, audio, asset loading) advance here, in the Update phase.</summary>
@@ -228,6 +229,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(t))
             {
                 if (f.IsDefined(typeof(HideInInspector), false)) return; // nothing wires a hidden reference
+                if (emptyFields.Contains(f.DeclaringType.Name + "." + f.Name)) return;
                 if (t.IsAbstract || !(t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))) return;
                 if (t.Assembly != typeof(Engine).Assembly)
                 {
@@ -578,7 +580,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear();
             pendingDestroy.Clear(); pendingAwake.Clear(); built = null; building = buildingAsset = 0;
             inTick = quitting = false; pendingScene = null; activeScene = "";
-            scenes.Clear(); prefabs.Clear(); prefabAssets.Clear();
+            scenes.Clear(); prefabs.Clear(); prefabAssets.Clear(); emptyFields.Clear();
             Time.Reset();
             OnReset?.Invoke();
         }

@@ -15,6 +15,8 @@ namespace UnityEngine
         public static IDictionary<string, Action> Scenes => Engine.scenes;
         /// <summary>Prefab builders by Addressables key; a GameObject load runs them.</summary>
         public static IDictionary<string, Func<GameObject>> Prefabs => Engine.prefabs;
+        /// <summary>Serialized fields ("Class.field") that the scenes leave empty: the fill step gives them nothing.</summary>
+        public static ISet<string> EmptyFields => Engine.emptyFields;
 
         /// <summary>A sprite atlas asset (no art) packing blank sprites of these names.</summary>
         public static U2D.SpriteAtlas Atlas(string name, IEnumerable<string> spriteNames) =>

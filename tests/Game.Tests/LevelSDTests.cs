@@ -95,7 +95,6 @@ public class LevelSDTests : LevelPlayTest
         EnterCity(SD);
         AT_IssueTask_FLTT_SD task = Get<AT_IssueTask_FLTT_SD>();
         TC_Game5_FLTT_SD pails = Get<TC_Game5_FLTT_SD>();
-        pails.lastClick = null;  // empty in the scene (the pail held up); the stand-in's fill step gives every public Transform a placeholder
         Tap(task.triggerEle, 3);
         Tap(task.winTrigger, 1);
         Assert.True(pails.main.activeInHierarchy);
@@ -190,7 +189,6 @@ public class LevelSDTests : LevelPlayTest
     {
         EnterCity(SD);
         AT_IssueTask_PD_SD task = Get<AT_IssueTask_PD_SD>();
-        task.lastItem = null;  // empty in the scene (no one picked yet); the stand-in's fill step gives every public game part one
         Tap(task.triggerEle, 3);
         Vector3 first = task.man[0].transform.position;
         Tap(task.man[0], 0.6f);
