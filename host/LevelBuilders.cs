@@ -120,7 +120,7 @@ public static partial class Builders
         ["TC_Game5_FLTT_SD.tong"] = 3, ["TC_Game1_CHDHL_SD.lights"] = 10,
         ["SZ_TC_05.RotateModules"] = 3, ["SZ_TC_05.startIndex"] = 3, ["SZ_TC_05.currectIndex"] = 3,
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
-        ["AT_TaskItem_JDHCB_SH.btns"] = 2,
+        ["AT_TaskItem_JDHCB_SH.btns"] = 2, ["TC_Game_14PLP_SY.yuanhuan"] = 7,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
         ["TC_Game3_LWY_TWG.grid"] = 42, ["TC_Game2_L2_TWG.btns"] = 5,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
@@ -179,7 +179,7 @@ public static partial class Builders
         ["AT_IssueTask_JDHCB_SH"] = c => JdhcbBubbles((AT_IssueTask_JDHCB_SH)c),
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
-        ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),
+        ["TC_Game_14PLP_SY"] = c => PlpBoard((TC_Game_14PLP_SY)c),
         ["TC_Game_4LJ_SY"] = c => PillarRunButtons((TC_Game_4LJ_SY)c),
         // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",

@@ -101,10 +101,10 @@ public class LevelSYTests : LevelPlayTest
         TC_Game_14PLP_SY puzzle = Get<TC_Game_14PLP_SY>();
         Tap(task.elemtGame, 1);
         Assert.True(puzzle.main.activeInHierarchy);
-        Assert.Equal(4, puzzle.yuanhuan.Select(d => d.num).Distinct().Count());
+        Assert.Equal(4, puzzle.yuanhuan.Take(4).Select(d => d.num).Distinct().Count());
         Click("TC_Game_14PLP_SY/main/btn_Adv", 4);
         Assert.False(puzzle.main.activeInHierarchy);
-        Assert.Equal(new[] { 1, 2, 3, 4 }, puzzle.yuanhuan.Select(d => d.num));
+        Assert.Equal(new[] { 1, 2, 3, 4, -1, -1, -1 }, puzzle.yuanhuan.Select(d => d.num));
         StandIn.Run(5);
         Assert.Equal(task.trans_TargetPos.position, task.obj_Chaun.transform.position);
         Tap(task.finishElement, 1);
