@@ -210,7 +210,8 @@ public static partial class Builders
         ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
         ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
-        ["SZ_TC_03"] = c => ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)),
+        // the river's 64 cells (8 by 8, row by row from the top) and its right path, from the top row (the boat's end) down to the bottom row
+        ["SZ_TC_03"] = c => { ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)); ((SZ_TC_03)c)._currectArr = new List<int> { 3, 11, 19, 20, 28, 36, 44, 43, 51, 59 }; },
         ["SZ_TC_03_ClickModule"] = c => { Have(c, typeof(Image), typeof(Button)); Kids(c.transform, 3); for (int i = 0; i < 3; i++) Kids(c.transform.GetChild(i), 1, typeof(Image)); },
         ["AT_IssueTask_YKZ_FHGZ"] = c =>
         {

@@ -133,7 +133,7 @@ public class LevelSZTests : LevelPlayTest
         Assert.True(river.main.activeInHierarchy);
 
         foreach (int cell in river._currectArr) Assert.True(StandIn.Click(river.moduleBuiltTransform.GetChild(cell).gameObject));
-        Press(river.comfirmButton, 5);
+        Press(river.comfirmButton, 6.5f);
         Assert.Equal(river.endTransform.position, river.liBai.position);
         Assert.False(river.main.activeInHierarchy);
         CollectSouvenir(task, SZ, 0.5f, task.finishElement);
@@ -147,7 +147,7 @@ public class LevelSZTests : LevelPlayTest
         SZ_AT03 task = Get<SZ_AT03>();
         SZ_TC_03 river = Get<SZ_TC_03>();
         Tap(task.triggerEle, 4);
-        Press(river.jumpGameButton, 5);
+        Press(river.jumpGameButton, 6.5f);
         Assert.False(river.main.activeInHierarchy);
         CollectSouvenir(task, SZ, 0.5f, task.finishElement);
         NoErrors();
