@@ -84,7 +84,7 @@ public static partial class Builders
         ["TC_Game0_TST_BJ.kongzhong_high"] = 5, ["TC_Game0_TST_BJ.kongzhong_low"] = 5,
         ["TC_Game5_ShenFanGouXiang_DH.nums1"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums2"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums3"] = 10, ["TC_Game5_ShenFanGouXiang_DH.nums4"] = 10,
         ["TC_Game4_3_DiGong_DH.jingwen_buttons"] = 6, ["TC_Game4_3_DiGong_DH.jingwen_liang"] = 6, ["TC_Game4_3_DiGong_DH.tieshuiImages"] = 2, ["TC_Game4_3_DiGong_DH.jiguangImages"] = 4,
-        ["TC_Game4_2_FengShaTa_DH.dizhuan"] = 2, ["TC_Game4_1_PinTu_DH.fengshata_door"] = 2,
+        ["TC_Game4_2_FengShaTa_DH.dizhuan"] = 2, ["TC_Game4_1_PinTu_DH.fengshata_door"] = 2, ["AT_IssueTask_TY_DH.ATelements"] = 1,
         ["TC_Game6_DengShen_DH.first_buttons"] = 3, ["TC_Game6_DengShen_DH.second_buttons"] = 2, ["TC_Game6_DengShen_DH.thirdly_buttons"] = 2,
         ["TC_Game0_TST_BJ.paopaoBtn_high"] = 5, ["TC_Game0_TST_BJ.paopaoBtn_low"] = 5, ["TC_Game0_TST_BJ.daiding"] = 5, ["TC_Game0_TST_BJ.tiaowan"] = 5,
         ["TC_Game0_TST_BJ.tiaotai_high"] = 5, ["TC_Game0_TST_BJ.tiaotai_low"] = 5, ["TC_Game0_TST_BJ.rushui_high"] = 5, ["TC_Game0_TST_BJ.rushui_low"] = 5,
@@ -107,7 +107,7 @@ public static partial class Builders
         ["AT_IssueTask_TBE_HYS.selectedSpr"] = 5, ["AT_IssueTask_TBE_HYS.startSpr"] = 5, ["AT_IssueTask_HTMY_HYS.ATelements"] = 7, ["AT_IssueTask_BJSMX_HYS.ATelements"] = 5,
         ["AT_IssueTask_SMYP_HYS.ATelements"] = 6, ["AT_IssueTask_KSTT_HYS.ATelements"] = 6, ["AT_IssueTask_KSTT_HYS.lightIma"] = 5, ["AT_IssueTask_KSTT_HYS.unLightIma"] = 5,
         ["AT_IssueTask_MZLT_HYS.ATelements"] = 5, ["AT_IssueTask_ADLSC_HYS.ATelements"] = 11,
-        ["AT_IssueTask_WNZL_HZ.ATelements"] = 4, ["AT_IssueTask_DJJS_HZ.ATelements"] = 4,
+        ["AT_IssueTask_WNZL_HZ.ATelements"] = 4, ["AT_IssueTask_DJJS_HZ.ATelements"] = 4, ["AT_TaskBase_LZJB_HZ.ATelements"] = 2,
         ["AT_IssueTask_LFTMX_HZ.ATelements"] = 8, ["AT_IssueTask_LFTMX_HZ.pos"] = 13, ["AT_IssueTask_HHYK_HZ.ATelements"] = 5, ["AT_IssueTask_HHYK_HZ.pos"] = 5,
         ["AT_IssueTask_XYYD_LN.ATelements"] = 12, ["AT_IssueTask_SMGS_LN.ATelements"] = 7,
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
@@ -120,9 +120,9 @@ public static partial class Builders
         ["TC_Game5_FLTT_SD.tong"] = 3, ["TC_Game1_CHDHL_SD.lights"] = 10,
         ["SZ_TC_05.RotateModules"] = 3, ["SZ_TC_05.startIndex"] = 3, ["SZ_TC_05.currectIndex"] = 3,
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
-        ["AT_TaskItem_JDHCB_SH.btns"] = 2,
+        ["AT_TaskItem_JDHCB_SH.btns"] = 2, ["TC_Game_14PLP_SY.yuanhuan"] = 7,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
-        ["TC_Game3_LWY_TWG.grid"] = 42,
+        ["TC_Game3_LWY_TWG.grid"] = 42, ["TC_Game2_L2_TWG.btns"] = 5,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
         ["TC_Game3_LP_HZ.hulu"] = 5, ["TC_Game2_BQLJS_HZ.sprites"] = 6, ["TC_Game2_BQLJS_HZ.yuancailiao_Tiantong"] = 6, ["TC_Game3_JCB_LN.blood"] = 4, ["TC_Game4_ZXMN_LN.btns"] = 6, ["TC_Game4_ZXMN_LN.colors"] = 6, ["TC_Game3_GuiCui_HGSPB.sprites"] = 10,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
@@ -146,6 +146,9 @@ public static partial class Builders
         // lists of what the player has done, empty in the scene (a line already cut, the platforms' lighting order)
         ["TC_Game0_FNTK_HZ.alreadyClick"] = 0, ["TC_Game3_BZX_YN.orderList"] = 0,
     };
+
+    /// <summary>Fields (Class.field) that hold what the player has picked while playing: the scenes leave them empty.</summary>
+    static readonly string[] EmptyFields = { "TC_Game5_FLTT_SD.lastClick", "AT_IssueTask_PD_SD.lastItem" };
 
     /// <summary>What a class finds by child index or path (transform.GetChild / Find) beyond its fields, set as its scene would.</summary>
     static readonly Dictionary<string, Action<Component>> Needs = new Dictionary<string, Action<Component>>
@@ -181,7 +184,7 @@ public static partial class Builders
         ["TC_Game1_ZX_LS"] = ZX_LS, ["TC_Game3_SHYD_SH"] = c => ShydWater((TC_Game3_SHYD_SH)c),
         ["AT_Task_4_LJ_Sy"] = c => ((AT_Task_4_LJ_Sy)c).gameID = 4,
         ["AT_Task_14Bolt_SY"] = c => ((AT_Task_14Bolt_SY)c).gameID = 14,
-        ["TC_Game_14PLP_SY"] = c => PlpAdButton((TC_Game_14PLP_SY)c),
+        ["TC_Game_14PLP_SY"] = c => PlpBoard((TC_Game_14PLP_SY)c),
         ["TC_Game_4LJ_SY"] = c => PillarRunButtons((TC_Game_4LJ_SY)c),
         // the codes the skips by ad set (SZ_TC_07_ChooseNumberPanel, SZ_TC_02_ChooseValuePanel.OnViewAdCompleted)
         ["SZ_AT07"] = c => ((SZ_AT07)c).currectVlaue = "6837",
@@ -207,11 +210,13 @@ public static partial class Builders
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS, ["AT_IssueTask_TBE_HYS"] = TBE_HYS, ["TC_Game4_TBE_HYS"] = TBEPanel_HYS,
         ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game3_LP_HZ"] = LP_HZ,
         ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["AT_TaskBase_SCBGL_HZ"] = SCBGL_HZ, ["AT_IssueTask_LFTMX_HZ"] = LFTMX_HZ,
+        ["TC_Game4_1_SCBGL_HZ"] = SCBGL1_HZ, ["AT_TaskBase_LZJB_HZ"] = LZJB_HZ,
         ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game4_ZXMN_LN"] = ZXMN_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
         ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
         ["SZ_TC_05_RotateModule"] = c => { Kids(c.transform, 3, typeof(Image)); Have(c, typeof(Image), typeof(Button)); },
-        ["SZ_TC_03"] = c => ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)),
+        // the river's 64 cells (8 by 8, row by row from the top) and its right path, from the top row (the boat's end) down to the bottom row
+        ["SZ_TC_03"] = c => { ((SZ_TC_03)c).startStr = string.Concat(Enumerable.Range(0, 64).Select(i => i % 6)); ((SZ_TC_03)c)._currectArr = new List<int> { 3, 11, 19, 20, 28, 36, 44, 43, 51, 59 }; },
         ["SZ_TC_03_ClickModule"] = c => { Have(c, typeof(Image), typeof(Button)); Kids(c.transform, 3); for (int i = 0; i < 3; i++) Kids(c.transform.GetChild(i), 1, typeof(Image)); },
         ["AT_IssueTask_YKZ_FHGZ"] = c =>
         {
@@ -274,6 +279,7 @@ public static partial class Builders
         ["TC_Game2_ZhangPeng2_DH"] = c => ZhangPeng2Candle((TC_Game2_ZhangPeng2_DH)c),
         ["AT_TaskBase_FHD_FHGZ"] = c => FHDDial((AT_TaskBase_FHD_FHGZ)c),
         ["TC_Game4_3_DiGong_DH"] = c => DiGongScriptures((TC_Game4_3_DiGong_DH)c),
+        ["TC_Game3_ShiKu_DH"] = c => ShiKuLamps((TC_Game3_ShiKu_DH)c), ["AT_IssueTask_TY_DH"] = c => TentItem((AT_IssueTask_TY_DH)c),
         ["TC_Game1_NC_BJ"] = c => OnClick(((TC_Game1_NC_BJ)c).skipButton.gameObject, ((TC_Game1_NC_BJ)c).OnClickSkipButton, hidden: true),
         ["TC_Game0_GJT_DALSAVEX"] = c => GJTPlates((TC_Game0_GJT_DALSAVEX)c),
         ["TC_Game2_TSC_DALSAVEX"] = c => OnClick(((TC_Game2_TSC_DALSAVEX)c).skipButton.gameObject, ((TC_Game2_TSC_DALSAVEX)c).OnClickSkipButton, hidden: true),
@@ -315,6 +321,7 @@ public static partial class Builders
             StandIn.Scenes[code] = () => Level(code);
         }
         StandIn.Prefabs["LevelCommonRes"] = LevelCommonRes;
+        StandIn.EmptyFields.UnionWith(EmptyFields);
 
         // pooled chat bubbles and effects
         StandIn.Prefabs["NormalChatModel"] = () =>
@@ -360,7 +367,13 @@ public static partial class Builders
         };
 
         // the level pop-ups that LevelCommonEffectMgr makes on first use
-        StandIn.Prefabs["SouvenirGotTC"] = () => Popup<SouvenirGotTC>("SouvenirGotTC", null);
+        StandIn.Prefabs["SouvenirGotTC"] = () => Popup<SouvenirGotTC>("SouvenirGotTC", tc =>
+        {
+            tc.mainObj = Ui("mainObj", tc.transform);
+            tc.shadeObj = On("shadeObj", tc.mainObj.transform, tc.CloseWindw);
+            tc.closeButtonObj = On("closeButtonObj", tc.mainObj.transform, tc.CloseWindw);
+            SetFields(tc, typeof(MonoBehaviour), 1, tc.mainObj.transform, new Placer(Vector3.zero), engineParts: true);
+        });
         StandIn.Prefabs["CountTimeStartTC"] = () => Popup<CountTimeStartTC>("CountTimeStartTC", tc =>
         {
             Transform main = Ui("mainObj", tc.transform).transform;
@@ -461,7 +474,14 @@ public static partial class Builders
             tc.txt_Title = Txt("txt_Title", tc.main.transform);
             tc.obj_Close = On("obj_Close", tc.main.transform, tc.Z_BtnClick_CLoseWindow);
         });
-        StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", null);
+        StandIn.Prefabs["SouInfoTC_Level"] = () => Popup<SouInfoTC_Level>("SouInfoTC_Level", tc =>
+        {
+            tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
+            tc.main = Ui("main", tc.transform, typeof(CanvasGroup));
+            tc.canvansGroup = tc.main.GetComponent<CanvasGroup>();
+            tc.obj_Close = On("obj_Close", tc.main.transform, tc.Z_BtnClick_CLoseWindow);
+            SetFields(tc, typeof(MonoBehaviour), 1, tc.main.transform, new Placer(Vector3.zero), engineParts: true);
+        });
         StandIn.Prefabs["RecommCountIsAddTC"] = () => Popup<RecommCountIsAddTC>("RecommCountIsAddTC", tc =>
         {
             tc.zhezhao = Ui("zhezhao", tc.transform, typeof(Image));
@@ -947,6 +967,7 @@ public static partial class Builders
     {
         foreach (FieldInfo f in SerializedFieldsOf(owner.GetType(), declaredBelow))
         {
+            if (StandIn.EmptyFields.Contains(f.DeclaringType.Name + "." + f.Name)) continue;
             object value = f.GetValue(owner);
             Type t = f.FieldType;
             if (value is UnityEngine.Object uo ? uo != null : value != null)

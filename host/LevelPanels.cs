@@ -41,5 +41,9 @@ public static partial class Builders
     {
         ["DH"] = DHHiddenTask,
         ["EMS"] = EMSPlaces,
+        ["LN"] = Door_LN,
+        ["WELVORIO"] = Doors_WELVORIO,
+        ["SD"] = SDParts,
+        ["SY"] = SYTask12,
     };
 }
