@@ -113,7 +113,9 @@ public static partial class Builders
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8, ["TC_Game0_FNTK_HZ.breakLineSprites"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
-        ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
+        ["TC_Game4_3_SCBGL_HZ.linePos"] = 12, ["TC_Game4_2_SecondTc_SCBGL_HZ.slots"] = 6, ["TC_Game4_4_SCBGL_HZ.bainiangzi"] = 2,
+        ["TC_Game4_4_SecondTc_SCBGL_HZ.guangxiao"] = 10, ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgZero"] = 2, ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgOne"] = 2,
+        ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgTwo"] = 4, ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgThree"] = 2,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game1_SHRX_SH.btns"] = 10, ["TC_Game3_SHYD_SH.splitWater"] = 0, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
@@ -145,6 +147,8 @@ public static partial class Builders
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
         // lists of what the player has done, empty in the scene (a line already cut, the platforms' lighting order)
         ["TC_Game0_FNTK_HZ.alreadyClick"] = 0, ["TC_Game3_BZX_YN.orderList"] = 0,
+        // the third floor's crystal buttons and order marks are on its crystals (host/LevelHZ.cs)
+        ["TC_Game4_3_SCBGL_HZ.caystalButton"] = 0, ["TC_Game4_3_SCBGL_HZ.tCSup"] = 0,
     };
 
     /// <summary>Fields (Class.field) that hold what the player has picked while playing: the scenes leave them empty.</summary>
@@ -210,7 +214,8 @@ public static partial class Builders
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS, ["AT_IssueTask_TBE_HYS"] = TBE_HYS, ["TC_Game4_TBE_HYS"] = TBEPanel_HYS,
         ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game3_LP_HZ"] = LP_HZ,
         ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["AT_TaskBase_SCBGL_HZ"] = SCBGL_HZ, ["AT_IssueTask_LFTMX_HZ"] = LFTMX_HZ,
-        ["TC_Game4_1_SCBGL_HZ"] = SCBGL1_HZ, ["AT_TaskBase_LZJB_HZ"] = LZJB_HZ,
+        ["TC_Game4_1_SCBGL_HZ"] = SCBGL1_HZ, ["TC_Game4_2_SCBGL_HZ"] = SCBGL2_HZ, ["TC_Game4_3_SCBGL_HZ"] = SCBGL3_HZ, ["TC_Game4_4_SCBGL_HZ"] = SCBGL4_HZ,
+        ["TC_Game4_5_SCBGL_HZ"] = SCBGL5_HZ, ["AT_TaskBase_LZJB_HZ"] = LZJB_HZ,
         ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game4_ZXMN_LN"] = ZXMN_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
         ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },

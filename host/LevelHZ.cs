@@ -111,6 +111,93 @@ public static partial class Builders
     /// <summary>The first floor's stairs, shown once its flying item is taken, climb to the next floor.</summary>
     static void SCBGL1_HZ(Component c) => OnClick(((TC_Game4_1_SCBGL_HZ)c).stairs, ((TC_Game4_1_SCBGL_HZ)c).ClickStairs, hidden: true);
 
+    /// <summary>
+    /// The second floor: its sign opens the colour window (body and shade hidden until then), whose three colour buttons
+    /// (each the parent of its light, off until pressed) fill six slots in the order pressed, with its close and reset
+    /// buttons; the arrow to the stairs hidden until the order is right.
+    /// </summary>
+    static void SCBGL2_HZ(Component c)
+    {
+        TC_Game4_2_SecondTc_SCBGL_HZ colours = ((TC_Game4_2_SCBGL_HZ)c).tC_Game4_2_SecondTc_SCBGL_HZ;
+        colours.obj_Zhezhao = Ui("obj_Zhezhao", colours.transform, typeof(Image));
+        colours.obj_Main = Ui("obj_Main", colours.transform);
+        Transform main = colours.obj_Main.transform;
+        for (int i = 0; i < colours.images.Length; i++)
+        {
+            int index = i;
+            Button button = Btn("colour" + i, main);
+            button.onClick.AddListener(() => colours.Z_ClickButton(index));
+            colours.images[i].transform.SetParent(button.transform, false);
+            colours.images[i].color = new Color(1, 1, 1, 0);
+        }
+        foreach (Image slot in colours.slots) { slot.transform.SetParent(main, false); slot.sprite = colours.sprite_Start; }
+        colours.reset_Button = Btn("reset_Button", main);
+        colours.obj_Close = On("obj_Close", main, colours.CloseWindow);
+        colours.obj_Zhezhao.SetActive(false);
+        colours.obj_Main.SetActive(false);
+        colours.jiantou = Ui("jiantou", colours.transform, typeof(Image));
+        colours.jiantou.SetActive(false);
+    }
+
+    /// <summary>
+    /// The third floor: its four crystals, each a button (off until they have ridden out) with its mark of the order it rode
+    /// out in, standing on the four back places; the order to reach is theirs in the list. The big button sends them
+    /// out; the stairs are hidden until the order is right.
+    /// </summary>
+    static void SCBGL3_HZ(Component c)
+    {
+        var floor = (TC_Game4_3_SCBGL_HZ)c;
+        Press(floor.bigButtonImg, floor.Z_ClickBigButton);
+        for (int i = 0; i < floor.crystalTran.Length; i++)
+        {
+            Have(floor.crystalTran[i], typeof(Image), typeof(Button), typeof(TCSup_Game4_3_SCBGL_HZ));
+            floor.crystalTran[i].localPosition = floor.linePos_Back[i].localPosition;
+        }
+        floor.caystalButton = floor.crystalTran.Select(t => t.GetComponent<Button>()).ToArray();
+        foreach (Button crystal in floor.caystalButton) crystal.enabled = false;
+        floor.tCSup = floor.crystalTran.Select(t => t.GetComponent<TCSup_Game4_3_SCBGL_HZ>()).ToArray();
+        OnClick(floor.stairs, floor.Z_ClickStairs, hidden: true);
+    }
+
+    /// <summary>
+    /// The fourth floor: its two ladies, who say a line when tapped; the spot-the-difference window (body and shade
+    /// hidden until a lady opens it, with its close button), whose four differences are images that are buttons (two in
+    /// a group, four in the third) and whose ten highlights fill as they are found; the stairs hidden until all are found.
+    /// </summary>
+    static void SCBGL4_HZ(Component c)
+    {
+        var floor = (TC_Game4_4_SCBGL_HZ)c;
+        foreach (ChatElement lady in floor.bainiangzi) lady.chatStr = NpcLine;
+        TC_Game4_4_SecondTc_SCBGL_HZ spot = floor._SecondTc;
+        spot.obj_Zhezhao = Ui("obj_Zhezhao", spot.transform, typeof(Image));
+        spot.obj_Main = Ui("obj_Main", spot.transform);
+        Transform main = spot.obj_Main.transform;
+        var groups = new (Image[], UnityEngine.Events.UnityAction)[]
+        {
+            (spot.buttonImgZero, spot.Z_ClickDifferentPointZero), (spot.buttonImgOne, spot.Z_ClickDifferentPointOne),
+            (spot.buttonImgTwo, spot.Z_ClickDifferentPointTwo), (spot.buttonImgThree, spot.Z_ClickDifferentPointThree),
+        };
+        foreach ((Image[] points, UnityEngine.Events.UnityAction found) in groups)
+            foreach (Image point in points) { point.transform.SetParent(main, false); Press(point, found); }
+        foreach (Image light in spot.guangxiao) { light.transform.SetParent(main, false); light.fillAmount = 0; }
+        spot.obj_Close = On("obj_Close", main, spot.CloseWindow);
+        spot.obj_Zhezhao.SetActive(false);
+        spot.obj_Main.SetActive(false);
+        OnClick(floor.staris, floor.Z_ClickStairs, hidden: true);
+    }
+
+    /// <summary>The fifth floor: its five figures, each a button picking it (at rest at scale 0.6) to swap with the next picked.</summary>
+    static void SCBGL5_HZ(Component c)
+    {
+        var floor = (TC_Game4_5_SCBGL_HZ)c;
+        for (int i = 0; i < floor.fivePersonImgs.Length; i++)
+        {
+            int index = i;
+            Press(floor.fivePersonImgs[i], () => floor.Z_ClickPerson(index));
+            floor.fivePersonImgs[i].transform.localScale = Vector3.one * 0.6f;
+        }
+    }
+
     /// <summary>The two goose heads take no tap until each has walked in to its place (two seconds), whose end calls Z_OnComplete.</summary>
     static void LZJB_HZ(Component c)
     {

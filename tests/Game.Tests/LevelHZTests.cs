@@ -247,12 +247,47 @@ public class LevelHZTests : LevelPlayTest
     }
 
     [Fact]
-    public void TheTowerEntryOpensItsFirstFloor()
+    public void TheTowerIsClimbedFloorByFloorToItsReward()
     {
         EnterCity(City);
         var task = Get<AT_TaskBase_SCBGL_HZ>();
         Tap(task.elementContent, 1);
-        Assert.True(Get<TC_Game4_1_SCBGL_HZ>().main.activeInHierarchy);
+        var first = Get<TC_Game4_1_SCBGL_HZ>();
+        Tap(first.triggerEle, 1);
+        Tap(first.taskItem, 1);
+        Press(first.stairs.transform, 1);
+
+        var colours = Get<TC_Game4_2_SCBGL_HZ>().tC_Game4_2_SecondTc_SCBGL_HZ;
+        Press(colours.buttonPaizi, 1);
+        foreach (int colour in new[] { 1, 0, 2, 1, 1, 2 }) Press(colours.images[colour].transform.parent, 0.5f);
+        StandIn.Run(4);
+        Press(colours.buttonStairs, 1);
+
+        var third = Get<TC_Game4_3_SCBGL_HZ>();
+        Press(third.bigButtonImg, 4);
+        for (int i = 3; i >= 0; i--) Press(third.crystalTran[i], 0.1f);
+        StandIn.Run(2);
+        Press(third.bigButtonImg, 7);
+        Press(third.stairs.transform, 1);
+
+        var fourth = Get<TC_Game4_4_SCBGL_HZ>();
+        Tap(fourth.triggerEle, 1);
+        Tap(fourth.bainiangzi[0], 1);
+        var spot = fourth._SecondTc;
+        foreach (var points in new[] { spot.buttonImgZero, spot.buttonImgOne, spot.buttonImgTwo, spot.buttonImgThree }) Press(points[0], 0.5f);
+        StandIn.Run(4);
+        Press(fourth.staris.transform, 1);
+
+        var fifth = Get<TC_Game4_5_SCBGL_HZ>();
+        for (int i = 0; i < 5; i++)
+        {
+            int onItsPlace = System.Array.IndexOf(fifth.checkArray, i);
+            if (onItsPlace != i) { Press(fifth.fivePersonImgs[i]); Press(fifth.fivePersonImgs[onItsPlace], 0.5f); }
+        }
+        StandIn.Run(4);
+        Press(fifth.obj_Close.transform, 1);
+        Tap(task.finishElement, 1);
+        Assert.True(SouvenirsOf(City)[task.achievementID]);
         NoErrors();
     }
 
