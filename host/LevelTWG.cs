@@ -46,9 +46,9 @@ public static partial class Builders
 
     /// <summary>
     /// RCZB's door opens the round under way (1 to 3, set by the rounds' pop-ups). A round's figure, tapped once its
-    /// round is won, opens the next round's pop-up in place of its own. The arrows between the rounds' pop-ups
-    /// (Z_MoveLevel) are the task's buttons, which it hides while it runs. The second round's five bells start off
-    /// until the round is taken.
+    /// round is won, opens the next round's pop-up in place of its own; the third round's is a plain character. The
+    /// arrows between the rounds' pop-ups (Z_MoveLevel) are the task's buttons, which it hides while it runs. The second
+    /// round's five bells start off and each round's skip button is hidden until the round is taken.
     /// </summary>
     static void RCZB_TWG(AT_IssueTask_RCZB_TWG task)
     {
@@ -57,6 +57,11 @@ public static partial class Builders
         var l2 = Object.FindObjectOfType<TC_Game2_L2_TWG>();
         var l3 = Object.FindObjectOfType<TC_Game2_L3_TWG>();
         l1.aT_ClickDoor13_TWG = l2.aT_ClickDoor13_TWG = l3.aT_ClickDoor13_TWG = door;
+        // the last round's figure opens no round after it: a plain character, whose reward is given as any task's
+        Vector3 place = task.triggerEle_TWG[2].transform.localPosition;
+        Object.DestroyImmediate(task.triggerEle_TWG[2].gameObject);
+        npcClass = typeof(AT_TriggerElement);
+        task.triggerEle_TWG[2] = Element<AT_TriggerElement>("triggerEle_TWG2", task.transform, place);
         GameObject[] rounds = { l1.gameObject, l2.gameObject };
         for (int i = 0; i < rounds.Length; i++)
         {
@@ -64,6 +69,10 @@ public static partial class Builders
             figure.nextSceneIndex = i + 2;
             figure.lastTC = rounds[i];
         }
+        // each round's skip button is shown once its round is taken (InitATItem)
+        l1.skipButton.gameObject.SetActive(false);
+        l2.skipButton.gameObject.SetActive(false);
+        l3.skipButton.gameObject.SetActive(false);
         foreach (GameObject placeholder in task.btns) Object.Destroy(placeholder);
         task.btns = new[] { Arrow(l1, l1.Z_MoveLevel, 1), Arrow(l2, l2.Z_MoveLevel, -1), Arrow(l2, l2.Z_MoveLevel, 1), Arrow(l3, l3.Z_MoveLevel, -1) };
         for (int i = 0; i < l2.btns.Length; i++)
@@ -99,6 +108,26 @@ public static partial class Builders
         prop.clickEvent.AddListener(task.GetPorp);
         task.prop = prop.gameObject;
         task.prop.SetActive(false);
+    }
+
+    /// <summary>
+    /// The third round's pop-up: ten notes below their parent, hidden until the round is taken (SetNote), each a button
+    /// (at rest at scale 2) with its number and colour, 0 to 4 in red and in blue, shown by its picture; a note joins the
+    /// chain when it shares either with the one before.
+    /// </summary>
+    static void L3_TWG(TC_Game2_L3_TWG p)
+    {
+        for (int i = 0; i < p.notes.Length; i++)
+        {
+            TC_Game2_L3_Note_TWG note = p.notes[i];
+            (note.index, note.color) = (i / 2, i % 2 == 0 ? "red" : "blue");
+            note.transform.SetParent(p.notePar.transform, false);
+            note.transform.localScale = Vector3.one * 2;
+            Have(note, typeof(Image));
+            Press(note, () => p.SetNoteClick(note));
+            note.GetComponent<Image>().sprite = Resources.Load<Sprite>("note_" + note.color + "_" + note.index);
+        }
+        p.notePar.SetActive(false);
     }
 
     /// <summary>The first round's pop-up: the kettle opens, then the left and right lotus buttons.</summary>

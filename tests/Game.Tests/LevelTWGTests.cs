@@ -255,7 +255,7 @@ public class LevelTWGTests : LevelPlayTest
     }
 
     [Fact]
-    public void RCZB_TheFirstRoundsKettleGivesItsLotus_WhichIsSavedUnderTheLevel()
+    public void RCZB_TheFirstRoundsLotusIsSavedUnderTheLevel_TheBellsAndTheNoteChainWinTheOtherRoundsAndTheSouvenir()
     {
         EnterCity(TWG);
         var task = Task<AT_IssueTask_RCZB_TWG>();
@@ -274,6 +274,26 @@ public class LevelTWGTests : LevelPlayTest
         Assert.Contains("\"Lotus\":[\"" + (right ? "Right" : "Left") + "\"]", Save.LevelDataAsset.GetLevelDataForID(TWG).LevelInfo);
         Assert.False(task.isTrigger[0]);
         Assert.True(Achieving(task));
+
+        // each round's figure, tapped once its round is won, opens the next round, which is taken from the next figure
+        var l2 = Get<TC_Game2_L2_TWG>();
+        NextRound(task, 1, l2, door);
+        foreach (Button bell in l2.btns) Press(bell);
+        StandIn.Run(3);
+        var l3 = Get<TC_Game2_L3_TWG>();
+        NextRound(task, 2, l3, door);
+        foreach (int note in new[] { 0, 1, 3, 2, 4, 5, 7, 6, 8, 9 }) Press(l3.notes[note], 0.1f);
+        CollectFromNotice(task, TWG);
         NoErrors();
+    }
+
+    /// <summary>The won round's figure opens the next round's pop-up, which is closed; its figure takes it and the door opens it.</summary>
+    static void NextRound(AT_IssueTask_RCZB_TWG task, int round, BaseGamePanel panel, AT_ClickDoor13_TWG door)
+    {
+        Tap(task.triggerEle_TWG[round - 1].ElementContent, 5);
+        Press(panel.obj_Close.transform, 1);
+        Tap(task.triggerEle_TWG[round].ElementContent, 3);
+        Tap(door, 1);
+        Assert.True(panel.main.activeSelf);
     }
 }
