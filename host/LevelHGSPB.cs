@@ -60,7 +60,8 @@ public static partial class Builders
 
     /// <summary>
     /// The fish task: its nine items are the eight fish, hidden until one jumps, and the fishing gear. A fish's jump clip
-    /// ends in the splash (AnimationEvent); the gear's armature is the first child of its content.
+    /// ends in the splash (AnimationEvent); the gear's armature is the first child of its content. A catch shows the
+    /// item's name, by its text id as the level's localization has it (914 a fish, 915 the gear).
     /// </summary>
     static void MZJZ_HGSPB(Component c)
     {
@@ -70,8 +71,10 @@ public static partial class Builders
         foreach (AT_TaskItem_HGSPB fish in task.fishs)
         {
             Clip(fish, "jump", (1, "AnimationEvent"));
+            fish.taskNameLocalizationID = 914;
             fish.gameObject.SetActive(false);
         }
+        task.clickYuFu.taskNameLocalizationID = 915;
         Kids(task.clickYuFu.ElementContent.transform, 1, typeof(DragonBones.UnityArmatureComponent));
         task.ATelements = task.fishs.Append<AT_TaskItem>(task.clickYuFu).ToList();
     }
