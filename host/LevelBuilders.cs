@@ -113,7 +113,9 @@ public static partial class Builders
         ["AT_IssueTask_DJJB_NX.ATelements"] = 9, ["AT_IssueTask_HLPY_NX.ATelements"] = 7, ["AT_IssueTask_TYQP_NX.ATelements"] = 9,
         ["TC_Game0_FNTK_HZ.lineImgs"] = 8, ["TC_Game0_FNTK_HZ.breakLineSprites"] = 8,
         ["TC_Game1_DJJ_HZ.nums"] = 50,
-        ["TC_Game4_3_SCBGL_HZ.linePos"] = 12,
+        ["TC_Game4_3_SCBGL_HZ.linePos"] = 12, ["TC_Game4_2_SecondTc_SCBGL_HZ.slots"] = 6, ["TC_Game4_4_SCBGL_HZ.bainiangzi"] = 2,
+        ["TC_Game4_4_SecondTc_SCBGL_HZ.guangxiao"] = 10, ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgZero"] = 2, ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgOne"] = 2,
+        ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgTwo"] = 4, ["TC_Game4_4_SecondTc_SCBGL_HZ.buttonImgThree"] = 2,
         ["AT_IssueTask_PD_SD.man"] = 4, ["AT_IssueTask_PD_SD.woMan"] = 4,
         ["TC_Game3_SHYD_SH.btnSpr"] = 5,
         ["TC_Game1_SHRX_SH.btns"] = 10, ["TC_Game3_SHYD_SH.splitWater"] = 0, ["AT_Task_11BangZiGu_SY.tudui"] = 4,
@@ -122,7 +124,7 @@ public static partial class Builders
         ["SZ_TC_07_ChooseNumberPanel.buttons"] = 4, ["SZ_TC_07_ChooseNumberPanel.touristValues"] = 4, ["SZ_TC_07_ChooseNumberPanel.chooseValuesSp"] = 10,
         ["AT_TaskItem_JDHCB_SH.btns"] = 2, ["TC_Game_14PLP_SY.yuanhuan"] = 7,
         ["TC_Game0_YLYMP_SH.btns"] = 6, ["TC_Game0_YLYMP_SH.figureSpr"] = 10,
-        ["TC_Game3_LWY_TWG.grid"] = 42, ["TC_Game2_L2_TWG.btns"] = 5,
+        ["TC_Game3_LWY_TWG.grid"] = 42, ["TC_Game2_L2_TWG.btns"] = 5, ["TC_Game2_L3_TWG.notes"] = 10,
         ["AT_IssueTask_YKZ_FHGZ.youke"] = 10, ["AT_IssueTask_YKZ_FHGZ.elementContents"] = 5, ["AT_IssueTask_YKZ_FHGZ.maomaoTranPos"] = 5, ["AT_IssueTask_XBY_FHGZ.feiyaPos"] = 4,
         ["TC_Game3_LP_HZ.hulu"] = 5, ["TC_Game2_BQLJS_HZ.sprites"] = 6, ["TC_Game2_BQLJS_HZ.yuancailiao_Tiantong"] = 6, ["TC_Game3_JCB_LN.blood"] = 4, ["TC_Game4_ZXMN_LN.btns"] = 6, ["TC_Game4_ZXMN_LN.colors"] = 6, ["TC_Game3_GuiCui_HGSPB.sprites"] = 10,
         ["AT_TaskBase_LFHP_FHGZ.jianPath_0"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_1"] = 6, ["AT_TaskBase_LFHP_FHGZ.jianPath_2"] = 6,
@@ -145,6 +147,8 @@ public static partial class Builders
         ["SZ_TC_02_ChooseValueModule.valueShowTexs"] = 5, ["SZ_TC_02_ChooseValueModule.addVlaueButtons"] = 5, ["SZ_TC_02_ChooseValueModule.slowValueButtons"] = 5,
         // lists of what the player has done, empty in the scene (a line already cut, the platforms' lighting order)
         ["TC_Game0_FNTK_HZ.alreadyClick"] = 0, ["TC_Game3_BZX_YN.orderList"] = 0,
+        // the third floor's crystal buttons and order marks are on its crystals (host/LevelHZ.cs)
+        ["TC_Game4_3_SCBGL_HZ.caystalButton"] = 0, ["TC_Game4_3_SCBGL_HZ.tCSup"] = 0,
     };
 
     /// <summary>Fields (Class.field) that hold what the player has picked while playing: the scenes leave them empty.</summary>
@@ -210,7 +214,8 @@ public static partial class Builders
         ["AT_IssueTask_HTMY_HYS"] = HTMY_HYS, ["AT_IssueTask_TBE_HYS"] = TBE_HYS, ["TC_Game4_TBE_HYS"] = TBEPanel_HYS,
         ["TC_Game0_FNTK_HZ"] = FNTK_HZ, ["TC_Game1_DJJ_HZ"] = DJJ_HZ, ["TC_Game2_BQLJS_HZ"] = BQLJS_HZ, ["TC_Game3_LP_HZ"] = LP_HZ,
         ["AT_IssueTask_WNZL_HZ"] = WNZL_HZ, ["AT_TaskBase_SCBGL_HZ"] = SCBGL_HZ, ["AT_IssueTask_LFTMX_HZ"] = LFTMX_HZ,
-        ["TC_Game4_1_SCBGL_HZ"] = SCBGL1_HZ, ["AT_TaskBase_LZJB_HZ"] = LZJB_HZ,
+        ["TC_Game4_1_SCBGL_HZ"] = SCBGL1_HZ, ["TC_Game4_2_SCBGL_HZ"] = SCBGL2_HZ, ["TC_Game4_3_SCBGL_HZ"] = SCBGL3_HZ, ["TC_Game4_4_SCBGL_HZ"] = SCBGL4_HZ,
+        ["TC_Game4_5_SCBGL_HZ"] = SCBGL5_HZ, ["AT_TaskBase_LZJB_HZ"] = LZJB_HZ,
         ["TC_Game2_ZSH_LN"] = ZSH_LN, ["TC_Game3_JCB_LN"] = JCB_LN, ["TC_Game4_ZXMN_LN"] = ZXMN_LN, ["TC_Game5_ZCFM_LN"] = ZCFM_LN,
         ["AT_IssueTask_SMGS_LN"] = SMGS_LN, ["AT_IsuueTask_LSDLB_LN"] = LSDLB_LN,
         ["TC_Game1_YinHua_HGSPB"] = c => { foreach (var b in ((TC_Game1_YinHua_HGSPB)c).fire_button) Kids(b.transform, 1); },
@@ -233,7 +238,7 @@ public static partial class Builders
         ["AT_IssueTask_ZNBF_TWG"] = c => { var items = ((AT_TaskBase)c).ATelements; for (int i = 0; i < items.Count; i++) { ((AT_TaskItem_ZNBF_TWG)items[i]).index = i; items[i].chatStr = NpcLine; } },
         ["TC_Game3_LWY_TWG"] = c => LWY_TWG((TC_Game3_LWY_TWG)c), ["AT_IssueTask_RCZB_TWG"] = c => RCZB_TWG((AT_IssueTask_RCZB_TWG)c),
         ["AT_IssueTask_LWY_TWG"] = c => Door("door", c, 4), ["TC_Game1_CiZuan_TWG"] = c => CiZuan_TWG((TC_Game1_CiZuan_TWG)c),
-        ["AT_IssueTask_THYW_TWG"] = c => THYW_TWG((AT_IssueTask_THYW_TWG)c), ["TC_Game2_L1_TWG"] = c => L1_TWG((TC_Game2_L1_TWG)c),
+        ["AT_IssueTask_THYW_TWG"] = c => THYW_TWG((AT_IssueTask_THYW_TWG)c), ["TC_Game2_L1_TWG"] = c => L1_TWG((TC_Game2_L1_TWG)c), ["TC_Game2_L3_TWG"] = c => L3_TWG((TC_Game2_L3_TWG)c),
         ["AT_Game1_DMCH_TT"] = c => { foreach (Button b in ((AT_Game1_DMCH_TT)c).point_btns) Kids(b.transform, 1); },
         ["AT_IssueTask_ZZTG_TT"] = c => { var t = (AT_IssueTask_ZZTG_TT)c; t.mans.Concat(t.womans).ToList().ForEach(b => b.chatStr = NpcLine); },
         ["AT_IssueTask_YLP_TWG"] = c => { var t = (AT_IssueTask_YLP_TWG)c; t.aT_TaskItem_YLP_TWGs = t.ATelements.Cast<AT_TaskItem_YLP_TWG>().ToList(); },
