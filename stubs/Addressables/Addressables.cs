@@ -28,7 +28,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
     {
         internal object result;
         internal AsyncOperationStatus status;
-        internal Exception error;
         internal bool done;
         internal int startFrame = Time.frameCount;
         internal DownloadStatus download;
@@ -38,7 +37,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
         internal void Finish(AsyncOperationStatus s, object r, Exception e = null)
         {
-            status = s; result = r; error = e; done = true;
+            status = s; result = r; done = true;
             download.IsDone = true;
             if (e != null) Debug.LogError(e.Message);
             var c = completed; completed = null;
@@ -58,8 +57,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public bool IsValid() => op != null;
         public AsyncOperationStatus Status => op?.status ?? AsyncOperationStatus.None;
         public object Result => op?.result;
-        public Exception OperationException => op?.error;
-        public float PercentComplete => IsDone ? 1 : op?.download.Percent ?? 0;
         public DownloadStatus GetDownloadStatus() => op?.download ?? default;
         public event Action<AsyncOperationHandle> Completed
         {
@@ -79,9 +76,6 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public bool IsValid() => op != null;
         public AsyncOperationStatus Status => op?.status ?? AsyncOperationStatus.None;
         public TObject Result => op?.result is TObject t ? t : default;
-        public Exception OperationException => op?.error;
-        public float PercentComplete => IsDone ? 1 : op?.download.Percent ?? 0;
-        public DownloadStatus GetDownloadStatus() => op?.download ?? default;
         public event Action<AsyncOperationHandle<TObject>> Completed
         {
             add { var self = this; op.OnCompleted(_ => value(self)); }
@@ -181,7 +175,6 @@ namespace UnityEngine.AddressableAssets
             throw new InvalidKeyException(key, t);
         }
 
-        public static void Release<TObject>(TObject obj) { }
         public static void Release(AsyncOperationHandle handle) { }
         public static void Release<TObject>(AsyncOperationHandle<TObject> handle) { }
 

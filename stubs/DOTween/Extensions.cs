@@ -1,5 +1,5 @@
 // Stands in for DOTween's TweenSettingsExtensions and TweenExtensions: the chained settings and
-// callbacks, and Kill / Complete / Pause / Play / IsPlaying. Written from the game's calls; not DOTween's source.
+// callbacks, and Kill / Pause / Play / IsPlaying. Written from the game's calls; not DOTween's source.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -23,9 +23,7 @@ namespace DG.Tweening
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStart = action; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onPlay = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onUpdate = action; return t; }
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onStepComplete = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { if (t != null) t.onKill = action; return t; }
 
         /// <summary>A path tween turns its forwardDirection axis along the path.</summary>
         public static Tweener SetLookAt(this Tweener t, float lookAhead, Vector3? forwardDirection = null, Vector3? up = null)
@@ -39,8 +37,6 @@ namespace DG.Tweening
     {
         /// <summary>Stops the tween for good and fires OnKill; with complete it first jumps to the end (OnComplete). A nested tween is left to its sequence.</summary>
         public static void Kill(this Tween t, bool complete = false) => t?.DoKill(complete);
-        /// <summary>Jumps to the end value and fires OnComplete (then the auto kill); not for endless loops or nested tweens.</summary>
-        public static void Complete(this Tween t) => t?.DoComplete();
         public static T Pause<T>(this T t) where T : Tween
         {
             if (t != null && t.active && t.owner == null) t.playing = false;

@@ -8,7 +8,7 @@ namespace DG.Tweening
 {
     public enum PathType { Linear, CatmullRom }
     /// <summary>Kept for the callers; orientation comes only from SetLookAt.</summary>
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sideways2D }
+    public enum PathMode { Ignore, Full3D }
 
     /// <summary>Moves at constant speed along a polyline through the current position and the waypoints (a Catmull-Rom curve sampled resolution times a segment).</summary>
     internal sealed class PathTweener : Tweener

@@ -72,7 +72,7 @@ namespace DG.Tweening
         internal Ease ease;
         internal AnimationCurve easeCurve;
         internal bool speedBased;
-        internal TweenCallback onStart, onPlay, onUpdate, onStepComplete, onComplete, onKill;
+        internal TweenCallback onStart, onPlay, onUpdate, onComplete;
 
         internal Sequence owner;
         internal bool active = true, playing = true, started, playPending = true, completed;
@@ -130,12 +130,12 @@ namespace DG.Tweening
             }
             if (playPending) { playPending = false; Fire(onPlay); }
             if (!active) return;
-            int count = LoopCount, steps = 0;
+            int count = LoopCount;
             bool done = false;
             if (duration <= 0)
             {
                 int n = count < 0 ? 1 : count - completedLoops;
-                for (int i = 0; i < n; i++) { RenderLoop(completedLoops, duration); completedLoops++; steps++; if (count < 0) NextLoop(true); }
+                for (int i = 0; i < n; i++) { RenderLoop(completedLoops, duration); completedLoops++; if (count < 0) NextLoop(true); }
                 done = count > 0;
             }
             else
@@ -146,14 +146,13 @@ namespace DG.Tweening
                 {
                     elapsed = (completedLoops + 1) * duration;
                     RenderLoop(completedLoops, duration);
-                    completedLoops++; steps++;
+                    completedLoops++;
                     if (count > 0 && completedLoops >= count) { done = true; break; }
                     NextLoop(loopType == LoopType.Restart || completedLoops % 2 == 0);
                 }
                 if (!done) { elapsed = to; RenderLoop(completedLoops, to - completedLoops * duration); }
             }
             Fire(onUpdate);
-            for (int i = 0; i < steps && active; i++) Fire(onStepComplete);
             if (!done || !active) return;
             completed = true;
             Fire(onComplete);
@@ -193,7 +192,6 @@ namespace DG.Tweening
         internal virtual void KillNow()
         {
             active = false; playing = false;
-            Fire(onKill);
         }
     }
 

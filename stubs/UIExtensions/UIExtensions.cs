@@ -1,4 +1,4 @@
-// Stand-in for the Unity UI Extensions package: NicerOutline (holds its colour and distance; nothing
+// Stand-in for the Unity UI Extensions package: NicerOutline (holds its colour; nothing
 // is drawn) and the EasingCore namespace that a using names. BestFitOutline is the game's own copy
 // in src/UnityEngine/UI/Extensions.
 namespace UnityEngine.UI.Extensions
@@ -7,8 +7,6 @@ namespace UnityEngine.UI.Extensions
     public class NicerOutline : BaseMeshEffect
     {
         public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-        public bool useGraphicAlpha { get; set; } = true;
         public override void ModifyMesh(VertexHelper vh) { }
     }
 }

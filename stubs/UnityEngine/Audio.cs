@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public float length { get; internal set; } = 1;
+        public float length { get; } = 1;
         public bool LoadAudioData() => true;
     }
 
@@ -16,14 +16,10 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1;
         public bool loop { get; set; }
-        public float pitch { get; set; } = 1;
-        public bool isPlaying => started >= 0 && clip != null && (loop || Time.unscaledTime < started + clip.length);
-        public float time => started < 0 ? 0 : Time.unscaledTime - started;
-        public void Play() => started = Time.unscaledTime;
+        public bool isPlaying => started >= 0 && clip != null && (loop || Time.time < started + clip.length);
+        public void Play() => started = Time.time;
         public void Stop() => started = -1;
-        public void Pause() => started = -1;
-        public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1);
-        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
         [NonSerialized] internal AudioClip lastOneShot;
     }
 }

@@ -14,22 +14,19 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float timeScale { get; set; } = 1;
         public static int frameCount { get; private set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         internal static float levelStart;
         public static float timeSinceLevelLoad => time - levelStart;
         internal static void Advance(float seconds)
         {
-            unscaledDeltaTime = seconds; deltaTime = seconds * timeScale;
-            unscaledTime += seconds; time += deltaTime; frameCount++;
+            deltaTime = seconds;
+            time += deltaTime; frameCount++;
         }
         internal static void Reset()
         {
-            deltaTime = unscaledDeltaTime = time = unscaledTime = levelStart = 0; frameCount = 0; timeScale = 1;
+            deltaTime = time = levelStart = 0; frameCount = 0;
         }
     }
 
@@ -50,17 +47,14 @@ namespace UnityEngine
             if (!quiet) Console.WriteLine(line);
         }
         public static void Log(object message) => Write(LogType.Log, message);
-        public static void Log(object message, Object context) => Write(LogType.Log, message);
         public static void LogWarning(object message) => Write(LogType.Warning, message);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message);
         public static void LogError(object message) => Write(LogType.Error, message);
-        public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogException(Exception e) => Write(LogType.Exception, e);
     }
 
     public class UnityException : Exception { public UnityException(string message) : base(message) { } }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -171,9 +165,8 @@ namespace UnityEngine
             ObjectCreationHandling = ObjectCreationHandling.Replace,
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
         };
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint) =>
-            obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+        public static string ToJson(object obj) =>
+            obj == null ? "" : JsonConvert.SerializeObject(obj, Formatting.None, settings);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type) =>
             string.IsNullOrEmpty(json) ? null : JsonConvert.DeserializeObject(json, type, settings);
@@ -181,7 +174,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 
     public static class Resources
@@ -199,18 +191,17 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     public class PropertyAttribute : Attribute { }
     public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
-    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute(float height) { } }
     public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
     public sealed class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
+    public sealed class CreateAssetMenuAttribute : Attribute { public string menuName { get; set; } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        internal Type m_Type0, m_Type1;
         public RequireComponent(Type a) { m_Type0 = a; }
         public RequireComponent(Type a, Type b) { m_Type0 = a; m_Type1 = b; }
-        public RequireComponent(Type a, Type b, Type c) { m_Type0 = a; m_Type1 = b; m_Type2 = c; }
     }
 }
 

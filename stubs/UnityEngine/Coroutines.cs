@@ -9,7 +9,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal int waitKind, frame;
@@ -30,7 +29,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -38,23 +36,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public virtual void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        public float waitTime { get; set; }
-        float until = -1;
-        public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting
-        {
-            get
-            {
-                if (until < 0) until = Time.unscaledTime + waitTime;
-                if (Time.unscaledTime < until) return true;
-                until = -1;
-                return false;
-            }
-        }
     }
 
     public sealed class WaitUntil : CustomYieldInstruction
@@ -67,10 +48,7 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction, IEnumerator
     {
         public bool isDone { get; internal set; } = true;
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation { get; set; } = true;
-        public event System.Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
+        internal void Complete() { isDone = true; }
         object IEnumerator.Current => null;
         bool IEnumerator.MoveNext() => !isDone;
         void IEnumerator.Reset() { }

@@ -37,7 +37,7 @@ namespace UnityEngine
 
         class Timer
         {
-            public float at, repeat = -1; public Action act; public MonoBehaviour owner; public string method; public bool done;
+            public float at, repeat = -1; public Action act; public MonoBehaviour owner; public bool done;
         }
 
         internal static void Register(GameObject go)
@@ -108,7 +108,7 @@ namespace UnityEngine
         internal static void AddRequired(GameObject go, Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (var t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+                foreach (var t in new[] { r.m_Type0, r.m_Type1 })
                     if (t != null && go.GetComponent(t) == null) go.AddComponent(t);
         }
 
@@ -452,7 +452,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{mb?.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = mb, root = routine };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             mb.coroutines.Add(co);
             coroutines.Add(co);
@@ -515,13 +515,8 @@ namespace UnityEngine
         {
             var m = FindMessage(mb.GetType(), method, 0);
             if (m == null) { Debug.LogError($"Trying to Invoke method: {mb.GetType().Name}.{method} couldn't be called."); return; }
-            timers.Add(new Timer { at = Time.time + time, repeat = repeat, owner = mb, method = method, act = () => Call(mb, method) });
+            timers.Add(new Timer { at = Time.time + time, repeat = repeat, owner = mb, act = () => Call(mb, method) });
         }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            foreach (var t in timers) if (t.owner == mb && (method == null || t.method == method)) t.done = true;
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => timers.Any(t => !t.done && t.owner == mb && t.method == method);
         internal static void Delay(float time, Action act) => timers.Add(new Timer { at = Time.time + time, act = act });
 
         static void RunTimers()

@@ -127,7 +127,7 @@ namespace UnityEngine
                 foreach (var a in all.Where(c => moving.Contains(c.gameObject)))
                     foreach (var b in all)
                         if (b != a && b is Collider2D == a is Collider2D && (Trigger(a) || Trigger(b)) && Overlap(a, b))
-                            now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
+                            now.Add(a._id < b._id ? (a, b) : (b, a));
             }
             foreach (var p in now.Where(p => !touching.Contains(p)).ToList()) Send("OnTriggerEnter", p);
             foreach (var p in touching.Where(p => !now.Contains(p) && On(p.Item1) && On(p.Item2)).ToList()) Send("OnTriggerExit", p);

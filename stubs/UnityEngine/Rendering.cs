@@ -79,7 +79,7 @@ namespace UnityEngine
             get
             {
                 if (Alive(_main) && _main.gameObject.activeInHierarchy) return _main;
-                foreach (Camera c in Engine.FindObjects(typeof(Camera))) if (c.CompareTag("MainCamera")) return _main = c;
+                foreach (Camera c in Engine.FindObjects(typeof(Camera))) if (c.gameObject.tag == "MainCamera") return _main = c;
                 var go = new GameObject("Main Camera") { tag = "MainCamera" };
                 go.transform.position = new Vector3(0, 0, -10);
                 return _main = go.AddComponent<Camera>();

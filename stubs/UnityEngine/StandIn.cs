@@ -40,11 +40,9 @@ namespace UnityEngine
 
         public static IReadOnlyList<string> Log => Debug.logs;
         public static IReadOnlyList<string> Errors => Debug.errors;
-        public static bool Quiet { get => Debug.quiet; set => Debug.quiet = value; }
+        public static bool Quiet { set => Debug.quiet = value; }
         public static bool HasQuit => Engine.quitting;
 
-        /// <summary>The host pausing or resuming the application (OnApplicationPause).</summary>
-        public static void Pause(bool paused) => Engine.SendToAll("OnApplicationPause", paused);
         /// <summary>The host quitting (OnApplicationQuit).</summary>
         public static void Quit() => Engine.Quit();
 
@@ -115,9 +113,9 @@ namespace UnityEngine
         /// <summary>The prefab asset of that key, as a scene's reference to it would give (its builder runs once).</summary>
         public static GameObject Prefab(string key) => Engine.LoadPrefab(key) ?? throw new ArgumentException("no prefab builder for " + key);
 
-        static PointerEventData Pointer(GameObject go) => new PointerEventData(EventSystem.current)
+        static PointerEventData Pointer(GameObject go) => new PointerEventData(null)
         {
-            position = Camera.main.WorldToScreenPoint(go.transform.position), pointerPress = go
+            position = Camera.main.WorldToScreenPoint(go.transform.position)
         };
 
         /// <summary>Presses a UI object through the event system: pointer down, up, then click. False when nothing took it.</summary>
