@@ -35,7 +35,7 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        /// <summary>Stops the tween for good and fires OnKill; with complete it first jumps to the end (OnComplete). A nested tween is left to its sequence.</summary>
+        /// <summary>Stops the tween for good; with complete it first jumps to the end (OnComplete). A nested tween is left to its sequence.</summary>
         public static void Kill(this Tween t, bool complete = false) => t?.DoKill(complete);
         public static T Pause<T>(this T t) where T : Tween
         {

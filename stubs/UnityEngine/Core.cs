@@ -30,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    internal enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {

@@ -1,5 +1,5 @@
-// Stand-in for Unity's 2D and 3D physics: colliders hold their shape; Physics2D answers point and
-// ray tests against BoxCollider2D / PolygonCollider2D in world space. No simulation runs; trigger
+// Stand-in for Unity's 2D and 3D physics: colliders hold their shape; Physics2D answers point
+// tests against BoxCollider2D / PolygonCollider2D in world space. No simulation runs; trigger
 // messages come from the colliders' world bounds overlapping (Triggers, below).
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger { get; set; }
-        public Vector2 offset { get; set; }
+        public Vector2 offset { get; }
         public virtual bool OverlapPoint(Vector2 point) => false;
         /// <summary>The point in the collider's own space; false where a zero scale flattens the collider, which then holds no point.</summary>
         protected bool Local(Vector2 point, out Vector2 local)
@@ -32,7 +32,7 @@ namespace UnityEngine
 
     public class PolygonCollider2D : Collider2D
     {
-        public Vector2[] points { get; set; } = new Vector2[0];
+        public Vector2[] points { get; } = new Vector2[0];
         public override bool OverlapPoint(Vector2 point)
         {
             if (!Local(point, out Vector2 p)) return false;
@@ -45,23 +45,12 @@ namespace UnityEngine
         }
     }
 
-    public struct RaycastHit2D
-    {
-        public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Transform transform => collider?.transform;
-        public static implicit operator bool(RaycastHit2D h) => h.collider != null;
-    }
-
     public static class Physics2D
     {
         static IEnumerable<Collider2D> Hits(Vector2 point) =>
             Engine.FindObjects(typeof(Collider2D)).Cast<Collider2D>().Where(c => c.enabled && c.OverlapPoint(point))
                 .OrderByDescending(c => c.GetComponent<SpriteRenderer>()?.sortingOrder ?? 0).ThenBy(c => c.transform.position.z);
-        public static Collider2D OverlapPoint(Vector2 point) => Hits(point).FirstOrDefault();
         public static Collider2D[] OverlapPointAll(Vector2 point) => Hits(point).ToArray();
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) =>
-            new RaycastHit2D { collider = Hits(origin).FirstOrDefault(), point = origin };
     }
 
     public class Collider : Component
@@ -72,16 +61,14 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
     }
 
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public Vector3 velocity { get; set; }
-        public Vector3 position { get => transform.position; set => transform.position = value; }
+        public Vector3 position => transform.position;
         public void MovePosition(Vector3 position) => transform.position = position;
-        public void AddForce(Vector3 force) => velocity += force;
+        public void AddForce(Vector3 force) { }
     }
 
     public static class Physics
@@ -164,7 +151,7 @@ namespace UnityEngine
                 case PolygonCollider2D poly:
                     return poly.points.Select(v => t.TransformPoint(v + poly.offset)).ToArray();
                 case BoxCollider box:
-                    return Enumerable.Range(0, 8).Select(i => t.TransformPoint(box.center + new Vector3(
+                    return Enumerable.Range(0, 8).Select(i => t.TransformPoint(new Vector3(
                         ((i & 1) * 2 - 1) * box.size.x / 2, ((i >> 1 & 1) * 2 - 1) * box.size.y / 2, ((i >> 2) * 2 - 1) * box.size.z / 2))).ToArray();
                 default:
                     return new Vector3[0];

@@ -12,20 +12,17 @@ namespace UnityEngine
     public class Shader : Object { public static Shader Find(string name) => new Shader { name = name }; }
     public class Material : Object
     {
-        public Shader shader { get; set; }
-        public Color color { get; set; } = Color.white;
+        public Shader shader { get; }
     }
     public class Font : Object { }
     public class Mesh : Object
     {
     }
-    public struct CombineInstance { public Mesh mesh; public Matrix4x4 transform; }
-    public struct Matrix4x4 { }
+    public struct CombineInstance { }
 
     public class Sprite : Object
     {
         public Rect rect => new Rect(0, 0, 100, 100);
-        public Vector2 pivot => new Vector2(50, 50);
         public float pixelsPerUnit => 100;
     }
 
@@ -33,9 +30,7 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public Material material { get; set; } = new Material();
     }
 
 
@@ -58,13 +53,12 @@ namespace UnityEngine
         public bool blocksRaycasts { get; set; } = true;
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { WorldSpace }
 
     public class Canvas : Behaviour
     {
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
         public Camera worldCamera { get; set; }
         public float planeDistance { get; set; } = 100;
         public RenderMode renderMode { get; set; }
@@ -101,13 +95,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        [NonSerialized] bool playing;
-        public bool isPlaying => playing;
-        public void Play() => playing = true;
-        public void Play(bool withChildren) => playing = true;
-        public void Stop() => playing = false;
-        public void Stop(bool withChildren) => playing = false;
-        public void Clear() { }
+        public void Play() { }
+        public void Stop() { }
     }
 
     /// <summary>A call a clip makes at its time: SendMessage(functionName) to its Animation's object.</summary>
@@ -146,7 +135,6 @@ namespace UnityEngine
         [NonSerialized] float start, end, reached;
         [NonSerialized] AnimationClip played;
         public AnimationClip clip { get; set; }
-        public bool isPlaying => playing != null && Time.time < end;
         public bool Play() => Play(clip?.name ?? "default");
         public bool Play(string animation)
         {
@@ -156,8 +144,6 @@ namespace UnityEngine
             return true;
         }
         public void Stop() => playing = null;
-        public void Stop(string animation) { if (playing == animation) playing = null; }
-        public bool IsPlaying(string animation) => isPlaying && playing == animation;
 
         /// <summary>On an active, enabled Animation: the events between the last frame's time and this one's; the end.</summary>
         void Advance()

@@ -1,5 +1,5 @@
 // Not a Unity API: the one class through which the host and the tests drive the stand-in engine
-// (frames, reset, the scene and prefab tables, input, the screen as text, pause and quit, the log).
+// (frames, reset, the scene and prefab tables, input, the screen as text, quit, the log).
 using System;
 using System.Collections.Generic;
 using System.Linq;

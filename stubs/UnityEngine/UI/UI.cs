@@ -16,7 +16,6 @@ namespace UnityEngine.UI
         public virtual Material material { get; set; }
         public RectTransform rectTransform => transform as RectTransform;
         public virtual void SetNativeSize() { }
-        public virtual bool Raycast(Vector2 sp, Camera eventCamera) => true;
     }
 
     public class MaskableGraphic : Graphic { }
@@ -25,21 +24,13 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic, ICanvasRaycastFilter
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
         public Sprite sprite { get; set; }
         public Sprite overrideSprite { get => _override ?? sprite; set => _override = value; }
         [NonSerialized] Sprite _override;
-        public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get => _fill; set => _fill = Mathf.Clamp01(value); }
         float _fill = 1;
         public virtual bool IsRaycastLocationValid(Vector2 screenPoint, Camera eventCamera) => true;
     }
-
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
 
     public class TextGenerator
     {
@@ -51,27 +42,16 @@ namespace UnityEngine.UI
         [SerializeField] string m_Text = "";
         public virtual string text { get => m_Text; set => m_Text = value ?? ""; }
         public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
-        public float lineSpacing { get; set; } = 1;
-        public HorizontalWrapMode horizontalOverflow { get; set; }
-        public VerticalWrapMode verticalOverflow { get; set; }
-        public TextGenerator cachedTextGenerator => new TextGenerator { fontSizeUsedForBestFit = fontSize };
-        /// <summary>A fixed-width layout: half the font size per character, longest line.</summary>
-        public float preferredWidth => (m_Text ?? "").Split('\n').Max(l => l.Length) * fontSize * 0.5f;
-        public float preferredHeight => (m_Text ?? "").Split('\n').Length * fontSize * lineSpacing;
+        public bool resizeTextForBestFit { get; }
+        public int resizeTextMaxSize { get; } = 40;
+        public TextGenerator cachedTextGenerator => new TextGenerator { fontSizeUsedForBestFit = 14 };
     }
 
     public class Selectable : UIBehaviour
     {
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get; set; }
-        public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
+        public Image image => GetComponent<Image>();
         public virtual bool IsInteractable() => m_Interactable && !GetComponentsInParent().Any(g => !g.interactable);
         IEnumerable<CanvasGroup> GetComponentsInParent()
         {
@@ -83,7 +63,7 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick => m_OnClick;
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (IsActive() && IsInteractable()) m_OnClick.Invoke();
@@ -95,7 +75,7 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         [SerializeField] bool m_IsOn;
         public ToggleEvent onValueChanged = new ToggleEvent();
-        public ToggleGroup group { get => _group; set { _group?.toggles.Remove(this); _group = value; value?.toggles.Add(this); } }
+        public ToggleGroup group { set { _group?.toggles.Remove(this); _group = value; value?.toggles.Add(this); } }
         [SerializeField] ToggleGroup _group;
         public bool isOn { get => m_IsOn; set => Set(value, true); }
         void Set(bool value, bool notify)
@@ -108,7 +88,7 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (!IsActive() || !IsInteractable()) return;
-            if (m_IsOn && _group != null && !_group.allowSwitchOff) return;
+            if (m_IsOn && _group != null) return;
             isOn = !isOn;
         }
     }
@@ -116,7 +96,6 @@ namespace UnityEngine.UI
     public class ToggleGroup : UIBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
-        public bool allowSwitchOff { get; set; }
     }
 
     public class Slider : Selectable, IPointerDownHandler, IDragHandler
@@ -124,14 +103,10 @@ namespace UnityEngine.UI
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_Value;
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1;
-        public bool wholeNumbers { get; set; }
-        public float value { get => m_Value; set => Set(value, true); }
+        public float value { set => Set(value, true); }
         void Set(float v, bool notify)
         {
-            v = Mathf.Clamp(v, minValue, maxValue);
-            if (wholeNumbers) v = Mathf.Round(v);
+            v = Mathf.Clamp01(v);
             if (m_Value == v) return;
             m_Value = v;
             if (notify) onValueChanged.Invoke(v);
@@ -146,27 +121,24 @@ namespace UnityEngine.UI
         {
             if (!IsActive() || !IsInteractable() || !(transform is RectTransform rt) || rt.rect.width <= 0) return;
             float x = eventData.position.x - Camera.main.WorldToScreenPoint(transform.position).x;
-            value = Mathf.Lerp(minValue, maxValue, (x - rt.rect.x) / rt.rect.width);
+            value = (x - rt.rect.x) / rt.rect.width;
         }
     }
 
     public class InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [SerializeField] string m_Text = "";
-        public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public string text { get => m_Text; set { if (m_Text == value) return; m_Text = value ?? ""; onValueChanged.Invoke(m_Text); } }
+        public string text { get => m_Text; set => m_Text = value ?? ""; }
     }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
+        public RectTransform viewport { get; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public Vector2 velocity { get; set; }
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
+        public ScrollRectEvent onValueChanged { get; } = new ScrollRectEvent();
         RectTransform View => viewport != null ? viewport : transform as RectTransform;
         float Normalized(int axis)
         {
@@ -186,7 +158,7 @@ namespace UnityEngine.UI
             onValueChanged.Invoke(normalizedPosition);
         }
         public float horizontalNormalizedPosition { get => Normalized(0); set => SetNormalized(0, value); }
-        public float verticalNormalizedPosition { get => Normalized(1); set => SetNormalized(1, value); }
+        public float verticalNormalizedPosition { set => SetNormalized(1, value); }
         public Vector2 normalizedPosition { get => new Vector2(Normalized(0), Normalized(1)); set { SetNormalized(0, value.x); SetNormalized(1, value.y); } }
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData)
@@ -200,7 +172,6 @@ namespace UnityEngine.UI
     }
 
     public class GraphicRaycaster : UIBehaviour { }
-    public class Mask : UIBehaviour { }
     public abstract class LayoutGroup : UIBehaviour { }
     public class HorizontalLayoutGroup : LayoutGroup { }
     public class GridLayoutGroup : LayoutGroup { }
@@ -209,8 +180,7 @@ namespace UnityEngine.UI
     {
         public Vector3 position;
         public Color32 color;
-        public Vector4 uv0, uv1;
-        public static UIVertex simpleVert => new UIVertex { color = new Color32(255, 255, 255, 255) };
+        public Vector4 uv1;
     }
 
     /// <summary>Holds the vertices a mesh effect edits; nothing is drawn, so a graphic starts with none.</summary>
@@ -219,7 +189,6 @@ namespace UnityEngine.UI
         readonly List<UIVertex> stream = new List<UIVertex>();
         public VertexHelper() { }
         public VertexHelper(Mesh m) { }
-        public int currentVertCount => stream.Count;
         public void GetUIVertexStream(List<UIVertex> stream) { stream.Clear(); stream.AddRange(this.stream); }
         public void AddUIVertexTriangleStream(List<UIVertex> verts) => stream.AddRange(verts);
         public void Clear() => stream.Clear();
@@ -229,16 +198,14 @@ namespace UnityEngine.UI
 
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic => GetComponent<Graphic>();
         public abstract void ModifyMesh(VertexHelper vh);
         public virtual void ModifyMesh(Mesh mesh) { }
     }
 
     public class Shadow : BaseMeshEffect
     {
-        public Color effectColor { get; set; } = new Color(0, 0, 0, 0.5f);
-        public Vector2 effectDistance { get; set; } = new Vector2(1, -1);
-        public bool useGraphicAlpha { get; set; } = true;
+        public Color effectColor { get; } = new Color(0, 0, 0, 0.5f);
+        public Vector2 effectDistance { get; } = new Vector2(1, -1);
         protected void ApplyShadowZeroAlloc(List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
         {
             int needed = verts.Count + end - start;
@@ -249,7 +216,7 @@ namespace UnityEngine.UI
                 verts.Add(v);
                 v.position = new Vector3(v.position.x + x, v.position.y + y, v.position.z);
                 Color32 c = color;
-                if (useGraphicAlpha) c.a = (byte)(c.a * verts[i].color.a / 255);
+                c.a = (byte)(c.a * verts[i].color.a / 255);
                 v.color = c;
                 verts[i] = v;
             }
@@ -264,6 +231,4 @@ namespace UnityEngine.UI
             vh.AddUIVertexTriangleStream(output);
         }
     }
-
-    public class Outline : Shadow { }
 }
