@@ -191,7 +191,7 @@ namespace UnityEngine
             if (Shown(Siblings(t)).Count(c => c.name == go.name) > 1) sb.Append('#').Append(Ordinal(t));
             var text = go.GetComponent<Text>();
             if (text != null && text.enabled && text.text != "") sb.Append(": \"").Append(text.text.Replace("\n", "\\n")).Append('"');
-            var sprite = go.GetComponent<Image>()?.sprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
+            var sprite = go.GetComponent<Image>()?.overrideSprite ?? go.GetComponent<SpriteRenderer>()?.sprite;
             if (Object.Alive(sprite)) sb.Append(" <").Append(sprite.name).Append('>');
             bool clicks = go.GetComponents<Selectable>().Any(s => s.enabled && s.IsInteractable())
                 || go.GetComponents<IPointerClickHandler>().Any(h => !(h is Selectable) && (!(h is Behaviour b) || b.enabled));
