@@ -164,7 +164,8 @@ public class AT_TriggerElement : ChatElement
     }
 
     /// <summary>
-    /// The reward was taken: the Q mark and the icon go, the character just talks.
+    /// The reward was taken: the Q mark and the icon go, the character just talks. Its chat was
+    /// set at TaskEnd; actions a task added to it since stay.
     /// </summary>
     public void TaskFinish()
     {
@@ -175,7 +176,6 @@ public class AT_TriggerElement : ChatElement
             HCUtils.Hide(TaskIconPos);
         });
         ElementContent.SetClickState(true);
-        Init_Chat();
     }
 
     /// <summary>

@@ -42,15 +42,13 @@ public class LevelSZTests : LevelPlayTest
     }
 
     [Fact]
-    public void TheLockIsOpenedByAWatchedAdAndItsPopUpClosesOnceTheCharacterIsToldAndTheRewardTaken()
+    public void TheLockIsOpenedByAWatchedAdAndItsPopUpClosesOnceTheRewardIsTakenAndTheCharacterTold()
     {
         SZ_TC_07_ChooseNumberPanel lockPanel = OpenTheLock(out SZ_AT07 task);
         Press(lockPanel.jumpGameButton, 4);
         Assert.True(Get<SZ_TC_07>().boxOpen.activeSelf);
-        Click("SucTellTC(Clone)/zhezhao", 0.5f);
+        CollectSouvenir(task, SZ, 1, task.finishElement);
         Tap(task.triggerEle, 1);  // the pop-up's close waits for this tap after the task is done
-        Tap(task.finishElement, 1);
-        Assert.True(SouvenirsOf(SZ)[task.achievementID]);
         Click("SZ_TC_07/main/btn_Close", 1);
         Assert.False(Get<SZ_TC_07>().main.activeSelf);
         NoErrors();
