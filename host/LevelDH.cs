@@ -14,6 +14,17 @@ public static partial class Builders
         UnityEngine.Object.FindObjectOfType<TC_Game4_3_DiGong_DH>().aT_TaskBase_jgsl = at.baseItems[10];
     }
 
+    /// <summary>The seven specialties that DH's second guide (13) collects into the collect box, of the specialty ids 0 to 6.</summary>
+    static void DHGuideSpecials(Transform world)
+    {
+        UnityEngine.Object.FindObjectOfType<LevelSceneMananger_DH>().specials = Enumerable.Range(0, 7).Select(i =>
+        {
+            CollectElement_Newguide special = Element<CollectElement_Newguide>("guideSpecial" + i, world, new Vector3(-28 + 4 * i, -8, 0));
+            (special.collectItemSpecialID, special.collectItemCount) = (i, 1);
+            return special;
+        }).ToArray();
+    }
+
     /// <summary>
     /// The lamp-god questions: three pages of answers (three, two, two), each answer an image with its text, the later
     /// pages hidden; the fail note starts folded away.

@@ -39,7 +39,7 @@ public static partial class Builders
     /// <summary>Scene parts of a level that no task or manager field names, placed after its tasks.</summary>
     static readonly Dictionary<string, Action<Transform>> LevelParts = new Dictionary<string, Action<Transform>>
     {
-        ["DH"] = DHHiddenTask,
+        ["DH"] = world => { DHHiddenTask(world); DHGuideSpecials(world); },
         ["EMS"] = EMSPlaces,
         ["LN"] = Door_LN,
         ["WELVORIO"] = Doors_WELVORIO,

@@ -180,11 +180,12 @@ public class NewGuideUI : MonoBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// The node's button or scene element does the step when it is clicked.
+    /// The node's button (or the first button below it, as on a city's lock) or scene element does the step when it is
+    /// clicked.
     /// </summary>
     private void HookTarget(NewGuideNavNode node)
     {
-        targetButton = node.GetComponent<Button>();
+        targetButton = node.GetComponentInChildren<Button>();
         if (targetButton != null)
         {
             targetButton.onClick.AddListener(OnTargetClick);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -133,6 +134,21 @@ public class GuideTests : GameTest
         Assert.Null(GuideText());
         Assert.NotNull(Find("GetRewardWindow(Clone)/main"));
         Assert.True(Flags.isGetBox);
+        NoErrors();
+    }
+
+    [Fact]
+    public void DHsSecondGuideClickedThroughPutsItsSevenSpecialtiesIntoTheCollectBox()
+    {
+        LaunchWith(s => { var f = s.NewGuideDataAsset; f.isFirstEnterNewScene = f.isEnterDHFirst = f.isFirstEnterHall = true; });
+        Assert.True(StandIn.Click(MonoSingleton<HallRoomService>.Instance._ChooseLevelsService.GetLevelMoudleServices[0]._clickButton.gameObject));
+        StandIn.Run(1);
+        Click("LevelChooseWindow(Clone)/main/btn_Enter", 2);
+        Assert.Equal("店铺里又来了新的客人。", GuideText());
+        for (int step = 0; step < 16; step++) Click("guideUI");
+        Assert.Null(GuideText());
+        Assert.Equal(7, UnityEngine.Object.FindObjectsOfType<PassCollectItem>().Count(item => !item.isCanUse));
+        Assert.True(Flags.isEnterDHSecond);
         NoErrors();
     }
 
