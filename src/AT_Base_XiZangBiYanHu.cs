@@ -47,7 +47,7 @@ public class AT_Base_XiZangBiYanHu : AT_IssueTask
         windowOfColors.Clear();
         sp_idxs.Clear();
 
-        // Sprite 0 is never a decoy. Decoys come from indices 1 and up.
+        // Decoys come from indices 1 and up; sprite 0 is added only when too few of them remain.
         for (int i = 0; i < windowSprites.Count; i++)//关联索引添加
         {
             if (i != 0)
@@ -127,10 +127,15 @@ public class AT_Base_XiZangBiYanHu : AT_IssueTask
 
         // The current sprite plus two distinct decoys. windowSprites needs at least three entries,
         // or this loop cannot finish.
+        List<int> pool = new List<int>(sp_idxs);
+        if (pool.Count - (pool.Contains(idx) ? 1 : 0) < 2 && !pool.Contains(0))
+        {
+            pool.Add(0);
+        }
         while (windowOfColors.Count < 3)
         {
-            int rndIdx = Random.Range(0, sp_idxs.Count);
-            int tempNumber = sp_idxs[rndIdx];
+            int rndIdx = Random.Range(0, pool.Count);
+            int tempNumber = pool[rndIdx];
             if (windowOfColors.IndexOf(tempNumber) < 0)
             {
                 windowOfColors.Add(tempNumber);
