@@ -108,8 +108,8 @@ public class AT_IssueTask_BDXO_YCL : AT_IssueTask
     {
         for(int i = 0; i<correctIndex.Count; i++)
         {
-            // Solved when the swapped order equals the shuffle order again.
-            if (correctIndex[i] != clickIndex[i])
+            // Solved when the swapped order undoes the shuffle, putting every lantern back in its own slot.
+            if (correctIndex[clickIndex[i]] != i)
             {
                 return;
             }
