@@ -69,7 +69,7 @@ public class AT_IssueTask_BTJZ_NMG : AT_IssueTask
                 itemComp.ClickChat();
 
                 // The other items fail the task only before the eagle has been clicked.
-                if (clickIdx > 0)
+                if (clickIdx != 0)
                     return;
 
                 isOver = true;

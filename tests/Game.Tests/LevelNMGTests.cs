@@ -173,6 +173,8 @@ public class LevelNMGTests : LevelPlayTest
         Tap(task.ATelements[1].ElementContent, 2.5f);
         Assert.False(task.redPaper.activeSelf);
         StandIn.Run(2);
+        Tap(task.taskItems[0].ElementContent, 2.5f);
+        Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
         CollectSouvenir(task, City);
         NoErrors();
     }
