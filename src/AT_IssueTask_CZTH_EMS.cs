@@ -32,7 +32,7 @@ public class AT_IssueTask_CZTH_EMS : AT_IssueTask
         isClick = true;
         strs = MonoSingleton<CFGMananger>.Instance.GetDynamicText(new int[] { 200, 201 }).Item1;
         StartGame();
-        initPos = aniObj.position;
+        initPos = aniObj.localPosition;
     }
 
     private void StartGame()
@@ -89,6 +89,7 @@ public class AT_IssueTask_CZTH_EMS : AT_IssueTask
         }
 
         Vector2 v2 = glasses[clickItemIndex].localPosition;
+        int round = idx;
         aniObj.DOLocalMove(v2, 0.5f).OnComplete(() =>
         {
             aniObj.GetChild(0).gameObject.SetActive(false);
@@ -96,7 +97,7 @@ public class AT_IssueTask_CZTH_EMS : AT_IssueTask
             
             HCUtils.TimeTween(1, null, () =>
             {
-                model.EndChat();
+                if (round == idx) model.EndChat();
                 aniObj.GetChild(0).gameObject.SetActive(true);
                 aniObj.GetChild(1).gameObject.SetActive(false);
                 aniObj.DOLocalMove(initPos, 0.5f);
