@@ -98,7 +98,7 @@ public class AT_IssueTask_DHG_TT : AT_IssueTask
 
     protected override void ClickAchieveItem(int clickItemIndex)
     {
-        if (isOver)
+        if (isOver || isClick)
             return;
         isClick = true;
         // Stops the timeout so a click cannot also count as a miss.
