@@ -82,9 +82,9 @@ public class AT_IssueTask_DJJB_NX : AT_IssueTask
                     int temp = i;
                     ATelements[i].ElementContent.SetBoxState(true);
                     ATelements[i].ElementContent.SetL_ClickAction(delegate { ClickAchieveItem(temp); });
-                    // progressIndex - 1 is the stage these items belong to once it has finished,
-                    // because GetProgress has already advanced the index by the time this runs.
-                    ATelements[i].ElementContent.AddL_ClickAction(delegate { if (_nowCount[progressIndex - 1] == _setCount[progressIndex - 1]) { InitNextItem(); } });
+                    // The stage these items belong to has finished once progressIndex has moved past
+                    // it, because GetProgress advances the index by the time this runs.
+                    ATelements[i].ElementContent.AddL_ClickAction(delegate { if (progressIndex > index) { InitNextItem(); } });
                 }
                 break;
             case 2:
@@ -95,7 +95,7 @@ public class AT_IssueTask_DJJB_NX : AT_IssueTask
                     int temp = i;
                     ATelements[i].ElementContent.SetBoxState(true);
                     ATelements[i].ElementContent.SetL_ClickAction(delegate { ClickAchieveItem(temp); });
-                    ATelements[i].ElementContent.AddL_ClickAction(delegate { if (_nowCount[progressIndex - 1] == _setCount[progressIndex - 1]) { InitNextItem(); } });
+                    ATelements[i].ElementContent.AddL_ClickAction(delegate { if (progressIndex > index) { InitNextItem(); } });
                 }
                 break;
             case 3:
@@ -106,7 +106,7 @@ public class AT_IssueTask_DJJB_NX : AT_IssueTask
                     int temp = i;
                     ATelements[i].ElementContent.SetBoxState(true);
                     ATelements[i].ElementContent.SetL_ClickAction(delegate { ClickAchieveItem(temp); });
-                    ATelements[i].ElementContent.AddL_ClickAction(delegate { if (_nowCount[progressIndex - 1] == _setCount[progressIndex - 1]) { InitNextItem(); } });
+                    ATelements[i].ElementContent.AddL_ClickAction(delegate { if (progressIndex > index) { InitNextItem(); } });
                 }
                 break;
         }

@@ -74,6 +74,17 @@ public class LevelNXTests : LevelPlayTest
     [InlineData("AT_IssueTask_DJJB_NX")]
     public void ATaskTakenAndItsThingsFoundIsCompletedAndItsSouvenirCollected(string taskName) => FindAllToSouvenir(City, taskName, 1.5f, 1.2f, doneWindowAfter: null);
 
+    [Fact]
+    public void DJJB_AThingTappedTwiceCountsOnce()
+    {
+        EnterCity(City);
+        var task = Task<AT_IssueTask_DJJB_NX>();
+        Take(task, 1.5f);
+        foreach (int i in new[] { 0, 1, 2, 2, 3 }) Tap(task.ATelements[i].ElementContent, 0.1f);
+        Assert.False(task.ATelements[5].ElementContent.Box2D.enabled);
+        NoErrors();
+    }
+
     /// <summary>Runs until the condition holds (at most the given seconds).</summary>
     static void Until(System.Func<bool> done, float seconds)
     {
