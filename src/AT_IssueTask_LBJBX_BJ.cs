@@ -16,6 +16,11 @@ public class AT_IssueTask_LBJBX_BJ : AT_IssueTask
     /// </summary>
     string[] setStr = new string[] { "", "", "", "", "" };
 
+    /// <summary>
+    /// Index of the person whose click moves the chain on next.
+    /// </summary>
+    int nextClickIndex = 0;
+
     protected override void ClickTriggerEle()
     {
         if (isChatAni) return;
@@ -54,6 +59,7 @@ public class AT_IssueTask_LBJBX_BJ : AT_IssueTask
             ATelements[i].ElementContent.SetBoxState(true);
         }
         // The original chat lines are saved before Init_Chat replaces them with the chain hints.
+        nextClickIndex = 0;
         setStr[0] = ATelements[0].chatStr;
         setStr[1] = ATelements[1].chatStr;
         setStr[2] = ATelements[2].chatStr;
@@ -72,6 +78,8 @@ public class AT_IssueTask_LBJBX_BJ : AT_IssueTask
     {
         // Each step hands the hint and highlight to the next person; the index must be 0 to 4,
         // since ATelements needs exactly five entries.
+        if (clickItemIndex != nextClickIndex) return;
+        nextClickIndex++;
         if(clickItemIndex == 0) {
             ATelements[1].Init_Chat(true, personStr[1]);
             (ATelements[1] as AT_TaskItem_LBJBX_BJ).ChangeClickChatColor(1);
