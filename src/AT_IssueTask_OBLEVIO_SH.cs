@@ -64,12 +64,12 @@ public class AT_IssueTask_OBLEVIO_SH : AT_IssueTask
     }
 
     /// <summary>
-    /// Shows the next dialog line, or nothing once every element has been unlocked.
+    /// Shows the next dialog line, or nothing once every element has been unlocked or every line shown.
     /// </summary>
     void ShowDialog()
     {
 
-        if (atelementIndex < ATelements.Count)
+        if (atelementIndex < ATelements.Count && index < dialogs.Length)
         {
             // A very long display time keeps the bubble up until the next click replaces it.
             chatModel.chatStrDuringTime = 999999;

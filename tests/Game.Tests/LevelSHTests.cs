@@ -224,6 +224,7 @@ public class LevelSHTests : LevelPlayTest
         }
         StandIn.Run(1);
         CollectSouvenir(task, SH, 1, task.finishElement);
+        NoErrors();
 
         EnterCity(SH, s => s.LevelDataAsset.GetLevelDataForID(SH).SouvenirIsGet[task.achievementID] = false);
         task = Get<AT_IssueTask_OBLEVIO_SH>();
