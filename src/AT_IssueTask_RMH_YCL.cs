@@ -53,6 +53,7 @@ public class AT_IssueTask_RMH_YCL : AT_IssueTask
             else
             {
                 Debug.Log("背包满了稍等再来!");
+                isChatAni = false;
             }
         }
         else
