@@ -227,8 +227,7 @@ public class AT_IssueTask_TBE_HYS : AT_IssueTask
 
     }
     /// <summary>
-    /// Puts pieces back at their starting positions and opens the door not recorded as picked.
-    /// clickMenlianIndex defaults to 0, so with no wrong pick yet, door 1 is opened.
+    /// Puts pieces back at their starting positions and opens the correct door.
     /// </summary>
     public void Skip()
     {
@@ -241,7 +240,7 @@ public class AT_IssueTask_TBE_HYS : AT_IssueTask
         ATelements[0].ElementContent.SetBoxState(false);
         ATelements[1].ElementContent.SetBoxState(false);
 
-        if (clickMenlianIndex == 0)
+        if (menLianIndex == 1)
         {
             ATelements[1].ElementContent.SprteR.sprite = menLianSpr;
             HCUtils.Show(objs[1]);
