@@ -27,6 +27,7 @@ public class AT_IssueTask_YKZ_FHGZ : AT_IssueTask
         currentMaoMaoIndex = UnityEngine.Random.Range(0, maomaoTranPos.Length);
         if (currentMaoMaoIndex == 1)
         {
+            currentMaoMaoIndex = 2;
             maomao.position = maomaoTranPos[2].position;
         }
         else
