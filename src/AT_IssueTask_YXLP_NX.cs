@@ -46,9 +46,9 @@ public class AT_IssueTask_YXLP_NX : AT_IssueTask
             else
             {
                 FailToCLick();
+                return;
             }
-            // This runs even when the bag is full, so npc2's line shows without the task being
-            // taken.
+            // This runs only once the task has been taken.
             npc2StartChat = npc2.chatStr;
             npc2.Init_Chat(1, true, npcChat[0]);
 
