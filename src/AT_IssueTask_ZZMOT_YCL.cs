@@ -26,9 +26,9 @@ public class AT_IssueTask_ZZMOT_YCL : AT_IssueTask
 
             for (int i = 0; i < ATelements.Count; i++)
             {
-                // Every piece must read exactly 180 degrees in z; two -90 turns from zero reach
+                // Every piece must read 180 degrees in z (to the nearest degree); two -90 turns from zero reach
                 // it.
-                if (ATelements[i].transform.localRotation.eulerAngles.z != 180)
+                if (Mathf.RoundToInt(ATelements[i].transform.localRotation.eulerAngles.z) != 180)
                 {
                     return;
                 }
