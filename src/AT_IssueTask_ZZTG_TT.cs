@@ -105,6 +105,7 @@ public class AT_IssueTask_ZZTG_TT : AT_IssueTask
         {
             chatModels[i].InPool();
         }
+        chatModels.Clear();
 
         if (clickManIdx == idx)
         {
