@@ -121,8 +121,8 @@ public class AT_Issue_CLXP_MELSATOR : AT_IssueTask
         string fssStr = HCUtils.AddRichColor(fss + "/" + 1, "8C1111");
         string mzStr = HCUtils.AddRichColor(mz + "/" + 1, "8C1111");
 
-        triggerChatStr = "天太热了，给美女找点避暑和防晒的东西来吧！墨镜" + jmStr + "，帽子" + mzStr
-            + "，防晒霜" + fssStr + "，太阳伞" + tysStr + "，扇子" + szStr;
+        triggerChatStr = info[0] + jmStr + info[1] + mzStr
+            + info[2] + fssStr + info[3] + tysStr + info[4] + szStr;
         triggerChatStr = StrCutLine(triggerChatStr);
     }
 
