@@ -199,6 +199,7 @@ public class AT_IsuueTask_LSDLB_LN : AT_IssueTask
     /// </summary>
     void SkipGame()
     {
+        StopCoroutine("PlayCountDown");
         price.text = string.Empty;
         HCUtils.Hide(price.gameObject);
         for (int i = 0; i < ATelements.Count; i++) ATelements[i].ElementContent.SetBoxState(false);

@@ -338,6 +338,8 @@ public class LevelLNTests : LevelPlayTest
         var task = StartShopping();
         Press(task.skipBtn.transform, 1);
         Assert.False(task.skipBtn.activeSelf);
+        StandIn.Run(30);
+        Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
         CollectFromNotice(task, City);
         NoErrors();
     }
