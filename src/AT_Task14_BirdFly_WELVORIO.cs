@@ -34,8 +34,8 @@ public class AT_Task14_BirdFly_WELVORIO : MonoBehaviour
 
 	private void Click()
 	{
-		// Clicks during a flight are ignored, so the bird skips no waypoints.
-		if (this.isFly)
+		// Clicks during a flight, or once the last waypoint is reached, are ignored.
+		if (this.isFly || this.nowIndex + 1 >= this.pos.Length)
 		{
 			return;
 		}
@@ -55,7 +55,7 @@ public class AT_Task14_BirdFly_WELVORIO : MonoBehaviour
 	private void Fly(Vector3 pos, float time, TweenCallback callback)
 	{
 		this.SetState(true);
-		base.transform.DOLocalMove(pos, time, false).OnComplete<Tweener>(delegate ()
+		base.transform.DOMove(pos, time, false).OnComplete<Tweener>(delegate ()
 		{
 			TweenCallback callback3 = callback;
 			if (callback3 != null)

@@ -85,6 +85,8 @@ public class LevelWELVORIOTests : LevelPlayTest
         Assert.Equal(task.bird.pos[0].position, task.bird.transform.position);
         Take(task);
         for (int i = 1; i <= 3; i++) Tap(task.bird.element, task.bird.time[i] + 0.2f);
+        Assert.Equal(task.bird.pos[3].position, task.bird.transform.position);
+        Tap(task.bird.element);
         Collect(task, WELVORIO);
         NoErrors();
     }
