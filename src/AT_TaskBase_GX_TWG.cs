@@ -50,7 +50,7 @@ public class AT_TaskBase_GX_TWG : AT_TaskBase
 
         // Later indices take longer. With endTime 5, index 0 takes 3 s, 1 takes 4 s and 2 takes 5
         // s. The duration goes negative if endTime is under 2 - index.
-        hudie[clickItemIndex].transform.DOLocalMove(pos.position, endTime - 1f * (2 - clickItemIndex)).SetEase(Ease.Linear).OnComplete(
+        hudie[clickItemIndex].transform.DOMove(pos.position, endTime - 1f * (2 - clickItemIndex)).SetEase(Ease.Linear).OnComplete(
             () => 
             {
                 isGameOver(clickItemIndex);
