@@ -104,15 +104,15 @@ public class AT_Task_0_SJJB_SY : AT_IssueTask
             SetShuiHuaState(true);
             // Speed-based: Random.Range(1f, 2f) * 2 gives 2 to 4 units per second, so the fastest
             // finishes first.
-            target0 = ATelements[0].transform.DOLocalMove(trans_Target[0].transform.position, UnityEngine.Random.Range(1f, 2f) * 2).SetSpeedBased(true).OnComplete(() =>
+            target0 = ATelements[0].transform.DOMove(trans_Target[0].transform.position, UnityEngine.Random.Range(1f, 2f) * 2).SetSpeedBased(true).OnComplete(() =>
             {
                 KillAll(0);
             });
-            target1 = ATelements[1].transform.DOLocalMove(trans_Target[1].transform.position, UnityEngine.Random.Range(1f, 2f) * 2).SetSpeedBased(true).OnComplete(() =>
+            target1 = ATelements[1].transform.DOMove(trans_Target[1].transform.position, UnityEngine.Random.Range(1f, 2f) * 2).SetSpeedBased(true).OnComplete(() =>
             {
                 KillAll(1);
             });
-            target2 = ATelements[2].transform.DOLocalMove(trans_Target[2].transform.position, UnityEngine.Random.Range(1f, 2f) * 2).SetSpeedBased(true).OnComplete(() =>
+            target2 = ATelements[2].transform.DOMove(trans_Target[2].transform.position, UnityEngine.Random.Range(1f, 2f) * 2).SetSpeedBased(true).OnComplete(() =>
             {
                 KillAll(2);
             });
