@@ -107,8 +107,8 @@ public class AT_Task_11BangZiGu_SY : AT_IssueTask
         }
     }
     /// <summary>
-    /// Each dig has a 1 in 3 chance to yield the bone (Random.Range(0, 3) excludes 3), and the bone
-    /// is only placed once.
+    /// Each dig before the last has a 1 in 3 chance to yield the bone (Random.Range(0, 3) excludes
+    /// 3), the last allowed dig always yields it, and the bone is only placed once.
     /// </summary>
     private bool RangeIsGetGuTou()
     {
@@ -116,9 +116,9 @@ public class AT_Task_11BangZiGu_SY : AT_IssueTask
         {
             return false;
         }
-        // The fifth dig always yields the bone, but it is only reached when maxOpenCount is 5, its
-        // Range maximum.
-        if (nowOpenCount == 5)
+        // The last allowed dig always yields the bone, so the bone is found within maxOpenCount
+        // digs.
+        if (nowOpenCount >= maxOpenCount)
         {
             isSetGutou = true;
             return isSetGutou;

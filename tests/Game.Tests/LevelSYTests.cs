@@ -28,6 +28,18 @@ public class LevelSYTests : LevelPlayTest
     }
 
     [Fact]
+    public void TheLastMoundThatMayBeDugHoldsTheBoneWhenNoEarlierDrawGaveIt()
+    {
+        EnterCity(SY);
+        AT_Task_11BangZiGu_SY task = Get<AT_Task_11BangZiGu_SY>();
+        Tap(task.triggerEle, 3);
+        Random.InitState(Enumerable.Range(0, 100).First(s => { var r = new System.Random(s); return r.Next(0, 3) != 1 && r.Next(0, 3) != 1 && r.Next(0, 3) != 1; }));
+        for (int i = 0; i < 3; i++) Tap(task.tudui[i].transform.Find("顶"), 0.2f);
+        Assert.True(task.gutouItem.gameObject.activeInHierarchy);
+        NoErrors();
+    }
+
+    [Fact]
     public void TheBirdsFlightEndsWithTheLevel()
     {
         EnterCity(SY);
