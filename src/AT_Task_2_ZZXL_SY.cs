@@ -56,7 +56,8 @@ public class AT_Task_2_ZZXL_SY : AT_IssueTask
             }
             else
             {
-                // isChatAni stays true here, so later taps are ignored.
+                // isChatAni is cleared here, so a later tap can try again.
+                isChatAni = false;
                 Debug.Log("背包满了稍等再来!");
             }
         }
