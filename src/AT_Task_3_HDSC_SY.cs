@@ -46,6 +46,7 @@ public class AT_Task_3_HDSC_SY : AT_IssueTask
             else
             {
                 Debug.Log("背包满了稍等再来!");
+                isChatAni = false;
             }
         }
         else
