@@ -167,6 +167,22 @@ public class AssetUpdateCheck : MonoBehaviour, INetworkMonitorListener
                     _Updater.ShowEnterGameObj(true);
                 }
             }
+            else
+            {
+                _Updater.ShowSlider("资源检测错误", 0f);
+                MessageBox mbSize = MessageBox.Show("提示！", "资源服务器访问失败，请保持网络通畅或联系开发者。", "重试", "退出");
+                mbSize.onComplete += (id) =>
+                {
+                    if (id == MessageBox.EventId.Ok)
+                    {
+                        CheckAssetUptate();
+                    }
+                    else
+                    {
+                        Application.Quit();
+                    }
+                };
+            }
 
         };
 
@@ -209,6 +225,7 @@ public class AssetUpdateCheck : MonoBehaviour, INetworkMonitorListener
                 yield return _downloadhandle.GetDownloadStatus().Percent;
             }
             yield return _downloadhandle;
+            Addressables.Release(_downloadhandle);
         }
         else
         {
