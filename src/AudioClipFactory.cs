@@ -69,9 +69,8 @@ public class AudioClipFactory
             {
                 var _aa =  LoadAssetService.LoadAudioClip(resourcePath);
 
-                // Add throws if the key exists with an invalid handle; the catch then returns a
-                // default handle with no fresh load cached.
-                audioClipDic.Add(_cacheKey,_aa);
+                // A stale entry for the key is replaced by the fresh load.
+                audioClipDic[_cacheKey] = _aa;
 
                 return _aa;
             }
