@@ -81,7 +81,7 @@ public class CityWoodsItem : MonoBehaviour
                 _tempList.Add(0);
             }
 
-            for (int i = 0; i < allCount; i++)
+            for (int i = 0; i < allCount && _woodidsCount > 0; i++)
             {
                 int _value = UnityEngine.Random.Range(0, _woodidsCount);
                 _tempList[_value]++;
