@@ -298,7 +298,7 @@ public static class ExpandCommon
         }
         // Picks without repeats by removing each chosen item; _fingerCount must not exceed the
         // source count.
-        while (TempList_2.Count < _fingerCount)
+        while (!_is_CF && TempList_2.Count < _fingerCount)
         {
             int radomIndex;
             radomIndex = UnityEngine.Random.Range(0, TempList_1.Count);
