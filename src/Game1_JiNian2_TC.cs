@@ -152,6 +152,9 @@ public class Game1_JiNian2_TC : BaseGamePanel
         npc.transform.DOLocalMove(targetPos, moveTime).OnComplete(() =>
         {
             npc_spine.AnimationName = "daiji";
+            // Arrived on the final leg before the last turn was chosen: the click plays the exit.
+            if (runIdx <= 2 && targetPos == targetPoss2[targetPoss2.Length - 1])
+                isCanShowNpcChat = true;
             // Only true once the final leg has been reached, after the role's fourth arrival has
             // moved runIdx past 2.
             if (runIdx > 2)
@@ -252,7 +255,7 @@ public class Game1_JiNian2_TC : BaseGamePanel
 
         runIdx++;
 
-        if (isCanShowNpcChat && runIdx > 3)
+        if (isCanShowNpcChat && runIdx > 2)
         {
             npc.ShowChat("终于能吃螺狮粉了。");
             HCUtils.TimeTween(2, null, () =>
