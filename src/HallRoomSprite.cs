@@ -65,12 +65,11 @@ public class HallRoomSprite : MonoSingleton<HallRoomSprite>
     #region 返回城市背景
     /// <summary>
     /// Falls back to the first sprite when the ID is out of range, and returns null when the list
-    /// is empty. The bound is Count - 1, so the last sprite is never returned; a negative ID
-    /// throws.
+    /// is empty. A negative ID throws.
     /// </summary>
     public Sprite GetCityBg(int _bgid)
     {
-        if (_bgid < _cityBigSprites.Count - 1)
+        if (_bgid < _cityBigSprites.Count)
         {
             return _cityBigSprites[_bgid];
         }
