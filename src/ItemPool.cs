@@ -65,7 +65,7 @@ public class ItemPool : MonoBehaviour
 
             // When its show ends, an item plays its hide animation and then goes back to the idle
             // queue.
-            ExitPoolAni(_pos ,_g.transform,()=> { _timePoolUsing.Remove(_g); _timePoolNotUse.Enqueue(_g); });
+            ExitPoolAni(_pos ,_g.transform,()=> { if (_timePoolUsing.Remove(_g)) _timePoolNotUse.Enqueue(_g); });
 
         }
         else
@@ -81,9 +81,10 @@ public class ItemPool : MonoBehaviour
         if (_timePoolUsing.Count > 0)
         {
 
-            // This item is not removed from _timePoolUsing here. Its own show callback removes it
-            // later.
+            // This item is removed from _timePoolUsing here, so its own show callback does not
+            // queue it again.
             var _g = _timePoolUsing[_timePoolUsing.Count - 1];
+            _timePoolUsing.Remove(_g);
 
             InPoolAni(_g.transform, () =>
             {
@@ -109,8 +110,8 @@ public class ItemPool : MonoBehaviour
 
             ExitPoolAni(_pos,_g.transform, () =>
               {
-                  _timePoolUsing.Remove(_g);
-                  _timePoolNotUse.Enqueue(_g);
+                  if (_timePoolUsing.Remove(_g))
+                      _timePoolNotUse.Enqueue(_g);
 
                   if (action2 != null)
                   {
