@@ -123,7 +123,7 @@ public class JumpController : MonoBehaviour
         // these targets come from its starting position.
         nowMainPos = new Vector2(dialog.localPosition.x+jumpHalfWight, dialog.localPosition.y+ jumpHight);
         sequenceDialog.Append(dialog.DOLocalMove(nowMainPos, halfJumpTime));
-        nowMainPos = new Vector2(2 * (dialog.localPosition.x + jumpHalfWight), dialog.localPosition.y);
+        nowMainPos = new Vector2(dialog.localPosition.x + 2 * jumpHalfWight, dialog.localPosition.y);
         sequenceDialog.Append(dialog.DOLocalMove(nowMainPos, halfJumpTime));
 
         sequenceDialog.AppendInterval(backTime);
