@@ -25,6 +25,8 @@ public class OrderTipsInfoAni : ItemAni
     public override void PlayShow(Vector3 _pos,System.Action _actionA)
     {
         _seq_back?.Kill();
+        _seq?.Kill();
+        _seq = DOTween.Sequence();
 
         _seq.AppendCallback(()=> {
             InitPos(_pos);
@@ -45,8 +47,9 @@ public class OrderTipsInfoAni : ItemAni
     public override void PlayBack(System.Action _action)
     {
         _seq?.Kill();
-        // An existing back sequence is reused, and further tweens are appended to it.
-        _seq_back= _seq_back ?? DOTween.Sequence();
+        // Any existing back sequence is replaced by a new one.
+        _seq_back?.Kill();
+        _seq_back= DOTween.Sequence();
         _seq_back.Append(transform.DOScale(0, 0.25f).SetEase(Ease.InBack));
         _seq_back.OnComplete(() =>
         {
