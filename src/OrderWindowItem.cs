@@ -366,6 +366,7 @@ public class OrderWindowItem : ScrollViewItemBase
     public void OpenIsNew()
     {
         _isNew.gameObject.SetActive(true);
+        _isNew.transform.localScale = Vector3.one;
     }
 
     #region   表现相关内容
