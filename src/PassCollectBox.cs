@@ -92,7 +92,7 @@ public class PassCollectBox : MonoBehaviour
     {
         for (int i = 0; i < items.Count; i++)
         {
-            if (!items[i].isCanUse)
+            if (items[i].isCanUse)
                 return false;
         }
 
