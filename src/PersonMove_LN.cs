@@ -23,7 +23,7 @@ public class PersonMove_LN : MonoBehaviour
         }
         // One loop of the walk takes 15 seconds. The start delay is 1 to 3 whole seconds, so
         // characters set off out of step.
-        tween = transform.DOPath(paths1, 15, PathType.Linear).SetEase(Ease.Linear).SetLookAt(0, dirction);
+        tween = transform.DOLocalPath(paths1, 15, PathType.Linear).SetEase(Ease.Linear).SetLookAt(0, dirction);
         tween.SetDelay(Random.Range(1, 4));
         tween.SetLoops(-1);
     }
