@@ -47,9 +47,10 @@ public class SZ_AT02 : AT_IssueTask
             else
             {
                 FailToCLick();
+                return;
             }
         }
-        // The panel opens even when ClickATTask refused the task.
+        // The panel opens only once the task has been triggered.
         ChooseValuePanel.OpenPanel();
     }
 
