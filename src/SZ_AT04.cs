@@ -68,6 +68,7 @@ public class SZ_AT04 : AT_IssueTask
             {
                 // When the collect box rejects the click, the timer stops again.
                 _ismomCanRotate = false;
+                _elementContent.gameObject.SetActive(false);
                 FailToCLick();
             }
         }

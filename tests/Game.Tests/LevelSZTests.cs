@@ -118,6 +118,17 @@ public class LevelSZTests : LevelPlayTest
         NoErrors();
     }
 
+    [Fact]
+    public void AboveTheTaskLimitThePhotoTaskOffersNoCamera()
+    {
+        EnterCity(SZ);
+        foreach (string name in new[] { "SZ_AT08", "SZ_AT10", "SZ_AT11" }) Take((AT_IssueTask)TaskNamed(name));
+        SZ_AT04 photo = Get<SZ_AT04>();
+        Tap(photo.triggerEle, 1);
+        Assert.False(photo._elementContent.gameObject.activeSelf);
+        NoErrors();
+    }
+
     /// <summary>SZ_AT03's character is out once souvenir 8 is got.</summary>
     static void Souvenir8(LocalSaveStruct save) => save.LevelDataAsset.GetLevelDataForID(SZ).SouvenirIsGet[8] = true;
 
