@@ -58,6 +58,7 @@ public class SZ_TC_05 : BaseGamePanel
             
             // Rotation target in degrees is perRotateVlaue times the step index, e.g. 60 × 2 =
             // 120.
+            RotateModules[_index].InitMoudle(startIndex[_index], currectIndex[_index], perRotateVlaue, _index, this);
             RotateModules[_index].SetRotateVlaueAni(perRotateVlaue * startIndex[_index]);
         }
         
