@@ -151,9 +151,9 @@ public class ScrollViewResue : MonoBehaviour
 
         if (ScrollDirection == SvrollViewDirection.Horizontal_Start_Right || ScrollDirection == SvrollViewDirection.Horizontal_Starty_Left)
         {
-            // If the target is within 0.1 of the current normalized position, no tween runs, and
-            // the callback fires at once.
-            if (Mathf.Abs(tempvec.x - scrollRect.normalizedPosition.x) < 0.1f)
+            // If the target equals the current normalized position, no tween runs, and the
+            // callback fires at once.
+            if (Mathf.Approximately(tempvec.x, scrollRect.normalizedPosition.x))
             {
                 _overAction?.Invoke();
                 return;
@@ -161,7 +161,7 @@ public class ScrollViewResue : MonoBehaviour
         }
         if (ScrollDirection == SvrollViewDirection.Vertical_Start_Bottom || ScrollDirection == SvrollViewDirection.Vertical_Start_Up)
         {
-            if (Mathf.Abs(tempvec.y - scrollRect.normalizedPosition.y) < 0.1f)
+            if (Mathf.Approximately(tempvec.y, scrollRect.normalizedPosition.y))
             {
                 _overAction?.Invoke();
                 return;
@@ -237,7 +237,7 @@ public class ScrollViewResue : MonoBehaviour
         ScrollViewItemBase item = null;
         // With a fixed pool, views are created until the pool is full. After that, the view is
         // picked by data index, which assumes view i is laid out for entry i. If _poolCount is
-        // zero or less, item stays null and UpdateItem dereferences it.
+        // zero or less, a view outside the chain is reused, or a new one is built.
         if (_poolCount > 0)
         {
             if (_scrollViewItems.Count < _poolCount)
@@ -262,6 +262,15 @@ public class ScrollViewResue : MonoBehaviour
                     }
                 }
 
+            }
+        }
+        else
+        {
+            item = _scrollViewItems.Find(v => !itemsLinkedList.Contains(v));
+            if (item == null)
+            {
+                BuildOneScrollViewItem();
+                item = _scrollViewItems[_scrollViewItems.Count - 1];
             }
         }
         // 更新
@@ -320,12 +329,12 @@ public class ScrollViewResue : MonoBehaviour
         if (_poolCount > 0)
         {
             // With a fixed pool, the check runs once, and then up to _poolCount creations are
-            // attempted in a single pass. Any creation past the pool size or the data count
-            // returns early without adding anything.
+            // attempted in a single pass. The pass stops at the data count, and any creation past
+            // the pool size returns early without adding anything.
             if (CellsTailEdge + Spacing <= ActiveTailEdge)
             {
                 Debug.Log("进入刷新步骤");
-                for (int i = 0; i < _poolCount; i++)
+                for (int i = 0; i < _poolCount && itemsLinkedList.Last.Value.DataIndex + 1 < itemDataList.Count; i++)
                 {
                     CreateItem(itemsLinkedList.Last.Value.DataIndex + 1);
                 }
@@ -694,12 +703,12 @@ public class ScrollViewResue : MonoBehaviour
         // _itemIndex still holds each entry's position from before the sort (set by FlashDataIndex
         // on the last reload). Comparing it with the new position finds exactly the entries that
         // moved.
-        for (int i = 0; i < _scrollViewItems.Count; i++)
+        for (int i = 0; i < _scrollViewItems.Count && i < itemDataList.Count; i++)
         {
             int index = i;
-            // This indexes itemDataList with a view index, so it needs at least as many data
-            // entries as pooled views.
-            if (index != itemDataList[index]._itemIndex)
+            // This indexes itemDataList with a view index, so the loop stops at the shorter
+            // list.
+            if (index != itemDataList[index]._itemIndex && itemDataList[index]._itemIndex < _scrollViewItems.Count)
             {
                 _tempdata = itemDataList[index] as OrderWindowItemData;
                 if (_tempdata.IsCompleted)
@@ -778,7 +787,7 @@ public class ScrollViewResue : MonoBehaviour
 
 
         //移动插入值
-        for (int i = _insertIndex; i < (_insertIndex + _insertItemDatas.Count); i++)
+        for (int i = _insertIndex; i < (_insertIndex + _insertItemDatas.Count) && i < _scrollViewItems.Count; i++)
         {
             // New entries start one screen width to the left and slide in one after another, about
             // 21 ms apart, each with a sound.
