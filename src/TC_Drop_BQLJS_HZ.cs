@@ -34,7 +34,7 @@ public class TC_Drop_BQLJS_HZ : MonoBehaviour
     {
         if (transform.localPosition.y > -600)
         {
-            transform.Translate(Vector2.down * Time.fixedDeltaTime * speed);
+            transform.Translate(Vector2.down * Time.deltaTime * speed);
         }
         else
         {
