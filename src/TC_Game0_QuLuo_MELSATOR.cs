@@ -340,7 +340,7 @@ public class TC_Game0_QuLuo_MELSATOR : BaseGamePanel
     {
         if (f)
         {
-            isOk = true;
+            isOk = false;
             tween.Pause();
             HCUtils.Hide(skip_btn.gameObject);
             MonoSingleton<LevelCommonEffectMgr>.Instance.GetChallangeSucTC_YJTc().OpenWindow(new TweenCallback(() => 
