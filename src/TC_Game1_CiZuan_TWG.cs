@@ -56,7 +56,7 @@ public class TC_Game1_CiZuan_TWG : BaseGamePanel
             trans[index].Translate(new Vector3(0, 0.25f, 0), Space.Self);
             if (isGameOver())
             {
-               HCUtils.TimeTween(2, MoveZuan, CloseWindow);
+               HCUtils.TimeTween(2, MoveZuan, () => { });
             }
         }
     }
@@ -151,10 +151,11 @@ public class TC_Game1_CiZuan_TWG : BaseGamePanel
     {
         for (int i = 0; i < zuan.Length; i++)
         {
-            // CompleteTask runs when each zuan tween completes, so it runs once per zuan.
-            zuan[i].DOLocalMove(dong[i].position, 2).OnComplete(() =>
+            // CompleteTask runs when the first zuan tween completes, so it runs once.
+            int k = i;
+            zuan[i].DOMove(dong[i].position, 2).OnComplete(() =>
             {
-                aT_IssueTask_JZ_TWG.CompleteTask(Vector3.zero);
+                if (k == 0) aT_IssueTask_JZ_TWG.CompleteTask(Vector3.zero);
             });
 
             zuan[i].DOScale(dong[i].localScale, 2);
@@ -263,7 +264,7 @@ public class TC_Game1_CiZuan_TWG : BaseGamePanel
 
         if (isGameOver())
         {
-            HCUtils.TimeTween(2, MoveZuan, CloseWindow);
+            HCUtils.TimeTween(2, MoveZuan, () => { });
         }
     }
     private int FindStartIndex()
