@@ -48,7 +48,7 @@ public class TC_Game2_L3_TWG : BaseGamePanel
         {
             return;
         }
-        // Every new click counts, matched or not, including the first of a chain.
+        // Every new click counts, including the first of a chain; a mismatched click is taken back below.
         count++;
         thisNote.transform.DOScale(2.5f, 0.5f).SetEase(Ease.OutBack);
 
@@ -81,9 +81,11 @@ public class TC_Game2_L3_TWG : BaseGamePanel
                     }, 639, aT_IssueTask_RCZB_TWG.achievementID);
                     });
 
-                // After a mismatch the chain restarts from nothing, but count keeps its value
-                // until GameAgain.
+                // After a mismatch the chain restarts from nothing; count drops the mismatched
+                // click and keeps the rest until GameAgain.
                 lastNote = null;
+                count--;
+                return;
             }
         }
 
