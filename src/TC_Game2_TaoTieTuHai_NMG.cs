@@ -115,7 +115,7 @@ public class TC_Game2_TaoTieTuHai_NMG : BaseGamePanel
 
     void SelectPotion(int potionIdx)
     {
-        if (isOver)
+        if (isOver || isClick)
         {
             return;
         }
