@@ -106,6 +106,7 @@ public class TC_Game2_YST_LS : BaseGamePanel
         if (seletedIdx >= 0)
         {
             Transform tf = content.GetChild(seletedIdx);
+            isCanSelected = false;
             // The move and shrink animations run even on a wrong item; the failure popup opens
             // straight away.
             tf.DOMove(bucket.transform.GetChild(0).position, 0.5f);
