@@ -104,7 +104,6 @@ public class TC_Game3_GuiCui_HGSPB : BaseGamePanel
             }, taskComp.achievementID);
             taskComp.finishElement.Show();
             taskComp.CompleteTask();
-            taskComp.CompleteTask();
         }
     }
 }
