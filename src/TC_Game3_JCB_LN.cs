@@ -37,6 +37,13 @@ public class TC_Game3_JCB_LN : BaseGamePanel
     {
         tcState = true;
         isOver = false;
+        clickCount = 0;
+        hitCount = 0;
+        targetObj = null;
+        for (int i = 0; i < blood.Length; i++)
+        {
+            blood[i].Show();
+        }
         if (obj_Close != null)
         {
             obj_Close.Hide();
