@@ -203,6 +203,7 @@ public class TC_Game3_LWY_TWG : BaseGamePanel
                 if (obj_Close != null)
                     HCUtils.Show(obj_Close);
                 oneInit = true;
+                isOpenAd = false;
             }
             else
             {
@@ -358,8 +359,9 @@ public class TC_Game3_LWY_TWG : BaseGamePanel
                 HCUtils.Hide(arrRight.gameObject);
                 CloseDialogPanel();
                 // Setting person to null makes every later Move call return early, which locks the
-                // board once it is finished.
+                // board once it is finished, and reopening no longer offers the ad skip.
                 person = null;
+                isOpenAd = false;
                 return;
             }
         }
@@ -525,6 +527,7 @@ public class TC_Game3_LWY_TWG : BaseGamePanel
 
     void SkipGame()
     {
+        isOpenAd = false;
         if (skipButton.gameObject.activeSelf)
             HCUtils.Hide(skipButton.gameObject);
         muqin.Init_Chat(true, MonoSingleton<CFGMananger>.Instance.GetDynamicText(643).Item1);

@@ -111,6 +111,10 @@ public class LevelTWGTests : LevelPlayTest
         StandIn.Run(0.2f);
         for (int i = 0; i < 5; i++) { Press(panel.arrUp); StandIn.Run(0.2f); }
         Assert.True(panel.person == null); // the board locks once the goal is reached
+        Press(panel.obj_Close.transform, 1);
+        Tap(task.GetComponentsInChildren<AT_ClickDoor13_TWG>().Single(d => d.openIndex == 4), 1);
+        Assert.True(panel.main.activeSelf);
+        Assert.False(panel.skipButton.gameObject.activeSelf);
         Collect(task, TWG);
         NoErrors();
     }
