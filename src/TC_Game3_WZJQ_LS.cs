@@ -73,7 +73,7 @@ public class TC_Game3_WZJQ_LS : BaseGamePanel
         // Both arrays are replaced on first init, so the dialogue loop is bounded by the
         // configured lengths rather than the inline ones.
         liudehua_chats = MonoSingleton<CFGMananger>.Instance.GetDynamicTextFT(1714, 1721).str;
-        fanwei_chats = MonoSingleton<CFGMananger>.Instance.GetDynamicTextFT(1729, 1722).str;
+        fanwei_chats = MonoSingleton<CFGMananger>.Instance.GetDynamicTextFT(1722, 1729).str;
 
         for (int i = 0; i < tcs.Length; i++)
         {
