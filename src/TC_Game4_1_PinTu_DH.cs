@@ -95,10 +95,9 @@ public class TC_Game4_1_PinTu_DH : BaseGamePanel
         pintu[index].DOLocalRotate(pintu[index].localRotation.eulerAngles + new Vector3(0, 0, -90), 0.3f).OnComplete(() =>
         {
             pintu_button[index].interactable = true;
-            // eulerAngles.z reads between 0 and 360, so turning -90 from 0 reads 270 and gives
-            // index 3; taps cycle 0, 3, 2, 1, 0. An angle matching none of the four keeps the old
-            // index.
-            float f = pintu[index].localRotation.eulerAngles.z;
+            // eulerAngles.z reads between 0 and 360 and is rounded to the nearest quarter turn, so
+            // turning -90 from 0 reads 270 and gives index 3; taps cycle 0, 3, 2, 1, 0.
+            float f = Mathf.RoundToInt(pintu[index].localRotation.eulerAngles.z / 90f) % 4 * 90f;
             if (0f.Equals(f))
             {
                 directionArray[index] = 0;
