@@ -101,6 +101,7 @@ public class TC_Game4_1_SCBGL_HZ : BaseGamePanel
                             Singleton<AudioSourceManager>.Instance.PlayAudioFindAchievementItemClick();
                             taskItem.ShowEffect();
                             tween.Pause();
+                            isCanStart = false;
                             HCUtils.TimeTween(0.27f, null, delegate 
                             {
                                 HCUtils.Hide(taskItem.gameObject);
