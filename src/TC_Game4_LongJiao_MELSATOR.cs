@@ -93,7 +93,7 @@ public class TC_Game4_LongJiao_MELSATOR : BaseGamePanel
                 // Already holds at least the first endpoint tapped for this colour.
                 List<int> list = this.color_dics[type]; // 同颜色已点亮的方块索引列表  列表中需有元素
                 // 如果之前列表中已有该方块 或者 不是同颜色相邻方块
-                if (list.IndexOf(_idx) >= 0 || !this.CheckIsNearby(component))
+                if (list.IndexOf(_idx) >= 0 || this.seletectType != type || !this.CheckIsNearby(component))
                 {
 					// 清空之前颜色方块状态 
                     for (int i = 0; i < list.Count; i++)
