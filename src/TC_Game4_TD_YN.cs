@@ -110,10 +110,10 @@ public class TC_Game4_TD_YN : BaseGamePanel
     {
         if (index == 0)
         {
+            doTimer_0 += Time.deltaTime;
             for (int j = 0; j < colors.Length; j++)
             {
-                doTimer_0 += Time.deltaTime;
-                if (doTimer_0 >= limitTimes[0])
+                if (doTimer_0 >= limitTimes[0] && j == (imgPos[index] + 1) % colors.Length)
                 {
                     doTimer_0 = 0f;
                     colorImgs[index].sprite = colors[j];
@@ -131,10 +131,10 @@ public class TC_Game4_TD_YN : BaseGamePanel
         {
             // Loops over colors.Length but reads colors1, so colors1 needs at least that many
             // sprites.
+            doTimer_1 += Time.deltaTime;
             for (int k = 0; k < colors.Length; k++)
             {
-                doTimer_1 += Time.deltaTime;
-                if (doTimer_1 >= limitTimes[1])
+                if (doTimer_1 >= limitTimes[1] && k == (imgPos[index] + 1) % colors.Length)
                 {
                     doTimer_1 = 0f;
                     colorImgs[index].sprite = colors1[k];
@@ -150,10 +150,10 @@ public class TC_Game4_TD_YN : BaseGamePanel
         {
             // Loops over colors.Length but reads colors2, so colors2 needs at least that many
             // sprites.
+            doTimer_2 += Time.deltaTime;
             for (int m = 0; m < colors.Length; m++)
             {
-                doTimer_2 += Time.deltaTime;
-                if (doTimer_2 >= limitTimes[2])
+                if (doTimer_2 >= limitTimes[2] && m == (imgPos[index] + 1) % colors.Length)
                 {
                     doTimer_2 = 0f;
                     colorImgs[index].sprite = colors2[m];
@@ -247,6 +247,7 @@ public class TC_Game4_TD_YN : BaseGamePanel
         totalSwitch = true;
         for (int i = 0; i < isOn.Length; i++)
         {
+            result[i] = false;
             isOn[i] = true;
         }
     }

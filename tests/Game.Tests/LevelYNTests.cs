@@ -110,6 +110,31 @@ public class LevelYNTests : LevelPlayTest
     }
 
     [Fact]
+    public void TD_ARetryAfterAWrongStopNeedsEveryTowerAgain()
+    {
+        EnterCity(YN);
+        var task = Get<AT_IssueTask_TD_YN>();
+        var panel = Get<TC_Game4_TD_YN>();
+        TakeAndOpen(task, task.trigger);
+        StandIn.Run(4);
+        WaitFor(panel.colorImgs[0], panel.colors[3]);
+        Press(panel.towerBtns[0]);
+        WaitFor(panel.colorImgs[1], panel.colors1[4]);
+        Press(panel.towerBtns[1]);
+        WaitFor(panel.colorImgs[2], panel.colors2[0]);
+        Press(panel.towerBtns[2]);
+        FailThen(retry: true);
+        WaitFor(panel.colorImgs[0], panel.colors[3]);
+        Press(panel.towerBtns[0]);
+        WaitFor(panel.colorImgs[2], panel.colors2[1]);
+        Press(panel.towerBtns[2]);
+        StandIn.Run(4);
+        Assert.True(panel.main.activeSelf);
+        Assert.False(task.GetAchieveIsFinish());
+        NoErrors();
+    }
+
+    [Fact]
     public void TD_AWrongStopGivenUpFailsTheTaskAndTheTowerNoLongerOpens()
     {
         EnterCity(YN);
