@@ -58,14 +58,14 @@ public class AT_IssueTask_XBY_FHGZ : AT_IssueTask
                 {
                     yazi[i].ElementContent.SetL_ClickAction(() =>
                     {
-                        yazi[0].transform.DOLocalMove(feiyaPos[0].position, .5f).SetEase(Ease.Linear);
+                        yazi[0].transform.DOMove(feiyaPos[0].position, .5f).SetEase(Ease.Linear);
                         yazi[0].transform.DOScale(Vector3.one * .2f,0.5f).SetEase(Ease.Linear);
-                        yazi[1].transform.DOLocalMove(feiyaPos[1].position, .5f).SetEase(Ease.Linear);
+                        yazi[1].transform.DOMove(feiyaPos[1].position, .5f).SetEase(Ease.Linear);
                         yazi[1].transform.DOScale(Vector3.one * .2f, 0.5f).SetEase(Ease.Linear);
-                        yazi[2].transform.DOLocalMove(feiyaPos[2].position, .5f).SetEase(Ease.Linear);
+                        yazi[2].transform.DOMove(feiyaPos[2].position, .5f).SetEase(Ease.Linear);
                         yazi[2].transform.DOScale(Vector3.one * .45f, 0.5f).SetEase(Ease.Linear);
 
-                        ATelements[1].transform.DOLocalMove(feiyaPos[3].position, .5f).SetEase(Ease.Linear);
+                        ATelements[1].transform.DOMove(feiyaPos[3].position, .5f).SetEase(Ease.Linear);
                         // Only this tween's completion hides the items and opens the fail window,
                         // so the four 0.5s tweens must stay the same length.
                         ATelements[1].transform.DOScale(Vector3.one * .5f, 0.5f).SetEase(Ease.Linear).OnComplete(() =>
