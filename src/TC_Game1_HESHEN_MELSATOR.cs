@@ -87,6 +87,7 @@ public class TC_Game1_HESHEN_MELSATOR : BaseGamePanel
     {
         if (f)
         {
+            isCanClick = false;
             HCUtils.Hide(skip_btn.gameObject);
             MonoSingleton<LevelCommonEffectMgr>.Instance.GetChallangeSucTC_YJTc().OpenWindow(new TweenCallback(() => 
             {

@@ -308,6 +308,7 @@ public class TC_Game2_ZhanQi_MELSATOR : BaseGamePanel
     {
         if (f)
         {
+            isCanClickRole = false;
             HCUtils.Hide(skip_btn.gameObject);
             MonoSingleton<LevelCommonEffectMgr>.Instance.GetChallangeSucTC_YJTc().OpenWindow(new TweenCallback(() => 
             {
