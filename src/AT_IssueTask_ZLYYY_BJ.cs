@@ -29,7 +29,7 @@ public class AT_IssueTask_ZLYYY_BJ : AT_IssueTask
         if (!isTaskTrigger)
         {
             // The task starts only when CollectBox accepts the claim; a refusal goes to
-            // FailToCLick and leaves isChatAni set.
+            // FailToCLick, which clears isChatAni.
             if (MonoSingleton<LevelSceneMananger>.Instance.CollectBox.ClickATTask(this, GetTaskCountInfo()))
             {
                 TriggerTask();

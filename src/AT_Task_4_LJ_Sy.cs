@@ -15,7 +15,7 @@ public class AT_Task_4_LJ_Sy : AT_IssueTask
         {
             return;
         }
-        // isChatAni stays true on both the success and the failure path.
+        // isChatAni stays true on the success path; FailToCLick clears it on the failure path.
         isChatAni = true;
         if (!this.isTaskTrigger)
         {
