@@ -55,24 +55,15 @@ public class AT_Task14_BirdFly_WELVORIO : MonoBehaviour
 	private void Fly(Vector3 pos, float time, TweenCallback callback)
 	{
 		this.SetState(true);
-		base.transform.DOMove(pos, time, false).OnComplete<Tweener>(delegate ()
+		base.transform.DOMove(pos, time, false).OnComplete(delegate ()
 		{
-			TweenCallback callback3 = callback;
-			if (callback3 != null)
-			{
-				callback3();
-			}
+			callback?.Invoke();
 			this.SetState(false);
 			this.isFly = false;
 			// Arriving at waypoint 3 means the flight is done and the success action runs.
 			if (this.nowIndex == 3)
 			{
-				System.Action action = this.sucAc;
-				if (action == null)
-				{
-					return;
-				}
-				action();
+				this.sucAc?.Invoke();
 			}
 		});
 	}
