@@ -7,8 +7,9 @@ public class NewGuideCollectControl : MonoBehaviour
     public GameObject[] obj_Hide2;
 
     /// <summary>
-    /// Each saved guide flag hides its own set of objects, so collectibles stay hidden until the
-    /// matching guide stage is reached; without the manager nothing is hidden.
+    /// Each saved guide flag hides its own set of objects: the collect groups until the first DH
+    /// guide stage is done, and obj_Hide or obj_Hide2 (that stage's guide props) once the second or
+    /// third stage is done; without the manager nothing is hidden.
     /// </summary>
     void Start()
     {
