@@ -34,8 +34,8 @@ public class AT_Task14_BirdFly_WELVORIO : MonoBehaviour
 
 	private void Click()
 	{
-		// Clicks during a flight are ignored, so the bird skips no waypoints.
-		if (this.isFly)
+		// Clicks during a flight, or once the last waypoint is reached, are ignored.
+		if (this.isFly || this.nowIndex + 1 >= this.pos.Length)
 		{
 			return;
 		}
@@ -55,24 +55,15 @@ public class AT_Task14_BirdFly_WELVORIO : MonoBehaviour
 	private void Fly(Vector3 pos, float time, TweenCallback callback)
 	{
 		this.SetState(true);
-		base.transform.DOLocalMove(pos, time, false).OnComplete<Tweener>(delegate ()
+		base.transform.DOMove(pos, time, false).OnComplete(delegate ()
 		{
-			TweenCallback callback3 = callback;
-			if (callback3 != null)
-			{
-				callback3();
-			}
+			callback?.Invoke();
 			this.SetState(false);
 			this.isFly = false;
 			// Arriving at waypoint 3 means the flight is done and the success action runs.
 			if (this.nowIndex == 3)
 			{
-				System.Action action = this.sucAc;
-				if (action == null)
-				{
-					return;
-				}
-				action();
+				this.sucAc?.Invoke();
 			}
 		});
 	}
