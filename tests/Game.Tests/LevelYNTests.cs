@@ -88,21 +88,31 @@ public class LevelYNTests : LevelPlayTest
         Assert.Equal(sprite, img.sprite);
     }
 
-    [Fact]
-    public void TD_StoppingEachTowerOnItsColourWins()
+    /// <summary>Stops the tower once it shows the sprite.</summary>
+    static void StopOn(TC_Game4_TD_YN panel, int tower, Sprite sprite)
+    {
+        WaitFor(panel.colorImgs[tower], sprite);
+        Press(panel.towerBtns[tower]);
+    }
+
+    /// <summary>Takes TD and opens its towers, which then cycle their colours.</summary>
+    (AT_IssueTask_TD_YN, TC_Game4_TD_YN) OpenTowers()
     {
         EnterCity(YN);
         var task = Get<AT_IssueTask_TD_YN>();
-        var panel = Get<TC_Game4_TD_YN>();
         TakeAndOpen(task, task.trigger);
         StandIn.Run(4);
-        WaitFor(panel.colorImgs[0], panel.colors[3]);
-        Press(panel.towerBtns[0]);
+        return (task, Get<TC_Game4_TD_YN>());
+    }
+
+    [Fact]
+    public void TD_StoppingEachTowerOnItsColourWins()
+    {
+        var (task, panel) = OpenTowers();
+        StopOn(panel, 0, panel.colors[3]);
         Assert.True(panel.towers[1].activeSelf);
-        WaitFor(panel.colorImgs[1], panel.colors1[4]);
-        Press(panel.towerBtns[1]);
-        WaitFor(panel.colorImgs[2], panel.colors2[1]);
-        Press(panel.towerBtns[2]);
+        StopOn(panel, 1, panel.colors1[4]);
+        StopOn(panel, 2, panel.colors2[1]);
         StandIn.Run(4);
         Assert.False(panel.main.activeSelf);
         Collect(task, YN);
@@ -112,22 +122,13 @@ public class LevelYNTests : LevelPlayTest
     [Fact]
     public void TD_ARetryAfterAWrongStopNeedsEveryTowerAgain()
     {
-        EnterCity(YN);
-        var task = Get<AT_IssueTask_TD_YN>();
-        var panel = Get<TC_Game4_TD_YN>();
-        TakeAndOpen(task, task.trigger);
-        StandIn.Run(4);
-        WaitFor(panel.colorImgs[0], panel.colors[3]);
-        Press(panel.towerBtns[0]);
-        WaitFor(panel.colorImgs[1], panel.colors1[4]);
-        Press(panel.towerBtns[1]);
-        WaitFor(panel.colorImgs[2], panel.colors2[0]);
-        Press(panel.towerBtns[2]);
+        var (task, panel) = OpenTowers();
+        StopOn(panel, 0, panel.colors[3]);
+        StopOn(panel, 1, panel.colors1[4]);
+        StopOn(panel, 2, panel.colors2[0]);
         FailThen(retry: true);
-        WaitFor(panel.colorImgs[0], panel.colors[3]);
-        Press(panel.towerBtns[0]);
-        WaitFor(panel.colorImgs[2], panel.colors2[1]);
-        Press(panel.towerBtns[2]);
+        StopOn(panel, 0, panel.colors[3]);
+        StopOn(panel, 2, panel.colors2[1]);
         StandIn.Run(4);
         Assert.True(panel.main.activeSelf);
         Assert.False(task.GetAchieveIsFinish());
@@ -137,13 +138,8 @@ public class LevelYNTests : LevelPlayTest
     [Fact]
     public void TD_AWrongStopGivenUpFailsTheTaskAndTheTowerNoLongerOpens()
     {
-        EnterCity(YN);
-        var task = Get<AT_IssueTask_TD_YN>();
-        var panel = Get<TC_Game4_TD_YN>();
-        TakeAndOpen(task, task.trigger);
-        StandIn.Run(4);
-        WaitFor(panel.colorImgs[0], panel.colors[0]);
-        Press(panel.towerBtns[0]);
+        var (task, panel) = OpenTowers();
+        StopOn(panel, 0, panel.colors[0]);
         FailThen(retry: false);
         Assert.False(panel.main.activeSelf);
         Assert.False(MonoSingleton<LevelSceneMananger>.Instance.CollectBox.GetIsAchieving(task.achievementID));
