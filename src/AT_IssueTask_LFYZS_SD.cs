@@ -88,19 +88,10 @@ public class AT_IssueTask_LFYZS_SD : AT_IssueTask
 
 	private void SetStr()
 	{
-		string text = HCUtils.AddRichColor(this.duixia + "/" + 3, "8C1111");
-		string text2 = HCUtils.AddRichColor(this.baoyu + "/" + 2, "8C1111");
-		string text3 = HCUtils.AddRichColor(this.haishen + "/" + 2, "8C1111");
-		this.triggerChatStr = string.Concat(new string[]
-		{
-			this.info[0],
-			text,
-			this.info[1],
-			text2,
-			this.info[2],
-			text3,
-			this.info[3]
-		});
+		string duixiaStr = HCUtils.AddRichColor(this.duixia + "/" + 3, "8C1111");
+		string baoyuStr = HCUtils.AddRichColor(this.baoyu + "/" + 2, "8C1111");
+		string haishenStr = HCUtils.AddRichColor(this.haishen + "/" + 2, "8C1111");
+		this.triggerChatStr = this.info[0] + duixiaStr + this.info[1] + baoyuStr + this.info[2] + haishenStr + this.info[3];
 		this.triggerChatStr = this.StrCutLine(this.triggerChatStr);
 	}
 
@@ -112,23 +103,23 @@ public class AT_IssueTask_LFYZS_SD : AT_IssueTask
 	/// </summary>
 	private string StrCutLine(string _headStr)
 	{
-		string arg = "[<color=\"#8C1111/>]";
-		int num = 0;
-		StringBuilder stringBuilder = new StringBuilder();
+		string charParten = "[<color=\"#8C1111/>]";
+		int count = 0;
+		StringBuilder sb = new StringBuilder();
 		for (int i = 0; i < _headStr.Length; i++)
 		{
-			stringBuilder.Append(_headStr[i]);
-			if (!Regex.IsMatch(_headStr[i].ToString(), arg))
+			sb.Append(_headStr[i]);
+			if (!Regex.IsMatch(_headStr[i].ToString(), charParten))
 			{
-				num++;
-				if (num != 0 && num % 8 == 0 && num != _headStr.Length - 1)
+				count++;
+				if (count != 0 && count % 8 == 0 && count != _headStr.Length - 1)
 				{
-					num = 0;
-					stringBuilder.Append("\n");
+					count = 0;
+					sb.Append("\n");
 				}
 			}
 		}
-		return stringBuilder.ToString();
+		return sb.ToString();
 	}
 
 	private string[] info = new string[]
