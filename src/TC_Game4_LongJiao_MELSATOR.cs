@@ -82,10 +82,10 @@ public class TC_Game4_LongJiao_MELSATOR : BaseGamePanel
     /// </summary>
     public void ClickBlockOfIndex(int type, int _idx)
     {
-        bool flag = false;
-        Game4_Item_MELSATOR component = this.btn_parent.GetChild(_idx).GetComponent<Game4_Item_MELSATOR>();
+        bool isLinked = false;
+        Game4_Item_MELSATOR item = this.btn_parent.GetChild(_idx).GetComponent<Game4_Item_MELSATOR>();
 	    // 点击方块为起点方块
-        if (component.isStartPoint)
+        if (item.isStartPoint)
         {
             // 已有该种颜色连接
             if (this.color_dics.ContainsKey(type))
@@ -93,7 +93,7 @@ public class TC_Game4_LongJiao_MELSATOR : BaseGamePanel
                 // Already holds at least the first endpoint tapped for this colour.
                 List<int> list = this.color_dics[type]; // 同颜色已点亮的方块索引列表  列表中需有元素
                 // 如果之前列表中已有该方块 或者 不是同颜色相邻方块
-                if (list.IndexOf(_idx) >= 0 || this.seletectType != type || !this.CheckIsNearby(component))
+                if (list.IndexOf(_idx) >= 0 || this.seletectType != type || !this.CheckIsNearby(item))
                 {
 					// 清空之前颜色方块状态 
                     for (int i = 0; i < list.Count; i++)
@@ -111,7 +111,7 @@ public class TC_Game4_LongJiao_MELSATOR : BaseGamePanel
                     this.seletectType = 0;
                     this.selectedIdx = -100;
                     this.CheckResult();
-                    flag = true;
+                    isLinked = true;
                 }
             }
             else if (type > 0)
@@ -124,40 +124,40 @@ public class TC_Game4_LongJiao_MELSATOR : BaseGamePanel
             }
             
             // 如果未完成连接
-            if (!flag)
+            if (!isLinked)
             {
                 this.seletectType = type;
                 this.selectedIdx = _idx;
                 // tips_sps is indexed by colour minus one, so colour 1 uses element 0.
                 this.tips_img.sprite = this.tips_sps[type - 1];
             }
-            component.ShowLight(true);
-            component.SetItemType(type);
+            item.ShowLight(true);
+            item.SetItemType(type);
             return;
         }
-		if (component.item_type > 0)
+		if (item.item_type > 0)
 		{
 			// Tapping a cell inside a path cuts the path back to the cell before it and continues
-			// from there. num - 1 is -1 if the cell were the list's first entry.
-			List<int> list2 = this.color_dics[component.item_type];
-			int num = list2.IndexOf(_idx);
-			this.selectedIdx = list2[num - 1];
+			// from there. cutIndex - 1 is -1 if the cell were the list's first entry.
+			List<int> path = this.color_dics[item.item_type];
+			int cutIndex = path.IndexOf(_idx);
+			this.selectedIdx = path[cutIndex - 1];
 			this.seletectType = type;
 			this.tips_img.sprite = this.tips_sps[type - 1];
-			for (int j = list2.Count - 1; j >= num; j--)
+			for (int j = path.Count - 1; j >= cutIndex; j--)
 			{
-				this.btn_parent.GetChild(list2[j]).GetComponent<Game4_Item_MELSATOR>().ClearState();
-				list2.RemoveAt(j);
+				this.btn_parent.GetChild(path[j]).GetComponent<Game4_Item_MELSATOR>().ClearState();
+				path.RemoveAt(j);
 			}
-			this.color_dics[this.seletectType] = list2;
+			this.color_dics[this.seletectType] = path;
 			return;
 		}
 		// An empty cell extends the current colour only when it touches the last selected cell.
-		if (this.seletectType > 0 && this.CheckIsNearby(component))
+		if (this.seletectType > 0 && this.CheckIsNearby(item))
 		{
 			this.selectedIdx = _idx;
 			this.color_dics[this.seletectType].Add(_idx);
-			component.SetItemType(this.seletectType);
+			item.SetItemType(this.seletectType);
 		}
     }
 
