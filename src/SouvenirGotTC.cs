@@ -88,8 +88,8 @@ public class SouvenirGotTC : MonoBehaviour
 			ewaiVIPText.transform.localPosition = new Vector3(-1.7f, -100.85f, 0f);
 			// The extra reward is 20% only for a player who became VIP, for example 50 coins shows
 			// 10; otherwise it shows 0.
-			float num = (MonoSingleton<DataManager>.Instance.localSaveStruct.vipDataAsset.BecameVIP ? 0.2f : 0f);
-			amSeq.Insert(1f, ewaiVIPText.DOText(info[0] + _getMoney * num, 0.8f));
+			float vipRate = MonoSingleton<DataManager>.Instance.localSaveStruct.vipDataAsset.BecameVIP ? 0.2f : 0f;
+			amSeq.Insert(1f, ewaiVIPText.DOText(info[0] + _getMoney * vipRate, 0.8f));
 			amSeq.Insert(1f, goldText.DOText(info[1] + _getMoney, 0.8f).OnComplete(delegate
 			{
 				HCUtils.Show(objImg_Close);
