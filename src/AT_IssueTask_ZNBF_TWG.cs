@@ -194,7 +194,7 @@ public class AT_IssueTask_ZNBF_TWG : AT_IssueTask
 
     /// <summary>
     /// Hides both highlights. After 0.5 s it fades out the current stage hint, increments count and
-    /// fades in the next one, then pulses it.
+    /// fades in the next one, pulses it and reopens the unused items.
     /// </summary>
     private void CorrectAction(GameObject a, GameObject b)
     {
@@ -210,10 +210,9 @@ public class AT_IssueTask_ZNBF_TWG : AT_IssueTask
             {
                 correctIma[count].DOFade(0.2f, 2).SetEase(Ease.InOutQuad).SetLoops(-1, LoopType.Yoyo);
             });
+            // Reopened only once count names the next stage; blackened items stay locked.
+            ActiveIma();
         });
-        // Runs straight away, not after the delay, so blackened items stay locked while others
-        // reopen.
-        ActiveIma();
         this.lastItem = null;
     }
 

@@ -71,6 +71,27 @@ public class LevelTWGTests : LevelPlayTest
     }
 
     [Fact]
+    public void ZNBF_APairTappedWhileTheLastMatchFadesIsNotJudgedByThatStage()
+    {
+        EnterCity(TWG);
+        var task = Task<AT_IssueTask_ZNBF_TWG>();
+        Take(task);
+        Tap(task.ATelements[4].ElementContent, 0.2f);
+        Tap(task.ATelements[5].ElementContent, 0.7f);
+        Tap(task.ATelements[2].ElementContent, 0.1f);
+        Tap(task.ATelements[3].ElementContent, 2.5f);
+        Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
+        foreach (int[] pair in new[] { new[] { 2, 3 }, new[] { 0, 1 } })
+        {
+            Tap(task.ATelements[pair[0]].ElementContent, 0.2f);
+            Tap(task.ATelements[pair[1]].ElementContent, 1.5f);
+        }
+        StandIn.Run(2);
+        Collect(task, TWG);
+        NoErrors();
+    }
+
+    [Fact]
     public void ZNBF_AWrongPairFailsTheTask()
     {
         EnterCity(TWG);
