@@ -21,8 +21,8 @@ public class AT_IssueTask_RCZB_TWG : AT_IssueTask
  
 
     /// <summary>
-    /// isOne makes ClickATTask run only on the first trigger click. Its result in gameTrue is
-    /// reused for all three rounds.
+    /// isOne makes ClickATTask run only until a trigger click is accepted. Its result in gameTrue
+    /// is reused for all three rounds.
     /// </summary>
     private bool isOne = false;
 
@@ -93,7 +93,8 @@ public class AT_IssueTask_RCZB_TWG : AT_IssueTask
             else
             {
                 FailToCLick();
-                // After a failed click, triggerEle is cleared.
+                // A refused click is asked again next time; setInfo sets triggerEle back then.
+                isOne = false;
                 triggerEle = null;
             }
         }

@@ -312,6 +312,24 @@ public class LevelTWGTests : LevelPlayTest
         NoErrors();
     }
 
+    [Fact]
+    public void RCZB_RefusedAtTheTaskLimitStartsOnceASlotIsFree()
+    {
+        EnterCity(TWG);
+        var mask = Task<AT_IssueTask_NMJ_TWG>();
+        Take(mask);
+        Take(Task<AT_IssueTask_ZNBF_TWG>());
+        Take(Task<AT_IssueTask_HHHHZ_TWG>());
+        var task = Task<AT_IssueTask_RCZB_TWG>();
+        Tap(task.triggerEle_TWG[0].ElementContent, 1);
+        Assert.False(task.isTrigger[0]);
+        Tap(mask.ATelements[(RightMask(mask) + 1) % 4].ElementContent);
+        FailThen(retry: false);
+        Tap(task.triggerEle_TWG[0].ElementContent, 1);
+        Assert.True(task.isTrigger[0]);
+        NoErrors();
+    }
+
     /// <summary>The won round's figure opens the next round's pop-up, which is closed; its figure takes it and the door opens it.</summary>
     static void NextRound(AT_IssueTask_RCZB_TWG task, int round, BaseGamePanel panel, AT_ClickDoor13_TWG door)
     {
