@@ -66,6 +66,7 @@ public class PrivacyTC : MonoBehaviour
         {
             HCUtils.Hide(main);
             HCUtils.Hide(zhezhao);
+            PlayerPrefs.SetInt("privacy", 1);
             //添加打开面板回调
             callBack?.Invoke();
             HCUtils.DLog("点击确定");
@@ -83,13 +84,12 @@ public class PrivacyTC : MonoBehaviour
     void OnValueChange(Vector2 v2)
     {
         if (privacy != 0) return;
-        // Scrolling to within 10% of the bottom counts as read, saves consent and unlocks the
-        // confirm button.
+        // Scrolling to within 10% of the bottom counts as read and unlocks the confirm button,
+        // which saves the consent.
         if (v2.y <= 0.1)
         {
             privacy = 1;
             isCanEnter = true;
-            PlayerPrefs.SetInt("privacy", 1);
         }
     }
 

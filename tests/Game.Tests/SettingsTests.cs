@@ -59,6 +59,12 @@ public class SettingsTests : GameTest
 
         Restart();
         Launch(1);
+        Assert.True(StandIn.Drag(Find("PrivacyTC/main/scroll"), new Vector2(0, 3000)));
+        Click("PrivacyTC/main/btn_Back");
+        Assert.True(StandIn.HasQuit);
+
+        Restart();
+        Launch(1);
         Assert.Equal("Loading", Scene);
         Assert.DoesNotContain(StandIn.Log, l => l.Contains("开始监测资源"));
         Click("PrivacyTC/main/btn_Sure");
