@@ -223,10 +223,11 @@ public class TC_Game_4LJ_SY : BaseGamePanel
     }
     void GameAgain()
     {
-        skipButton.gameObject.Show();
         zhugan.Init(IsSuc);
+        // As on the first open, the skip button comes back only when the countdown ends.
         LevelCommonEffectMgr.Instance.GetCountTimeStartTC_YJTc().OpenWindow(0.35f, () => {
             zhugan.StartGame();
+            skipButton.gameObject.Show();
         });
     }
     void SeeAd()

@@ -70,6 +70,21 @@ public class LevelSYTests : LevelPlayTest
         Click("TC_Game_4LJ_SY/main/btn_Skip", 4);
         Assert.False(run.main.activeInHierarchy);
         CollectSouvenir(task, SY, 1, task.finishElement);
+
+        // after a retry the skip is offered again only once the countdown is over
+        int got = task.achievementID;
+        EnterCity(SY, s => { Souvenir12(s); s.LevelDataAsset.GetLevelDataForID(SY).SouvenirIsGet[got] = false; });
+        task = Get<AT_Task_4_LJ_Sy>();
+        run = Get<TC_Game_4LJ_SY>();
+        Tap(task.triggerEle, 1);
+        StandIn.Run(8);
+        Click("ChallangeFailTC(Clone)/mainObj/obj_ClickClose");
+        Click("GameAgainTC(Clone)/main/obj_Ad", 1);
+        Assert.False(run.skipButton.gameObject.activeSelf);
+        StandIn.Run(4);
+        Click("TC_Game_4LJ_SY/main/btn_Skip", 4);
+        Assert.False(run.main.activeInHierarchy);
+        CollectSouvenir(task, SY, 1, task.finishElement);
         NoErrors();
     }
 
