@@ -476,7 +476,7 @@ public class WareHourseWindow : HallWindowBase
         //获得升级所需费用
         int _curClickNeedMoney = _hourseCfgData._wareHourseCfgs[_wareHourseData.WarehourseLevel]._UpgradeCost;
 
-        // The level and capacity rise only when gold is enough.
+        // The level and capacity rise, and the cost is charged, only when gold is enough.
         if (HallRoomService.Instance.DetermineGoldsIsEnough(_curClickNeedMoney))
         {
             MonoSingleton<StatisticsMgr>.Instance.SetEvent(YMPoint.cangku_sjcs);
@@ -490,10 +490,9 @@ public class WareHourseWindow : HallWindowBase
             MonoSingleton<StatisticsMgr>.Instance.SetEvent(YMPoint.cangku_sj_n, _wareHourseData.WarehourseLevel.ToString());
 
             HallRoomBuilder.instance.GetTipsPopUpsWindow().ShowTipsPopUpsWindow(20009);
-        }
 
-        // This charge runs whether or not the gold check passed.
-        HallRoomService.Instance.ChangeGold(-_curClickNeedMoney, SetGoldVaule, true);
+            HallRoomService.Instance.ChangeGold(-_curClickNeedMoney, SetGoldVaule, true);
+        }
 
         FlashLevelAndCount();
         HallRoomBuilder.instance.GetTipsWindow().BtnClick_CloseWindow();
