@@ -788,6 +788,8 @@ public static partial class Builders
         JumpController jumper = Add("deco_Jumper", parent, typeof(JumpController)).GetComponent<JumpController>();
         jumper.transform.localPosition = Next();
         jumper.mainObj = Add("main", jumper.transform, typeof(SpriteRenderer));
+        jumper.shadow = Add("shadow", jumper.transform, typeof(SpriteRenderer));
+        jumper.sprite_shadow = jumper.shadow.GetComponent<SpriteRenderer>();
         Add("deco_Float", parent, typeof(SpriteRenderer), typeof(P_FloatAni)).GetComponent<P_FloatAni>()._yOffset = 0.2f;
         HCUvPlay_Sprite lamp = Add("deco_Lamp", parent, typeof(SpriteRenderer), typeof(HCUvPlay_Sprite)).GetComponent<HCUvPlay_Sprite>();
         lamp.uvs = Sprites("lamp", 3);

@@ -143,12 +143,11 @@ public class JumpController : MonoBehaviour
             sequenceShadow.SetLoops(loopTime);
             sequenceShadow.SetDelay(delayTime);
             sequenceShadow.AppendInterval(1);
-            // Insert takes absolute times from the sequence start. nowTimeShadow adds the 1 second
-            // interval and delayTime, so each scale and fade starts together with the matching
-            // move.
+            // Insert takes absolute times from the sequence start, after its delay. nowTimeShadow
+            // adds the 1 second interval, so each scale and fade starts together with the
+            // matching move.
             nowTimeShadow += 1;           
             nowShadowPos += new Vector2(jumpHalfWight, 0);
-            nowTimeShadow = nowTimeShadow + delayTime;
             sequenceShadow.Append(shadow.transform.DOLocalMove(nowShadowPos, halfJumpTime));
             // The shadow shrinks to 0.6 and fades to 0.4 while the figure rises, then returns to
             // full size and alpha as it lands.

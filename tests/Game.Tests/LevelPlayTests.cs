@@ -158,6 +158,24 @@ public class LevelPlayTests : LevelPlayTest
         NoErrors();
     }
 
+    [Fact]
+    public void TheHoppersShadowShrinksAndFadesWhileItRises()
+    {
+        Enter();
+        var jumper = Find("Decorations/deco_Jumper").GetComponent<JumpController>();
+        Transform body = jumper.mainObj.transform;
+        float last = body.localPosition.y;
+        for (int frame = 0; frame < 20 * 60 && !(last > 0 && body.localPosition.y < last); frame++)
+        {
+            last = body.localPosition.y;
+            StandIn.Run(1 / 60f);
+        }
+        // at the peak (or one frame past it, as it starts down): shrunk to 0.6 and faded to 0.4
+        Assert.InRange(jumper.shadow.transform.localScale.x, 0.6f, 0.7f);
+        Assert.InRange(jumper.sprite_shadow.color.a, 0.4f, 0.5f);
+        NoErrors();
+    }
+
     /// <summary>Taps the first specialties on show, one after another, and lets them land in the tray.</summary>
     static CollectElement[] Collect(int count)
     {
