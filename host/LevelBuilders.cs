@@ -460,6 +460,7 @@ public static partial class Builders
             tc.main = Ui("main", tc.transform);
             tc.obj_Ad = On("obj_Ad", tc.main.transform, tc.Z_Btnclick_ClickAD);
             tc.obj_Close = On("obj_Close", tc.main.transform, tc.Z_BtnClick_CLoseWindow);
+            tc.obj_GuideAd = On("obj_GuideAd", tc.main.transform, tc.Z_BtnLCick_NewGuide);
         });
         StandIn.Prefabs["HandBookTC_Level"] = () => Popup<HandBookTC_Level>("HandBookTC_Level", tc =>
         {

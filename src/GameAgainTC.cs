@@ -24,6 +24,10 @@ public class GameAgainTC : MonoBehaviour
     //プロンプトラベルの変更、最初の失敗、再挑戦の切り替え用失敗ウィンドウオープン
     public void OpenWindow(Action _continueAc, Action _closeAc,string info = "胜败乃兵家常事， 您要重新来过吗？", int _souID = -1)
     {
+        // The normal buttons, in case the guide's prompt hid them.
+        HCUtils.Show(obj_Close);
+        HCUtils.Hide(obj_GuideAd);
+        HCUtils.Show(obj_Ad);
         souID = _souID;
         // -1 means no issue is tied to the prompt, so no timer state is changed.
         if (souID != -1)
@@ -41,6 +45,10 @@ public class GameAgainTC : MonoBehaviour
 
     public void OpenWindow(Action _continueAc, Action _closeAc,int failTipChatText, int _souID = -1)
     {
+        // The normal buttons, in case the guide's prompt hid them.
+        HCUtils.Show(obj_Close);
+        HCUtils.Hide(obj_GuideAd);
+        HCUtils.Show(obj_Ad);
         souID = _souID;
         if (souID != -1)
         {
@@ -59,8 +67,7 @@ public class GameAgainTC : MonoBehaviour
     //新規ガイド専用のオープンウインドウ、もう一度挑戦
     public void OpenNewGuideWindow(Action _continueAc,string info = "胜败乃兵家常事， 您要重新来过吗？")
     {
-        // These buttons are not shown again by OpenWindow, so they keep whatever state the last
-        // guide or setup left them in.
+        // OpenWindow puts these buttons back for the normal prompt.
         HCUtils.Hide(obj_Close);
         HCUtils.Show(obj_GuideAd);
         HCUtils.Hide(obj_Ad);
