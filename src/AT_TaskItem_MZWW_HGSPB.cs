@@ -8,8 +8,9 @@ public class AT_TaskItem_MZWW_HGSPB : AT_TaskItem
     public Vector3 hidePos;
     private Tween tween; 
     bool isStop;
-    void Start()
+    public override void Start()
     {
+        base.Start();
         StartPlayAnim(true);
     }
 
