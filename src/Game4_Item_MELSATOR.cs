@@ -59,8 +59,8 @@ public class Game4_Item_MELSATOR : MonoBehaviour
         {
             item_type = 0;
         }
-        UpdateView();
         ShowLight(false);
+        UpdateView();
     }
 
     public void SetItemType(int type)
@@ -70,8 +70,8 @@ public class Game4_Item_MELSATOR : MonoBehaviour
     }
 
     /// <summary>
-    /// The light is child 0. Turning it off also makes the image fully transparent, so a start
-    /// point cleared by ClearState is hidden until UpdateView runs again.
+    /// The light is child 0. Turning it off also makes the image fully transparent; ClearState
+    /// runs UpdateView after it, so a start point stays shown.
     /// </summary>
     public void ShowLight(bool isShow = true)
     {

@@ -65,6 +65,19 @@ public class LevelMELSATORTests : LevelPlayTest
         NoErrors();
     }
 
+    [Fact]
+    public void LJ_AColourStartedAgainFromItsOtherEndKeepsTheFirstEndShown()
+    {
+        EnterCity(City);
+        var tc = (TC_Game4_LongJiao_MELSATOR)Open("AT_Issue_LJ_MELSATOR");
+        Image first = tc.btn_parent.GetChild(0).GetComponent<Image>();
+        Press(tc.btn_parent.GetChild(0));
+        Press(tc.btn_parent.GetChild(27));
+        Assert.Equal(1f, first.color.a);
+        Assert.Equal(tc.btn_parent.GetChild(0).GetComponent<Game4_Item_MELSATOR>().btn_sps[0], first.sprite);
+        NoErrors();
+    }
+
     /// <summary>Tasks played by taking them and finding their things one after another (what each does per find aside).</summary>
     [Theory]
     [InlineData("AT_Issue_CLXP_MELSATOR")]
