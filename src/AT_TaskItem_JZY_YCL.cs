@@ -5,8 +5,9 @@ public class AT_TaskItem_JZY_YCL : AT_TaskItem
 {
     public bool isShow;
 
-    void Start()
+    public override void Start()
     {
+        base.Start();
         if (!isShow)
         {
             // A zero-length fade sets the starting alpha right away; the box state is set to off

@@ -5,8 +5,9 @@ using UnityEngine;
 //也能实现动态加载的效果
 public class ChatElement_Item_HGSPB : ChatElement
 {
-    private void Start()
+    public override void Start()
     {
+        base.Start();
         // Initialises with no fixed text so the text is loaded dynamically.
         Init_Chat(false, "");
     }

@@ -5,8 +5,9 @@ using UnityEngine;
 /// </summary>
 public class ChatElement_Item_NMG : ChatElement
 {
-    private void Start()
+    public override void Start()
     {
+        base.Start();
         Init_Chat();
     }
 
