@@ -72,6 +72,8 @@ public class GameAgainTC : MonoBehaviour
         HCUtils.Show(obj_GuideAd);
         HCUtils.Hide(obj_Ad);
         continueAc = _continueAc;
+        // The guide's prompt only continues; a close action left by an earlier prompt must not run.
+        closeAC = null;
         txt_StringInfo.text = info;
         HCUtils.Show(zhezhao);
         HCUtils.Show(main);
@@ -82,8 +84,8 @@ public class GameAgainTC : MonoBehaviour
     public void Z_BtnLCick_NewGuide()
     {
         continueAc?.Invoke();
-        // Passing false here also invokes closeAC after the fade, on top of the continueAc call
-        // just made.
+        // Passing false here also invokes closeAC after the fade, which the guide's prompt leaves
+        // empty.
         CloseWindow(false);
     }
     //フルスクリーン広告を見る
