@@ -54,17 +54,23 @@ public class LevelTWGTests : LevelPlayTest
         NoErrors();
     }
 
+    /// <summary>Taps each pair of pieces in turn, at a player's pace: the second 0.2 s after the first, the next pair 1.5 s on.</summary>
+    static void Pairs(AT_IssueTask_ZNBF_TWG task, params (int, int)[] pairs)
+    {
+        foreach ((int a, int b) in pairs)
+        {
+            Tap(task.ATelements[a].ElementContent, 0.2f);
+            Tap(task.ATelements[b].ElementContent, 1.5f);
+        }
+    }
+
     [Fact]
     public void ZNBF_TheThreePairsInTurnFinishTheWord()
     {
         EnterCity(TWG);
         var task = Task<AT_IssueTask_ZNBF_TWG>();
         Take(task);
-        foreach (int[] pair in new[] { new[] { 4, 5 }, new[] { 2, 3 }, new[] { 0, 1 } })
-        {
-            Tap(task.ATelements[pair[0]].ElementContent, 0.2f);
-            Tap(task.ATelements[pair[1]].ElementContent, 1.5f);
-        }
+        Pairs(task, (4, 5), (2, 3), (0, 1));
         StandIn.Run(2);
         Collect(task, TWG);
         NoErrors();
@@ -81,11 +87,7 @@ public class LevelTWGTests : LevelPlayTest
         Tap(task.ATelements[2].ElementContent, 0.1f);
         Tap(task.ATelements[3].ElementContent, 2.5f);
         Assert.Null(StandIn.Find("ChallangeFailTC(Clone)/mainObj"));
-        foreach (int[] pair in new[] { new[] { 2, 3 }, new[] { 0, 1 } })
-        {
-            Tap(task.ATelements[pair[0]].ElementContent, 0.2f);
-            Tap(task.ATelements[pair[1]].ElementContent, 1.5f);
-        }
+        Pairs(task, (2, 3), (0, 1));
         StandIn.Run(2);
         Collect(task, TWG);
         NoErrors();
